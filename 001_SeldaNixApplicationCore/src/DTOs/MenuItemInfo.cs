@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace SeldaNix.ApplicationCore.DTOs
+{
+    /// <summary>
+    /// Empty placeholder type with no members.
+    /// </summary>
+    public class MenuItemInfo
+    {
+    }
+}

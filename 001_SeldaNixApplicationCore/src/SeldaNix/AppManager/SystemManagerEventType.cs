@@ -1,0 +1,15 @@
+namespace SeldaNix.AppManager
+{
+    /// <summary>
+    /// Session, display and power notifications raised by the system manager.
+    /// </summary>
+    public enum SystemManagerEventType
+    {
+        onSessionSwitch,
+        onSessionEnding,
+        onSessionEnded,
+        onDisplaySettingsChanging,
+        onDisplaySettingsChanged,
+        onPowerModeChanged,
+    }
+}

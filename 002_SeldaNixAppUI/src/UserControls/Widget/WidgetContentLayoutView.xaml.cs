@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SeldaNix.AppUI.UserControls.Widget
+{
+    /// <summary>
+    /// Interaction logic for WidgetContentLayoutView.xaml
+    /// </summary>
+    public partial class WidgetContentLayoutView : UserControl
+    {
+        /// <summary>
+        /// The markup declares no content, so this view renders nothing until content is assigned
+        /// from code or a template.
+        /// </summary>
+        public WidgetContentLayoutView()
+        {
+            InitializeComponent();
+        }
+    }
+}

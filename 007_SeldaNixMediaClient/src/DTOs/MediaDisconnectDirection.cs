@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace SeldaNix.MediaClient.DTOs
+{
+    /// <summary>
+    /// Camel-cased names in JSON; Unknown is the zero default.
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter), true)]
+
+    public enum MediaDisconnectDirection
+    {
+        Unknown,
+        Local,
+        Remote
+    }
+}

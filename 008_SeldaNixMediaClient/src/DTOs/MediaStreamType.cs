@@ -1,0 +1,23 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace SeldaNix.MediaClient.DTOs
+{
+    /// <summary>
+    /// The MediaStreamType statistics of the MediaSession
+    /// </summary>
+    [JsonConverter(typeof(StringEnumConverter), true)]
+    public enum MediaStreamType
+    {
+        None = 0,
+        Local = 1,
+        Remote = 2,
+        Content = 3,
+        ContentReflection = 4,
+        /// <summary>
+        /// Device is 5, not 4, matching ContentShareType.Device.
+        /// </summary>
+        Device = 5, // uncommonly not match 4 (which is V2 corresponds to 2)
+        Test = 99
+    }
+}

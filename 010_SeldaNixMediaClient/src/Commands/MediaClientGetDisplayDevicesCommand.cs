@@ -1,0 +1,54 @@
+using SeldaNix.MediaClient.DTOs;
+using SeldaNix.MediaClient.Interfaces;
+using System;
+using System.Threading.Tasks;
+
+namespace SeldaNix.MediaClient.Commands
+{
+    public sealed class MediaClientGetDisplayDevicesCommand : MediaClientAsyncCommand<DisplayDeviceSet>
+    {
+        public MediaClientGetDisplayDevicesCommand(IMediaClient mediaClient)
+            : base(mediaClient)
+        {
+        }
+
+        /// <summary>
+        /// Both asserts run before the try, so a missing client throws to the caller instead of
+        /// producing a failed result.
+        /// </summary>
+        public override async Task<IResult<DisplayDeviceSet>> InvokeAsync()
+        {
+            AssertMediaClient();
+            AssertIsInvoked();
+
+            try
+            {
+                SetInvoked();
+                DisplayDeviceSet result = await GetMediaClient().ContentShareManager.GetDisplayDevicesAsync().ConfigureAwait(continueOnCapturedContext: false);
+                SetResult(result);
+            }
+            catch (Exception by)
+            {
+                SetResult(success: false, error: by);
+            }
+
+            // Returns whatever was set into TaskCompletionSource, whether the call succeeded or
+            // failed.
+            IResult<DisplayDeviceSet> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
+            return cr;
+        }
+
+        private void SetResult(DisplayDeviceSet displayDeviceCollection)
+        {
+            SetResult(success: true, error: null, displayDeviceCollection); 
+        }
+
+        private void SetResult(bool success, Exception error, DisplayDeviceSet displayDeviceCollection = null)
+        {
+            string description = !success ? "Failed to get display devices" : string.Empty;
+            // A null device set becomes an empty one, so this path never yields a null payload.
+            // The description is empty on success.
+            SetResult(new Result<DisplayDeviceSet>(success: success, description: description, error: error, result: displayDeviceCollection ?? new DisplayDeviceSet()));
+        }
+    }
+}

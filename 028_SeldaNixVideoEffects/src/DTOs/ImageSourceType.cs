@@ -1,0 +1,13 @@
+namespace SeldaNix.VideoEffects.DTOs
+{
+    public enum ImageSourceType
+    {
+        UserImage,
+
+        PerUserDefaultImage,
+
+        PerMachineDefaultImage,
+
+        DefaultImage
+    }
+}

@@ -1,0 +1,13 @@
+namespace SeldaNix.Windows.Common.DTO
+{
+    public enum OSReleaseNames
+    {
+        /// <summary>
+        /// Fallback for any release not listed; zero is also the default value.
+        /// </summary>
+        Unknown = 0,
+        Anniversary = 1603,
+        Creators = 1703,
+        FallCreators = 1709,
+    }
+}

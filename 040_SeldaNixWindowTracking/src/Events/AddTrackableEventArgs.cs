@@ -1,0 +1,41 @@
+namespace SeldaNix.WindowTracking.Events
+{
+    using SeldaNix.MediaClient.Utilities;
+    using SeldaNix.WindowTracking.Interfaces;
+    using SeldaNix.WindowTracking.WindowTracking;
+
+    /// <summary>
+    /// Represents the event args for the Add Trackable event.
+    /// </summary>
+    public class AddTrackableEventArgs<TElement> : AddTrackableEventArgs
+        where TElement : ITrackableElement
+    {
+        #region Constructors and Destructors
+
+        /// <summary>
+        /// Creates a new instance of the <see cref="AddTrackableEventArgs"/> class.
+        /// </summary>
+        /// <param name="trackableElement">The new trackable element</param>
+        public AddTrackableEventArgs(TElement trackableElement, AddTrackableEventArgs eventArgs)
+        {
+            // Copies the base event data and adds the typed element. The window, id and name
+            // fields are copied one by one, so any field added to the base class needs its own
+            // line here.
+            this.Trackable = trackableElement;
+            this.Window = eventArgs.Window;
+            this.TrackingID = eventArgs.TrackingID;
+            this.TrackingName = eventArgs.TrackingName;
+        }
+
+        #endregion
+
+        #region Public Properties
+
+        /// <summary>
+        /// Gets the <see cref="TElement"/> for which this event was raised
+        /// </summary>
+        public TElement Trackable { get; set; }
+
+        #endregion
+    }
+}
