@@ -7,9 +7,10 @@ using System.Windows.Interop;
 using System.Windows.Navigation;
 using SeldaNix.WebView.DTOs;
 using SeldaNix.WebView.Extensions;
-using SeldaNix.WebView.Native.NativeCOMInterfaces;
-using SeldaNix.WebView.Native.NativeTypes;
+using static SeldaNix.WebView.Native.NativeCOMInterfaces;
+using static SeldaNix.WebView.Native.NativeTypes;
 using IDataObject = System.Runtime.InteropServices.ComTypes.IDataObject;
+using HRESULT = SeldaNix.WebView.Native.NativeTypes;
 
 namespace SeldaNix.WebView.Core
 {

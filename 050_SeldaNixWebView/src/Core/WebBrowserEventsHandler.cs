@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
 using SeldaNix.WebView.Extensions;
-using SeldaNix.WebView.Native.NativeTypes;
+using static SeldaNix.WebView.Native.NativeTypes;
 
 namespace SeldaNix.WebView.Core
 {
