@@ -1,0 +1,97 @@
+using System;
+using Microsoft.Win32;
+using Outlook;
+using SeldaNix.OutlookIntegrator.Managers;
+using SeldaNix.OutlookIntegrator.Utilities;
+using Xunit;
+
+namespace SeldaNix.OutlookIntegrator.Tests
+{
+    public class OutlookExtractorTests
+    {
+        private static AppointmentItem Meeting(string location, string body)
+        {
+            return new AppointmentItem
+            {
+                Subject = "Weekly sync",
+                Location = location,
+                Body = body,
+                Organizer = "Ann",
+                Start = new DateTime(2026, 12, 14, 10, 0, 0, DateTimeKind.Local),
+                End = new DateTime(2026, 12, 14, 11, 0, 0, DateTimeKind.Local),
+                StartTimeZone = new Outlook.TimeZone { ID = "UTC" }
+            };
+        }
+
+        [Fact]
+        public void MeetingWithLinkIsExtractedWithItsJoinDetailsAndOthersAreLeftOut()
+        {
+            var item = Meeting("Room 4", "Join at https://a.seldanix.com/123456/789?uid=abc&intUid=int1 today");
+
+            var details = OutlookMeetingDetailsExtractor.ExtractMeetingDetails(item);
+
+            Assert.Equal("123456", details.NumericMeetingId);
+            Assert.Equal("789", details.AttendeePasscode);
+            Assert.Equal("https://a.seldanix.com", details.MeetingApi);
+            Assert.Equal("abc", details.Uid);
+            Assert.Equal("int1", details.InterpreterUid);
+            Assert.Equal("Room 4", details.Location);
+            Assert.Equal(new DateTimeOffset(item.Start).ToUnixTimeMilliseconds().ToString(), details.Start);
+            Assert.Equal("UTC", details.StartTimeZone);
+
+            Assert.Null(OutlookMeetingDetailsExtractor.ExtractMeetingDetails(Meeting("Room 4", "No video link here")));
+        }
+
+        [Fact]
+        public void LinkInTheLocationIsFoundWhenTheBodyHasNone()
+        {
+            var parts = SeldaNixMeetingDetailsExtractor.GetMeetingParts(Meeting("seldanix.com/42", "agenda"));
+
+            Assert.Equal("42", parts.MeetingId);
+            Assert.Null(parts.Passcode);
+            Assert.Equal("https://seldanix.com", parts.MeetingApi);
+        }
+
+        [Fact]
+        public void AttendeesAreReadFromRecipientsByTypeAndSmtpAddress()
+        {
+            var item = Meeting("", "https://seldanix.com/1");
+            var organizer = item.Recipients.Add("Ann");
+            organizer.Type = 0;
+            organizer.PropertyAccessor.SetProperty(OutlookMapiConstants.PR_SMTP_ADDRESS, "ann@example.org");
+            var optional = item.Recipients.Add("Bob");
+            optional.Type = 2;
+            optional.Address = "/o=Exchange/cn=bob";
+            item.Recipients.Add("Resource").Type = 3;
+
+            var attendees = OutlookMeetingDetailsExtractor.ExtractMeetingDetails(item).Attendees;
+
+            Assert.Equal(2, attendees.Count);
+            Assert.Equal("Organizer", attendees[0].Type);
+            Assert.Equal("ann@example.org", attendees[0].Email);
+            Assert.Equal("Optional", attendees[1].Type);
+            Assert.Equal("/o=Exchange/cn=bob", attendees[1].Email);
+        }
+
+        [Fact]
+        public void AddinIsInstalledWhenItsRegistryKeyExists()
+        {
+            const string key = @"Software\Microsoft\Office\Outlook\Addins\SeldaNix Outlook Addin";
+            using (var manager = new OutlookManager())
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(key, false);
+                Assert.False(manager.IsOutlookAddinInstalled);
+
+                Registry.CurrentUser.CreateSubKey(key).Dispose();
+                try
+                {
+                    Assert.True(manager.IsOutlookAddinInstalled);
+                }
+                finally
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(key, false);
+                }
+            }
+        }
+    }
+}
