@@ -11,6 +11,22 @@ namespace SeldaNix.ReactExtensions
         public const Int32 NoError = 0;
         public const Int32 UnknownError = -1;
 
+        /// <summary>
+        /// Error codes that modules reject their promises with.
+        /// </summary>
+        public static class ReactModuleCode
+        {
+            public const Int32 FAILED = -2;
+            public const Int32 JSON_FAILURE = -3;
+            public const Int32 NO_WINDOW_MANAGER = -4;
+            public const Int32 GET_WEBVIEW_RUNTIME_INFO_FAILED = -5;
+            public const Int32 WIDGET_DATA_INVALID = -6;
+            public const Int32 WIDGET_SHOW_FAILED = -7;
+            public const Int32 WIDGET_ALREADY_OPENING = -8;
+            public const Int32 WIDGET_ALREADY_CLOSING = -9;
+            public const Int32 WIDGET_CLOSE_EXISTING_FAILED = -10;
+        }
+
         public Int32 ErrorCode { get; set; }
         public String ErrorMessage { get; set; }
         public Exception Error { get; set; }

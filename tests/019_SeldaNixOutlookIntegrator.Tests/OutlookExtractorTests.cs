@@ -1,7 +1,9 @@
 using System;
 using Microsoft.Win32;
+using Newtonsoft.Json.Linq;
+using ReactNative;
 using Outlook;
-using SeldaNix.OutlookIntegrator.Managers;
+using SeldaNix.OutlookIntegrator.React;
 using SeldaNix.OutlookIntegrator.Utilities;
 using Xunit;
 
@@ -74,23 +76,24 @@ namespace SeldaNix.OutlookIntegrator.Tests
         }
 
         [Fact]
-        public void AddinIsInstalledWhenItsRegistryKeyExists()
+        public void AddinInstalledIsAnsweredThroughTheModuleFromTheRegistry()
         {
             const string key = @"Software\Microsoft\Office\Outlook\Addins\SeldaNix Outlook Addin";
-            using (var manager = new OutlookManager())
+            var host = new ReactInstanceManager(new[] { new OutlookIntegratorPackage() });
+            host.CreateReactContext();
+            Registry.CurrentUser.DeleteSubKeyTree(key, false);
+
+            Assert.Equal(false, host.Invoke("OutlookIntegratorNativeComponent", "isRALSATIXOutlookAddinInstalled", new JArray()).Value);
+
+            Registry.CurrentUser.CreateSubKey(key).Dispose();
+            try
+            {
+                Assert.Equal(true, host.Invoke("OutlookIntegratorNativeComponent", "isRALSATIXOutlookAddinInstalled", new JArray()).Value);
+            }
+            finally
             {
                 Registry.CurrentUser.DeleteSubKeyTree(key, false);
-                Assert.False(manager.IsOutlookAddinInstalled);
-
-                Registry.CurrentUser.CreateSubKey(key).Dispose();
-                try
-                {
-                    Assert.True(manager.IsOutlookAddinInstalled);
-                }
-                finally
-                {
-                    Registry.CurrentUser.DeleteSubKeyTree(key, false);
-                }
+                host.OnDestroy();
             }
         }
     }

@@ -199,7 +199,7 @@ namespace SeldaNix.VideoEffects.React
         [ReactMethod]
         public void isDalradexInstalled(IPromise promise)
         {
-            IsInstalled(VideoEffectsLibrary.DalradexVideoEffects, promise);
+            IsInstalled(VideoEffectsLibrary.Verizon, promise);
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace SeldaNix.VideoEffects.React
         [ReactMethod]
         public void isDalradexInstalledPerMachine(IPromise promise)
         {
-            IsInstalledPerMachine(VideoEffectsLibrary.DalradexVideoEffects, promise);
+            IsInstalledPerMachine(VideoEffectsLibrary.Verizon, promise);
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace SeldaNix.VideoEffects.React
         [ReactMethod]
         public void getDalradexVersion(IPromise promise)
         {
-            GetVersion(VideoEffectsLibrary.DalradexVideoEffects, promise);
+            GetVersion(VideoEffectsLibrary.Verizon, promise);
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace SeldaNix.VideoEffects.React
         [ReactMethod]
         public void getDalradexInstallPath(IPromise promise)
         {
-            GetInstallPath(VideoEffectsLibrary.DalradexVideoEffects, promise);
+            GetInstallPath(VideoEffectsLibrary.Verizon, promise);
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace SeldaNix.VideoEffects.React
         [ReactMethod]
         public async void downloadDalradex(string uri, string filePath, IPromise promise)
         {
-            await Download(VideoEffectsLibrary.DalradexVideoEffects, uri, filePath, promise);
+            await Download(VideoEffectsLibrary.Verizon, uri, filePath, promise);
         }
 
         /// <summary>
@@ -310,7 +310,7 @@ namespace SeldaNix.VideoEffects.React
         [ReactMethod]
         public async void installDalradex(string uri, JObject version, IPromise promise)
         {
-            await Install(VideoEffectsLibrary.DalradexVideoEffects, uri, version, promise);
+            await Install(VideoEffectsLibrary.Verizon, uri, version, promise);
         }
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace SeldaNix.VideoEffects.React
         [ReactMethod]
         public async void installDalradexFromZipFile(string zipFile, JObject version, IPromise promise)
         {
-            await InstallFromZipFile(VideoEffectsLibrary.DalradexVideoEffects, zipFile, version, promise);
+            await InstallFromZipFile(VideoEffectsLibrary.Verizon, zipFile, version, promise);
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace SeldaNix.VideoEffects.React
         [ReactMethod]
         public async void uninstallDalradex(IPromise promise)
         {
-            await Uninstall(VideoEffectsLibrary.DalradexVideoEffects, promise);
+            await Uninstall(VideoEffectsLibrary.Verizon, promise);
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace SeldaNix.VideoEffects.React
         [ReactMethod]
         public void cancelDalradexInstallation(IPromise promise)
         {
-            CancelInstallation(VideoEffectsLibrary.DalradexVideoEffects, promise);
+            CancelInstallation(VideoEffectsLibrary.Verizon, promise);
         }
 
         #endregion
