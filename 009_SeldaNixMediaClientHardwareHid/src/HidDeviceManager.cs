@@ -135,7 +135,7 @@ namespace SeldaNix.MediaClient.Hardware.Hid
 
             // The device lookup runs on the thread pool so the caller's thread is not blocked.
             return await Task.Run(() => 
-                mediaDevice.DeviceType == MediaDeviceType.Input ? HidMicrophoneDevice.CreateDevice(mediaDevice)?.DeviceInfo : null)
+                mediaDevice.DeviceType == MediaDeviceType.AudioIn ? HidMicrophoneDevice.CreateDevice(mediaDevice)?.DeviceInfo : null)
                 .ConfigureAwait(false);
         }
 
@@ -270,7 +270,7 @@ namespace SeldaNix.MediaClient.Hardware.Hid
 
         private HidMicrophoneDevice CreateHidDevice(MediaDevice mediaDevice)
         {
-            if (mediaDevice == null || mediaDevice.DeviceType != MediaDeviceType.Input)
+            if (mediaDevice == null || mediaDevice.DeviceType != MediaDeviceType.AudioIn)
             {
                 return null;
             }

@@ -4,7 +4,8 @@ using SeldaNix.Logging;
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.SendReportHandler.DTOs;
 using SeldaNix.SendReportHandler.Interfaces;
-using SeldaNix.SendReportHandler.Modules;
+using SeldaNix.SendReportHandler.Managers;
+using SeldaNix.SendReportHandler.React;
 using ReactNative.Bridge;
 using ReactNative.Modules.Core;
 using ReactNative.UIManager;
@@ -86,7 +87,7 @@ namespace SeldaNix.SendReportHandler
             {
                 // Each call replaces the stored module, so the property always exposes the module
                 // of the latest context.
-                this.sendReportHandlerModule = new SendReportHandlerModule(context, configuration);
+                this.sendReportHandlerModule = new SendReportHandlerModule(context, new ProblemReportManager(configuration));
                 return new List<INativeModule>
                 {
                     this.sendReportHandlerModule,

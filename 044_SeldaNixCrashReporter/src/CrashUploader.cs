@@ -15,7 +15,7 @@ namespace SeldaNix.CrashReporter
     /// </summary>
     internal class CrashUploader
     {
-        private const string __ApiUrl = "https://in.appcenter.ms/logs?Api-Version=1.0.0";
+        private static string __ApiUrl => Properties.Settings.Default.CrashUploadUrl;
         private const string __InstallId = "00000000-0000-0000-0000-000000000001";
         private const string __ProcessName = "SeldaNix";
 

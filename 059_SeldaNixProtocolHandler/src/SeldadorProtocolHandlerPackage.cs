@@ -118,7 +118,7 @@ namespace SeldaNix.ProtocolHandler
                 var uri = new Uri(arg);
                 if (uri.Host.Equals("access_token"))
                 {
-                    var bytes = Base32.Crockford.Decode(uri.Segments[1]);
+                    var bytes = Windows.Common.Base32.Crockford.Decode(uri.Segments[1]);
                     UserTokenInfo = System.Text.Encoding.UTF8.GetString(bytes);
                     logger.Info("SSO login success");
                     lock (objectLocker)
@@ -144,7 +144,7 @@ namespace SeldaNix.ProtocolHandler
                 }
                 else if (uri.Host.Equals("meeting"))
                 {
-                    var bytes = Base32.Crockford.Decode(uri.Segments[1]);
+                    var bytes = Windows.Common.Base32.Crockford.Decode(uri.Segments[1]);
                     Payload = System.Text.Encoding.UTF8.GetString(bytes);
                     lock (objectLocker)
                     {

@@ -27,6 +27,10 @@ namespace SeldaNix.Examples.ReactHost
                     "VideoEffectsNativeComponent", "isDalradexInstalled", "[]"),
                 (() => new SeldaNix.OutlookIntegrator.React.OutlookIntegratorPackage(),
                     "OutlookIntegratorNativeComponent", "isRALSATIXOutlookAddinInstalled", "[]"),
+                (() => new SeldaNix.Diagnostics.DiagnosticsPackage(),
+                    "LoggerManagerNativeComponent", "getLogLevel", "[]"),
+                (() => new SeldaNix.Protocol.React.ProtocolHandlerPackage(new SeldaNix.Protocol.Managers.ProtocolHandlerManager()),
+                    "SeldadorProtocolHandlerNativeComponent", "getLaunchUri", "[]"),
             };
 
         private static int Main()

@@ -351,9 +351,9 @@ namespace SeldaNix.MediaClient.Core
             {
                 // Content streams are described by the media stream key, main video by the
                 // participant key; any other category falls through to the exception.
-                case StreamCategory.Content:
+                case StreamCategory.MediaStream:
                     return new MediaFrameSourceInfo(streamKey, new MediaStreamInfo(streamKey.GetMediaStreamKey()));
-                case StreamCategory.MainVideo:
+                case StreamCategory.Participant:
                     return new MediaFrameSourceInfo(streamKey, new MediaStreamInfo(streamKey.GetParticipantKey()));
             }
 

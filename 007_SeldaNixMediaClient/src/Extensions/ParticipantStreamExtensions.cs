@@ -14,12 +14,12 @@ namespace SeldaNix.MediaClient.Extensions
 		{
 			if (mediaStream != null)
 			{
-				if (mediaStream.StreamCategory == StreamCategory.CONTENT)
+				if (mediaStream.StreamCategory == StreamCategory.MediaStream)
 				{
 					// CONTENT streams are described only by their index, e.g. index 2 gives "R2".
 					return String.Format("R{0}", mediaStream.MediaStreamKey.StreamIndex);
 				}
-				else if (mediaStream.StreamCategory == StreamCategory.AV)
+				else if (mediaStream.StreamCategory == StreamCategory.Participant)
 				{
 					if (mediaStream is IParticipantStream participantStream)
 					{

@@ -12,7 +12,7 @@ namespace SeldaNix.MediaClient.Facades
     /// </summary>
     internal sealed class FiberContext : IDisposable
     {
-        private readonly Interop.MediaClientInteropTypes.NativeFiberHandle nativeFiberHandle;
+        private readonly Interop.FiberInteropTypes.NativeFiberHandle nativeFiberHandle;
         private bool disposedValue;
  
 
@@ -27,7 +27,7 @@ namespace SeldaNix.MediaClient.Facades
                 throw new ArgumentNullException(nameof(settings), "Failed to create fiber context");
             }
 
-            nativeFiberHandle = Interop.MediaClientAPI.CreateHandle(settings.ToInteropType());
+            nativeFiberHandle = Interop.FiberNativeAPI.CreateHandle(settings.ToInteropType());
 
             if (nativeFiberHandle == null)
             {
@@ -116,7 +116,7 @@ namespace SeldaNix.MediaClient.Facades
         /// <summary>
         /// this is call to return the interop fiber handle
         /// </summary>
-        internal Interop.MediaClientInteropTypes.NativeFiberHandle Handle => nativeFiberHandle;
+        internal Interop.FiberInteropTypes.NativeFiberHandle Handle => nativeFiberHandle;
 
         internal bool IsValid
         {

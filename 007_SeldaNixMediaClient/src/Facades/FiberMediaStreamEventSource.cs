@@ -135,7 +135,7 @@ namespace SeldaNix.MediaClient.Facades
                 SetNativeCallbacks();
 
                 var convertedStreamType = FiberInteropHelpers.ConvertStreamType(StreamKey.StreamType);
-                if (!MediaClientAPI.RegisterStreamListeners(
+                if (!FiberNativeAPI.RegisterStreamListeners(
                     FiberContext.Handle,
                     convertedStreamType,
                     StreamKey.StreamIndex,
@@ -146,8 +146,8 @@ namespace SeldaNix.MediaClient.Facades
                     logger.Error($"Failed to register listeners for native media stream events.");
 
                     throw new MediaFacadeMethodException(
-                        nameof(MediaClientAPI.RegisterStreamListeners),
-                        $"Native fiberclient method {nameof(MediaClientAPI.RegisterStreamListeners)} has failed!");
+                        nameof(FiberNativeAPI.RegisterStreamListeners),
+                        $"Native fiberclient method {nameof(FiberNativeAPI.RegisterStreamListeners)} has failed!");
                 }
 
                 logger.Info("Native media stream event listeners have been successfully registered.");
@@ -268,7 +268,7 @@ namespace SeldaNix.MediaClient.Facades
                 if (FiberContext != null && FiberContext.IsValid)
                 {
                     var convertedStreamType = FiberInteropHelpers.ConvertStreamType(StreamKey.StreamType);
-                    MediaClientAPI.UnregisterStreamListeners(FiberContext.Handle, convertedStreamType, StreamKey.StreamIndex);
+                    FiberNativeAPI.UnregisterStreamListeners(FiberContext.Handle, convertedStreamType, StreamKey.StreamIndex);
 
                     logger.Trace("The native media stream event callbacks have been unregistered.");
                 }

@@ -31,8 +31,8 @@ namespace SeldaNix.MediaClient.Facades
         /// Native code is given these delegates, so they are kept in fields to stay reachable while
         /// registered. They start as no-ops so the fields are never null.
         /// </summary>
-        private StreamAttachedCallback streamAttachedCallback = (d, e) => { };
-        private StreamDetachedCallback streamDetachedCallback = (d, e) => { };
+        private MediaStreamAttachedCallback streamAttachedCallback = (d, e) => { };
+        private MediaStreamDetachedCallback streamDetachedCallback = (d, e) => { };
 
         #endregion fields
 
@@ -114,14 +114,14 @@ namespace SeldaNix.MediaClient.Facades
                 streamAttachedCallback = OnStreamAttachedCallback;
                 streamDetachedCallback = OnStreamDetachedCallback;
 
-                if (!MediaClientAPI.RegisterStreamManagerCallbacks(
+                if (!FiberNativeAPI.RegisterStreamManagerCallbacks(
                     FiberContext.Handle,
                     streamAttachedCallback,
                     streamDetachedCallback))
                 {
                     throw new MediaFacadeMethodException(
-                        nameof(MediaClientAPI.RegisterStreamManagerCallbacks),
-                        $"Native fiberclient method {nameof(MediaClientAPI.RegisterStreamManagerCallbacks)} has failed!");
+                        nameof(FiberNativeAPI.RegisterStreamManagerCallbacks),
+                        $"Native fiberclient method {nameof(FiberNativeAPI.RegisterStreamManagerCallbacks)} has failed!");
                 }
 
                 IsSubscribed = true;
@@ -159,7 +159,7 @@ namespace SeldaNix.MediaClient.Facades
             {
                 if (FiberContext != null && FiberContext.IsValid)
                 {
-                    MediaClientAPI.UnregisterStreamManagerCallbacks(FiberContext.Handle);
+                    FiberNativeAPI.UnregisterStreamManagerCallbacks(FiberContext.Handle);
                 }
 
                 logger.Trace("The media stream manager event callbacks have been unregistered.");

@@ -1,7 +1,7 @@
 using SeldaNix.MediaClient.DTOs;
 using Newtonsoft.Json;
 
-namespace SeldaNix.MediaClient.Facades
+namespace SeldaNix.MediaClient.DTOs
 {
     /// <summary>
     /// Media facade settings
@@ -93,7 +93,31 @@ namespace SeldaNix.MediaClient.Facades
             this.CreateType = original.CreateType;
             // Data gets the same null-to-empty normalization as Name.
             this.Data = original.Data != null ? string.Copy(original.Data) : string.Empty;
+            this.MediaFacadeType = original.MediaFacadeType;
+            this.MediaFacadeName = original.MediaFacadeName ?? string.Empty;
+            this.FallbackState = original.FallbackState;
+            this.WasOverriden = original.WasOverriden;
         }
+
+        /// <summary>
+        /// Gets/sets the kind of media facade: the default one or a custom one.
+        /// </summary>
+        public MediaFacadeType MediaFacadeType { get; set; }
+
+        /// <summary>
+        /// Gets/sets the name of the media facade, as the configuration names it.
+        /// </summary>
+        public string MediaFacadeName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets/sets whether the client may fall back to another media facade.
+        /// </summary>
+        public MediaFacadeFallbackOption FallbackState { get; set; }
+
+        /// <summary>
+        /// Gets/sets whether the settings were overridden by the user's configuration.
+        /// </summary>
+        public bool WasOverriden { get; set; }
 
         /// <summary>
         /// Deep copy this object
@@ -195,7 +219,25 @@ namespace SeldaNix.MediaClient.Facades
             // As with the other strings, a null Data becomes string.Empty and a non-null one
             // becomes a distinct instance.
             this.Data = original.Data != null ? string.Copy(original.Data) : string.Empty;
+            this.MediaFacadeType = original.MediaFacadeType;
+            this.MediaFacadeName = original.MediaFacadeName ?? string.Empty;
+            this.FallbackState = original.FallbackState;
         }
+
+        /// <summary>
+        /// Gets/sets the kind of media facade: the default one or a custom one.
+        /// </summary>
+        public MediaFacadeType MediaFacadeType { get; set; }
+
+        /// <summary>
+        /// Gets/sets the name of the media facade.
+        /// </summary>
+        public string MediaFacadeName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Gets/sets whether the client may fall back to another media facade.
+        /// </summary>
+        public MediaFacadeFallbackOption FallbackState { get; set; }
 
         /// <summary>
         /// Deep copy this object

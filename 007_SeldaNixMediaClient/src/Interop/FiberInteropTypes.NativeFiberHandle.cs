@@ -38,7 +38,7 @@ namespace SeldaNix.MediaClient.Interop
             {
                 // Runs once per valid handle during finalization or Dispose; returning true tells
                 // the runtime the release is complete.
-                FiberNativeMethods.RALSATIX_DestroyHandle(this.handle);
+                FiberNativeMethods.BJN_DestroyHandle(this.handle);
                 return true;
             }
         }

@@ -80,7 +80,7 @@ namespace SeldaNix.MediaClient.Interop
         /// </summary>
         internal static bool RegisterMessageCallback(
             FiberInteropTypes.NativeFiberHandle handle,
-            MessageCallback callback)
+            MediaEventCallback callback)
         {
             FiberNativeMethods.AssertNativeFiberHandle(handle);
 
@@ -221,8 +221,8 @@ namespace SeldaNix.MediaClient.Interop
         /// </summary>
         public static bool RegisterStreamManagerCallbacks(
             FiberInteropTypes.NativeFiberHandle handle, 
-            StreamAttachedCallback streamAttachedCallback, 
-            StreamDetachedCallback streamDetachedCallback)
+            MediaStreamAttachedCallback streamAttachedCallback, 
+            MediaStreamDetachedCallback streamDetachedCallback)
         {
             FiberNativeMethods.AssertNativeFiberHandle(handle);
 
@@ -336,7 +336,7 @@ namespace SeldaNix.MediaClient.Interop
         /// </summary>
         internal static bool RegisterDesktopChangeNotification(
             FiberInteropTypes.NativeFiberHandle handle,
-            DesktopChangeNotification callback)
+            DisplayDeviceEventCallback callback)
         {
             FiberNativeMethods.AssertNativeFiberHandle(handle);
 
@@ -443,7 +443,7 @@ namespace SeldaNix.MediaClient.Interop
         /// </summary>
         internal static bool RegisterDeviceChangeNotification(
             FiberInteropTypes.NativeFiberHandle handle,
-            DeviceChangeNotification callback)
+            MediaDeviceEventCallback callback)
         {
             FiberNativeMethods.AssertNativeFiberHandle(handle);
 

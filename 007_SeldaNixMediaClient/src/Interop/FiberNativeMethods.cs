@@ -5,6 +5,7 @@ namespace SeldaNix.MediaClient.Interop
     using SeldaNix.MediaClient.DTOs.Rdc;
     using SeldaNix.MediaClient.Exceptions;
     using SeldaNix.MediaClient.Utilities;
+    using LoggerFacadeLocator = SeldaNix.Logging.LoggerFacadeLocator;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.InteropServices;
@@ -91,7 +92,7 @@ namespace SeldaNix.MediaClient.Interop
         /// <returns>true if the method completes with no errors</returns>
         [DllImport(DllName, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static extern bool BJN_RegisterMessageCallback(FiberInteropTypes.NativeFiberHandle handle, MessageCallback callback);
+        internal static extern bool BJN_RegisterMessageCallback(FiberInteropTypes.NativeFiberHandle handle, MediaEventCallback callback);
 
         /// <summary>
         /// Unregisters the callback to receive async messages
@@ -227,8 +228,8 @@ namespace SeldaNix.MediaClient.Interop
         [return: MarshalAs(UnmanagedType.U1)]
         internal static extern bool BJN_RegisterStreamManagerCallbacks(
             FiberInteropTypes.NativeFiberHandle handle,
-            StreamAttachedCallback streamAttachedCallback,
-            StreamDetachedCallback streamDetachedCallback);
+            MediaStreamAttachedCallback streamAttachedCallback,
+            MediaStreamDetachedCallback streamDetachedCallback);
 
         /// <summary>
         /// Unregisters for stream attached and stream detached events 
@@ -328,7 +329,7 @@ namespace SeldaNix.MediaClient.Interop
         [return: MarshalAs(UnmanagedType.U1)]
         internal static extern bool BJN_RegisterDesktopChangeNotification(
             FiberInteropTypes.NativeFiberHandle handle,
-            DesktopChangeNotification desktopChangeNotifier);
+            DisplayDeviceEventCallback desktopChangeNotifier);
 
         /// <summary>
         /// Unregisters the desktop change notifier callback.
@@ -487,7 +488,7 @@ namespace SeldaNix.MediaClient.Interop
         [return: MarshalAs(UnmanagedType.U1)]
         internal static extern bool BJN_RegisterDeviceChangeNotification(
             FiberInteropTypes.NativeFiberHandle handle,
-            DeviceChangeNotification deviceChangeNotifier);
+            MediaDeviceEventCallback deviceChangeNotifier);
 
         /// <summary>
         /// Unregisters the device change notifier callback.

@@ -577,7 +577,7 @@ namespace SeldaNix.MediaClient.DTOs
         private static bool IsExcludedFromPairing(MediaDeviceConnectionType connectionType)
         {
             return connectionType == MediaDeviceConnectionType.Virtual ||
-                   connectionType == MediaDeviceConnectionType.Default ||
+                   connectionType == MediaDeviceConnectionType.None ||
                    connectionType == MediaDeviceConnectionType.Unknown;
         }
     }

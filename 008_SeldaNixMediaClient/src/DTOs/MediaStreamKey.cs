@@ -2,6 +2,7 @@ using System;
 
 using SeldaNix.MediaClient.DTOs.Converters;
 using SeldaNix.MediaClient.DTOs.Extensions;
+using SeldaNix.MediaClient.DTOs.Validators;
 
 using Newtonsoft.Json;
 

@@ -1,6 +1,4 @@
 using System;
-using SeldaNix.Common.Contracts;
-using SeldaNix.MediaClient.Constants;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 

@@ -1,5 +1,4 @@
 using System;
-using SeldaNix.Common.Contracts;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 

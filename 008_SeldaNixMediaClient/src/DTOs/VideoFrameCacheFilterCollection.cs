@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
-using SeldaNix.Common.Contracts;
 
 namespace SeldaNix.MediaClient.DTOs
 {

@@ -259,7 +259,7 @@ namespace SeldaNix.Protocol.React
             // dropped, not queued.
             switch (e.OAuthType)
             {
-                case OAuthType.Jwt:
+                case OAuthType.Sso:
                     SendEvent("ProtocolHandler_SsoLoginSuccess", e.Context);
                     break;
                 case OAuthType.Google:

@@ -16,7 +16,7 @@ namespace SeldaNix.Protocol.Utilities
         /// <summary>
         /// Adds protocol security to the protocol uri with a 20s time out.
         /// </summary>
-        public static string AddSecurityContext(string baseUri)
+        public static string AddSecurityContext(this string baseUri)
         {
             return AddSecurityContext(baseUri, DefaultTimeOutInSeconds);
         }
@@ -25,7 +25,7 @@ namespace SeldaNix.Protocol.Utilities
         /// Throws UriFormatException when baseUri is not blank but does not parse. A blank value
         /// gives an empty string.
         /// </summary>
-        public static string AddSecurityContext(string baseUri, int timeOutInSeconds)
+        public static string AddSecurityContext(this string baseUri, int timeOutInSeconds)
         {
             return string.IsNullOrWhiteSpace(baseUri) ? string.Empty : ProtocolNonceUtils.AddNonce(new Uri(baseUri), timeOutInSeconds).ToString();
         }

@@ -11,6 +11,9 @@ namespace SeldaNix.ProtocolHandler.Requests
     /// </summary>
     public abstract class ProtocolRequest
     {
+        protected const string ProtocolScheme = "seldador";
+        string contents;
+
         // ILogger implementation...
         private readonly ILogger logger = new LazyLogger<ProtocolRequest>();
 
@@ -18,16 +21,8 @@ namespace SeldaNix.ProtocolHandler.Requests
         /// Initialize a new instance of ProtocolRequest from the given uri string.
         /// </summary>
         /// <param name="uriString">Target uri string.</param>
-        protected ProtocolRequest(string uriString)
+        protected ProtocolRequest(string uriString) : this(new Uri(uriString))
         {
-            Uri uri;
-            if (!Uri.TryCreate(uriString, UriKind.Absolute, out uri))
-            {
-                throw new ArgumentException($"The desired uri string is not valid [{uriString}].", "uri");
-            }
-            Uri = uri;
-            InitializeProperties();
-            logger.Trace($"Forwarding new [{this.GetType().Name}] instance from the uri string constructor...");
         }
 
         /// <summary>
@@ -36,45 +31,42 @@ namespace SeldaNix.ProtocolHandler.Requests
         /// <param name="uri">Target uri.</param>
         protected ProtocolRequest(Uri uri)
         {
-            this.Uri = (uri ?? throw new ArgumentNullException("uri", "The desired uri is not valid"));
-            InitializeProperties();
+            // A null URI is rejected at once, so every member below can rely on Uri being set.
+            Uri = uri ?? throw new ArgumentNullException(nameof(uri), "The URI argument is required!");
             logger.Trace($"Forwarding new [{this.GetType().Name}] instance from the uri constructor...");
-        }
-
-        /// <summary>
-        /// Initialize all the properties that should be initialized only once.
-        /// </summary>
-        private void InitializeProperties()
-        {
-            Contents = GetContents();
-            SecurityContext = GetSecurityContext();
         }
 
         /// <summary>
         /// Exposes the target uri.
         /// </summary>
-        public Uri Uri { get; private set; }
+        public Uri Uri { get; }
 
         /// <summary>
         /// Exposes the target uri in an obfuscated format. 
+        /// The default keeps only scheme and host plus a nonce marker, so subclasses whose path or
+        /// query carries private data should override this.
         /// </summary>
-        public abstract string ObfuscatedUri { get; }
-
-        /// <summary>
-        /// Exposes the request contents...
-        /// </summary>
-        public string Contents { get; private set; }
-
-        /// <summary>
-        /// Exposes the security context...
-        /// </summary>
-        public string SecurityContext { get; private set; }
+        public virtual string ObfuscatedUri { get { return GetObfuscatedString(Uri); } }	// removes the uri contents for secure logging (should be overriden when creating a new protocol implementation)
 
         /// <summary>
         /// Indicates what type of security context is required for this ProtocolRequest.
         /// Implement this property accordingly.
         /// </summary>
-        public abstract ProtocolSecurity ProtocolSecurity { get; }
+        public abstract ProtocolSecurity ProtocolSecurity { get; } // defines the security mechanism... None, Optional (everything has an option to use a nonce), Required (all will require a nonce)
+
+        public abstract string ProtocolName { get; }	// seldador://{protocolname}
+
+        /// <summary>
+        /// Exposes the request contents...
+        /// Contents is computed once and cached; an empty string is cached as well, so GetContents
+        /// is never called again for this instance.
+        /// </summary>
+        public virtual string Contents { get { return contents ?? (contents = GetContents()); } } // can be a string or json
+
+        /// <summary>
+        /// Exposes the security context...
+        /// </summary>
+        public string SecurityContext { get { return GetSecurityContext(); } }
 
         /// <summary>
         /// Returns the request contents. Implement it to return a valid string with the request contents...
@@ -94,36 +86,88 @@ namespace SeldaNix.ProtocolHandler.Requests
         /// <summary>
         /// Holds the ProtocolValidationError, if any, found during the validation process.
         /// </summary>
-        public ProtocolValidationError ValidationError = ProtocolValidationError.None;
-    
+        public ProtocolValidationError ValidationError { get; protected set; }
+
         #region Validation
         /// <summary>
+        /// Validates the request contents only.
+        /// </summary>
+        protected abstract bool ValidateContents();
+
+        public static string GetObfuscatedString(Uri uri)
+        {
+            if (uri == null)
+            {
+                return string.Empty;
+            }
+
+            var hasNonce = ProtocolNonceUtils.HasNonce(uri);
+            var builder = uri.GetLeftPart(UriPartial.Authority);
+            if (hasNonce)
+            {
+                builder += "?<securitycontext>";
+            }
+
+            return builder;
+        }
+
+        /// <summary>
         /// Validates the received request.
-        /// Use this implementation as reference only.
+        /// Note: if we ever have to support responses to become "complex", we can strip off the querystring here to allowing creating Uri & Request-Path objects @ a SimpleProtocolRequest level
         /// </summary>
         /// <returns>True if the request is valid, else false.</returns>
         public virtual bool Validate()
         {
-            return ValidateContents();
-        }
+            ValidationError = ProtocolValidationError.None;
 
-        /// <summary>
-        /// Validates the request contents only.
-        /// </summary>
-        /// <returns></returns>
-        protected virtual bool ValidateContents()
+            try
+            {
+                var uri = Uri;
+
+                if (!uri.Scheme.Equals(ProtocolScheme, StringComparison.OrdinalIgnoreCase))
+                {
+                    ValidationError = ProtocolValidationError.InvalidScheme;
+                    return false;
+                }
+
+                if (!uri.Host.Equals(ProtocolName, StringComparison.OrdinalIgnoreCase))
+                {
+                    ValidationError = ProtocolValidationError.UnexpectedProtocol;
+                    return false;
+                }
+
+                // contents validation is protocol specific
+                // Note: original callbacks always called ValidateContents(), so I wouldn't validate the contents in between other validation tasks above or below (unless you handle it) 
+                ValidateContents();
+            }
+            catch
+            {
+                // Any exception, including one thrown while computing Contents, is reported as
+                // Exception instead of escaping to the caller.
+                ValidationError = ProtocolValidationError.Exception;
+            }
+
+            return ValidationError == ProtocolValidationError.None;
+        }
+        #endregion // Validation
+
+        #region Security Context
+
+        public bool HasSecurityContext()
         {
-            return true;
+            return ProtocolNonceUtils.HasNonce(Uri);
         }
 
         /// <summary>
         /// Validates the request security context only.
+        /// Nonce validation only, migrated from platforms
         /// </summary>
-        /// <returns></returns>
-        public virtual bool ValidateSecurityContext()
+        public bool ValidateSecurityContext()
         {
-            return (ProtocolSecurity == ProtocolSecurity.None || !ProtocolNonceUtils.HasNonce(this.Uri));
+            // Only the nonce is checked here; this is separate from Validate and the caller has to
+            // invoke both.
+            return ProtocolNonceUtils.ValidateNonce(Uri);
         }
-        #endregion // Validation
+        #endregion // Security Context
     }
 }

@@ -37,7 +37,7 @@ namespace SeldaNix.MediaClient.DTOs.Converters
             // Text that does not parse becomes MediaStreamKey.Invalid instead of throwing, so
             // callers must check for Invalid. The cast to string throws if the token is not a
             // string.
-            return MediaStreamKey.TryParse(input: (string)reader.Value, result: out var mediaStreamKey) ? mediaStreamKey : MediaStreamKey.Invalid;
+            return MediaStreamKey.TryParse(value: (string)reader.Value, result: out var mediaStreamKey) ? mediaStreamKey : MediaStreamKey.Invalid;
         }
 
         public override bool CanConvert(Type objectType)

@@ -1,4 +1,3 @@
-using MediaPlatformCommonSdkWrapper;
 
 namespace SeldaNix.MediaClient.DTOs.Extensions
 {

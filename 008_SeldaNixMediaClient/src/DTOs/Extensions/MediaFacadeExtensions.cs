@@ -1,4 +1,3 @@
-using MediaPlatformCommonSdkWrapper;
 using System;
 
 namespace SeldaNix.MediaClient.DTOs.Extensions

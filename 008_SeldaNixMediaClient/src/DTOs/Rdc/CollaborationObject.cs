@@ -1,4 +1,3 @@
-using SeldaNix.MediaClient.DTOs.Configuration;
 
 
 namespace SeldaNix.MediaClient.DTOs.Rdc

@@ -1,4 +1,3 @@
-using SeldaNix.MediaClient.DTOs.Configuration;
 using System;
 
 namespace SeldaNix.MediaClient.DTOs.Rdc

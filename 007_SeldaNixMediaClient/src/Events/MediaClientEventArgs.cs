@@ -1,0 +1,498 @@
+using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+using SeldaNix.MediaClient.DTOs;
+
+namespace SeldaNix.MediaClient.Events
+{
+    /// <summary>
+    /// Event arguments: AudioConferenceEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class AudioConferenceEventArgs : EventArgs
+    {
+        public AudioConferenceEventArgs()
+        {
+        }
+
+        public AudioConferenceEventArgs(AudioConferenceEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: CollaborationMouseButtonEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class CollaborationMouseButtonEventArgs : EventArgs
+    {
+        public CollaborationMouseButtonEventArgs()
+        {
+        }
+
+        public CollaborationMouseButtonEventArgs(CollaborationMouseButtonEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: CollaborationMouseEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class CollaborationMouseEventArgs : EventArgs
+    {
+        public CollaborationMouseEventArgs()
+        {
+        }
+
+        public CollaborationMouseEventArgs(CollaborationMouseEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: CollaborationMouseWheelEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class CollaborationMouseWheelEventArgs : EventArgs
+    {
+        public CollaborationMouseWheelEventArgs()
+        {
+        }
+
+        public CollaborationMouseWheelEventArgs(CollaborationMouseWheelEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: CollaborationTokenEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class CollaborationTokenEventArgs : EventArgs
+    {
+        public CollaborationTokenEventArgs()
+        {
+        }
+
+        public CollaborationTokenEventArgs(CollaborationTokenEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: CollaborationTokenRevokeCompletedEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class CollaborationTokenRevokeCompletedEventArgs : EventArgs
+    {
+        public CollaborationTokenRevokeCompletedEventArgs()
+        {
+        }
+
+        public CollaborationTokenRevokeCompletedEventArgs(CollaborationTokenRevokeCompletedEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: ContentShareTokenEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class ContentShareTokenEventArgs : EventArgs
+    {
+        public ContentShareTokenEventArgs()
+        {
+        }
+
+        public ContentShareTokenEventArgs(ContentShareTokenEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: DesktopChangeEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class DesktopChangeEventArgs : EventArgs
+    {
+        public DesktopChangeEventArgs()
+        {
+        }
+
+        public DesktopChangeEventArgs(DesktopChangeEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: DeviceChangeEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class DeviceChangeEventArgs : EventArgs
+    {
+        public DeviceChangeEventArgs()
+        {
+        }
+
+        public DeviceChangeEventArgs(DeviceChangeEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: HardwareAudioMuteEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class HardwareAudioMuteEventArgs : EventArgs
+    {
+        public bool IsMuted { get; }
+
+        public HardwareAudioMuteEventArgs()
+        {
+        }
+
+        public HardwareAudioMuteEventArgs(bool isMuted)
+        {
+            IsMuted = isMuted;
+        }
+
+        public HardwareAudioMuteEventArgs(HardwareAudioMuteEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+
+            IsMuted = original.IsMuted;
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: HardwareAudioOffHookEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class HardwareAudioOffHookEventArgs : EventArgs
+    {
+        public bool IsOffHook { get; }
+
+        public HardwareAudioOffHookEventArgs()
+        {
+        }
+
+        public HardwareAudioOffHookEventArgs(bool isOffHook)
+        {
+            IsOffHook = isOffHook;
+        }
+
+        public HardwareAudioOffHookEventArgs(HardwareAudioOffHookEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+
+            IsOffHook = original.IsOffHook;
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: HidDeviceManagerStateChangedEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class HidDeviceManagerStateChangedEventArgs : EventArgs
+    {
+        public bool IsActivated { get; }
+
+        public bool IsMuted { get; }
+
+        public HidDeviceManagerStateChangedEventArgs()
+        {
+        }
+
+        public HidDeviceManagerStateChangedEventArgs(bool isActivated, bool isMuted)
+        {
+            IsActivated = isActivated;
+            IsMuted = isMuted;
+        }
+
+        public HidDeviceManagerStateChangedEventArgs(HidDeviceManagerStateChangedEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+
+            IsActivated = original.IsActivated;
+            IsMuted = original.IsMuted;
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: MediaCaptureEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class MediaCaptureEventArgs : EventArgs
+    {
+        public MediaCaptureEventArgs()
+        {
+        }
+
+        public MediaCaptureEventArgs(MediaCaptureEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: MediaClientInitializedEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class MediaClientInitializedEventArgs : EventArgs
+    {
+        public MediaClientInitializedEventArgs()
+        {
+        }
+
+        public MediaClientInitializedEventArgs(MediaClientInitializedEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: MediaSessionConnectedEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class MediaSessionConnectedEventArgs : EventArgs
+    {
+        public MediaSessionConnectedEventArgs()
+        {
+        }
+
+        public MediaSessionConnectedEventArgs(MediaSessionConnectedEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: MediaSessionStatisticsEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class MediaSessionStatisticsEventArgs : EventArgs
+    {
+        public MediaSessionStatisticsEventArgs()
+        {
+        }
+
+        public MediaSessionStatisticsEventArgs(MediaSessionStatisticsEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: MediaStreamDetachEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class MediaStreamDetachEventArgs : EventArgs
+    {
+        public MediaStreamDetachEventArgs()
+        {
+        }
+
+        public MediaStreamDetachEventArgs(MediaStreamDetachEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: MediaStreamErrorEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class MediaStreamErrorEventArgs : EventArgs
+    {
+        public MediaStreamErrorEventArgs()
+        {
+        }
+
+        public MediaStreamErrorEventArgs(MediaStreamErrorEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: MediaStreamStateChangedEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class MediaStreamStateChangedEventArgs : EventArgs
+    {
+        public MediaStreamStateChangedEventArgs()
+        {
+        }
+
+        public MediaStreamStateChangedEventArgs(MediaStreamStateChangedEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: MediaStreamUpdateEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class MediaStreamUpdateEventArgs : EventArgs
+    {
+        public MediaStreamUpdateEventArgs()
+        {
+        }
+
+        public MediaStreamUpdateEventArgs(MediaStreamUpdateEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: PhotoCaptureToFileCompletedEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class PhotoCaptureToFileCompletedEventArgs : EventArgs
+    {
+        public PhotoCaptureToFileCompletedEventArgs()
+        {
+        }
+
+        public PhotoCaptureToFileCompletedEventArgs(PhotoCaptureToFileCompletedEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: VideoCompositeEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class VideoCompositeEventArgs : EventArgs
+    {
+        public VideoCompositeEventArgs()
+        {
+        }
+
+        public VideoCompositeEventArgs(VideoCompositeEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Event arguments: VideoShareSessionPlaybackEventArgs.
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class VideoShareSessionPlaybackEventArgs : EventArgs
+    {
+        public VideoShareSessionPlaybackEventArgs()
+        {
+        }
+
+        public VideoShareSessionPlaybackEventArgs(VideoShareSessionPlaybackEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+        }
+    }
+}

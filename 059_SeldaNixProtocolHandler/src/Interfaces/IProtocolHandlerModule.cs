@@ -1,0 +1,9 @@
+namespace SeldaNix.ProtocolHandler.Interfaces
+{
+    /// <summary>
+    /// Protocol handler react module.
+    /// </summary>
+    public interface IProtocolHandlerModule
+    {
+    }
+}
