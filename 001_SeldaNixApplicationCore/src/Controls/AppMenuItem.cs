@@ -56,7 +56,7 @@ namespace SeldaNix.ApplicationCore.Controls
         /// matches how top-level WPF menus drop down.
         /// </summary>
         public static readonly DependencyProperty MenuPlacementProperty =
-            DependencyProperty.RegisterAttached(nameof(MenuPlacement), typeof(PlacementMode), typeof(AppMenuItem),
+            DependencyProperty.RegisterAttached("MenuPlacement", typeof(PlacementMode), typeof(AppMenuItem),
                 new FrameworkPropertyMetadata(PlacementMode.Bottom, FrameworkPropertyMetadataOptions.Inherits,
                     OnMenuPlacementChanged));
 

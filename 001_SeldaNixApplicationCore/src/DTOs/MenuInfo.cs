@@ -48,8 +48,8 @@ namespace SeldaNix.ApplicationCore.DTOs
                 throw new ArgumentException("Invalid key specified");
             }
 
-            // MenuType.Unknown is refused so serialized menus never carry an unresolved type.
-            if (menuType == MenuType.Unknown)
+            // MenuType.Null is refused so serialized menus never carry an unresolved type.
+            if (menuType == MenuType.Null)
             {
                 throw new ArgumentException("Invalid menu type specified");
             }

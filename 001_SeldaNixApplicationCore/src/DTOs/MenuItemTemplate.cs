@@ -55,7 +55,8 @@ namespace SeldaNix.ApplicationCore.DTOs
         /// </summary>
         public bool ShouldSerializeDetails()
         {
-            return Type != MenuItemElementType.MenuHeader &&
+            return Type != MenuItemElementType.TopLevelHeader &&
+                Type != MenuItemElementType.SubmenuHeader &&
                 Type != MenuItemElementType.Separator;
         }
 

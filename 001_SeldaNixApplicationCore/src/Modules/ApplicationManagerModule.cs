@@ -11,6 +11,7 @@ using SeldaNix.ApplicationCore.Managers;
 using SeldaNix.ApplicationCore.Native;
 using SeldaNix.Logging;
 using SeldaNix.Logging.Extensions;
+using SeldaNix.Logging.Interfaces;
 using SeldaNix.ReactExtensions.Abstract;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

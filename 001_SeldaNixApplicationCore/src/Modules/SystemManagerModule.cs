@@ -661,7 +661,7 @@ namespace SeldaNix.ApplicationCore.Modules
         private void OnSystemEventsDisplaySettingsChanged(object sender, EventArgs e)
         {
             this.logger.Info("The system's display settings have changed...");
-            new SystemManagerEvent(SystemManagerEventType.onSessionEnded)
+            new SystemManagerEvent(SystemManagerEventType.onDisplaySettingsChanged)
                 .Dispatch(this.Context, null);
         }
 

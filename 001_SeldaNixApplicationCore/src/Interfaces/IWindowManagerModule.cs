@@ -1,0 +1,9 @@
+namespace SeldaNix.ApplicationCore.Interfaces
+{
+    /// <summary>
+    /// The React module over a window manager.
+    /// </summary>
+    public interface IWindowManagerModule
+    {
+    }
+}
