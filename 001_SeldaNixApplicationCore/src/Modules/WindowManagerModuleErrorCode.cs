@@ -59,6 +59,21 @@ namespace SeldaNix.ApplicationCore.Modules
         /// <summary>
         /// Getting menu information failed.
         /// </summary>
-        GetMenuInfoError = 256
+        GetMenuInfoError = 256,
+
+        /// <summary>
+        /// The window or one of its managers is not available.
+        /// </summary>
+        InvalidWindow = 51,
+
+        /// <summary>
+        /// An argument is missing or not valid.
+        /// </summary>
+        InvalidArgument = 101,
+
+        /// <summary>
+        /// The operation failed unexpectedly.
+        /// </summary>
+        Critical = 500
     }
 }

@@ -1,7 +1,6 @@
 using SeldaNix.AppUI.DTOs.WebViewUI;
 using System;
 using Newtonsoft.Json.Linq;
-using SeldaNix.Common.App.Types;
 using ReactNative.Bridge;
 using SeldaNix.AppUI.Managers.WebViewUI;
 using SeldaNix.Logging;
