@@ -36,6 +36,11 @@ namespace SeldaNix.MediaClient.Hardware.Hid
 
         public HidDeviceDataFormat HidDeviceDataFormat { get; set; }
 
+        /// <summary>
+        /// The device list that is searched for headsets; null means HidSharp's list of this machine's devices.
+        /// </summary>
+        internal static DeviceList Devices { get; set; }
+
         #endregion
 
         #region Events
@@ -67,7 +72,7 @@ namespace SeldaNix.MediaClient.Hardware.Hid
                 return null;
             }
 
-            var device = DeviceList.Local.GetHidDevices(vendorId, productId).FirstOrDefault();
+            var device = (Devices ?? DeviceList.Local).GetHidDevices(vendorId, productId).FirstOrDefault();
             if (device == null)
             {
                 return null;

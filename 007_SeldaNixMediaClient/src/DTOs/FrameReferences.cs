@@ -58,6 +58,11 @@ namespace SeldaNix.MediaClient.DTOs
             Height = height;
         }
 
+        public SolidColorFrameReference(int width, int height, HexColor color)
+            : this(color.A, color.R, color.G, color.B, width, height)
+        {
+        }
+
         public override string ToString() => $"SolidColor[#{A:X2}{R:X2}{G:X2}{B:X2}, {Width}x{Height}]";
     }
 

@@ -353,7 +353,29 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            HasError = original.HasError;
+            Statistics = original.Statistics;
+            SequenceNumber = original.SequenceNumber;
         }
+
+        public MediaSessionStatisticsEventArgs(bool hasError, uint sequenceNumber)
+        {
+            HasError = hasError;
+            SequenceNumber = sequenceNumber;
+        }
+
+        public MediaSessionStatisticsEventArgs(MediaSessionStatistics statistics, uint sequenceNumber)
+        {
+            Statistics = statistics;
+            SequenceNumber = sequenceNumber;
+        }
+
+        public bool HasError { get; set; }
+
+        public MediaSessionStatistics Statistics { get; set; }
+
+        public uint SequenceNumber { get; set; }
     }
 
     /// <summary>
@@ -494,5 +516,29 @@ namespace SeldaNix.MediaClient.Events
                 return;
             }
         }
+    }
+
+    /// <summary>
+    /// Event arguments: AnalyticsDataEventArgs (the engine's analytics data, passed on as raw text).
+    /// </summary>
+    [Serializable]
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public sealed class AnalyticsDataEventArgs : EventArgs
+    {
+        public AnalyticsDataEventArgs()
+        {
+        }
+
+        public AnalyticsDataEventArgs(AnalyticsDataEventArgs original)
+        {
+            if (original == null)
+            {
+                return;
+            }
+
+            Data = original.Data;
+        }
+
+        public string Data { get; set; }
     }
 }

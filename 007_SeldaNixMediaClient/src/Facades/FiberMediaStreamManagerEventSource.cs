@@ -13,7 +13,7 @@ namespace SeldaNix.MediaClient.Facades
     /// StreamDetachCallback as MediaStreamInfo values. Notifications that arrive after disposal, or
     /// while no handler is set, are dropped.
     /// </summary>
-    internal class FiberMediaStreamManagerEventSource : FiberContextHost, IMediaStreamManagerEventSource
+    internal class FiberMediaStreamManagerEventSource : FiberContextHost, Interfaces.IMediaStreamManagerEventSource
     {
         #region constructors/destructor
 
@@ -194,6 +194,12 @@ namespace SeldaNix.MediaClient.Facades
         public Action<MediaStreamInfo> StreamAttachCallback { get; set; }
         public Action<MediaStreamInfo> StreamDetachCallback { get; set; }
 
+        public bool IsStarted => IsSubscribed;
+
+        public void Start() => Subscribe();
+
+        public void Stop() => Unsubscribe();
+
         #endregion IMediaStreamManagerEventSource
 
         #region private methods
@@ -246,7 +252,7 @@ namespace SeldaNix.MediaClient.Facades
         private static MediaStreamInfo CreateMediaStreamInfo(int streamType, int streamIndex)
         {
             var convertedStreamtype = FiberInteropHelpers.ConvertStreamType(streamType);
-            if (convertedStreamtype == MediaStreamType.Unknown || streamIndex < 0)
+            if (convertedStreamtype == MediaStreamType.None || streamIndex < 0)
             {
                 return null;
             }

@@ -1,0 +1,17 @@
+namespace SeldaNix.MediaClient.Extensions
+{
+    /// <summary>
+    /// String helpers for values that go on the wire, where a null string is not allowed
+    /// (added for SeldaNix.MediaClient.Protocol, issue 9).
+    /// </summary>
+    public static class StringExtensions
+    {
+        /// <summary>
+        /// Returns the string, or an empty string in place of null.
+        /// </summary>
+        public static string Safe(this string value)
+        {
+            return value ?? string.Empty;
+        }
+    }
+}
