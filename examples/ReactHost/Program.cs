@@ -31,6 +31,10 @@ namespace SeldaNix.Examples.ReactHost
                     "LoggerManagerNativeComponent", "getLogLevel", "[]"),
                 (() => new SeldaNix.Protocol.React.ProtocolHandlerPackage(new SeldaNix.Protocol.Managers.ProtocolHandlerManager()),
                     "SeldadorProtocolHandlerNativeComponent", "getLaunchUri", "[]"),
+                (() => new SeldaNix.Spaces.React.SeldaNixSpacesReactPackage(),
+                    "SeldaNixSpacesNativeComponent", "MeetsSpacesMinimumRequirements", "[]"),
+                (() => new SeldaNix.Updater.React.NativeUpdatePackage(new SeldaNix.Updater.DTOs.UpdateConfiguration { VideoEffectsConfiguration = new SeldaNix.VideoEffects.DTOs.VideoEffectsConfiguration { BaseDataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SeldaNix") } }),
+                    "UpdaterManager", "isInstalledAsUser", "[]"),
             };
 
         private static int Main()

@@ -1,0 +1,11 @@
+using System;
+
+namespace SeldaNix.VideoShare.Player.Events
+{
+    /// <summary>
+    /// Playback has stopped.
+    /// </summary>
+    internal class StoppedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace SeldaNix.VideoShare.Player.Events
+{
+    /// <summary>
+    /// The player's volume has changed.
+    /// </summary>
+    internal class VolumeEventArgs : EventArgs
+    {
+    }
+}
