@@ -110,7 +110,7 @@ namespace SeldaNix.Updater.React
             
             try
             {
-                logger.Info($"Check for update requested - AppVersion[{updateSettings.AppVersion}], PersonifyLibraryVersion[{updateSettings.PersonifyLibraryVersion}, DalradexLibraryVersion[{updateSettings.DalradexLibraryVersion}");
+                logger.Info($"Check for update requested - AppVersion[{updateSettings.AppVersion}], PersonifyLibraryVersion[{updateSettings.PersonifyLibraryVersion}, VerizonLibraryVersion[{updateSettings.VerizonLibraryVersion}");
                 UpdateResult result;
                 if (updateManager.IsInstalledAsUser())
                 {

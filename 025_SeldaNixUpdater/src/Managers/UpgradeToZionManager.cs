@@ -6,6 +6,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Threading.Tasks;
+using SeldaNix.Logging;
 using SeldaNix.Logging.Interfaces;
 
 namespace SeldaNix.Updater.Managers

@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using SeldaNix.Logging.Interfaces;
+using Shell = Squirrel.Shell;
 
 namespace SeldaNix.Updater.Utilities
 {
@@ -91,7 +92,7 @@ namespace SeldaNix.Updater.Utilities
 
     [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes",
         Justification = "Errors should be ignored.")]
-    public static void UpdateArp(string version, bool changeAppIcon)
+    public static void UpdateArp(string version, bool applyShortcuts = true)
     {
       try
       {
@@ -99,11 +100,11 @@ namespace SeldaNix.Updater.Utilities
 
         if (!IsInstalledPerMachine())
         {
-          AttemptToUpdateArp(version, changeAppIcon, "BundleUpgradeCode", Settings.AppUpgradeCode);
+          AttemptToUpdateArp(version, applyShortcuts, "BundleUpgradeCode", Settings.AppUpgradeCode);
         }
         else
         {
-          AttemptToUpdateArp(version, changeAppIcon, "DisplayName", "SeldaNix (All User)");
+          AttemptToUpdateArp(version, applyShortcuts, "DisplayName", "SeldaNix (All User)");
         }
       }
       catch (Exception e)

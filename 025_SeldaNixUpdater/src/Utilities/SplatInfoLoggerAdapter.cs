@@ -19,5 +19,20 @@ namespace SeldaNix.Updater.Utilities
         {
             logger.Info(message);
         }
+
+        public void Write(System.Exception exception, [Localizable(false)] string message, LogLevel logLevel)
+        {
+            logger.Info($"{message} {exception}");
+        }
+
+        public void Write([Localizable(false)] string message, System.Type type, LogLevel logLevel)
+        {
+            logger.Info(message);
+        }
+
+        public void Write(System.Exception exception, [Localizable(false)] string message, System.Type type, LogLevel logLevel)
+        {
+            logger.Info($"{message} {exception}");
+        }
     }
 }
