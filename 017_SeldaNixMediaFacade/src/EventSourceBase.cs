@@ -5,6 +5,7 @@ using SeldaNix.MediaClient.Core;
 using SeldaNix.MediaClient.Exceptions;
 using SeldaNix.MediaClient.Utilities;
 using SeldaNix.MediaFacade.Interfaces;
+using LoggerFacadeLocator = SeldaNix.Logging.LoggerFacadeLocator;
 
 namespace SeldaNix.MediaFacade
 {

@@ -8,6 +8,8 @@ using SeldaNix.MediaFacade.Interfaces;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.MediaClient.DTOs;
+using IMediaEventSource = SeldaNix.MediaFacade.Interfaces.IMediaEventSource;
+using IMediaEventEmitter = SeldaNix.MediaFacade.Interfaces.IMediaEventEmitter;
 
 #endregion Imports
 

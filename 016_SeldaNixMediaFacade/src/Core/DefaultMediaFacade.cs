@@ -18,10 +18,15 @@ using SeldaNix.MediaClient.DTOs.Rdc;
 using SeldaNix.MediaClient.Exceptions;
 using SeldaNix.MediaClient.Interfaces;
 
-using SeldaNix.MediaFacade.Common.Interfaces;
 using SeldaNix.MediaFacade.Interfaces;
 using SeldaNix.MediaFacade.Interop;
 using SeldaNix.MediaFacade.Properties;
+using IMediaFacade = SeldaNix.MediaFacade.Interfaces.IMediaFacade;
+using IMediaEventSource = SeldaNix.MediaFacade.Interfaces.IMediaEventSource;
+using IDeviceEventSource = SeldaNix.MediaFacade.Interfaces.IDeviceEventSource;
+using IMediaStreamManagerEventSource = SeldaNix.MediaFacade.Interfaces.IMediaStreamManagerEventSource;
+using IDiagnosticsEventSource = SeldaNix.MediaFacade.Interfaces.IDiagnosticsEventSource;
+using IMediaStreamEventSource = SeldaNix.MediaFacade.Interfaces.IMediaStreamEventSource;
 
 #pragma warning disable CS0067 // The event ... is never used - suppression of false warnings
 

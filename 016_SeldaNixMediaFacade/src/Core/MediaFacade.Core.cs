@@ -1,14 +1,9 @@
 using 
  System.Collections.Generic;
-using SeldaNix.MediaFacade.Common;
 using SeldaNix.MediaFacade.Interop;
 using SeldaNix.Logging.Core;
 using SeldaNix.Logging.Interfaces;
 using Newtonsoft.Json;
-using SeldaNix.MediaFacade.Common.Converter;
-using SeldaNix.MediaClient.DataContracts;
-using SeldaNix.MediaClient.Common;
-using SeldaNix.MediaFacade.Common.Logging;
 
 namespace SeldaNix.MediaFacade.Core
 {

@@ -1,5 +1,4 @@
 using SeldaNix.MediaClient;
-using SeldaNix.MediaFacade.Interop.DataMarshaller;
 using System;
 using System.Runtime.InteropServices;
 

@@ -3,7 +3,6 @@ using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 
-using SeldaNix.MediaFacade.Common;
 
 namespace SeldaNix.MediaFacade.Interop
 {

@@ -1,4 +1,4 @@
-using SeldaNix.MediaClient.Interfaces;
+using SeldaNix.MediaClient.DTOs.Rdc;
 
 namespace SeldaNix.MediaFacade.Interop
 {

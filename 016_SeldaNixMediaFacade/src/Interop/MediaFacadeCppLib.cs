@@ -1,10 +1,4 @@
 using System;
-using SeldaNix.MediaClient.DataContracts;
-using SeldaNix.MediaClient.DataContracts.Extensions;
-using SeldaNix.MediaFacade.Common;
-using SeldaNix.MediaFacade.Common.Constants;
-using SeldaNix.MediaFacade.Common.Logging;
-using SeldaNix.MediaFacade.Common.Extensions;
 using SeldaNix.MediaFacade.Core;
 using SeldaNix.MediaClient.Hardware;
 

@@ -527,7 +527,7 @@ namespace SeldaNix.MediaFacade.Interfaces
         /// </summary>
         /// <param name="handle">RDC session handle.</param>
         /// <param name="convertionParams">Coordinates conversion parameters.</param>
-        void RdcEnableMouseCoordinatesConvertion(nint handle, MediaClient.Interfaces.CoordinateConvertionParameters convertionParams);
+        void RdcEnableMouseCoordinatesConvertion(nint handle, MediaClient.DTOs.Rdc.CoordinateConvertionParameters convertionParams);
 
         /// <summary>
         /// Subscribes to video share session.
