@@ -368,7 +368,7 @@ namespace SeldaNix.MediaClient.Protocol.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public override int GetHashCode() {
       int hash = 1;
-      if (AudioCaptureMode != global::SeldaNix.MediaClient.Protocol.Protobuf.AudioCaptureMode.None) hash ^= AudioCaptureMode.GetHashCode();
+      if (AudioCaptureMode != global::SeldaNix.MediaClient.Protocol.Protobuf.AudioCaptureMode.Default) hash ^= AudioCaptureMode.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -382,7 +382,7 @@ namespace SeldaNix.MediaClient.Protocol.Protobuf {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public void WriteTo(pb::CodedOutputStream output) {
-      if (AudioCaptureMode != global::SeldaNix.MediaClient.Protocol.Protobuf.AudioCaptureMode.None) {
+      if (AudioCaptureMode != global::SeldaNix.MediaClient.Protocol.Protobuf.AudioCaptureMode.Default) {
         output.WriteRawTag(8);
         // The enum is written as its integer value in varint form. With tag 8, a value below 128
         // gives a 2-byte message.
@@ -396,7 +396,7 @@ namespace SeldaNix.MediaClient.Protocol.Protobuf {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     public int CalculateSize() {
       int size = 0;
-      if (AudioCaptureMode != global::SeldaNix.MediaClient.Protocol.Protobuf.AudioCaptureMode.None) {
+      if (AudioCaptureMode != global::SeldaNix.MediaClient.Protocol.Protobuf.AudioCaptureMode.Default) {
         // ComputeEnumSize counts the varint bytes. A negative value takes 10 bytes because it is
         // sign-extended to 64 bits.
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) AudioCaptureMode);
@@ -413,7 +413,7 @@ namespace SeldaNix.MediaClient.Protocol.Protobuf {
         return;
       }
       // Merging a request whose mode is None leaves the current mode unchanged.
-      if (other.AudioCaptureMode != global::SeldaNix.MediaClient.Protocol.Protobuf.AudioCaptureMode.None) {
+      if (other.AudioCaptureMode != global::SeldaNix.MediaClient.Protocol.Protobuf.AudioCaptureMode.Default) {
         AudioCaptureMode = other.AudioCaptureMode;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);

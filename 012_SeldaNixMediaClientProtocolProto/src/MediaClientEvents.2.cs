@@ -195,7 +195,7 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
 
   /// <summary>Field number for the "deviceType" field.</summary>
   public const int DeviceTypeFieldNumber = 1;
-  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType deviceType_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE;
+  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType deviceType_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType DeviceType {
     get { return deviceType_; }
@@ -230,7 +230,7 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
 
   /// <summary>Field number for the "deviceAttachResult" field.</summary>
   public const int DeviceAttachResultFieldNumber = 4;
-  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType deviceAttachResult_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.ATTACH_FAILED;
+  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType deviceAttachResult_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.NotSet;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType DeviceAttachResult {
     get { return deviceAttachResult_; }
@@ -241,7 +241,7 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
 
   /// <summary>Field number for the "deviceAttachError" field.</summary>
   public const int DeviceAttachErrorFieldNumber = 5;
-  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType deviceAttachError_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE;
+  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType deviceAttachError_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType DeviceAttachError {
     get { return deviceAttachError_; }
@@ -274,11 +274,11 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public override int GetHashCode() {
     int hash = 1;
-    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE) hash ^= DeviceType.GetHashCode();
+    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None) hash ^= DeviceType.GetHashCode();
     if (DeviceId.Length != 0) hash ^= DeviceId.GetHashCode();
     if (DeviceName.Length != 0) hash ^= DeviceName.GetHashCode();
-    if (DeviceAttachResult != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.ATTACH_FAILED) hash ^= DeviceAttachResult.GetHashCode();
-    if (DeviceAttachError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE) hash ^= DeviceAttachError.GetHashCode();
+    if (DeviceAttachResult != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.NotSet) hash ^= DeviceAttachResult.GetHashCode();
+    if (DeviceAttachError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None) hash ^= DeviceAttachError.GetHashCode();
     if (_unknownFields != null) {
       hash ^= _unknownFields.GetHashCode();
     }
@@ -292,7 +292,7 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public void WriteTo(pb::CodedOutputStream output) {
-    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE) {
+    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None) {
       // Each tag byte is the field number shifted left three bits, ORed with the wire type. So 8
       // is field 1 varint, 18 is field 2 length-delimited (2<<3|2), 26 is field 3
       // length-delimited, 32 is field 4 varint and 40 is field 5 varint.
@@ -311,11 +311,11 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
     // failed attach puts no bytes on the wire at all. A reader sees ATTACH_FAILED only because an
     // absent field keeps that initial value. Changing the initializer on the field changes what an
     // empty message means.
-    if (DeviceAttachResult != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.ATTACH_FAILED) {
+    if (DeviceAttachResult != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.NotSet) {
       output.WriteRawTag(32);
       output.WriteEnum((int) DeviceAttachResult);
     }
-    if (DeviceAttachError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE) {
+    if (DeviceAttachError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None) {
       output.WriteRawTag(40);
       output.WriteEnum((int) DeviceAttachError);
     }
@@ -332,7 +332,7 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
     // nested, its length prefix is taken from this result, so any mismatch corrupts the framing of
     // the enclosing message.
     int size = 0;
-    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE) {
+    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None) {
       // The leading 1 is the tag byte; every field number here is at most 15, so each tag fits in
       // one varint byte. An enum value of 3 costs 2 bytes, while a negative value is sign-extended
       // to a 64-bit varint and costs 11.
@@ -346,10 +346,10 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
     if (DeviceName.Length != 0) {
       size += 1 + pb::CodedOutputStream.ComputeStringSize(DeviceName);
     }
-    if (DeviceAttachResult != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.ATTACH_FAILED) {
+    if (DeviceAttachResult != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.NotSet) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) DeviceAttachResult);
     }
-    if (DeviceAttachError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE) {
+    if (DeviceAttachError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) DeviceAttachError);
     }
     if (_unknownFields != null) {
@@ -366,7 +366,7 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
     // Only fields that differ from their initial value are copied: NONE, ATTACH_FAILED and empty
     // strings count as unset. A merge can therefore set fields but never reset one to its initial
     // value.
-    if (other.DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE) {
+    if (other.DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None) {
       DeviceType = other.DeviceType;
     }
     if (other.DeviceId.Length != 0) {
@@ -375,10 +375,10 @@ public sealed class MediaDeviceAttachedEventArgs : pb::IMessage<MediaDeviceAttac
     if (other.DeviceName.Length != 0) {
       DeviceName = other.DeviceName;
     }
-    if (other.DeviceAttachResult != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.ATTACH_FAILED) {
+    if (other.DeviceAttachResult != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceAttachResultType.NotSet) {
       DeviceAttachResult = other.DeviceAttachResult;
     }
-    if (other.DeviceAttachError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE) {
+    if (other.DeviceAttachError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None) {
       DeviceAttachError = other.DeviceAttachError;
     }
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -456,7 +456,7 @@ public sealed class MediaDeviceErrorEventArgs : pb::IMessage<MediaDeviceErrorEve
 
   /// <summary>Field number for the "deviceType" field.</summary>
   public const int DeviceTypeFieldNumber = 1;
-  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType deviceType_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE;
+  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType deviceType_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType DeviceType {
     get { return deviceType_; }
@@ -489,7 +489,7 @@ public sealed class MediaDeviceErrorEventArgs : pb::IMessage<MediaDeviceErrorEve
 
   /// <summary>Field number for the "deviceError" field.</summary>
   public const int DeviceErrorFieldNumber = 4;
-  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType deviceError_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE;
+  private global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType deviceError_ = global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType DeviceError {
     get { return deviceError_; }
@@ -521,10 +521,10 @@ public sealed class MediaDeviceErrorEventArgs : pb::IMessage<MediaDeviceErrorEve
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public override int GetHashCode() {
     int hash = 1;
-    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE) hash ^= DeviceType.GetHashCode();
+    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None) hash ^= DeviceType.GetHashCode();
     if (DeviceId.Length != 0) hash ^= DeviceId.GetHashCode();
     if (DeviceName.Length != 0) hash ^= DeviceName.GetHashCode();
-    if (DeviceError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE) hash ^= DeviceError.GetHashCode();
+    if (DeviceError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None) hash ^= DeviceError.GetHashCode();
     if (_unknownFields != null) {
       hash ^= _unknownFields.GetHashCode();
     }
@@ -538,7 +538,7 @@ public sealed class MediaDeviceErrorEventArgs : pb::IMessage<MediaDeviceErrorEve
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public void WriteTo(pb::CodedOutputStream output) {
-    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE) {
+    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None) {
       output.WriteRawTag(8);
       output.WriteEnum((int) DeviceType);
     }
@@ -550,7 +550,7 @@ public sealed class MediaDeviceErrorEventArgs : pb::IMessage<MediaDeviceErrorEve
       output.WriteRawTag(26);
       output.WriteString(DeviceName);
     }
-    if (DeviceError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE) {
+    if (DeviceError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None) {
       output.WriteRawTag(32);
       output.WriteEnum((int) DeviceError);
     }
@@ -562,7 +562,7 @@ public sealed class MediaDeviceErrorEventArgs : pb::IMessage<MediaDeviceErrorEve
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public int CalculateSize() {
     int size = 0;
-    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE) {
+    if (DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) DeviceType);
     }
     if (DeviceId.Length != 0) {
@@ -571,7 +571,7 @@ public sealed class MediaDeviceErrorEventArgs : pb::IMessage<MediaDeviceErrorEve
     if (DeviceName.Length != 0) {
       size += 1 + pb::CodedOutputStream.ComputeStringSize(DeviceName);
     }
-    if (DeviceError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE) {
+    if (DeviceError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) DeviceError);
     }
     if (_unknownFields != null) {
@@ -585,7 +585,7 @@ public sealed class MediaDeviceErrorEventArgs : pb::IMessage<MediaDeviceErrorEve
     if (other == null) {
       return;
     }
-    if (other.DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.NONE) {
+    if (other.DeviceType != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceType.None) {
       DeviceType = other.DeviceType;
     }
     if (other.DeviceId.Length != 0) {
@@ -594,7 +594,7 @@ public sealed class MediaDeviceErrorEventArgs : pb::IMessage<MediaDeviceErrorEve
     if (other.DeviceName.Length != 0) {
       DeviceName = other.DeviceName;
     }
-    if (other.DeviceError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.NONE) {
+    if (other.DeviceError != global::SeldaNix.MediaClient.Protocol.Protobuf.MediaDeviceErrorType.None) {
       DeviceError = other.DeviceError;
     }
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);

@@ -385,9 +385,9 @@ namespace SeldaNix.MediaClient.Protocol.Protobuf {
 
     /// <summary>Field number for the "result" field.</summary>
     public const int ResultFieldNumber = 1;
-    private global::Result result_;
+    private global::SeldaNix.MediaClient.Protocol.Protobuf.Result result_;
     [global::System.Diagnostics.DebuggerNonUserCode]
-    public global::Result Result {
+    public global::SeldaNix.MediaClient.Protocol.Protobuf.Result Result {
       get { return result_; }
       set {
         result_ = value;
@@ -482,7 +482,7 @@ namespace SeldaNix.MediaClient.Protocol.Protobuf {
       // leaves the local value untouched.
       if (other.result_ != null) {
         if (result_ == null) {
-          result_ = new global::Result();
+          result_ = new global::SeldaNix.MediaClient.Protocol.Protobuf.Result();
         }
         Result.MergeFrom(other.Result);
       }
@@ -507,7 +507,7 @@ namespace SeldaNix.MediaClient.Protocol.Protobuf {
             // A repeated field 1 in the stream merges into the Result already read. The last
             // occurrence does not simply replace the earlier one.
             if (result_ == null) {
-              result_ = new global::Result();
+              result_ = new global::SeldaNix.MediaClient.Protocol.Protobuf.Result();
             }
             input.ReadMessage(result_);
             break;

@@ -478,7 +478,7 @@ public sealed partial class ContentShareParticipantInfo : pb::IMessage<ContentSh
 
   /// <summary>The type of participant.</summary>
   public const int ParticipantTypeFieldNumber = 1;
-  private global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType participantType_ = global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.Invalid;
+  private global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType participantType_ = global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.None;
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType ParticipantType {
     get { return participantType_; }
@@ -523,7 +523,7 @@ public sealed partial class ContentShareParticipantInfo : pb::IMessage<ContentSh
     int hash = 1;
     // Invalid is this enum's default and is treated as unset. A participant of type Invalid is not
     // written, not hashed and never merged over another type.
-    if (ParticipantType != global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.Invalid) hash ^= ParticipantType.GetHashCode();
+    if (ParticipantType != global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.None) hash ^= ParticipantType.GetHashCode();
     if (ParticipantId.Length != 0) hash ^= ParticipantId.GetHashCode();
     if (_unknownFields != null) {
       hash ^= _unknownFields.GetHashCode();
@@ -538,7 +538,7 @@ public sealed partial class ContentShareParticipantInfo : pb::IMessage<ContentSh
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public void WriteTo(pb::CodedOutputStream output) {
-    if (ParticipantType != global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.Invalid) {
+    if (ParticipantType != global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.None) {
       output.WriteRawTag(8);
       output.WriteEnum((int) ParticipantType);
     }
@@ -555,7 +555,7 @@ public sealed partial class ContentShareParticipantInfo : pb::IMessage<ContentSh
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
   public int CalculateSize() {
     int size = 0;
-    if (ParticipantType != global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.Invalid) {
+    if (ParticipantType != global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.None) {
       size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ParticipantType);
     }
     if (ParticipantId.Length != 0) {
@@ -572,7 +572,7 @@ public sealed partial class ContentShareParticipantInfo : pb::IMessage<ContentSh
     if (other == null) {
       return;
     }
-    if (other.ParticipantType != global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.Invalid) {
+    if (other.ParticipantType != global::SeldaNix.MediaClient.Protocol.Protobuf.ContentShareParticipantType.None) {
       ParticipantType = other.ParticipantType;
     }
     // Merging cannot clear ParticipantId, because an empty id on the source side is skipped.

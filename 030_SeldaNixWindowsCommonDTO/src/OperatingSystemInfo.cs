@@ -20,5 +20,10 @@ namespace SeldaNix.Windows.Common.DTO
             Enum.IsDefined(typeof(OSReleaseMoniker), ReleaseId) ? (OSReleaseMoniker)ReleaseId : OSReleaseMoniker.Unknown;
 
         public bool Is64Bit { get; set; }
+
+        /// <summary>
+        /// The edition (e.g. Professional); null when the system reports none.
+        /// </summary>
+        public string Edition { get; set; }
     }
 }

@@ -1,11 +1,5 @@
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.MediaClient;
-using SeldaNix.MediaClient.Common;
-using SeldaNix.MediaClient.Event;
-using SeldaNix.MediaClient.Factory;
-using SeldaNix.MediaClient.Impl;
-using SeldaNix.MediaClient.Log;
-using SeldaNix.MediaClient.Sif;
 using ReactNative.Bridge;
 using ReactNative.Modules.Core;
 using ReactNative.UIManager;

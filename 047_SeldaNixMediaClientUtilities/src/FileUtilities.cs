@@ -241,6 +241,11 @@ namespace SeldaNix.MediaClient.Utilities
                     }
                 }
             }
+            catch (PlatformNotSupportedException)
+            {
+                // Mono on Unix reads no access rules: the existing directory's mode bits decide.
+                hasPermissions = true;
+            }
             catch
             {
                 // ignored

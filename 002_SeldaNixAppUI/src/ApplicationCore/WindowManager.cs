@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Forms;
+using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using SeldaNix.ApplicationCore.Interfaces;
@@ -83,6 +84,11 @@ namespace SeldaNix.ApplicationCore.Managers
 
         public IMenuManager MenuManager => menuManager.Value;
 
+        /// <summary>
+        /// Raised when the window's help command (F1) is invoked, once <see cref="RegisterHelpCommand"/> bound it.
+        /// </summary>
+        public event EventHandler HelpCommandInvoked;
+
         public void Activate() => ExecuteOnDispatcher(() => Window.Activate());
 
         public void Restore() => ExecuteOnDispatcher(() => Window.WindowState = WindowState.Normal);
@@ -108,6 +114,15 @@ namespace SeldaNix.ApplicationCore.Managers
         /// Creates the manager of the window's menu, or null when the window has none.
         /// </summary>
         protected virtual IMenuManager CreateMenuManager() => null;
+
+        /// <summary>
+        /// Binds the window's help command, so that invoking it raises <see cref="HelpCommandInvoked"/>.
+        /// </summary>
+        protected void RegisterHelpCommand()
+        {
+            ExecuteOnDispatcher(() => Window.CommandBindings.Add(new CommandBinding(ApplicationCommands.Help,
+                (sender, e) => HelpCommandInvoked?.Invoke(this, EventArgs.Empty))));
+        }
 
         protected void ExecuteOnDispatcher(Action action)
         {

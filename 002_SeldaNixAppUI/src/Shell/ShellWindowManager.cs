@@ -6,6 +6,7 @@ using SeldaNix.ApplicationCore.Interfaces;
 using SeldaNix.ApplicationCore.Managers;
 
 using SeldaNix.Windows.Common.Utilities;
+using SeldaNix.MediaClient.Utilities;
 
 using System;
 using System.Windows;

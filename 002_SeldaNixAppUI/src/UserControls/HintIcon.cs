@@ -344,5 +344,15 @@ namespace SeldaNix.AppUI.UserControls
       // Registered default values already apply before it runs.
       InitializeComponent();
     }
+
+    /// <summary>
+    /// Raised when the hint's popup closes.
+    /// </summary>
+    public event System.EventHandler OnPopupClosed;
+
+    private void OnHintPopupClosed(object sender, System.EventArgs e)
+    {
+      OnPopupClosed?.Invoke(this, System.EventArgs.Empty);
+    }
   }
 }

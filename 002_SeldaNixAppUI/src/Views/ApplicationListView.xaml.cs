@@ -1,11 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.AppUI.Properties;
 using SeldaNix.AppUI.UserControls;
 using SeldaNix.MediaClient.Utilities;
-using SeldaNix.AppUI.ViewModels.Collaboration;
+using SeldaNix.AppUI.ViewModels.ContentSharing;
 using SeldaNix.AppUI.Utilities;
 using System;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using SeldaNix.AppUI.ViewModels.Collaboration;
+using SeldaNix.AppUI.ViewModels.ContentSharing;
 using SeldaNix.Windows.Common.Utilities;
 
 namespace SeldaNix.AppUI.Views

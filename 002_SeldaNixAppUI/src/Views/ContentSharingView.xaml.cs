@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Controls;
-using SeldaNix.AppUI.ViewModels.Collaboration;
+using SeldaNix.AppUI.ViewModels.ContentSharing;
 
 namespace SeldaNix.AppUI.Views
 {

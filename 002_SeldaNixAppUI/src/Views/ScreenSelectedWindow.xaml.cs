@@ -42,7 +42,7 @@ namespace SeldaNix.AppUI.Views
 		/// The timeout is stored before Loaded fires, because the load handler reads it to decide
 		/// whether to show the notice at all.
 		/// </summary>
-		public ScreenSelectedWindow(TimeSpan timeout, WindowVerticalPosition windowVerticalLayout)
+		public ScreenSelectedWindow(TimeSpan timeout, WindowVerticalPosition windowVerticalLayout = WindowVerticalPosition.Center)
 		{
 			this.showTimeout = timeout;
 			this.WindowVerticalAlignment = windowVerticalLayout;

@@ -11,6 +11,22 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class CapturedPhotoFile
     {
+        public string FullPath { get; set; } = string.Empty;
+
+        public string ImageFormat { get; set; } = string.Empty;
+
+        public uint Height { get; set; }
+
+        public uint Width { get; set; }
+
+        public CapturedPhotoFile(string fullPath, string imageFormat, uint height, uint width)
+        {
+            FullPath = fullPath;
+            ImageFormat = imageFormat;
+            Height = height;
+            Width = width;
+        }
+
         public CapturedPhotoFile()
         {
         }
@@ -21,6 +37,11 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            FullPath = original.FullPath;
+            ImageFormat = original.ImageFormat;
+            Height = original.Height;
+            Width = original.Width;
 
         }
 
@@ -34,6 +55,16 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class CollaborationTokenAcquisitionResult
     {
+        public CollaborationTokenStatus TokenStatus { get; set; }
+
+        public string Context { get; set; } = string.Empty;
+
+        public CollaborationTokenAcquisitionResult(CollaborationTokenStatus tokenStatus, string context)
+        {
+            TokenStatus = tokenStatus;
+            Context = context;
+        }
+
         public CollaborationTokenAcquisitionResult()
         {
         }
@@ -44,6 +75,9 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            TokenStatus = original.TokenStatus;
+            Context = original.Context;
 
         }
 
@@ -57,6 +91,26 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class ContentShareInfo
     {
+        public ContentShareType ShareType { get; set; }
+
+        public string MonitorDeviceName { get; set; } = string.Empty;
+
+        public string Context { get; set; } = string.Empty;
+
+        public bool AudioSharingEnabled { get; set; }
+
+        public AudioContentShareSettings AudioShareSettings { get; set; }
+
+        public ApplicationSharingSettings AppSharing { get; set; }
+
+        public WindowSharingSettings WinSharing { get; set; }
+
+        public DeviceSharingSettings DeviceSharing { get; set; }
+
+        public SharingBorderSettings SharingBorderSettings { get; set; }
+
+        public object UserData { get; set; }
+
         public ContentShareInfo()
         {
         }
@@ -67,6 +121,17 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            ShareType = original.ShareType;
+            MonitorDeviceName = original.MonitorDeviceName;
+            Context = original.Context;
+            AudioSharingEnabled = original.AudioSharingEnabled;
+            AudioShareSettings = original.AudioShareSettings?.DeepCopy();
+            AppSharing = original.AppSharing?.DeepCopy();
+            WinSharing = original.WinSharing?.DeepCopy();
+            DeviceSharing = original.DeviceSharing?.DeepCopy();
+            SharingBorderSettings = original.SharingBorderSettings;
+            UserData = original.UserData;
 
         }
 
@@ -149,6 +214,11 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaClientInfo
     {
+        /// <summary>
+        /// The settings of the media facade the client loaded.
+        /// </summary>
+        public MediaFacadeSettings MediaFacadeSettings { get; set; }
+
         public MediaClientInfo()
         {
         }
@@ -160,6 +230,7 @@ namespace SeldaNix.MediaClient.DTOs
                 return;
             }
 
+            MediaFacadeSettings = original.MediaFacadeSettings;
         }
 
         public MediaClientInfo DeepCopy() => new MediaClientInfo(this);
@@ -172,6 +243,10 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaSessionDisconnectInfo
     {
+        public MediaDisconnectReason Reason { get; set; }
+
+        public MediaDisconnectDirection Direction { get; set; }
+
         public MediaSessionDisconnectInfo()
         {
         }
@@ -182,6 +257,9 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            Reason = original.Reason;
+            Direction = original.Direction;
 
         }
 
@@ -195,6 +273,18 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class VideoCaptureInfo
     {
+        public VideoCaptureState CaptureState { get; set; }
+
+        public VideoCaptureError CaptureError { get; set; }
+
+        public string DeviceId { get; set; } = string.Empty;
+
+        public VideoCaptureResolution Resolution { get; set; }
+
+        public VideoCaptureFrameworkType VideoCaptureFramework { get; set; }
+
+        public bool FallbackState { get; set; }
+
         public VideoCaptureInfo()
         {
         }
@@ -205,6 +295,13 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            CaptureState = original.CaptureState;
+            CaptureError = original.CaptureError;
+            DeviceId = original.DeviceId;
+            Resolution = original.Resolution?.DeepCopy();
+            VideoCaptureFramework = original.VideoCaptureFramework;
+            FallbackState = original.FallbackState;
 
         }
 
@@ -218,6 +315,10 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaSessionStatsFilter
     {
+        public string Filter { get; set; } = string.Empty;
+
+        public string VideoStreamFilter { get; set; } = string.Empty;
+
         public MediaSessionStatsFilter()
         {
         }
@@ -228,6 +329,9 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            Filter = original.Filter;
+            VideoStreamFilter = original.VideoStreamFilter;
 
         }
 
@@ -241,6 +345,10 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaSessionStatsRequest
     {
+        public MediaSessionStatsFilter Filter { get; set; }
+
+        public string UserData { get; set; } = string.Empty;
+
         public MediaSessionStatsRequest()
         {
         }
@@ -251,6 +359,9 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            Filter = original.Filter?.DeepCopy();
+            UserData = original.UserData;
 
         }
 
@@ -285,7 +396,7 @@ namespace SeldaNix.MediaClient.DTOs
     /// </summary>
     [Serializable]
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
-    public sealed class MediaDegradationSet
+    public sealed class MediaDegradationSet : System.Collections.Generic.HashSet<string>
     {
         public MediaDegradationSet()
         {
@@ -297,6 +408,8 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            UnionWith(original);
 
         }
 
@@ -310,6 +423,22 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class GeometryRect
     {
+        public int Left { get; set; }
+
+        public int Top { get; set; }
+
+        public int Right { get; set; }
+
+        public int Bottom { get; set; }
+
+        public GeometryRect(int left, int top, int right, int bottom)
+        {
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
+        }
+
         public GeometryRect()
         {
         }
@@ -320,6 +449,11 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            Left = original.Left;
+            Top = original.Top;
+            Right = original.Right;
+            Bottom = original.Bottom;
 
         }
 

@@ -11,6 +11,10 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class AudioConferenceRequest
     {
+        public string RequestId { get; set; } = string.Empty;
+
+        public AudioConferenceSettings Settings { get; set; }
+
         public AudioConferenceRequest()
         {
         }
@@ -21,6 +25,9 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            RequestId = original.RequestId;
+            Settings = original.Settings?.DeepCopy();
 
         }
 
@@ -34,6 +41,10 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class AudioFilePlaybackSettings
     {
+        public string FilePath { get; set; } = string.Empty;
+
+        public bool Loop { get; set; }
+
         public AudioFilePlaybackSettings()
         {
         }
@@ -44,6 +55,9 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            FilePath = original.FilePath;
+            Loop = original.Loop;
 
         }
 
@@ -57,8 +71,15 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class CollaborationTokenAcquisitionSettings
     {
+        public string Context { get; set; } = string.Empty;
+
         public CollaborationTokenAcquisitionSettings()
         {
+        }
+
+        public CollaborationTokenAcquisitionSettings(string context)
+        {
+            Context = context ?? string.Empty;
         }
 
         public CollaborationTokenAcquisitionSettings(CollaborationTokenAcquisitionSettings original)
@@ -67,6 +88,8 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            Context = original.Context;
 
         }
 
@@ -80,6 +103,28 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class ContentShareSettings
     {
+        public ContentShareType ShareType { get; set; }
+
+        public string MonitorDeviceName { get; set; } = string.Empty;
+
+        public string Context { get; set; } = string.Empty;
+
+        public bool EnableAudioSharing { get; set; }
+
+        public AudioContentShareSettings AudioShareSettings { get; set; }
+
+        public ContentShareGeometry SharingGeometry { get; set; }
+
+        public SharingBorderSettings SharingBorderSettings { get; set; }
+
+        public ApplicationSharingSettings AppSharing { get; set; }
+
+        public WindowSharingSettings WinSharing { get; set; }
+
+        public DeviceSharingSettings DeviceSharing { get; set; }
+
+        public object UserData { get; set; }
+
         public ContentShareSettings()
         {
         }
@@ -90,6 +135,18 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            ShareType = original.ShareType;
+            MonitorDeviceName = original.MonitorDeviceName;
+            Context = original.Context;
+            EnableAudioSharing = original.EnableAudioSharing;
+            AudioShareSettings = original.AudioShareSettings?.DeepCopy();
+            SharingGeometry = original.SharingGeometry?.DeepCopy();
+            SharingBorderSettings = original.SharingBorderSettings;
+            AppSharing = original.AppSharing?.DeepCopy();
+            WinSharing = original.WinSharing?.DeepCopy();
+            DeviceSharing = original.DeviceSharing?.DeepCopy();
+            UserData = original.UserData;
 
         }
 
@@ -111,6 +168,13 @@ namespace SeldaNix.MediaClient.DTOs
 
         public CrashDumpSettings()
         {
+        }
+
+        public CrashDumpSettings(bool enableCrashDumpGeneration, CrashDumpType crashDumpType, string crashDumpOutputPath)
+        {
+            EnableCrashDumpGeneration = enableCrashDumpGeneration;
+            CrashDumpType = crashDumpType;
+            CrashDumpOutputPath = crashDumpOutputPath ?? string.Empty;
         }
 
         public CrashDumpSettings(CrashDumpSettings original)
@@ -147,6 +211,14 @@ namespace SeldaNix.MediaClient.DTOs
         {
         }
 
+        public CrashReporterSettings(bool enableCrashReporting, string crashReporterAppPath, string crashReporterAppFileName, string crashReporterConfiguration)
+        {
+            EnableCrashReporting = enableCrashReporting;
+            CrashReporterAppPath = crashReporterAppPath ?? string.Empty;
+            CrashReporterAppFileName = crashReporterAppFileName ?? string.Empty;
+            CrashReporterConfiguration = crashReporterConfiguration ?? string.Empty;
+        }
+
         public CrashReporterSettings(CrashReporterSettings original)
         {
             if (original == null)
@@ -170,8 +242,21 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class DolbyNoiseReductionSettings
     {
+        public string DolbyNoiseReductionModelPath { get; set; } = string.Empty;
+
+        public string DolbyNoiseReductionBinaryPath { get; set; } = string.Empty;
+
         public DolbyNoiseReductionSettings()
         {
+        }
+
+        /// <summary>
+        /// The noise reduction model and binary are found in the given folder.
+        /// </summary>
+        public DolbyNoiseReductionSettings(string path)
+        {
+            DolbyNoiseReductionModelPath = path ?? string.Empty;
+            DolbyNoiseReductionBinaryPath = path ?? string.Empty;
         }
 
         public DolbyNoiseReductionSettings(DolbyNoiseReductionSettings original)
@@ -180,6 +265,9 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            DolbyNoiseReductionModelPath = original.DolbyNoiseReductionModelPath;
+            DolbyNoiseReductionBinaryPath = original.DolbyNoiseReductionBinaryPath;
 
         }
 
@@ -193,6 +281,16 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaClientInitializationSettings
     {
+        public VideoRenderSettings VideoRenderSettings { get; set; }
+
+        public VideoCaptureSettings VideoCaptureSettings { get; set; }
+
+        public ScreenCaptureSettings ScreenCaptureSettings { get; set; }
+
+        public VideoFrameCacheSettings VideoFrameCacheSettings { get; set; }
+
+        public MediaDeviceManagerSettings MediaDeviceManagerSettings { get; set; }
+
         public MediaClientInitializationSettings()
         {
         }
@@ -203,6 +301,12 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            VideoRenderSettings = original.VideoRenderSettings;
+            VideoCaptureSettings = original.VideoCaptureSettings?.DeepCopy();
+            ScreenCaptureSettings = original.ScreenCaptureSettings?.DeepCopy();
+            VideoFrameCacheSettings = original.VideoFrameCacheSettings?.DeepCopy();
+            MediaDeviceManagerSettings = original.MediaDeviceManagerSettings?.DeepCopy();
 
         }
 
@@ -222,6 +326,12 @@ namespace SeldaNix.MediaClient.DTOs
 
         public MediaConfigFileSettings()
         {
+        }
+
+        public MediaConfigFileSettings(string configPath, string configFileName)
+        {
+            ConfigPath = configPath ?? string.Empty;
+            ConfigFileName = configFileName ?? string.Empty;
         }
 
         public MediaConfigFileSettings(MediaConfigFileSettings original)
@@ -245,6 +355,8 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaLogSettings
     {
+        public bool EnableLogging { get; set; }
+
         public string LogPath { get; set; } = string.Empty;
 
         public string LogPrefix { get; set; } = string.Empty;
@@ -253,12 +365,21 @@ namespace SeldaNix.MediaClient.DTOs
         {
         }
 
+        public MediaLogSettings(bool enableLogging, string logPath, string logPrefix)
+        {
+            EnableLogging = enableLogging;
+            LogPath = logPath ?? string.Empty;
+            LogPrefix = logPrefix ?? string.Empty;
+        }
+
         public MediaLogSettings(MediaLogSettings original)
         {
             if (original == null)
             {
                 return;
             }
+
+            EnableLogging = original.EnableLogging;
 
             LogPath = original.LogPath;
             LogPrefix = original.LogPrefix;
@@ -274,6 +395,42 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaSessionConnectSettings
     {
+        public string MeetingId { get; set; } = string.Empty;
+
+        public string MeetingGuid { get; set; } = string.Empty;
+
+        public string MeetingUri { get; set; } = string.Empty;
+
+        public string SipIpAddress { get; set; } = string.Empty;
+
+        public TurnServerSettings TurnServerSettings { get; set; }
+
+        public MeetingParticipant MeetingParticipant { get; set; }
+
+        public FeatureCollection MeetingFeatures { get; set; }
+
+        public FeatureCollection UserFeatures { get; set; }
+
+        public MeetingCapabilities MeetingCapabilities { get; set; }
+
+        public MediaArchitectureSettings MediaArchitectureSettings { get; set; }
+
+        public MediaFlowState MediaFlowState { get; set; }
+
+        public MediaAttributes MediaAttributes { get; set; }
+
+        public MediaDegradationSettings MediaDegradationSettings { get; set; }
+
+        public MediaDebugSettings MediaDebugSettings { get; set; }
+
+        public DCPSettings DCPSettings { get; set; }
+
+        public AudioSystemSettings AudioSystemSettings { get; set; }
+
+        public VideoStreamLayoutSettings VideoStreamLayoutSettings { get; set; }
+
+        public VideoFrameCacheFilterSettings VideoFrameCacheFilterSettings { get; set; }
+
         public MediaSessionConnectSettings()
         {
         }
@@ -284,6 +441,25 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            MeetingId = original.MeetingId;
+            MeetingGuid = original.MeetingGuid;
+            MeetingUri = original.MeetingUri;
+            SipIpAddress = original.SipIpAddress;
+            TurnServerSettings = original.TurnServerSettings?.DeepCopy();
+            MeetingParticipant = original.MeetingParticipant?.DeepCopy();
+            MeetingFeatures = original.MeetingFeatures;
+            UserFeatures = original.UserFeatures;
+            MeetingCapabilities = original.MeetingCapabilities?.DeepCopy();
+            MediaArchitectureSettings = original.MediaArchitectureSettings?.DeepCopy();
+            MediaFlowState = original.MediaFlowState;
+            MediaAttributes = original.MediaAttributes;
+            MediaDegradationSettings = original.MediaDegradationSettings?.DeepCopy();
+            MediaDebugSettings = original.MediaDebugSettings?.DeepCopy();
+            DCPSettings = original.DCPSettings;
+            AudioSystemSettings = original.AudioSystemSettings?.DeepCopy();
+            VideoStreamLayoutSettings = original.VideoStreamLayoutSettings;
+            VideoFrameCacheFilterSettings = original.VideoFrameCacheFilterSettings;
 
         }
 
@@ -297,6 +473,12 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class PhotoCaptureSettings
     {
+        public string ImageFormat { get; set; } = string.Empty;
+
+        public uint Height { get; set; }
+
+        public uint Width { get; set; }
+
         public PhotoCaptureSettings()
         {
         }
@@ -307,6 +489,10 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            ImageFormat = original.ImageFormat;
+            Height = original.Height;
+            Width = original.Width;
 
         }
 
@@ -320,6 +506,12 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class SaveFileSettings
     {
+        public string FullPath { get; set; } = string.Empty;
+
+        public string DirectoryName { get; set; } = string.Empty;
+
+        public string FileName { get; set; } = string.Empty;
+
         public SaveFileSettings()
         {
         }
@@ -330,6 +522,10 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            FullPath = original.FullPath;
+            DirectoryName = original.DirectoryName;
+            FileName = original.FileName;
 
         }
 
@@ -343,6 +539,10 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class VideoCompositionSettings
     {
+        public CompositionLayerType BaseCompositionLayerType { get; set; }
+
+        public OverlayCompositionSettingsCollection OverlayCompositionConfigs { get; set; }
+
         public VideoCompositionSettings()
         {
         }
@@ -353,6 +553,9 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            BaseCompositionLayerType = original.BaseCompositionLayerType;
+            OverlayCompositionConfigs = original.OverlayCompositionConfigs;
 
         }
 
@@ -366,6 +569,19 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class VideoEffectsSettings
     {
+        public string LibraryPath { get; set; } = string.Empty;
+
+        public VideoEffectLibrary Library { get; set; }
+
+        public bool AutoEnabled { get; set; }
+
+        public VideoEffectsSettings(string libraryPath, VideoEffectLibrary library, bool autoEnabled)
+        {
+            LibraryPath = libraryPath;
+            Library = library;
+            AutoEnabled = autoEnabled;
+        }
+
         public VideoEffectsSettings()
         {
         }
@@ -376,6 +592,10 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            LibraryPath = original.LibraryPath;
+            Library = original.Library;
+            AutoEnabled = original.AutoEnabled;
 
         }
 
@@ -389,6 +609,10 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class VideoFrameCacheSettings
     {
+        public int MaxFrameCacheDuration { get; set; }
+
+        public VideoFrameCacheFilterSettings FilterSettings { get; set; }
+
         public VideoFrameCacheSettings()
         {
         }
@@ -399,6 +623,9 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            MaxFrameCacheDuration = original.MaxFrameCacheDuration;
+            FilterSettings = original.FilterSettings;
 
         }
 
@@ -412,6 +639,13 @@ namespace SeldaNix.MediaClient.DTOs
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class VideoLightingEffectSettings
     {
+        public int Strength { get; set; }
+
+        public VideoLightingEffectSettings(int strength)
+        {
+            Strength = strength;
+        }
+
         public VideoLightingEffectSettings()
         {
         }
@@ -422,6 +656,8 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            Strength = original.Strength;
 
         }
 

@@ -61,6 +61,11 @@ namespace SeldaNix.MediaClient.DTOs
     {
         public T Value { get; }
 
+        public Result(T value)
+            : this(true, string.Empty, null, value)
+        {
+        }
+
         public Result(bool success, string message, T value)
             : this(success, message, null, value)
         {

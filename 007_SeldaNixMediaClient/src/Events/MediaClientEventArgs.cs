@@ -12,6 +12,8 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class AudioConferenceEventArgs : EventArgs
     {
+        public string Data { get; set; }
+
         public AudioConferenceEventArgs()
         {
         }
@@ -22,6 +24,8 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            Data = original.Data;
         }
     }
 
@@ -92,6 +96,12 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class CollaborationTokenEventArgs : EventArgs
     {
+        public CollaborationTokenStatus TokenStatus { get; set; }
+
+        public CollaborationTokenAcquisitionMode AcquisitionMode { get; set; }
+
+        public string Context { get; set; }
+
         public CollaborationTokenEventArgs()
         {
         }
@@ -102,6 +112,10 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            TokenStatus = original.TokenStatus;
+            AcquisitionMode = original.AcquisitionMode;
+            Context = original.Context;
         }
     }
 
@@ -303,6 +317,18 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaClientInitializedEventArgs : EventArgs
     {
+        public MediaClientCapabilities MediaClientCapabilities { get; set; }
+
+        /// <summary>
+        /// What the initialized media client reports about itself, such as the facade it loaded.
+        /// </summary>
+        public MediaClientInfo MediaClientInfo { get; set; }
+
+        public MediaClientInitializedEventArgs(IResult result)
+        {
+            Result = result;
+        }
+
         public MediaClientInitializedEventArgs()
         {
         }
@@ -313,7 +339,17 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            MediaClientCapabilities = original.MediaClientCapabilities;
+            MediaClientInfo = original.MediaClientInfo?.DeepCopy();
+
+            Result = original.Result;
         }
+
+        /// <summary>
+        /// The result of the operation that raised the event.
+        /// </summary>
+        public IResult Result { get; set; }
     }
 
     /// <summary>
@@ -333,7 +369,20 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            Result = original.Result;
+            Settings = original.Settings?.DeepCopy();
         }
+
+        /// <summary>
+        /// The result of the operation that raised the event.
+        /// </summary>
+        public IResult Result { get; set; }
+
+        /// <summary>
+        /// The settings the session was connected with.
+        /// </summary>
+        public MediaSessionConnectSettings Settings { get; set; }
     }
 
     /// <summary>
@@ -385,6 +434,19 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaStreamDetachEventArgs : EventArgs
     {
+        public StreamKey StreamKey { get; set; }
+
+        public MediaStreamKey MediaStreamKey { get; set; }
+
+        public IMediaStreamInfo StreamInfo { get; set; }
+
+        public uint SequenceNumber { get; set; }
+
+        /// <summary>
+        /// The last frame the stream showed; null when none was kept.
+        /// </summary>
+        public VideoFrameData LastFrame { get; set; }
+
         public MediaStreamDetachEventArgs()
         {
         }
@@ -395,6 +457,12 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            StreamInfo = original.StreamInfo != null ? new MediaStreamInfo(original.StreamInfo) : null;
+            StreamKey = original.StreamKey;
+            MediaStreamKey = original.MediaStreamKey;
+            SequenceNumber = original.SequenceNumber;
+            LastFrame = original.LastFrame != null ? new VideoFrameData(original.LastFrame) : null;
         }
     }
 
@@ -445,6 +513,14 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaStreamUpdateEventArgs : EventArgs
     {
+        public StreamKey StreamKey { get; set; }
+
+        public MediaStreamKey MediaStreamKey { get; set; }
+
+        public IMediaStreamInfo StreamInfo { get; set; }
+
+        public uint SequenceNumber { get; set; }
+
         public MediaStreamUpdateEventArgs()
         {
         }
@@ -455,6 +531,11 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            StreamInfo = original.StreamInfo != null ? new MediaStreamInfo(original.StreamInfo) : null;
+            StreamKey = original.StreamKey;
+            MediaStreamKey = original.MediaStreamKey;
+            SequenceNumber = original.SequenceNumber;
         }
     }
 
@@ -465,6 +546,18 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class PhotoCaptureToFileCompletedEventArgs : EventArgs
     {
+        public bool Result { get; set; }
+
+        public string ErrorMessage { get; set; }
+
+        public string FullPath { get; set; }
+
+        public string ImageFormat { get; set; }
+
+        public uint Height { get; set; }
+
+        public uint Width { get; set; }
+
         public PhotoCaptureToFileCompletedEventArgs()
         {
         }
@@ -475,6 +568,13 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            Result = original.Result;
+            ErrorMessage = original.ErrorMessage;
+            FullPath = original.FullPath;
+            ImageFormat = original.ImageFormat;
+            Height = original.Height;
+            Width = original.Width;
         }
     }
 

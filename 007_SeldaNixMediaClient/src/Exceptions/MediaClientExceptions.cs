@@ -28,6 +28,28 @@ namespace SeldaNix.MediaClient.Exceptions
     }
 
     /// <summary>
+    /// The media facade named by the settings could not be loaded.
+    /// </summary>
+    [Serializable]
+    public class MediaFacadeLoadException : MediaClientException
+    {
+        public MediaFacadeLoadException(string message, MediaFacadeSettings settings) : base(message)
+        {
+            Settings = settings;
+        }
+
+        public MediaFacadeLoadException(string message, MediaFacadeSettings settings, Exception innerException) : base(message, innerException)
+        {
+            Settings = settings;
+        }
+
+        /// <summary>
+        /// Gets the facade settings that failed to load.
+        /// </summary>
+        public MediaFacadeSettings Settings { get; }
+    }
+
+    /// <summary>
     /// The media client settings hold an invalid value.
     /// </summary>
     [Serializable]
@@ -163,5 +185,27 @@ namespace SeldaNix.MediaClient.Exceptions
         }
 
         public MediaFrameSourceInfo SourceInfo { get; }
+    }
+
+    /// <summary>
+    /// Data that the native media engine handed back is missing or could not be read.
+    /// </summary>
+    [Serializable]
+    public class GenericDataException : MediaClientException
+    {
+        public GenericDataException(string message) : base(message) { }
+
+        public GenericDataException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    /// <summary>
+    /// A media device change reported by the native media engine could not be read.
+    /// </summary>
+    [Serializable]
+    public class MediaDeviceChangeException : MediaClientException
+    {
+        public MediaDeviceChangeException(string message) : base(message) { }
+
+        public MediaDeviceChangeException(string message, Exception innerException) : base(message, innerException) { }
     }
 }

@@ -13,5 +13,13 @@ namespace SeldaNix.MediaClient.Extensions
         {
             return value ?? string.Empty;
         }
+
+        /// <summary>
+        /// Returns a copy of the string (null stays null).
+        /// </summary>
+        public static string DeepCopy(this string value)
+        {
+            return value == null ? null : string.Copy(value);
+        }
     }
 }

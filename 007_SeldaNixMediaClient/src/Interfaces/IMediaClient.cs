@@ -365,5 +365,109 @@ namespace SeldaNix.MediaClient.Interfaces
         /// <param name="statistics">statistics to send client</param>
         /// <returns></returns>
         Task SendAudioDeviceStatisticsAsync(AudioDeviceStats statistics);
+
+        #region Media managers and settings (the members the media module and the media client service call)
+
+        /// <summary>
+        /// Event triggered when the maximum video quality index changes.
+        /// </summary>
+        event EventHandler<VideoQualityIndexChangedEventArgs> VideoQualityIndexChangedEvent;
+
+        /// <summary>
+        /// Event triggered when the video stream layout changes.
+        /// </summary>
+        event EventHandler<VideoStreamLayoutChangedEventArgs> VideoStreamLayoutChangedEvent;
+
+        /// <summary>
+        /// Event triggered when the media library reports analytics data.
+        /// </summary>
+        event EventHandler<AnalyticsDataEventArgs> AnalyticsDataEvent;
+
+        /// <summary>
+        /// Gets what the media client can do, as reported when it was initialized.
+        /// </summary>
+        MediaClientCapabilities MediaClientCapabilities { get; }
+
+        /// <summary>
+        /// Gets the media stream manager.
+        /// </summary>
+        IMediaStreamManager MediaStreamManager { get; }
+
+        /// <summary>
+        /// Gets the participant stream manager.
+        /// </summary>
+        IParticipantStreamManager ParticipantStreamManager { get; }
+
+        /// <summary>
+        /// Gets the audio system manager.
+        /// </summary>
+        IAudioSystemManager AudioSystemManager { get; }
+
+        /// <summary>
+        /// Gets the audio conference manager.
+        /// </summary>
+        IAudioConferenceManager AudioConferenceManager { get; }
+
+        /// <summary>
+        /// Gets the media capture manager.
+        /// </summary>
+        IMediaCaptureManager MediaCaptureManager { get; }
+
+        /// <summary>
+        /// Gets the video effects manager.
+        /// </summary>
+        IVideoEffectsManager VideoEffectsManager { get; }
+
+        /// <summary>
+        /// Gets the video frame cache manager.
+        /// </summary>
+        IVideoFrameCacheManager VideoFrameCacheManager { get; }
+
+        /// <summary>
+        /// Gets the maximum video quality index.
+        /// </summary>
+        Task<VideoQualityIndex> GetMaxVideoQualityIndexAsync();
+
+        /// <summary>
+        /// Gets the media constraints of the current media architecture.
+        /// </summary>
+        Task<MediaConstraints> GetMediaConstraintsAsync();
+
+        /// <summary>
+        /// Gets the media constraints of the given media architecture.
+        /// </summary>
+        Task<MediaConstraints> GetMediaConstraintsAsync(MediaArchitectureType mediaArchitecture);
+
+        /// <summary>
+        /// Sets the media configuration.
+        /// </summary>
+        Task<bool> SetMediaConfigurationAsync(MediaConfigSettings mediaConfigSettings);
+
+        /// <summary>
+        /// Resets the media configuration.
+        /// </summary>
+        Task ResetMediaConfigurationAsync();
+
+        /// <summary>
+        /// Sets the mirror mode of the local video preview.
+        /// </summary>
+        Task SetVideoPreviewMirrorModeAsync(MirrorViewMode mirrorViewMode);
+
+        /// <summary>
+        /// Sets the preferred video receive quality.
+        /// </summary>
+        Task SetVideoReceiveQualityAsync(VideoQuality quality);
+
+        /// <summary>
+        /// Updates the video stream layout settings.
+        /// </summary>
+        Task UpdateVideoStreamLayoutSettingsAsync(VideoStreamLayoutSettings settings);
+
+        /// <summary>
+        /// Finds the stream a stream key names: a media stream, or a participant's stream.
+        /// </summary>
+        Task<IMediaStream> FindStreamAsync(StreamKey streamKey);
+
+        #endregion
     }
 }

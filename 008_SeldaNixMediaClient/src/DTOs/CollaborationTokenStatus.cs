@@ -42,6 +42,14 @@ namespace SeldaNix.MediaClient.DTOs
         /// <summary>
         /// Something went wrong.  Please check the Message field in InvokeDTO
         /// </summary>
-        Failure = 99
+        Failure = 99,
+        /// <summary>
+        /// The request got no answer in time or was cancelled
+        /// </summary>
+        EmptyResult = 100,
+        /// <summary>
+        /// The native side refused the request parameters
+        /// </summary>
+        NullParameter = 101
     }
 }

@@ -18,6 +18,17 @@ namespace SeldaNix.MediaClient.DTOs
         /// Device is 5, not 4, matching ContentShareType.Device.
         /// </summary>
         Device = 5, // uncommonly not match 4 (which is V2 corresponds to 2)
-        Test = 99
+        Test = 99,
+        Camera = 100,
+        ScreenShare = 101,
+        ProprietaryApp = 102,
+        AudioFilePlayback = 103,
+        RemoteDesktopControl = 104,
+        ClosedCaption = 105,
+        Unknown = 106,
+        Undefined = 107,
+        AudioOnly = 108,
+        AudioOverlay = 109,
+        RemoteOverlay = 110
     }
 }

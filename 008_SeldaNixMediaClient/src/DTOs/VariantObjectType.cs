@@ -21,6 +21,8 @@ namespace SeldaNix.MediaClient.DTOs
         String = 3,
 
         // Json type
-        Json = 4
+        Json = 4,
+        // Color type (a color string)
+        Color = 5
     }
 }

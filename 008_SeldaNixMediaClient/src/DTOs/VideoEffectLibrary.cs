@@ -10,6 +10,8 @@ namespace SeldaNix.MediaClient.DTOs
     public enum VideoEffectLibrary
     {
         Personify,
-        Dalradex
+        Dalradex,
+        None,
+        VideoEffectService
     }
 }

@@ -33,6 +33,10 @@ namespace SeldaNix.MediaClient.DTOs
         /// <summary>
         /// Serialized by name; as the last member its implicit value is one past I420.
         /// </summary>
-        ARGB
+        ARGB,
+        /// <summary>
+        /// A bitmap that a remote media facade builds on the client side
+        /// </summary>
+        RemotingBitmap
     }
 }

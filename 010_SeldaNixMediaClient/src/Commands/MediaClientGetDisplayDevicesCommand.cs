@@ -48,7 +48,7 @@ namespace SeldaNix.MediaClient.Commands
             string description = !success ? "Failed to get display devices" : string.Empty;
             // A null device set becomes an empty one, so this path never yields a null payload.
             // The description is empty on success.
-            SetResult(new Result<DisplayDeviceSet>(success: success, description: description, error: error, result: displayDeviceCollection ?? new DisplayDeviceSet()));
+            SetResult(new Result<DisplayDeviceSet>(success: success, message: description, exception: error, value: displayDeviceCollection ?? new DisplayDeviceSet()));
         }
     }
 }

@@ -48,7 +48,7 @@ namespace SeldaNix.MediaClient.Commands
         private void SetResult(bool success, Exception error, VideoQualityIndex videoQualityIndex = default(VideoQualityIndex))
         {
             string description = !success ? "Failed to get max video quality index" : string.Empty;
-            SetResult(new Result<VideoQualityIndex>(success: success, description: description, error: error, result: videoQualityIndex));
+            SetResult(new Result<VideoQualityIndex>(success: success, message: description, exception: error, value: videoQualityIndex));
         }
     }
 }

@@ -41,7 +41,7 @@ namespace SeldaNix.MediaClient.Commands
             // The description is empty on success and fixed text on failure, whatever the
             // exception says.
             string description = success ? string.Empty : "Failed to reset all media streams";
-            SetResult(new Result(success: success, description: description, error: error));
+            SetResult(new Result(success: success, message: description, exception: error));
         }
     }
 }

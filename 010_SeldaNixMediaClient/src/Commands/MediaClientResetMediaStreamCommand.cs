@@ -68,7 +68,7 @@ namespace SeldaNix.MediaClient.Commands
             string description = !success ? "Failed to reset media stream" : string.Empty;
             // A Result<bool> with payload false serves as the plain result; the outcome is carried
             // by the success flag.
-            SetResult(new Result<bool>(success: success, description: description, error: error, result: false));
+            SetResult(new Result<bool>(success: success, message: description, exception: error, value: false));
         }
     }
 }

@@ -47,7 +47,7 @@ namespace SeldaNix.MediaClient.Commands
             // The description is empty on success and fixed text on failure, whatever the
             // exception says.
             string description = !success ? "Failed to update video stream layout settings" : string.Empty;
-            SetResult(new Result<bool>(success: success, description: description, error: error, result: false));
+            SetResult(new Result<bool>(success: success, message: description, exception: error, value: false));
         }
     }
 }

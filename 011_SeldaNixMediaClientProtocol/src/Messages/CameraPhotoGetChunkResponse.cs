@@ -4,7 +4,7 @@ using SeldaNix.MediaClient.Protocol.Adapters;
 using Google.Protobuf;
 using Proto = SeldaNix.MediaClient.Protocol.Protobuf;
 using SeldaNix.MediaClient.Protocol.Packet;
-using SeldaNix.Common.Logging.Interfaces;
+using SeldaNix.Logging.Interfaces;
 using Newtonsoft.Json;
 
 namespace SeldaNix.MediaClient.Protocol.Messages

@@ -1,4 +1,4 @@
-using SeldaNix.Common.Logging.Interfaces;
+using SeldaNix.Logging.Interfaces;
 using Newtonsoft.Json;
 using SeldaNix.MediaClient.Protocol.Packet;
 using Proto = SeldaNix.MediaClient.Protocol.Protobuf;

@@ -3,9 +3,7 @@ using System.Linq;
 using SeldaNix.MediaClient.DTOs;
 using SeldaNix.MediaClient.Extensions;
 using SeldaNix.MediaClient.Protocol.Adapters;
-using SeldaNix.MediaClient.Protocol.IO.Parser;
 using SeldaNix.MediaClient.Protocol.Packet;
-using SeldaNix.MediaClient.Session;
 
 namespace SeldaNix.MediaClient.Protocol.Messages
 {

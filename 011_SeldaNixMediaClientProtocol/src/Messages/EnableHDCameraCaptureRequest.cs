@@ -1,6 +1,6 @@
 using SeldaNix.MediaClient.Protocol.Packet;
 using Proto = SeldaNix.MediaClient.Protocol.Protobuf;
-using SeldaNix.Common.Logging.Interfaces;
+using SeldaNix.Logging.Interfaces;
 using Newtonsoft.Json;
 
 namespace SeldaNix.MediaClient.Protocol.Messages

@@ -2,7 +2,7 @@ using SeldaNix.MediaClient.DTOs;
 using SeldaNix.MediaClient.Protocol.Adapters;
 using Proto = SeldaNix.MediaClient.Protocol.Protobuf;
 using SeldaNix.MediaClient.Protocol.Packet;
-using SeldaNix.Common.Logging.Interfaces;
+using SeldaNix.Logging.Interfaces;
 using Newtonsoft.Json;
 
 namespace SeldaNix.MediaClient.Protocol.Messages

@@ -3,7 +3,7 @@ using SeldaNix.MediaClient.Extensions;
 using SeldaNix.MediaClient.Protocol.Adapters;
 using Proto = SeldaNix.MediaClient.Protocol.Protobuf;
 using SeldaNix.MediaClient.Protocol.Packet;
-using SeldaNix.Common.Logging.Interfaces;
+using SeldaNix.Logging.Interfaces;
 using Newtonsoft.Json;
 
 namespace SeldaNix.MediaClient.Protocol.Messages

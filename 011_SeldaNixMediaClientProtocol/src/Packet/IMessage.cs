@@ -198,6 +198,11 @@ namespace SeldaNix.MediaClient.Protocol.Packet
 
         //audio core 
         AudioConferenceEvent,
+
+        // content share token and media stream updates
+        ContentShareTokenEvent,
+        ContentShareTokenRevokeCompletedEvent,
+        MediaStreamUpdatedEvent,
     }
 
     /// <summary>

@@ -27,7 +27,7 @@ namespace SeldaNix.MediaClient.Protocol.Packet
 
         public IResult<TValue> DeepCopy()
         {
-            return new Result<TValue>(this);
+            return new Result<TValue>(this, Value);
         }
     }
 }

@@ -66,7 +66,7 @@ namespace SeldaNix.MediaClient.Protocol.Session
             TaskCompletionSource<IResult> taskCompletionSource = new TaskCompletionSource<IResult>();
 
             // build a new version info for our version strategy...
-            VersionInfo versionInfo = new VersionInfo(SeldaNix.VersionInfo);
+            VersionInfo versionInfo = new VersionInfo(ProtocolVersioningStrategy.VersionInfo);
 
             // get the server's version response...
             Task<IResponse> versionTask = SendRequestAsync(
@@ -94,7 +94,7 @@ namespace SeldaNix.MediaClient.Protocol.Session
 
                         case VersionResult.Defer:
                             Logger.Debug("Server deferred the client protocol version");
-                            resultOrCompatibleValue = SeldaNix.IsCompatible(versionResponse.VersionInfo) == VersionResult.Accept;
+                            resultOrCompatibleValue = ProtocolVersioningStrategy.IsCompatible(versionResponse.VersionInfo) == VersionResult.Accept;
                             break;
 
                         default:

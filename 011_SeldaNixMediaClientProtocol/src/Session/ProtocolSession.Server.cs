@@ -156,7 +156,7 @@ namespace SeldaNix.MediaClient.Protocol.Session
             {
                 VersionRequest versionRequest = request.GetMessage<VersionRequest>();
                 VersionInfo versionInfo = versionRequest.VersionInfo;
-                versionResult = SeldaNix.IsCompatible(versionInfo);
+                versionResult = ProtocolVersioningStrategy.IsCompatible(versionInfo);
             }
             catch (Exception ex)
             {
@@ -170,7 +170,7 @@ namespace SeldaNix.MediaClient.Protocol.Session
                 new VersionResponse
                 {
                     Result = versionResult,
-                    VersionInfo = new VersionInfo(SeldaNix.VersionInfo),
+                    VersionInfo = new VersionInfo(ProtocolVersioningStrategy.VersionInfo),
                 });
         }
     }

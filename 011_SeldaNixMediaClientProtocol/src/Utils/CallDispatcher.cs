@@ -15,6 +15,7 @@ namespace SeldaNix.MediaClient.Protocol.Utils
         private static CallDispatcher defaultCallDispatcher;
         private Thread thread;
         private Dispatcher dispatcher;
+        private DispatcherFrame frame;
         private bool disposed;
 
         /// <summary>
@@ -41,8 +42,11 @@ namespace SeldaNix.MediaClient.Protocol.Utils
             // shutdown.
             this.thread = new Thread(() =>
             {
+                // The thread pumps its own frame rather than Dispatcher.Run, whose single
+                // process-wide frame Mono's WindowsBase lets only one dispatcher run at a time.
+                this.frame = new DispatcherFrame();
                 this.dispatcher = Dispatcher.CurrentDispatcher;
-                Dispatcher.Run();
+                Dispatcher.PushFrame(this.frame);
 
             })
             {
@@ -93,6 +97,10 @@ namespace SeldaNix.MediaClient.Protocol.Utils
                 {
                     // Shutdown ends Dispatcher.Run, which lets the thread exit so that the Join
                     // below can return.
+                    // Ending the frame on its own thread stops the pump where InvokeShutdown alone
+                    // does not (Mono).
+                    DispatcherFrame pumped = this.frame;
+                    this.dispatcher?.BeginInvoke(DispatcherPriority.Send, (DispatcherOperationCallback)(_ => { pumped.Continue = false; return null; }), null);
                     this.dispatcher?.InvokeShutdown();
                 }
                 catch (Exception e)

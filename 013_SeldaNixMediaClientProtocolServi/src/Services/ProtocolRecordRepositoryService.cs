@@ -124,7 +124,7 @@ namespace SeldaNix.MediaClient.Protocol.Services.Services
             {
                 RecordStatus = ProtocolRecordStatus.Pending,
                 RecordType = ProtocolRecordType.Request,
-                Direction = ProtocolDirection.Sent,
+                Direction = ProtocolDirection.Sending,
                 MessageType = request.MessageType,
                 RequestId = request.RequestId,
                 RequestMessage = JsonConvert.SerializeObject(request.Message),

@@ -89,8 +89,8 @@ namespace SeldaNix.MediaClient.WPF.Rendering
                 UnmanagedFrameReference frameRef = videoFrame.SoftwareBitmap.UnmanagedFrame;
                 IntPtr bitmapData = frameRef.Buffer;
                 int bitmapSize = frameRef.BufferSize;
-                int lWidth = frameRef.PixelWidth;
-                int lHeight = frameRef.PixelHeight;
+                int lWidth = frameRef.Width;
+                int lHeight = frameRef.Height;
 
                 // Check that the bitmap is actually available
                 if (bitmapData == IntPtr.Zero || bitmapSize <= 0)

@@ -78,7 +78,7 @@ namespace SeldaNix.MediaClient.WPF.Rendering
             }
 
             // Extract the media frame pointer and the pitch
-            nint backBuffer = videoFrame.Direct3DSurface?.Handle ?? IntPtr.Zero;
+            nint backBuffer = videoFrame.Direct3DSurface?.Surface ?? IntPtr.Zero;
 
             // Check that an image source was created - if no image source was created, create it
             if (this.imageSource == null)

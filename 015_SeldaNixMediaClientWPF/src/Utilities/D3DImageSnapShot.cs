@@ -25,7 +25,7 @@ namespace SeldaNix.MediaClient.WPF.Utilities
          }
 
          // A zero handle means no surface to copy, so null is returned before locking.
-         if (videoFrame.Direct3DSurface.Handle == IntPtr.Zero)
+         if (videoFrame.Direct3DSurface.Surface == IntPtr.Zero)
          {
             return null;
          }
@@ -40,7 +40,7 @@ namespace SeldaNix.MediaClient.WPF.Utilities
             }
 
             // Software fallback lets the copy work where hardware rendering is unavailable.
-            SetBackBuffer(D3DResourceType.IDirect3DSurface9, videoFrame.Direct3DSurface.Handle, enableSoftwareFallback: true);
+            SetBackBuffer(D3DResourceType.IDirect3DSurface9, videoFrame.Direct3DSurface.Surface, enableSoftwareFallback: true);
 
             return CopyBackBuffer();
          }

@@ -47,7 +47,7 @@ namespace SeldaNix.MediaClient.WPF.Utilities
 
          // The format comes from the decoded image's pixel size, not from any size stored with the
          // data.
-         VideoFrameFormat videoFrameFormat = new VideoFrameFormat(softwareBitmap.BitmapFrame.PixelWidth, softwareBitmap.BitmapFrame.PixelHeight);
+         VideoFrameFormat videoFrameFormat = new VideoFrameFormat(softwareBitmap.BitmapFrame.Width, softwareBitmap.BitmapFrame.Height);
 
          return new VideoFrame(softwareBitmap, videoFrameFormat, sourceKind ?? string.Empty);
       }

@@ -526,7 +526,7 @@ namespace SeldaNix.MediaClient.WPF.ViewModels
       /// <summary>
       /// Raised by the frame source, possibly off the UI thread.
       /// </summary>
-      private void OnMediaFrameSourceUpdated(object sender, EventArgs e)
+      private void OnMediaFrameSourceUpdated(object sender, System.EventArgs e)
       {
          if (!CheckAvailability())
          {

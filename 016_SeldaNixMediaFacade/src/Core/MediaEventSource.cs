@@ -312,39 +312,39 @@ namespace SeldaNix.MediaFacade.Core
                     break;
 
                 case "CONTENT_RECEIVE_STARTED":
-                    HandleContentShareMessage(ContentShareEventType.ReceiveStarted, message.Data);
+                    HandleContentShareMessage(ContentShareEventType.ReceivingStarted, message.Data);
                     break;
 
                 case "CONTENT_RECEIVE_STOPPED":
-                    HandleContentShareMessage(ContentShareEventType.ReceiveStopped, message.Data);
+                    HandleContentShareMessage(ContentShareEventType.ReceivingStopped, message.Data);
                     break;
 
                 case "CONTENT_SEND_FAILED":
-                    HandleContentShareMessage(ContentShareEventType.ProvideFailed, message.Data);
+                    HandleContentShareMessage(ContentShareEventType.SendingFailed, message.Data);
                     break;
 
                 case "CONTENT_SEND_UPDATED":
-                    HandleContentShareMessage(ContentShareEventType.ProvideUpdated, message.Data);
+                    HandleContentShareMessage(ContentShareEventType.SendingUpdated, message.Data);
                     break;
 
                 case "CONTENT_SEND_PAUSED":
-                    HandleContentShareMessage(ContentShareEventType.ProvidePaused, message.Data);
+                    HandleContentShareMessage(ContentShareEventType.SendingPaused, message.Data);
                     break;
 
                 case "CONTENT_SEND_RESUMED":
-                    HandleContentShareMessage(ContentShareEventType.ProvideResumed, message.Data);
+                    HandleContentShareMessage(ContentShareEventType.SendingResumed, message.Data);
                     break;
 
                 case "CONTENT_SEND_STARTED":
-                    HandleContentShareMessage(ContentShareEventType.ProvideStarted, message.Data);
+                    HandleContentShareMessage(ContentShareEventType.SendingStarted, message.Data);
                     break;
 
                 case "CONTENT_SEND_STOPPED":
-                    HandleContentShareMessage(ContentShareEventType.ProvideStopped, message.Data);
+                    HandleContentShareMessage(ContentShareEventType.SendingStopped, message.Data);
                     break;
 
                 case "CONTENT_SEND_HIJACKED":
-                    HandleContentShareMessage(ContentShareEventType.ProvideHijacked, message.Data);
+                    HandleContentShareMessage(ContentShareEventType.SendingHijacked, message.Data);
                     break;
 
                 case "COLLABORATION_TOKEN_EVENT":
@@ -502,8 +502,8 @@ namespace SeldaNix.MediaFacade.Core
                 {
                     info = new VideoCaptureInfo
                     {
-                        CaptureState = VideoCaptureState.Closed,
-                        CaptureError = VideoCaptureError.Failed
+                        CaptureState = VideoCaptureState.Stopped,
+                        CaptureError = VideoCaptureError.InternalError
                     };
                 }
 
@@ -557,7 +557,7 @@ namespace SeldaNix.MediaFacade.Core
             // network issue. Both carry a successful Result, because the native message has no
             // further detail.
             RaiseDisconnectedEvent(new MediaSessionDisconnectedEventArgs(Result.SuccessfulResult,
-                                                                         new MediaSessionDisconnectInfo { Reason = MediaDisconnectReason.UserInitiated }), true);
+                                                                         new MediaSessionDisconnectInfo { Reason = MediaDisconnectReason.Normal }), true);
         }
 
         /// <summary>
@@ -567,7 +567,7 @@ namespace SeldaNix.MediaFacade.Core
         {
             Logger.Debug("HandleDisconnectUnexpectedMessage");
             RaiseDisconnectedEvent(new MediaSessionDisconnectedEventArgs(Result.SuccessfulResult,
-                                                                         new MediaSessionDisconnectInfo { Reason = MediaDisconnectReason.NetworkIssue }), true);
+                                                                         new MediaSessionDisconnectInfo { Reason = MediaDisconnectReason.Unexpected }), true);
         }
 
         /// <summary>
@@ -603,51 +603,51 @@ namespace SeldaNix.MediaFacade.Core
             {
                 // NotSet raises nothing. Unknown enum values throw out of the native callback
                 // path.
-                case ContentShareEventType.NotSet:
+                case ContentShareEventType.None:
                     return;
-                case ContentShareEventType.ReceiveStarted:
-                    oldState = ContentShareState.NonActive;
+                case ContentShareEventType.ReceivingStarted:
+                    oldState = ContentShareState.None;
                     newState = ContentShareState.Receiving;
                     // Only ReceiveStarted attaches a participant, and the raw message data is used
                     // as its remote ParticipantId. All other transitions send a null Participant.
-                    participant = new ContentShareParticipantInfo { ParticipantType = ContentShareParticipantType.Remote, ParticipantId = messageData };
+                    participant = new ContentShareParticipantInfo { ParticipantType = ContentShareParticipantType.Presenter, ParticipantId = messageData };
                     break;
-                case ContentShareEventType.ReceiveStopped:
+                case ContentShareEventType.ReceivingStopped:
                     oldState = ContentShareState.Receiving;
-                    newState = ContentShareState.NonActive;
+                    newState = ContentShareState.None;
                     break;
-                case ContentShareEventType.ProvideStarted:
-                    oldState = ContentShareState.NonActive;
-                    newState = ContentShareState.Providing;
+                case ContentShareEventType.SendingStarted:
+                    oldState = ContentShareState.None;
+                    newState = ContentShareState.Sending;
                     break;
-                case ContentShareEventType.ProvideStopped:
-                    oldState = ContentShareState.Providing;
-                    newState = ContentShareState.NonActive;
+                case ContentShareEventType.SendingStopped:
+                    oldState = ContentShareState.Sending;
+                    newState = ContentShareState.None;
                     break;
                 // A hijacked share is reported like a stop, Providing to NonActive, and is
                 // distinguished only by EventType.
-                case ContentShareEventType.ProvideHijacked:
-                    oldState = ContentShareState.Providing;
-                    newState = ContentShareState.NonActive;
+                case ContentShareEventType.SendingHijacked:
+                    oldState = ContentShareState.Sending;
+                    newState = ContentShareState.None;
                     break;
-                case ContentShareEventType.ProvideUpdated:
-                    oldState = ContentShareState.Providing;
-                    newState = ContentShareState.Providing;
+                case ContentShareEventType.SendingUpdated:
+                    oldState = ContentShareState.Sending;
+                    newState = ContentShareState.Sending;
                     break;
-                case ContentShareEventType.ProvideFailed:
+                case ContentShareEventType.SendingFailed:
                     //There is no proper state here
                     oldState = null;
                     newState = ContentShareState.Failed;
                     break;
-                case ContentShareEventType.ProvidePaused:
+                case ContentShareEventType.SendingPaused:
                     //There is no such state on Universal Media Client level
-                    oldState = ContentShareState.Providing;
-                    newState = ContentShareState.Paused;
+                    oldState = ContentShareState.Sending;
+                    newState = ContentShareState.SendingPaused;
                     break;
-                case ContentShareEventType.ProvideResumed:
+                case ContentShareEventType.SendingResumed:
                     //There is no such state on Universal Media Client level
-                    oldState = ContentShareState.Paused;
-                    newState = ContentShareState.Providing;
+                    oldState = ContentShareState.SendingPaused;
+                    newState = ContentShareState.Sending;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("eventType", "Failed to handle content share message");
@@ -1308,8 +1308,8 @@ namespace SeldaNix.MediaFacade.Core
         {
             return new AudioContentShareEventArgs
             {
-                EventType = AudioContentShareEventType.Error,
-                ErrorCode = AudioContentShareErrorType.InternalError
+                EventType = AudioContentShareEventType.Failed,
+                ErrorCode = AudioContentShareErrorType.Internal
             };
         }
 
@@ -1321,11 +1321,11 @@ namespace SeldaNix.MediaFacade.Core
         {
             return new MediaDeviceAttachedEventArgs
             {
-                DeviceType = MediaDeviceType.Unknown,
+                DeviceType = MediaDeviceType.None,
                 DeviceId = string.Empty,
                 DeviceName = string.Empty,
-                DeviceAttachResult = MediaDeviceAttachResultType.NotOk,
-                DeviceAttachError = MediaDeviceErrorType.InternalError
+                DeviceAttachResult = MediaDeviceAttachResultType.Failed,
+                DeviceAttachError = MediaDeviceErrorType.Internal
             };
         }
 
@@ -1337,10 +1337,10 @@ namespace SeldaNix.MediaFacade.Core
         {
             return new MediaDeviceErrorEventArgs
             {
-                DeviceType = MediaDeviceType.Unknown,
+                DeviceType = MediaDeviceType.None,
                 DeviceId = string.Empty,
                 DeviceName = string.Empty,
-                DeviceError = MediaDeviceErrorType.InternalError
+                DeviceError = MediaDeviceErrorType.Internal
             };
         }
 
@@ -1350,7 +1350,7 @@ namespace SeldaNix.MediaFacade.Core
         /// <returns></returns>
         private static VideoQualityIndexChangedEventArgs CreateInternalErrorVideoQualityIndexChanged()
         {
-            return new VideoQualityIndexChangedEventArgs(VideoQualityIndex.Unknown, VideoQualityIndexUpdateReason.UnknownError);
+            return new VideoQualityIndexChangedEventArgs(VideoQualityIndex.None, VideoQualityIndexUpdateReason.None);
         }
 
         #endregion

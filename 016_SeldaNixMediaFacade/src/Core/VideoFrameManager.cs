@@ -59,9 +59,9 @@ namespace SeldaNix.MediaFacade.Core
         /// </returns>
         public bool CanHandleVideoFrame(VideoFrameType videoFrameType)
         {
-            return videoFrameType == VideoFrameType.ID3D11Texture2D ||
-                videoFrameType == VideoFrameType.IDirect3DSurface ||
-                videoFrameType == VideoFrameType.SoftwareBitmap;
+            return videoFrameType == VideoFrameType.D3D11 ||
+                videoFrameType == VideoFrameType.D3D9 ||
+                videoFrameType == VideoFrameType.ARGB;
         }
 
         /// <summary>
@@ -97,15 +97,15 @@ namespace SeldaNix.MediaFacade.Core
             {
                 // Both hardware surface types use the pointer-based Update overload; only the
                 // software bitmap needs the buffer size.
-                case VideoFrameType.ID3D11Texture2D:
+                case VideoFrameType.D3D11:
                     videoFrame.Update(buffer, width, height, csrc);
                     break;
 
-                case VideoFrameType.IDirect3DSurface:
+                case VideoFrameType.D3D9:
                     videoFrame.Update(buffer, width, height, csrc);
                     break;
 
-                case VideoFrameType.SoftwareBitmap:
+                case VideoFrameType.ARGB:
                     videoFrame.Update(width, height, buffer, bufferSize, csrc);
                     break;
             }
@@ -137,17 +137,17 @@ namespace SeldaNix.MediaFacade.Core
 
             switch (videoFrameType)
             {
-                case VideoFrameType.ID3D11Texture2D:
+                case VideoFrameType.D3D11:
                     var direct3DSurface = new Direct3DSurface(buffer, width, height);
                     videoFrame = new VideoFrame(direct3DSurface, new VideoFrameFormat(width, height), "FIBER");
                     break;
 
-                case VideoFrameType.IDirect3DSurface:
+                case VideoFrameType.D3D9:
                     var direct3DSurface2 = new Direct3DSurface(buffer, width, height);
                     videoFrame = new VideoFrame(direct3DSurface2, new VideoFrameFormat(width, height), "FIBER");
                     break;
 
-                case VideoFrameType.SoftwareBitmap:
+                case VideoFrameType.ARGB:
                     // The software case ignores the buffer and produces a transparent placeholder
                     // of the new size.
                     var bitmap = new SoftwareBitmap(new SolidColorFrameReference(width, height, HexColor.Transparent));

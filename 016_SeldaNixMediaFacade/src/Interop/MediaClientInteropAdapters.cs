@@ -230,7 +230,7 @@ namespace SeldaNix.MediaFacade.Interop
                 throw new InvalidDataException("Invalid render create mode type returned by interop layer!");
             }
 
-            RenderDeviceMode deviceMode = RenderDeviceMode.Auto;
+            RenderDeviceMode deviceMode = RenderDeviceMode.Default;
             // An empty or null string keeps Auto as the device mode.
             if (string.IsNullOrEmpty(obj.DeviceMode) == false && Enum.TryParse(obj.DeviceMode, out deviceMode) == false)
             {
@@ -695,12 +695,12 @@ namespace SeldaNix.MediaFacade.Interop
             // engine is told to use a forced grid and receives no layout settings.
             if (settings.VideoStreamLayoutSettings != null)
             {
-                result.VideoStreamLayoutAuthority = (int)VideoStreamLayoutAuthority.VideoStreamLayoutSettings;
+                result.VideoStreamLayoutAuthority = (int)VideoStreamLayoutAuthority.Client;
                 result.VideoStreamLayoutSettings = settings.VideoStreamLayoutSettings.ToInteropType();
             }
             else
             {
-                result.VideoStreamLayoutAuthority = (int)VideoStreamLayoutAuthority.ForcedGrid;
+                result.VideoStreamLayoutAuthority = (int)VideoStreamLayoutAuthority.Server;
             }
 
             return result;
@@ -824,7 +824,7 @@ namespace SeldaNix.MediaFacade.Interop
         /// Only the listed stream types can be sent. Unknown, or any other value, throws
         /// ArgumentOutOfRangeException.
         /// </summary>
-        public static int ToInteropType(MediaStreamType streamType)
+        public static int ToInteropType(this MediaStreamType streamType)
         {
             switch (streamType)
             {
@@ -994,13 +994,13 @@ namespace SeldaNix.MediaFacade.Interop
                 // empty event is returned.
                 switch (mouseEvent.EventType)
                 {
-                    case MediaClient.DTOs.CollaborationEventType.MouseKeyDown:
+                    case MediaClient.DTOs.CollaborationEventType.MouseDown:
                         // Button flags are narrowed to ushort, so any bits above the low 16 are
                         // dropped.
                         clientEvent = RdcSendEventHelpers.CreateMouseKeyDown((ushort)mouseEvent.PressedMouseButtons, mouseEvent.PosX, mouseEvent.PosY);
                         break;
 
-                    case MediaClient.DTOs.CollaborationEventType.MouseKeyUp:
+                    case MediaClient.DTOs.CollaborationEventType.MouseUp:
                         clientEvent = RdcSendEventHelpers.CreateMouseKeyUp((ushort)mouseEvent.PressedMouseButtons, mouseEvent.PosX, mouseEvent.PosY);
                         break;
 
@@ -1012,11 +1012,11 @@ namespace SeldaNix.MediaFacade.Interop
                         clientEvent = RdcSendEventHelpers.CreateMouseMove(mouseEvent.PosX, mouseEvent.PosY);
                         break;
 
-                    case MediaClient.DTOs.CollaborationEventType.MouseDrag:
+                    case MediaClient.DTOs.CollaborationEventType.MouseDragged:
                         clientEvent = RdcSendEventHelpers.CreateMouseDrag((ushort)mouseEvent.PressedMouseButtons, mouseEvent.PosX, mouseEvent.PosY);
                         break;
 
-                    case MediaClient.DTOs.CollaborationEventType.MouseWheel:
+                    case MediaClient.DTOs.CollaborationEventType.MouseScroll:
                         clientEvent = RdcSendEventHelpers.CreateMouseScroll(mouseEvent.PosX, mouseEvent.PosY, mouseEvent.WheelDeltaX, mouseEvent.WheelDeltaY);
                         break;
                 }
@@ -1060,25 +1060,25 @@ namespace SeldaNix.MediaFacade.Interop
         {
             // Values the model enum does not define fall back to NoConstraint instead of throwing,
             // so an engine value unknown to this side still yields usable constraints.
-            var maxQuality = VideoQualityConstraint.NoConstraint;
+            var maxQuality = VideoQualityConstraint.Default;
             if (Enum.IsDefined(typeof(VideoQualityConstraint), (VideoQualityConstraint)value.MaxQuality))
             {
                 maxQuality = (VideoQualityConstraint)value.MaxQuality;
             }
 
-            var maxFps = VideoFrameRateConstraint.NoConstraint;
+            var maxFps = VideoFrameRateConstraint.Default;
             if (Enum.IsDefined(typeof(VideoFrameRateConstraint), (VideoFrameRateConstraint)value.MaxFps))
             {
                 maxFps = (VideoFrameRateConstraint)value.MaxFps;
             }
 
-            var minQuality = VideoQualityConstraint.NoConstraint;
+            var minQuality = VideoQualityConstraint.Default;
             if (Enum.IsDefined(typeof(VideoQualityConstraint), (VideoQualityConstraint)value.MinQuality))
             {
                 minQuality = (VideoQualityConstraint)value.MinQuality;
             }
 
-            var minFps = VideoFrameRateConstraint.NoConstraint;
+            var minFps = VideoFrameRateConstraint.Default;
             if (Enum.IsDefined(typeof(VideoFrameRateConstraint), (VideoFrameRateConstraint)value.MinFps))
             {
                 minFps = (VideoFrameRateConstraint)value.MinFps;

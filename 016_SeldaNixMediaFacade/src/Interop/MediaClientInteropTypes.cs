@@ -6,7 +6,7 @@ using System.Security.Permissions;
 
 namespace SeldaNix.MediaFacade.Interop
 {
-    static class MediaClientInteropTypes
+    static partial class MediaClientInteropTypes
     {
         /// <summary>
         /// Wraps a native client pointer so it is freed exactly once, even if the owner is never

@@ -163,8 +163,8 @@ namespace SeldaNix.MediaFacade.Core
                 // The bitmap is reused only when its colour frame matches both dimensions; a size
                 // change replaces it.
                 if (this.softwareBitmap?.ColorFrame != null && 
-                    this.softwareBitmap.ColorFrame.PixelWidth  == width &&
-                    this.softwareBitmap.ColorFrame.PixelHeight == height)
+                    this.softwareBitmap.ColorFrame.Width  == width &&
+                    this.softwareBitmap.ColorFrame.Height == height)
                 {
                     return this.softwareBitmap;
                 }

@@ -31,6 +31,7 @@ namespace SeldaNix.Windows.Common.Utilities
                             info.Name = key.GetValue("ProductName") as string ?? info.Name;
                             int.TryParse(key.GetValue("ReleaseId") as string, out int releaseId);
                             info.ReleaseId = releaseId;
+                            info.Edition = key.GetValue("EditionID") as string;
                             if (key.GetValue("CurrentMajorVersionNumber") is int major
                                 && key.GetValue("CurrentMinorVersionNumber") is int minor
                                 && int.TryParse(key.GetValue("CurrentBuildNumber") as string, out int build))
@@ -49,5 +50,10 @@ namespace SeldaNix.Windows.Common.Utilities
                 return info;
             }
         }
+
+        /// <summary>
+        /// The operating system's name.
+        /// </summary>
+        public static string Name => OperatingSystemInfo.Name;
     }
 }

@@ -6,6 +6,17 @@ using System.Linq;
 
 namespace SeldaNix.WindowTracking.WindowTracking
 {
+    /// <summary>
+    /// Receives the add, update and remove notifications. The raise methods are internal, so only
+    /// this assembly can call them.
+    /// </summary>
+    public abstract class Tracking
+    {
+        internal abstract void RaiseAddTrackableEvent(ITrackableElement trackableElement, AddTrackableEventArgs eventArgs);
+        internal abstract void RaiseRemoveTrackableEvent(ITrackableElement trackableElement, RemoveTrackableEventArgs eventArgs);
+        internal abstract void RaiseUpdateTrackableEvent(ITrackableElement trackableElement, UpdateTrackableEventArgs eventArgs);
+    }
+
     public class Tracking<TElement> : Tracking where TElement : ITrackableElement
     {
         public event EventHandler<AddTrackableEventArgs<TElement>> AddTrackable;

@@ -583,7 +583,7 @@ namespace WelvoNor.Modules
                 // client throws inside the try and is reported as E_EXCEPTION.
                 if (mediaClient.State == MediaClientState.Initialized)
                 {
-                    var viewMode = mirrorView ? MirrorViewMode.On : MirrorViewMode.Off;
+                    var viewMode = mirrorView ? MirrorViewMode.Mirrored : MirrorViewMode.NotMirrored;
 
                     logger.Info($"Setting the local video mirror mode to [{viewMode}]...");
                     await mediaClient.SetVideoPreviewMirrorModeAsync(viewMode)
@@ -2174,7 +2174,7 @@ namespace WelvoNor.Modules
             try
             {
                 List<string> result = new List<string>();
-                var mediaStreams = mediaClient.MediaStreamManager.FindStreams(MediaStreamType.RemoteVideo);
+                var mediaStreams = mediaClient.MediaStreamManager.FindStreams(MediaStreamType.Remote);
                 foreach (var stream in mediaStreams)
                 {
                     result.Add(stream.MediaStreamKey.ToString());
@@ -2540,7 +2540,7 @@ namespace WelvoNor.Modules
 
                 // Sharing is only allowed in a meeting, which is known from the session reference
                 // that Connect stores.
-                if (mediaSession == null || mediaSession.State != MediaSessionState.InMeeting)
+                if (mediaSession == null || mediaSession.State != MediaSessionState.Connected)
                 {
                     logger.Error("Failed to start content share - Operation only allowed when in a meeting");
                     var errorEv = new WelvoNorEvent(SeldaNixEventType.ContentShareStartFailed);
@@ -2614,7 +2614,7 @@ namespace WelvoNor.Modules
 
                 var rdcManager = mediaClient.CollaborationManager.RdcManager;
                 // An active remote control session is released before sharing stops.
-                if (rdcManager != null && rdcManager.State == RdcSessionState.InSession)
+                if (rdcManager != null && rdcManager.State == RdcSessionState.SessionActive)
                 {
                     await rdcManager.ReleaseAsync();
                 }
@@ -2806,7 +2806,7 @@ namespace WelvoNor.Modules
                     throw new ArgumentException("controlleeGuid");
                 }
 
-                await mediaClient.CollaborationManager.RdcManager.RequestAsync(controlleeGuid)
+                await mediaClient.CollaborationManager.RdcManager.RequestAsync(new RdcRequestSettings { Guid = controlleeGuid })
                     .ConfigureAwait(false);
                 promise.Resolve(true);
             }
@@ -2918,7 +2918,7 @@ namespace WelvoNor.Modules
                     throw new ArgumentException("controllerGuid");
                 }
 
-                await mediaClient.CollaborationManager.RdcManager.GrantStatusAsync(controllerGuid, grantStatusType)
+                await mediaClient.CollaborationManager.RdcManager.GrantStatusAsync(new RdcGrantSettings { Guid = controllerGuid, Status = grantStatusType })
                     .ConfigureAwait(false);
                 promise.Resolve(true);
             }
@@ -2979,7 +2979,7 @@ namespace WelvoNor.Modules
 
                     if (options.ContainsKey("videoLogging"))
                     {
-                        var propertyObject = GetDebugOptionPropertyObject(options, "videoLogging", PropertyKey.VideoLogging.ToString());
+                        var propertyObject = GetDebugOptionPropertyObject(options, "videoLogging", PropertyKey.EnableVideoDebugging.ToString());
                         if (propertyObject != null) propertyOverrides.Add(propertyObject);
                     }
 
@@ -3415,7 +3415,7 @@ namespace WelvoNor.Modules
             {
                 var facadeSettings = e.MediaClientInfo.MediaFacadeSettings ?? new MediaFacadeSettings();
                 logger.Trace(e.Result.Exception == null ? 
-                    $"EVENT: MEDIA_CLIENT_INITIALIZED[{facadeSettings.MediaFacadeName}, {facadeSettings.FallbackState}, {facadeSettings.WasOverriden}]" 
+                    $"EVENT: MEDIA_CLIENT_INITIALIZED[{facadeSettings.Name}, {facadeSettings.CreateType}]" 
                     : $"EVENT: MEDIA_CLIENT_INITIALIZED [{e.Result.Exception.Message}]");
                 var ev = new WelvoNorEvent(SeldaNixEventType.Initialized);
                 ev.Dispatch(Context, e);
@@ -3994,7 +3994,7 @@ namespace WelvoNor.Modules
         {
             switch (e.EventType)
             {
-                case ContentShareEventType.ReceiveStarted:
+                case ContentShareEventType.ReceivingStarted:
                     {
                         logger.Info($"EVENT: CONTENT_RECEIVE_STARTED[{e.SequenceNumber}, {e.Participant?.ParticipantId}]");
                         // A missing participant is replaced by an empty
@@ -4004,7 +4004,7 @@ namespace WelvoNor.Modules
                         ev.Dispatch(Context, JObject.FromObject(participant));
                         break;
                     }
-                case ContentShareEventType.ReceiveStopped:
+                case ContentShareEventType.ReceivingStopped:
                     {
                         logger.Info($"EVENT: CONTENT_RECEIVE_STOPPED[{e.SequenceNumber}]");
                         var ev = new WelvoNorEvent(SeldaNixEventType.ContentStopped);
@@ -4036,7 +4036,7 @@ namespace WelvoNor.Modules
                         ev.Dispatch(Context, "Normal");
                         break;
                     }
-                case ContentShareEventType.SendingStoppedHijacked:
+                case ContentShareEventType.SendingHijacked:
                     {
                         logger.Info($"EVENT: CONTENT_SENDING_STOPPED_HIJACKED[{e.SequenceNumber}]");
                         var ev = new WelvoNorEvent(SeldaNixEventType.ContentShareStopped);
@@ -4083,13 +4083,13 @@ namespace WelvoNor.Modules
         {
             switch (eventArgs.EventType)
             {
-                case AudioContentShareEventType.SendingStarted:
+                case AudioContentShareEventType.Started:
                     logger.Info("EVENT: AUDIO_CONTENT_SENDING_STARTED");
                     break;
-                case AudioContentShareEventType.SendingStopped:
+                case AudioContentShareEventType.Stopped:
                     logger.Info("EVENT: AUDIO_CONTENT_SENDING_STOPPED");
                     break;
-                case AudioContentShareEventType.SendingFailed:
+                case AudioContentShareEventType.Failed:
                     logger.Info($"EVENT: AUDIO_CONTENT_SENDING_FAILED[ErrorCode: {eventArgs.ErrorCode}]");
                     break;
                 default:
@@ -4127,25 +4127,25 @@ namespace WelvoNor.Modules
             // no payload.
             switch (e.MessageType)
             {
-                case MessageType.Release:
+                case MessageType.Released:
                     {
                         var ev = new WelvoNorEvent(SeldaNixEventType.RdcReleased);
                         ev.Dispatch(Context, e.Data);
                         break;
                     }
-                case MessageType.Request:
+                case MessageType.Requested:
                     {
                         var ev = new WelvoNorEvent(SeldaNixEventType.RdcRequested);
                         ev.Dispatch(Context, e.Data);
                         break;
                     }
-                case MessageType.GrantStatus:
+                case MessageType.StatusGranted:
                     {
                         var ev = new WelvoNorEvent(SeldaNixEventType.RdcStatusGranted);
                         ev.Dispatch(Context, e.Data);
                         break;
                     }
-                case MessageType.SessionIndication:
+                case MessageType.Indication:
                     {
                         var ev = new WelvoNorEvent(SeldaNixEventType.RdcIndication);
                         ev.Dispatch(Context, e.Data);

@@ -8,8 +8,6 @@ using SeldaNix.MediaClient.DTOs.Extensions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using WelvoNor.Exceptions;
-using WelvoNor.Logging;
-using WelvoNor.Logging.Extensions;
 
 namespace WelvoNor.Utilities
 {
@@ -56,7 +54,7 @@ namespace WelvoNor.Utilities
                     EnableExceptionHandling = true,
                     CrashDumpSettings = new CrashDumpSettings(
                         enableCrashDumpOutput,
-                        CrashDumpType.MiniDumpWithFullMemory,
+                        CrashDumpType.Full,
                         crashDumpOutputPath),
                     CrashReporterSettings = new CrashReporterSettings(
                         false,
@@ -73,7 +71,7 @@ namespace WelvoNor.Utilities
                 // The builder's Build call produces the final object, so each setting must be
                 // applied before it.
                 settingsBuilder.SetMediaPlatformSettings(new MediaPlatformSettings(
-                    MediaPlatformType.MediaClient, userAgent, appVersion));
+                    MediaPlatformType.Desktop, userAgent, appVersion));
                 settingsBuilder.SetMediaConfigFileSettings(new MediaConfigFileSettings(configPath, string.Empty));
                 settingsBuilder.SetMediaLogSettings(new MediaLogSettings(true, logPath, "SeldaNix-Win-Media"));
                 settingsBuilder.SetCrashHandlerSettings(crashSettings);
@@ -300,11 +298,11 @@ namespace WelvoNor.Utilities
         }
 
         /// <summary>
-        /// Parses the meeting feature collection from the necessary JSON settings and returns it as a <see cref="MeetingFeatureCollection"/>.
+        /// Parses the meeting feature collection from the necessary JSON settings and returns it as a <see cref="FeatureCollection"/>.
         /// </summary>
         /// <param name="jsonSettings">The collection of JSON settings used to parse the value.</param>
-        /// <returns>Returns the meeting feature collection as a <see cref="MeetingFeatureCollection"/>.</returns>
-        public static MeetingFeatureCollection ParseMeetingFeatureCollection(JObject jsonSettings)
+        /// <returns>Returns the meeting feature collection as a <see cref="FeatureCollection"/>.</returns>
+        public static FeatureCollection ParseMeetingFeatureCollection(JObject jsonSettings)
         {
             if (jsonSettings == null)
             {
@@ -312,7 +310,7 @@ namespace WelvoNor.Utilities
                     $"Failed to parse meeting feature collection");
             }
 
-            MeetingFeatureCollection featureCollection = null;
+            FeatureCollection featureCollection = null;
 
             try
             {
@@ -327,13 +325,13 @@ namespace WelvoNor.Utilities
                     string commaDelimitedCollection = string.Join(",", items);
                     if (!string.IsNullOrWhiteSpace(commaDelimitedCollection))
                     {
-                        featureCollection = MeetingFeatureCollection.FromCommaSeparatedList(commaDelimitedCollection);
+                        featureCollection = FeatureCollection.FromCommaSeparatedList(commaDelimitedCollection);
                     }
                 }
                 else
                 {
                     // An absent array and an empty array both produce a new empty collection.
-                    featureCollection = new MeetingFeatureCollection();
+                    featureCollection = new FeatureCollection();
                 }
             }
             catch (Exception ex)
@@ -389,9 +387,9 @@ namespace WelvoNor.Utilities
             {
                 var version = jsonSettings.ValueOrEmptyString("version");
 
-                // An absent architecture defaults to peer-to-peer, and both layout flags default
+                // An absent architecture gives MediaArchitectureType.Default, and both layout flags default
                 // to false.
-                var mediaArchitecture = jsonSettings.ValueOrDefault("mediaArchitecture", MediaArchitectureType.PeerToPeer);
+                var mediaArchitecture = jsonSettings.ValueOrDefault("mediaArchitecture", MediaArchitectureType.Default);
                 var enableClientLayoutOrdering = jsonSettings.ValueOrDefault("enableClientLayoutOrdering", false);
                 var isXLMEnabled = jsonSettings.ValueOrDefault("isXLMEnabled", false);
 

@@ -34,26 +34,26 @@ namespace WelvoNor.Views
         }
 
         /// <summary>
-        /// Each button maps to one quality level in order 1 to 4: Low, Medium, High, VeryHigh.
+        /// Each button maps to one quality level in order 1 to 4: QualityIndex1 to QualityIndex4.
         /// </summary>
         private async void OnSendVideoQualityIndexChanged_1(object sender, RoutedEventArgs e)
         {
-            await this.SendForceVideoQualityIndexChangedEventAsync(VideoQualityIndex.Low);
+            await this.SendForceVideoQualityIndexChangedEventAsync(VideoQualityIndex.QualityIndex1);
         }
 
         private async void OnSendVideoQualityIndexChanged_2(object sender, RoutedEventArgs e)
         {
-            await this.SendForceVideoQualityIndexChangedEventAsync(VideoQualityIndex.Medium);
+            await this.SendForceVideoQualityIndexChangedEventAsync(VideoQualityIndex.QualityIndex2);
         }
 
         private async void OnSendVideoQualityIndexChanged_3(object sender, RoutedEventArgs e)
         {
-            await this.SendForceVideoQualityIndexChangedEventAsync(VideoQualityIndex.High);
+            await this.SendForceVideoQualityIndexChangedEventAsync(VideoQualityIndex.QualityIndex3);
         }
 
         private async void OnSendVideoQualityIndexChanged_4(object sender, RoutedEventArgs e)
         {
-            await this.SendForceVideoQualityIndexChangedEventAsync(VideoQualityIndex.VeryHigh);
+            await this.SendForceVideoQualityIndexChangedEventAsync(VideoQualityIndex.QualityIndex4);
         }
 
         private async void OnSendVideoEffectsSuccessEvent(object sender, RoutedEventArgs e)

@@ -148,7 +148,7 @@ namespace SeldaNix.WindowTracking.WindowTracking
             var windows = this.GetDesktopChildWindows("ApplicationFrameWindow", string.Empty);
             var window = windows.FirstOrDefault();
             if (window != null &&
-                ((WindowExStyles.WS_EX_TOPMOST & window.ExStyle) != 0) &&
+                ((WindowStylesEx.TopMost & window.ExStyle) != 0) &&
                 window.Process?.ProcessName == "explorer" &&
                 window.FindWindow(null, "Windows.UI.Core.CoreWindow", "Microsoft Text Input Application") != null)
             {
@@ -168,7 +168,7 @@ namespace SeldaNix.WindowTracking.WindowTracking
         {
             foreach (var window in GetDesktopChildWindows("Chrome_WidgetWin_1", null))
             {
-                if ((WindowExStyles.WS_EX_TOPMOST & window.ExStyle) != 0)
+                if ((WindowStylesEx.TopMost & window.ExStyle) != 0)
                 {
                     if (window.Process?.ProcessName == "slack")
                     {
@@ -202,7 +202,7 @@ namespace SeldaNix.WindowTracking.WindowTracking
         private bool TryGetForegroundWindowRect(bool isStartWindowVisible, out NamedRect rect)
         {
             var foreground = HWNDWrapper.ForegroundWindow;
-            if (foreground != null && (foreground.ExStyle & WindowExStyles.WS_EX_TOPMOST) != 0)
+            if (foreground != null && (foreground.ExStyle & WindowStylesEx.TopMost) != 0)
             {
                 int currentProcessId = Process.GetCurrentProcess().Id;
                 int foregroundProcessId = foreground.ProcessID;

@@ -1,9 +1,5 @@
 using System;
-using SeldaNix.Collections.Managers;
-using SeldaNix.ApplicationCore.Configuration.Config;
-using SeldaNix.ApplicationCore.Configuration.Managers;
 using SeldaNix.ApplicationCore.DTOs;
-using SeldaNix.ApplicationCore.Enumerations;
 using SeldaNix.ApplicationCore.Interfaces;
 using SeldaNix.ApplicationCore.Managers;
 using SeldaNix.Diagnostics.Interfaces;
@@ -14,11 +10,7 @@ using SeldaNix.Protocol.DTOs;
 using SeldaNix.Protocol.Exceptions;
 using SeldaNix.Protocol.Interfaces;
 using SeldaNix.Protocol.Managers;
-using SeldaNix.RegistryUtils;
-using Squirrel.Windows;
-using SeldaNix.Configuration.Managers;
 using SeldaNix.Managers;
-using JoinConfig = SeldaNix.ApplicationCore.Configuration.Config.JoinConfig;
 
 namespace SeldaNix.Bootstrapper
 {

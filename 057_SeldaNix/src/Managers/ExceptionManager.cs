@@ -54,6 +54,8 @@ namespace SeldaNix.Managers
         /// <param name="ex"></param>
         public abstract void HandleJavascriptException(Exception ex);
 
+        public abstract Task EnableCrashReportingAsync(bool enable);
+
         /// <summary>
         /// Dispose method
         /// </summary>

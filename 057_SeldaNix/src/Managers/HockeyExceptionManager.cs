@@ -128,6 +128,16 @@ namespace SeldaNix.Managers
             }
         }       
 
+        public async System.Threading.Tasks.Task EnableCrashReportingAsync(bool enable)
+        {
+            var client = HockeyClient.Current as HockeyClient;
+            // Turning crash reporting on sends the crashes stored so far.
+            if (enable && client != null)
+            {
+                await client.SendCrashesAsync(true);
+            }
+        }
+
         #endregion IExceptionManager interface
 
         #region event handlers

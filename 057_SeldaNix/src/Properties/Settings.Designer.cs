@@ -35,6 +35,18 @@ namespace SeldaNix.Properties {
             }
         }
         
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("YOUR_HOCKEY_APP_KEY")]
+        public string HockeyAppKey {
+            get {
+                return ((string)(this["HockeyAppKey"]));
+            }
+            set {
+                this["HockeyAppKey"] = value;
+            }
+        }
+        
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]

@@ -6,6 +6,7 @@ using SeldaNix.AppUI.Events.ContentSharing;
 using SeldaNix.AppUI.ViewModels.ContentSharing;
 using SeldaNix.AppUI.Views;
 using SeldaNix.Common.Utilities;
+using SeldaNix.Windows.Common.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

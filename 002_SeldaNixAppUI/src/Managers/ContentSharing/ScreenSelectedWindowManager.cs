@@ -11,6 +11,7 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
     using SeldaNix.AppUI.Properties;
     using SeldaNix.AppUI.Views;
     using SeldaNix.Common.Utilities;
+    using SeldaNix.Windows.Common.Utilities;
     #endregion
 
     /// <summary>

@@ -51,10 +51,11 @@ namespace SeldaNix.Detector.Config
                 LoggingOutputDirectory = ApplicationConstants.BaseLogPath;
             }
              
-            // Any non-empty type other than "WATCHER" falls back to the detector file name.
+            // Any non-empty type other than "WATCHER" (App passes "Watcher"; case is ignored) falls
+            // back to the detector file name.
             if (!string.IsNullOrEmpty(detectorExeType))
             {
-                if (detectorExeType == "WATCHER")
+                if (string.Equals(detectorExeType, "WATCHER", StringComparison.OrdinalIgnoreCase))
                 {
                     LoggingOutputFileName = Properties.Settings.Default.LoggingOutputFileNameWatcher;
                 } else

@@ -18,7 +18,6 @@ using SeldaNix.Diagnostics;
 using SeldaNix.Telemetry.MixPanel;
 using SeldaNix.Common.App;
 using SeldaNix.Windows.Common.Utilities;
-using SeldaNix.Detector.Extensions;
 using SeldaNix.Detector.TrayMenu;
 
 namespace SeldaNix.Detector.Detector
@@ -73,7 +72,7 @@ namespace SeldaNix.Detector.Detector
             bool showMenuleEnabled = true;
             try
             {
-                showMenuleEnabled = Common.App.AppRegistrySettings.Get<bool>("ShowMenulet", true);
+                showMenuleEnabled = Common.App.AppRegistrySettings.Get("ShowMenulet", true);
             }
             catch (Exception e)
             {

@@ -108,7 +108,7 @@ namespace SeldaNix.Detector.Detector
         }
 
 
-        static bool ParseArgs(string[] args)
+        internal static bool ParseArgs(string[] args)
         {
             // With no arguments should be started Detector instance
             if (args.Length == 0)

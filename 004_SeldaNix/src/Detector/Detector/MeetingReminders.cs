@@ -72,8 +72,7 @@ namespace SeldaNix.Detector.Detector
                 // later than now and at most one minute away. A meeting starting at 10:00 is
                 // caught by the pass that runs between 09:59:00 and 09:59:59; one already started
                 // is skipped.
-                var upcomingMeetings = AppState.ScheduledMeetings.FindAll(filter =>
-                    filter.StartTime > DateTime.Now && filter.StartTime - DateTime.Now <= TimeSpan.FromMinutes(MeetingFrequencyInMinutes));
+                var upcomingMeetings = GetUpcomingMeetings(DateTime.Now);
                 if (upcomingMeetings != null && upcomingMeetings.Count > 0)
                 {
                     _logger.Info("Clear all previous notifications.");
@@ -104,6 +103,15 @@ namespace SeldaNix.Detector.Detector
                 // and tries again next minute.
                 _logger.Error($"Error occurred when publishing Toast notifications: {exception}");
             }
+        }
+
+        /// <summary>
+        /// The scheduled meetings whose reminder is due at the given time.
+        /// </summary>
+        internal static List<MeetingInfo> GetUpcomingMeetings(DateTime now)
+        {
+            return AppState.ScheduledMeetings.FindAll(filter =>
+                filter.StartTime > now && filter.StartTime - now <= TimeSpan.FromMinutes(MeetingFrequencyInMinutes));
         }
 
         private static ToastContentBuilder GetRemindersTemplate()
@@ -179,7 +187,7 @@ namespace SeldaNix.Detector.Detector
             var meetingInfo = AppState.ScheduledMeetings.Find(meetingFilter => meetingFilter.NumericMeetingId.Equals(meetingId));
             if (meetingInfo != null)
             {
-                var mixPanelClient = new MixPanelClient();
+                var mixPanelClient = new MixPanelClient(Properties.Settings.Default.MixPanelTrackApi);
                 var telemetry = GetMixPanelTelemetry(meetingInfo);
                 mixPanelClient.SendTrackEvent(telemetry);
 
@@ -223,7 +231,7 @@ namespace SeldaNix.Detector.Detector
                 {DateTimeText, DateTime.Now.ToString() },
                 {OsName, OperatingSystemVersionUtility.Name},
                 {OsEdition, OperatingSystemVersionUtility.OperatingSystemInfo.Edition},
-                {OsRelease, OperatingSystemVersionUtility.OperatingSystemInfo.ReleaseId}
+                {OsRelease, OperatingSystemVersionUtility.OperatingSystemInfo.ReleaseId.ToString()}
             };
             return new MixPanelEvent(MixPanelToken, meetingId, JoinMeetingTelemetryEventName, payload);
         }
@@ -237,25 +245,26 @@ namespace SeldaNix.Detector.Detector
                 if (AppState.IsToastNotificationEnabled && !_isTaskLocked)
                 {
                     _logger.Info("User signed in and Toast notification feature enabled for user.");
-                    // Subscribed again on each successful Initialize; a repeated call adds another
-                    // handler, so one click could join twice.
+                    // The handler is removed first, so a later Initialize leaves one subscription
+                    // and one click joins once.
+                    ToastNotificationManagerCompat.OnActivated -= ToastNotificationManager_OnActivated;
                     ToastNotificationManagerCompat.OnActivated += ToastNotificationManager_OnActivated;
+                    // Locked before the first wait, so an Initialize during it starts no second
+                    // loop and no reminder is shown twice.
+                    _isTaskLocked = true;
                     Task.Run(async () =>
                     {
                         // Wait for the minute to get current minute meetings.
                         await Task.Delay(TimeSpan.FromSeconds(GetFirstMeetingDelayInSeconds - DateTime.Now.Second));
                         // The loop ends when the feature is disabled; the check runs once per
                         // minute, so it can take up to a minute to stop.
-                        while (AppState.IsToastNotificationEnabled && !_isTaskLocked)
+                        while (AppState.IsToastNotificationEnabled)
                         {
-                            _isTaskLocked = true;
                             GetReminders();
                             await Task.Delay(TimeSpan.FromMinutes(MeetingFrequencyInMinutes));
-                            // The lock is released only after the one-minute wait, and the while
-                            // condition tests it straight after, so the loop goes on while the
-                            // feature stays enabled.
-                            _isTaskLocked = false;
                         }
+
+                        _isTaskLocked = false;
                     });
                 }
                 else if (string.IsNullOrEmpty(AppState.UserId))

@@ -1,4 +1,3 @@
-using SeldaNix.Common.App.Constants;
 using SeldaNix.Common.App.Managers;
 using SeldaNix.Logging;
 using SeldaNix.Logging.Attributes;

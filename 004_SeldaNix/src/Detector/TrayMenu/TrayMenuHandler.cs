@@ -1,5 +1,3 @@
-using SeldaNix.Windows.Common.Shared.Messaging.DTOs;
-
 namespace SeldaNix.Detector.TrayMenu
 {
     /// <summary>

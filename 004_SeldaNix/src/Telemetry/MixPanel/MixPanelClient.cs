@@ -11,6 +11,24 @@ namespace SeldaNix.Telemetry.MixPanel
         private const string MixPanelTrackApi = "https://api.mixpanel.com/track/?data={0}";
 
         /// <summary>
+        /// The track address, {0} standing for the encoded event.
+        /// </summary>
+        private readonly string trackApi;
+
+        public MixPanelClient() : this(MixPanelTrackApi)
+        {
+        }
+
+        /// <summary>
+        /// Sends to the given track address (a setting of the calling program), {0} standing for
+        /// the encoded event.
+        /// </summary>
+        public MixPanelClient(string trackApi)
+        {
+            this.trackApi = trackApi;
+        }
+
+        /// <summary>
         /// Sends one event as a GET request with the whole event JSON base64-encoded in the query
         /// string, so more properties make a longer URL.
         /// </summary>
@@ -25,7 +43,7 @@ namespace SeldaNix.Telemetry.MixPanel
             // Encodes the UTF-8 bytes of the JSON text; for example "{}" becomes "e30=".
             var encoded = Convert.ToBase64String(Encoding.UTF8.GetBytes(raw.ToString()));
 
-            WebRequest request = WebRequest.Create(string.Format(MixPanelTrackApi, encoded));
+            WebRequest request = WebRequest.Create(string.Format(trackApi, encoded));
 
             // Get the original Windows proxy.
             request.Proxy = WebRequest.GetSystemWebProxy();

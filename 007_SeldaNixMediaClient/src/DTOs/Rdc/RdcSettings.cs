@@ -34,6 +34,16 @@ namespace SeldaNix.MediaClient.DTOs.Rdc
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class RdcGrantSettings
     {
+        public string Guid { get; set; } = string.Empty;
+
+        public ControlGrantStatusType Status { get; set; }
+
+        public ControlGrantStatusType ClipboardStatus { get; set; }
+
+        public string DownloadUrl { get; set; } = string.Empty;
+
+        public string UploadUrl { get; set; } = string.Empty;
+
         public RdcGrantSettings()
         {
         }
@@ -44,6 +54,12 @@ namespace SeldaNix.MediaClient.DTOs.Rdc
             {
                 return;
             }
+
+            Guid = original.Guid;
+            Status = original.Status;
+            ClipboardStatus = original.ClipboardStatus;
+            DownloadUrl = original.DownloadUrl;
+            UploadUrl = original.UploadUrl;
 
         }
 
@@ -57,6 +73,10 @@ namespace SeldaNix.MediaClient.DTOs.Rdc
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class RdcRequestSettings
     {
+        public string Guid { get; set; } = string.Empty;
+
+        public bool ClipboardAccess { get; set; }
+
         public RdcRequestSettings()
         {
         }
@@ -67,6 +87,9 @@ namespace SeldaNix.MediaClient.DTOs.Rdc
             {
                 return;
             }
+
+            Guid = original.Guid;
+            ClipboardAccess = original.ClipboardAccess;
 
         }
 

@@ -12,13 +12,19 @@ namespace SeldaNix.MediaClient.DTOs.Validators
         /// <returns>True if valid</returns>
         public static bool IsValid(this MediaStreamType value)
         {
-            // Only these five members count as valid. Any other number cast to the enum fails, so
+            // Only these members count as valid. Any other number cast to the enum fails, so
             // a new member must be added here too.
             return value == MediaStreamType.Local ||
                     value == MediaStreamType.Remote ||
                     value == MediaStreamType.Content ||
                     value == MediaStreamType.ContentReflection ||
-                    value == MediaStreamType.Test;
+                    value == MediaStreamType.Test ||
+                    value == MediaStreamType.Camera ||
+                    value == MediaStreamType.ScreenShare ||
+                    value == MediaStreamType.ProprietaryApp ||
+                    value == MediaStreamType.AudioFilePlayback ||
+                    value == MediaStreamType.RemoteDesktopControl ||
+                    value == MediaStreamType.ClosedCaption;
         }
     }
 

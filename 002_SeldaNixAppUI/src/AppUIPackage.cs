@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using ReactNative.Bridge;
+using ReactNative.UIManager;
+using SeldaNix.ApplicationCore.Interfaces;
+using SeldaNix.AppUI.Interfaces;
+using SeldaNix.AppUI.Interfaces.ContentSharing;
+using SeldaNix.AppUI.Interfaces.Widget;
+using SeldaNix.AppUI.Modules;
+using SeldaNix.AppUI.Modules.WebViewUI;
+using SeldaNix.AppUI.Shell.Interfaces;
+using SeldaNix.AppUI.ViewManagers;
+using SeldaNix.ReactExtensions.Abstract;
+
+namespace SeldaNix.AppUI
+{
+    /// <summary>
+    /// The React package of the application UI: hands the shell, web view, content-sharing and
+    /// widget UI modules and the UI's view managers to the React host.
+    /// </summary>
+    public sealed class AppUIPackage : ReactNativePackageEx, IAppUIPackage
+    {
+        #region Members
+
+        private readonly IApplicationManager applicationManager;
+        private readonly IShellWindowManager shellWindowManager;
+
+        #endregion
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="AppUIPackage"/> class.
+        /// </summary>
+        /// <param name="applicationManager">The application manager the UI modules work with.</param>
+        /// <param name="shellWindowManager">The manager of the shell (main) window.</param>
+        public AppUIPackage(IApplicationManager applicationManager, IShellWindowManager shellWindowManager)
+        {
+            this.applicationManager = applicationManager ?? throw new ArgumentNullException(nameof(applicationManager));
+            this.shellWindowManager = shellWindowManager ?? throw new ArgumentNullException(nameof(shellWindowManager));
+        }
+
+        #region IAppUIPackage
+
+        /// <inheritdoc />
+        public IContentSharingUIModule ContentSharingUIModule { get; private set; }
+
+        /// <inheritdoc />
+        public IWidgetUIModule WidgetUIModule { get; private set; }
+
+        #endregion
+
+        #region ReactNativePackageEx
+
+        /// <inheritdoc />
+        protected override IReadOnlyList<INativeModule> CreateNativeModules()
+        {
+            return new List<INativeModule>
+            {
+                new ShellUIModule(Context, shellWindowManager),
+                new WebViewUIModule(Context),
+            };
+        }
+
+        /// <inheritdoc />
+        public override IReadOnlyList<IViewManager> CreateViewManagers(ReactContext reactContext)
+        {
+            return new List<IViewManager>
+            {
+                new RadioButtonViewManager(reactContext),
+                new DragNDropViewManager(reactContext),
+            };
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Windows.Input;
+using SeldaNix.Common.UI.Controls;
+
+namespace SeldaNix.AppUI.Commands
+{
+    /// <summary>
+    /// The shell window's "What is New" command; checked when there is new content.
+    /// </summary>
+    public sealed class WhatIsNewCommandProxy : ShellWindowCommandProxy, IWhatIsNewCommandProxy
+    {
+        public static readonly RoutedUICommand WhatIsNew = new RoutedUICommand("What is New", nameof(WhatIsNew), typeof(BlueWindow));
+
+        public WhatIsNewCommandProxy(BlueWindow window) : base(window, WhatIsNew)
+        {
+        }
+
+        /// <summary>
+        /// Raised when the title bar should flash the command's icon.
+        /// </summary>
+        public event EventHandler IconFlashRequested;
+
+        /// <inheritdoc />
+        public void FlashIcon()
+        {
+            IconFlashRequested?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}

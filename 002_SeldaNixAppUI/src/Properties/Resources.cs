@@ -1,0 +1,31 @@
+using System.Globalization;
+using System.Resources;
+
+namespace SeldaNix.AppUI.Properties
+{
+    /// <summary>
+    /// The UI's localizable strings, read from Resources.resx.
+    /// </summary>
+    public static class Resources
+    {
+        private static ResourceManager resourceManager;
+
+        public static ResourceManager ResourceManager =>
+            resourceManager ?? (resourceManager = new ResourceManager("SeldaNix.AppUI.Properties.Resources", typeof(Resources).Assembly));
+
+        /// <summary>
+        /// Gets or sets the culture the strings are read for; null means the current UI culture.
+        /// </summary>
+        public static CultureInfo Culture { get; set; }
+
+        public static string ContentShareOverlayWindow_ClickHereToStartSharingText => Get(nameof(ContentShareOverlayWindow_ClickHereToStartSharingText));
+
+        public static string ContentShareOverlayWindow_FooterText => Get(nameof(ContentShareOverlayWindow_FooterText));
+
+        public static string ContentShareOverlay_AppList_Title => Get(nameof(ContentShareOverlay_AppList_Title));
+
+        public static string ContentShareOverlay_ActiveSharing_AppList_Title => Get(nameof(ContentShareOverlay_ActiveSharing_AppList_Title));
+
+        private static string Get(string name) => ResourceManager.GetString(name, Culture);
+    }
+}

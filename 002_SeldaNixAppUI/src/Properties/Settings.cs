@@ -1,0 +1,36 @@
+using System.Configuration;
+
+namespace SeldaNix.AppUI.Properties
+{
+    /// <summary>
+    /// The UI's user settings: which first-use hints still pulse.
+    /// </summary>
+    public sealed class Settings : ApplicationSettingsBase
+    {
+        public static Settings Default { get; } = (Settings)Synchronized(new Settings());
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool ShareAudioPulseAnimationEnabled
+        {
+            get => (bool)this[nameof(ShareAudioPulseAnimationEnabled)];
+            set => this[nameof(ShareAudioPulseAnimationEnabled)] = value;
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool ShareVideoPulseAnimationEnabled
+        {
+            get => (bool)this[nameof(ShareVideoPulseAnimationEnabled)];
+            set => this[nameof(ShareVideoPulseAnimationEnabled)] = value;
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool SelectWeatherPersonModeAnimationEnabled
+        {
+            get => (bool)this[nameof(SelectWeatherPersonModeAnimationEnabled)];
+            set => this[nameof(SelectWeatherPersonModeAnimationEnabled)] = value;
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using SeldaNix.ApplicationCore.DTOs;
+using SeldaNix.Bootstrapper;
+using SeldaNix.Managers;
+using SeldaNix.Managers.StorageMigrationActions;
+using SeldaNix.Protocol.Events;
+using SeldaNix.Protocol.Managers;
+using SeldaNix.Protocol.Utilities;
+using Xunit;
+
+namespace SeldaNix.Tests
+{
+    public class MainProgramTests
+    {
+        [Fact]
+        public void SecondInstanceCommandLineReachesTheProtocolHandlerManager()
+        {
+            var protocolHandlerManager = new ProtocolHandlerManager();
+            var commandLineManager = new CommandLineManager();
+            commandLineManager.AddWatcher(protocolHandlerManager);
+            var received = new ManualResetEventSlim();
+            string command = null;
+            protocolHandlerManager.CommandProtocolEvent += (s, e) => { command = e.Context.Contents; received.Set(); };
+
+            commandLineManager.Process(new[] { "SeldaNix.exe", ProtocolUtilities.AddSecurityContext("seldador://command/showpreferences") });
+
+            Assert.True(received.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal("showpreferences", command);
+
+            // A removed watcher gets nothing more.
+            received.Reset();
+            commandLineManager.RemoveWatcher(protocolHandlerManager);
+            commandLineManager.Process(new[] { ProtocolUtilities.AddSecurityContext("seldador://command/showpreferences") });
+            Assert.False(received.Wait(TimeSpan.FromMilliseconds(500)));
+        }
+
+        [Fact]
+        public void FirstRunIsRecognisedFromTheInstallerArgument()
+        {
+            Assert.True(InstallUpdateManager.IsFirstRun(new[] { "SeldaNix.exe", "--squirrel-firstrun" }));
+            Assert.False(InstallUpdateManager.IsFirstRun(new[] { "SeldaNix.exe" }));
+        }
+
+        [Fact]
+        public void RestartStartsTheSavedApplicationWithItsArguments()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            var output = Path.Combine(folder, "restarted.txt");
+            var script = Path.Combine(folder, "app.sh");
+            File.WriteAllText(script, $"#!/bin/sh\necho \"$@\" > '{output}'\n");
+            System.Diagnostics.Process.Start("chmod", $"+x \"{script}\"").WaitForExit();
+
+            ApplicationRestartHelper.Restart(new RestartParams { AppPath = "  " + script + " ", Arguments = " --restarted  " });
+
+            for (var i = 0; i < 100 && !File.Exists(output); i++)
+            {
+                Thread.Sleep(50);
+            }
+            Thread.Sleep(100);
+            Assert.Equal("--restarted", File.ReadAllText(output).Trim());
+
+            Assert.Throws<FileNotFoundException>(() => ApplicationRestartHelper.Restart(new RestartParams { AppPath = Path.Combine(folder, "missing") }));
+        }
+
+        [Fact]
+        public void MediaDevicePreferencesMoveToTheVersion2List()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            var preferences = Path.Combine(folder, "reduxPersist{col}mediaDevicesPreferences.data");
+            File.WriteAllText(preferences, new JObject
+            {
+                ["linkDeviceSetting"] = true,
+                ["mediaPreferredCollection"] = new JArray
+                {
+                    new JObject { ["id"] = "mic1", ["name"] = "Mic", ["type"] = "audio_in", ["connectionType"] = "builtIn" },
+                    new JObject { ["id"] = "cam1", ["name"] = "Cam", ["type"] = "video_in", ["connectionType"] = "usb", ["isBlacklisted"] = true },
+                    new JObject
+                    {
+                        ["id"] = "head1", ["name"] = "Headset", ["type"] = "audio_in", ["connectionType"] = "usb", ["isJackAvailable"] = true,
+                        ["pairedDevice"] = new JArray(new JObject { ["id"] = "head2", ["type"] = "audio_out" })
+                    }
+                }
+            }.ToString());
+
+            Assert.True(MediaDevicesMigration1to2.Migrate(folder));
+
+            var migrated = JObject.Parse(File.ReadAllText(Path.Combine(folder, "reduxPersist{col}mediaDevices.data")));
+            Assert.Equal(2, (int)migrated["version"]);
+            Assert.True((bool)migrated["linkDeviceSetting"]);
+            var list = (JArray)migrated["vdoList"];
+            Assert.Equal(3, list.Count);
+            Assert.False(File.Exists(preferences));
+            var text = migrated.ToString();
+            Assert.Contains("\"pairedId\": \"head2\"", text);
+            Assert.Contains("\"priority\": 40", text);
+            Assert.Contains("\"priority\": 10", text);
+            Assert.Contains("\"priority\": 20", text);
+
+            // Run again: the converted file marks the work as done.
+            Assert.True(MediaDevicesMigration1to2.Migrate(folder));
+        }
+    }
+}
