@@ -134,7 +134,7 @@ namespace SeldaNix.MediaClient.Server
                 // name.
                 if (MainWindow != null)
                 {
-                    MainWindow.Title = Properties.Resources.MainWindow_Title;
+                    MainWindow.Title = Server.Properties.Resources.MainWindow_Title;
                 }
 
             }
@@ -499,7 +499,7 @@ namespace SeldaNix.MediaClient.Server
 
         private static bool ShouldShowExceptionViewer()
         {
-            return Properties.Settings.Default.EnableExceptionViewer;
+            return Server.Properties.Settings.Default.EnableExceptionViewer;
         }
 
         /// <summary>
@@ -511,9 +511,9 @@ namespace SeldaNix.MediaClient.Server
         {
             TimeSpan interval = TimeSpan.Zero;
 
-            if (Properties.Settings.Default.EnableExceptionViewerAutoClose)
+            if (Server.Properties.Settings.Default.EnableExceptionViewerAutoClose)
             {
-                int seconds = Properties.Settings.Default.ExceptionViewerAutoCloseIntervalSeconds;
+                int seconds = Server.Properties.Settings.Default.ExceptionViewerAutoCloseIntervalSeconds;
 
                 if(seconds > 0)
                 {

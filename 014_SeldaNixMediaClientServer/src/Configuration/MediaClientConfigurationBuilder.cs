@@ -44,12 +44,12 @@ namespace SeldaNix.MediaClient.Server.Configuration
             var versionStr = ApplicationConfiguration.ApplicationDetails.AppVersion.ToString();
             var configPath = ApplicationConfiguration.ApplicationDetails.AppDirectory;
 
-            var platformSettings = new MediaPlatformSettings(MediaPlatformType.Blue, 
+            var platformSettings = new MediaPlatformSettings(MediaPlatformType.Desktop, 
                 "SeldaNix-Blue", versionStr);
 
             // The media config file settings point at the executable directory with an empty
             // second value.
-            var configFileSettings = new MediaConfigFileSettings(configPath, string.Empty);
+            var configFileSettings = new MediaConfigFileSettings { ConfigPath = configPath, ConfigFileName = string.Empty };
 
             var mediaClientSettings = new MediaClientSettings()
             {

@@ -30,7 +30,7 @@ namespace SeldaNix.MediaClient.Server.Selectors
 
             switch(viewModel.ProtocolRecordType)
             {
-                case ProtocolRecordType.RequestResponse:
+                case ProtocolRecordType.Request:
                     {
                         // FindResource looks the key up through the container's resource tree and
                         // throws if the key is not found.
