@@ -133,7 +133,7 @@ EXPORT uint8_t BJN_MuteLocalVideo(Engine *e, uint8_t state)
 EXPORT uint32_t BJN_GetMicrophoneLevel(Engine *e) { return e->audioMuted ? 0 : 1; }
 EXPORT int32_t BJN_GetMaxVideoQualityIndex(Engine *e) { (void)e; return 4; }
 EXPORT char *BJN_GetMediaConstraints(Engine *e, int32_t architecture) { (void)e; (void)architecture; return strdup("{}"); }
-EXPORT char *BJN_GetMediaDevices(Engine *e) { (void)e; return strdup("[]"); }
+EXPORT char *BJN_GetMediaDevices(Engine *e) { (void)e; return strdup("{\"audioIn\":[],\"audioOut\":[],\"videoIn\":[]}"); }
 EXPORT char *BJN_GetDisplayDevices(Engine *e) { (void)e; return strdup("[]"); }
 /* no frames are kept: the facade reports that no frame data came back */
 EXPORT char *BJN_GetLastFrameForMediaStream(Engine *e, int32_t type, int32_t index) { (void)e; (void)type; (void)index; return NULL; }

@@ -18,6 +18,9 @@ using SeldaNix.MediaClient.Utilities;
 using SeldaNix.MediaClient.Strategy.Interfaces;
 using SeldaNix.MediaClient.Strategy;
 using SeldaNix.MediaFacade.Interfaces;
+using IMediaFacade = SeldaNix.MediaFacade.Interfaces.IMediaFacade;
+using IMediaEventSource = SeldaNix.MediaFacade.Interfaces.IMediaEventSource;
+using IDeviceEventSource = SeldaNix.MediaFacade.Interfaces.IDeviceEventSource;
 using ILoggerFacade = SeldaNix.Logging.Interfaces.ILoggerFacade;
 using ILogger = SeldaNix.Logging.Interfaces.ILogger;
 
@@ -404,7 +407,7 @@ namespace SeldaNix.MediaClient.Core
             catch (Exception e)
             {
                 logger.Error($"Failed to acquire the collaboration token - {e}");
-                ctar = new CollaborationTokenAcquisitionResult(CollaborationTokenStatus.UnknownError, settings?.Context);
+                ctar = new CollaborationTokenAcquisitionResult(CollaborationTokenStatus.Failure, settings?.Context);
             }
 
             return ctar;
@@ -726,15 +729,15 @@ namespace SeldaNix.MediaClient.Core
                 return;
             }
 
-            ContentShareState oldState = ContentShareState.NotSharing;
-            ContentShareState newState = ContentShareState.NotSharing;
+            ContentShareState oldState = ContentShareState.None;
+            ContentShareState newState = ContentShareState.None;
 
             lock (objectLocker)
             {
                 switch (e.EventType)
                 {
-                    case ContentShareEventType.Started:
-                    case ContentShareEventType.Valid:
+                    case ContentShareEventType.SendingStarted:
+                    case ContentShareEventType.SendingUpdated:
                         // Only Started and Valid events promote the pending info to the current
                         // session. The pending slot is then cleared, so a later event cannot
                         // promote stale settings.
@@ -742,13 +745,13 @@ namespace SeldaNix.MediaClient.Core
                         pendingContentShareInfo = null;
                         break;
                     case ContentShareEventType.None:
-                    case ContentShareEventType.Stopped:
-                    case ContentShareEventType.Resumed:
-                    case ContentShareEventType.Paused:
-                    case ContentShareEventType.TokenAquired:
-                    case ContentShareEventType.TokenReleased:
-                    case ContentShareEventType.TokenRevoked:
-                    case ContentShareEventType.Failed:
+                    case ContentShareEventType.SendingStopped:
+                    case ContentShareEventType.SendingResumed:
+                    case ContentShareEventType.SendingPaused:
+                    case ContentShareEventType.ReceivingStarted:
+                    case ContentShareEventType.ReceivingStopped:
+                    case ContentShareEventType.SendingHijacked:
+                    case ContentShareEventType.SendingFailed:
                         // Every other event type clears the current session info. Subscribers to
                         // these events always receive null ContentShareInfo.
                         ContentShareInfo = null;
@@ -852,8 +855,8 @@ namespace SeldaNix.MediaClient.Core
             if (!Settings.Default.IgnoreDisplaySettingsChangeForContentShare)
             {
                 // Check whether there's a content share restart to encounter.
-                if (this.ContentShareState == ContentShareState.Sharing ||
-                    this.ContentShareState == ContentShareState.Paused)
+                if (this.ContentShareState == ContentShareState.Sending ||
+                    this.ContentShareState == ContentShareState.SendingPaused)
                 { 
                     RunRestartCheck();
                 }
@@ -1046,7 +1049,7 @@ namespace SeldaNix.MediaClient.Core
                 {
                     // The monitor is found from the process's windows, so the share follows the
                     // display the application is on.
-                    MonitorInfo monitorInfo = MonitorUtilities.GetMonitorInfoFromProcessId(localAppId, true);
+                    MonitorInfo monitorInfo = MonitorUtilities.GetMonitorFromWindow(process.MainWindowHandle);
                     contentShareSettings.MonitorDeviceName = monitorInfo.DeviceName;
                 }
                 else
@@ -1326,10 +1329,10 @@ namespace SeldaNix.MediaClient.Core
             // does not reach the facade's event thread.
             EventDispatcher.Dispatch(
                 sender: this,
-                evnt: DisplayDeviceChangeEvent,
+                handler: DisplayDeviceChangeEvent,
                 args: args,
-                append: true,
-                handler: (ex) =>
+                raiseAsync: true,
+                errorHandler: (ex) =>
                     {
                         logger.Error($"An exception occurred while executing an event handler for [{nameof(DisplayDeviceChangeEvent)}] - {ex}");
                     });
@@ -1343,10 +1346,10 @@ namespace SeldaNix.MediaClient.Core
         {
             EventDispatcher.Dispatch(
                 sender: this,
-                evnt: CollaborationTokenEvent,
+                handler: CollaborationTokenEvent,
                 args: args,
-                append: true,
-                handler: (ex) =>
+                raiseAsync: true,
+                errorHandler: (ex) =>
                     {
                         logger.Error($"An exception occurred while executing an event handler for [{nameof(CollaborationTokenEvent)}] - {ex}");
                     });
@@ -1362,7 +1365,7 @@ namespace SeldaNix.MediaClient.Core
             // current state. No session info is attached.
             ContentShareEventArgs args = new ContentShareEventArgs()
             {
-                EventType = ContentShareEventType.Failed,
+                EventType = ContentShareEventType.SendingFailed,
                 OldState = ContentShareState,
                 NewState = ContentShareState,
                 Error = ex
@@ -1379,10 +1382,10 @@ namespace SeldaNix.MediaClient.Core
         {
             EventDispatcher.Dispatch(
                 sender: this,
-                evnt: ContentShareEvent,
+                handler: ContentShareEvent,
                 args: args,
-                append: true,
-                handler: (ex) =>
+                raiseAsync: true,
+                errorHandler: (ex) =>
                     {
                         logger.Error($"An exception occurred while executing an event handler for [{nameof(ContentShareEvent)}] - {ex}");
                     });
@@ -1392,10 +1395,10 @@ namespace SeldaNix.MediaClient.Core
         {
             EventDispatcher.Dispatch(
                 sender: this,
-                evnt: CollaborationTokenRevokeCompletedEvent,
+                handler: CollaborationTokenRevokeCompletedEvent,
                 args: args,
-                append: true,
-                handler: (ex) =>
+                raiseAsync: true,
+                errorHandler: (ex) =>
                 {
                     logger.Error($"An exception occurred while executing an event handler for [{nameof(CollaborationTokenRevokeCompletedEvent)}] - {ex}");
                 });
@@ -1405,10 +1408,10 @@ namespace SeldaNix.MediaClient.Core
         {
             EventDispatcher.Dispatch(
                 sender: this,
-                evnt: AudioContentShareEvent,
+                handler: AudioContentShareEvent,
                 args: args,
-                append: true,
-                handler: (ex)
+                raiseAsync: true,
+                errorHandler: (ex)
                     =>
                     {
                         logger.Error($"An exception occurred while executing an event handler for [{nameof(AudioContentShareEvent)}] - {ex}");

@@ -8,6 +8,8 @@ using SeldaNix.MediaClient.Events;
 using SeldaNix.MediaClient.Exceptions;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.MediaFacade.Interfaces;
+using IMediaFacade = SeldaNix.MediaFacade.Interfaces.IMediaFacade;
+using IDiagnosticsEventSource = SeldaNix.MediaFacade.Interfaces.IDiagnosticsEventSource;
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.Logging;
 

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.MediaFacade.Interfaces;
+using IMediaFacade = SeldaNix.MediaFacade.Interfaces.IMediaFacade;
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.MediaClient.DTOs;
 

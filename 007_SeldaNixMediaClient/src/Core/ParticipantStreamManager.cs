@@ -25,6 +25,7 @@ using SeldaNix.MediaClient.Properties;
 using SeldaNix.MediaClient.Utilities;
 
 using SeldaNix.MediaFacade.Interfaces;
+using IMediaFacade = SeldaNix.MediaFacade.Interfaces.IMediaFacade;
 
 
 

@@ -8,6 +8,8 @@ using SeldaNix.MediaClient.Events;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.MediaClient.Utilities;
 using SeldaNix.MediaFacade.Interfaces;
+using IMediaFacade = SeldaNix.MediaFacade.Interfaces.IMediaFacade;
+using IMediaEventSource = SeldaNix.MediaFacade.Interfaces.IMediaEventSource;
 
 namespace SeldaNix.MediaClient.Core
 {

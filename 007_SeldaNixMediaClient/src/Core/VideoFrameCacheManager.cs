@@ -5,6 +5,7 @@ using SeldaNix.Logging.Interfaces;
 using SeldaNix.MediaClient.DTOs;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.MediaFacade.Interfaces;
+using IMediaFacade = SeldaNix.MediaFacade.Interfaces.IMediaFacade;
 
 namespace SeldaNix.MediaClient.Core
 {

@@ -5,6 +5,7 @@ using SeldaNix.Logging.Interfaces;
 using SeldaNix.MediaClient.Events;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.MediaFacade.Interfaces;
+using IMediaFacade = SeldaNix.MediaFacade.Interfaces.IMediaFacade;
 using SeldaNix.MediaClient.DTOs;
 using Newtonsoft.Json;
 
@@ -198,7 +199,7 @@ namespace SeldaNix.MediaClient.Core
 		{
 			// State and position are updated before subscribers are raised, so a handler reading
 			// State or Position sees the new values.
-			this.State = VideoShareSessionState.Open;
+			this.State = VideoShareSessionState.Stopped;
 			// A newly opened share always starts at position 0.
 			this.Position = 0;
 			this.Open?.Invoke(this, e);
@@ -215,7 +216,7 @@ namespace SeldaNix.MediaClient.Core
 		{
 			// Closing resets the position to 0 as well, so Position is never left at the last
 			// played value.
-			this.State = VideoShareSessionState.Closed;
+			this.State = VideoShareSessionState.Idle;
 			this.Position = 0;
 			this.Close?.Invoke(this, e);
 
@@ -229,7 +230,7 @@ namespace SeldaNix.MediaClient.Core
 		/// <param name="e"><see cref="VideoShareSessionPlayEventArgs"/></param>
 		private void OnVideoShareSessionPlay(object sender, VideoShareSessionPlayEventArgs e)
 		{
-			this.State = VideoShareSessionState.Play;
+			this.State = VideoShareSessionState.Playing;
 			// A null event argument yields position 0 rather than throwing; the same null is still
 			// passed on to Play subscribers.
 			this.Position = e?.Position ?? 0;
@@ -245,7 +246,7 @@ namespace SeldaNix.MediaClient.Core
 		/// <param name="e"><see cref="VideoShareSessionPauseEventArgs"/></param>
 		private void OnVideoShareSessionPause(object sender, VideoShareSessionPauseEventArgs e)
 		{
-			this.State = VideoShareSessionState.Pause;
+			this.State = VideoShareSessionState.Paused;
 			// Same rule as play: a missing argument reports position 0.
 			this.Position = e?.Position ?? 0;
 			this.Pause?.Invoke(this, e);

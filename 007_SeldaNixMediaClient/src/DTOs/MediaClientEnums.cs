@@ -35,8 +35,12 @@ namespace SeldaNix.MediaClient.DTOs
     /// <summary>
     /// A keyboard key, by its virtual-key code.
     /// </summary>
-    public enum Keys
+    public enum Keys : byte
     {
-        None = 0
+        None = 0,
+
+        // A key the wire names that this enum has no member for (the protocol's
+        // KeyboardCollaborationObject reads the key as a byte).
+        Undefined = 0xFF
     }
 }

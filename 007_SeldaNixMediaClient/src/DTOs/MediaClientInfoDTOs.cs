@@ -89,7 +89,7 @@ namespace SeldaNix.MediaClient.DTOs
     /// </summary>
     [Serializable]
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
-    public sealed class ContentShareInfo
+    public sealed partial class ContentShareInfo
     {
         public ContentShareType ShareType { get; set; }
 
@@ -241,7 +241,7 @@ namespace SeldaNix.MediaClient.DTOs
     /// </summary>
     [Serializable]
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
-    public sealed class MediaSessionDisconnectInfo
+    public sealed partial class MediaSessionDisconnectInfo
     {
         public MediaDisconnectReason Reason { get; set; }
 
@@ -373,7 +373,7 @@ namespace SeldaNix.MediaClient.DTOs
     /// </summary>
     [Serializable]
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
-    public sealed class MediaSessionAttributeCollection
+    public sealed partial class MediaSessionAttributeCollection
     {
         public MediaSessionAttributeCollection()
         {
@@ -385,6 +385,8 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return;
             }
+
+            AddRange(original);
 
         }
 

@@ -10,7 +10,7 @@ namespace SeldaNix.MediaClient.DTOs
     /// </summary>
     [Serializable]
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
-    public sealed class MediaSessionStatistics
+    public sealed partial class MediaSessionStatistics
     {
     }
 }

@@ -357,7 +357,7 @@ namespace SeldaNix.MediaClient.Events
     /// </summary>
     [Serializable]
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
-    public sealed class MediaSessionConnectedEventArgs : EventArgs
+    public sealed partial class MediaSessionConnectedEventArgs : EventArgs
     {
         public MediaSessionConnectedEventArgs()
         {

@@ -69,7 +69,7 @@ namespace SeldaNix.MediaClient.DTOs
         {
             // Enum.IsDefined catches casts such as (VideoLayoutProfile)99, which would otherwise
             // reach the default branch and quietly return empty settings.
-            if (videoLayoutProfile == VideoLayoutProfile.Unknown
+            if (videoLayoutProfile == VideoLayoutProfile.None
                 || !Enum.IsDefined(typeof(VideoLayoutProfile), videoLayoutProfile))
             {
                 throw new ArgumentException(
@@ -79,7 +79,7 @@ namespace SeldaNix.MediaClient.DTOs
 
             // Unknown counts as invalid even though it is a defined member, so a caller can never
             // build a layout with an unset quality.
-            if (videoQualityIndex == VideoQualityIndex.Unknown
+            if (videoQualityIndex == VideoQualityIndex.None
                 || !Enum.IsDefined(typeof(VideoQualityIndex), videoQualityIndex))
             {
                 throw new ArgumentException(

@@ -6,7 +6,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
 {
     internal static class CollectionAdapter
     {
-        public static void ModelToProto<TModel, TProto>(IEnumerable<TModel> modelItems,
+        public static void ModelToProto<TModel, TProto>(this IEnumerable<TModel> modelItems,
                                              RepeatedField<TProto> protoItems, Func<TModel, TProto> convertor)
         {
             // If any argument is null, nothing happens and no error is raised, so the target is
@@ -22,7 +22,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             }
         }
 
-        public static void ProtoToModel<TProto, TModel>(IEnumerable<TProto> protoItems,
+        public static void ProtoToModel<TProto, TModel>(this IEnumerable<TProto> protoItems,
                                              List<TModel> modelItems, Func<TProto, TModel> convertor)
         {
             if (modelItems != null && protoItems != null && convertor != null)
@@ -34,7 +34,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             }
         }
 
-        public static void ModelToProto<TModel, TProto>(IEnumerable<TModel> modelItems,
+        public static void ModelToProto<TModel, TProto>(this IEnumerable<TModel> modelItems,
                                              MapField<int, TProto> protoItems, Func<TModel, TProto> convertor)
         {
             if (modelItems != null && protoItems != null && convertor != null)
@@ -54,8 +54,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             }
         }
 
-        public static void ProtoToModel<TProto, TModel>(IEnumerable<KeyValuePair<int, TProto>> protoItems,
-                                             HashSet<TModel> modelItems, Func<TProto, TModel> convertor)
+        public static void ProtoToModel<TProto, TModel>(this IEnumerable<KeyValuePair<int, TProto>> protoItems,
+                                             ICollection<TModel> modelItems, Func<TProto, TModel> convertor)
         {
             if (modelItems != null && protoItems != null && convertor != null)
             {

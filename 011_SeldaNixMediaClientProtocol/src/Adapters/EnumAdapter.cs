@@ -4,6 +4,7 @@ using System;
 
 namespace SeldaNix.MediaClient.Protocol.Adapters
 {
+    using DTOs = SeldaNix.MediaClient.DTOs;
     /// <summary>
     /// Extension methods that map each model enum to its wire enum and back, one ToProto/ToModel
     /// pair per type. Every switch ends in a default that passes the value to ReportEnumError and
@@ -17,15 +18,15 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region AudioConferenceDirection
 
         /// <summary>
-        /// The fallback for an unmatched value is Composite, the same in both directions.
+        /// The fallback for an unmatched value is Incoming, the same in both directions.
         /// </summary>
         public static Protobuf.AudioConferenceDirection ToProto(this AudioConferenceDirection value)
         {
             switch (value)
             {
-                case AudioConferenceDirection.Composite: return Protobuf.AudioConferenceDirection.Composite;
-                case AudioConferenceDirection.Split: return Protobuf.AudioConferenceDirection.Split;
-                default: ReportEnumError(value); return Protobuf.AudioConferenceDirection.Composite;
+                case AudioConferenceDirection.Incoming: return Protobuf.AudioConferenceDirection.Incoming;
+                case AudioConferenceDirection.Outgoing: return Protobuf.AudioConferenceDirection.Outgoing;
+                default: ReportEnumError(value); return Protobuf.AudioConferenceDirection.Incoming;
             }
         }
 
@@ -33,9 +34,9 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.AudioConferenceDirection.Composite: return AudioConferenceDirection.Composite;
-                case Protobuf.AudioConferenceDirection.Split: return AudioConferenceDirection.Split;
-                default: ReportEnumError(value); return AudioConferenceDirection.Composite;
+                case Protobuf.AudioConferenceDirection.Incoming: return AudioConferenceDirection.Incoming;
+                case Protobuf.AudioConferenceDirection.Outgoing: return AudioConferenceDirection.Outgoing;
+                default: ReportEnumError(value); return AudioConferenceDirection.Incoming;
             }
         }
         #endregion // AudioConferenceDirection
@@ -43,20 +44,18 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region ShareErrorType
 
         /// <summary>
-        /// Unmatched values fall back to ApplicationNotSupported, not to Unknown, in both
-        /// directions. A caller cannot tell a real ApplicationNotSupported from an unrecognised
-        /// value except through ReportEnumError.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.AudioContentShareErrorType ToProto(this AudioContentShareErrorType value)
         {
             switch (value)
             {
-                case AudioContentShareErrorType.ApplicationNotSupported: return Protobuf.AudioContentShareErrorType.ApplicationNotSupported;
-                case AudioContentShareErrorType.MaxLimitExceeded: return Protobuf.AudioContentShareErrorType.MaxLimitExceeded;
-                case AudioContentShareErrorType.OutOfResource: return Protobuf.AudioContentShareErrorType.OutOfResource;
-                case AudioContentShareErrorType.PermissionDenied: return Protobuf.AudioContentShareErrorType.PermissionDenied;
+                case AudioContentShareErrorType.None: return Protobuf.AudioContentShareErrorType.None;
                 case AudioContentShareErrorType.Unknown: return Protobuf.AudioContentShareErrorType.Unknown;
-                default: ReportEnumError(value); return Protobuf.AudioContentShareErrorType.ApplicationNotSupported;
+                case AudioContentShareErrorType.Driver: return Protobuf.AudioContentShareErrorType.Driver;
+                case AudioContentShareErrorType.Capture: return Protobuf.AudioContentShareErrorType.Capture;
+                case AudioContentShareErrorType.Internal: return Protobuf.AudioContentShareErrorType.Internal;
+                default: ReportEnumError(value); return Protobuf.AudioContentShareErrorType.None;
             }
         }
 
@@ -64,12 +63,12 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.AudioContentShareErrorType.ApplicationNotSupported: return AudioContentShareErrorType.ApplicationNotSupported;
-                case Protobuf.AudioContentShareErrorType.MaxLimitExceeded: return AudioContentShareErrorType.MaxLimitExceeded;
-                case Protobuf.AudioContentShareErrorType.OutOfResource: return AudioContentShareErrorType.OutOfResource;
-                case Protobuf.AudioContentShareErrorType.PermissionDenied: return AudioContentShareErrorType.PermissionDenied;
+                case Protobuf.AudioContentShareErrorType.None: return AudioContentShareErrorType.None;
                 case Protobuf.AudioContentShareErrorType.Unknown: return AudioContentShareErrorType.Unknown;
-                default: ReportEnumError(value); return AudioContentShareErrorType.ApplicationNotSupported;
+                case Protobuf.AudioContentShareErrorType.Driver: return AudioContentShareErrorType.Driver;
+                case Protobuf.AudioContentShareErrorType.Capture: return AudioContentShareErrorType.Capture;
+                case Protobuf.AudioContentShareErrorType.Internal: return AudioContentShareErrorType.Internal;
+                default: ReportEnumError(value); return AudioContentShareErrorType.None;
             }
         }
         #endregion // ShareErrorType
@@ -77,19 +76,19 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region AudioContentShareEventType
 
         /// <summary>
-        /// Unmatched values fall back to PlayerStarted in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.AudioContentShareEventType ToProto(this AudioContentShareEventType value)
         {
             switch (value)
             {
-                case AudioContentShareEventType.PlayerStarted: return Protobuf.AudioContentShareEventType.PlayerStarted;
-                case AudioContentShareEventType.Buffering: return Protobuf.AudioContentShareEventType.Buffering;
+                case AudioContentShareEventType.None: return Protobuf.AudioContentShareEventType.None;
+                case AudioContentShareEventType.Started: return Protobuf.AudioContentShareEventType.Started;
                 case AudioContentShareEventType.Stopped: return Protobuf.AudioContentShareEventType.Stopped;
-                case AudioContentShareEventType.Ended: return Protobuf.AudioContentShareEventType.Ended;
-                case AudioContentShareEventType.Playing: return Protobuf.AudioContentShareEventType.Playing;
                 case AudioContentShareEventType.Paused: return Protobuf.AudioContentShareEventType.Paused;
-                default: ReportEnumError(value); return Protobuf.AudioContentShareEventType.PlayerStarted;
+                case AudioContentShareEventType.Resumed: return Protobuf.AudioContentShareEventType.Resumed;
+                case AudioContentShareEventType.Failed: return Protobuf.AudioContentShareEventType.Failed;
+                default: ReportEnumError(value); return Protobuf.AudioContentShareEventType.None;
             }
         }
 
@@ -97,13 +96,13 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.AudioContentShareEventType.PlayerStarted: return AudioContentShareEventType.PlayerStarted;
-                case Protobuf.AudioContentShareEventType.Buffering: return AudioContentShareEventType.Buffering;
+                case Protobuf.AudioContentShareEventType.None: return AudioContentShareEventType.None;
+                case Protobuf.AudioContentShareEventType.Started: return AudioContentShareEventType.Started;
                 case Protobuf.AudioContentShareEventType.Stopped: return AudioContentShareEventType.Stopped;
-                case Protobuf.AudioContentShareEventType.Ended: return AudioContentShareEventType.Ended;
-                case Protobuf.AudioContentShareEventType.Playing: return AudioContentShareEventType.Playing;
                 case Protobuf.AudioContentShareEventType.Paused: return AudioContentShareEventType.Paused;
-                default: ReportEnumError(value); return AudioContentShareEventType.PlayerStarted;
+                case Protobuf.AudioContentShareEventType.Resumed: return AudioContentShareEventType.Resumed;
+                case Protobuf.AudioContentShareEventType.Failed: return AudioContentShareEventType.Failed;
+                default: ReportEnumError(value); return AudioContentShareEventType.None;
             }
         }
         #endregion // AudioContentShareEventType
@@ -111,18 +110,17 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region AudioDeviceRoleType
 
         /// <summary>
-        /// Unmatched values fall back to Default, not to Unknown, even though both enums have an
-        /// Unknown member.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.AudioDeviceRoleType ToProto(this AudioDeviceRoleType value)
         {
             switch (value)
             {
-                case AudioDeviceRoleType.Default: return Protobuf.AudioDeviceRoleType.Default;
-                case AudioDeviceRoleType.Communications: return Protobuf.AudioDeviceRoleType.Communications;
+                case AudioDeviceRoleType.None: return Protobuf.AudioDeviceRoleType.None;
+                case AudioDeviceRoleType.Communication: return Protobuf.AudioDeviceRoleType.Communication;
+                case AudioDeviceRoleType.Console: return Protobuf.AudioDeviceRoleType.Console;
                 case AudioDeviceRoleType.Multimedia: return Protobuf.AudioDeviceRoleType.Multimedia;
-                case AudioDeviceRoleType.Unknown: return Protobuf.AudioDeviceRoleType.Unknown;
-                default: ReportEnumError(value); return Protobuf.AudioDeviceRoleType.Default;
+                default: ReportEnumError(value); return Protobuf.AudioDeviceRoleType.None;
             }
         }
 
@@ -130,11 +128,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.AudioDeviceRoleType.Default: return AudioDeviceRoleType.Default;
-                case Protobuf.AudioDeviceRoleType.Communications: return AudioDeviceRoleType.Communications;
+                case Protobuf.AudioDeviceRoleType.None: return AudioDeviceRoleType.None;
+                case Protobuf.AudioDeviceRoleType.Communication: return AudioDeviceRoleType.Communication;
+                case Protobuf.AudioDeviceRoleType.Console: return AudioDeviceRoleType.Console;
                 case Protobuf.AudioDeviceRoleType.Multimedia: return AudioDeviceRoleType.Multimedia;
-                case Protobuf.AudioDeviceRoleType.Unknown: return AudioDeviceRoleType.Unknown;
-                default: ReportEnumError(value); return AudioDeviceRoleType.Default;
+                default: ReportEnumError(value); return AudioDeviceRoleType.None;
             }
         }
         #endregion // AudioDeviceRoleType
@@ -142,17 +140,17 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region AudioCaptureMode
 
         /// <summary>
-        /// Unmatched values fall back to Loopback, not to Unknown, in both directions.
+        /// Unmatched values fall back to Default in both directions.
         /// </summary>
         public static Protobuf.AudioCaptureMode ToProto(this AudioCaptureMode value)
         {
             switch (value)
             {
-                case AudioCaptureMode.Loopback: return Protobuf.AudioCaptureMode.Loopback;
-                case AudioCaptureMode.Capture: return Protobuf.AudioCaptureMode.Capture;
-                case AudioCaptureMode.CaptureAndLoopback: return Protobuf.AudioCaptureMode.CaptureAndLoopback;
-                case AudioCaptureMode.Unknown: return Protobuf.AudioCaptureMode.Unknown;
-                default: ReportEnumError(value); return Protobuf.AudioCaptureMode.Loopback;
+                case AudioCaptureMode.Default: return Protobuf.AudioCaptureMode.Default;
+                case AudioCaptureMode.Personal: return Protobuf.AudioCaptureMode.Personal;
+                case AudioCaptureMode.Group: return Protobuf.AudioCaptureMode.Group;
+                case AudioCaptureMode.Transparent: return Protobuf.AudioCaptureMode.Transparent;
+                default: ReportEnumError(value); return Protobuf.AudioCaptureMode.Default;
             }
         }
 
@@ -160,11 +158,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.AudioCaptureMode.Loopback: return AudioCaptureMode.Loopback;
-                case Protobuf.AudioCaptureMode.Capture: return AudioCaptureMode.Capture;
-                case Protobuf.AudioCaptureMode.CaptureAndLoopback: return AudioCaptureMode.CaptureAndLoopback;
-                case Protobuf.AudioCaptureMode.Unknown: return AudioCaptureMode.Unknown;
-                default: ReportEnumError(value); return AudioCaptureMode.Loopback;
+                case Protobuf.AudioCaptureMode.Default: return AudioCaptureMode.Default;
+                case Protobuf.AudioCaptureMode.Personal: return AudioCaptureMode.Personal;
+                case Protobuf.AudioCaptureMode.Group: return AudioCaptureMode.Group;
+                case Protobuf.AudioCaptureMode.Transparent: return AudioCaptureMode.Transparent;
+                default: ReportEnumError(value); return AudioCaptureMode.Default;
             }
         }
         #endregion // AudioCaptureMode
@@ -172,21 +170,22 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region CollaborationEventType
 
         /// <summary>
-        /// Unmatched values fall back to ContentShareInvitation in both directions.
+        /// The model's ClipboardUploadStatus has no wire member. Unmatched values fall back to
+        /// MouseDown in both directions.
         /// </summary>
         public static Protobuf.CollaborationEventType ToProto(this CollaborationEventType value)
         {
             switch (value)
             {
-                case CollaborationEventType.ContentShareInvitation: return Protobuf.CollaborationEventType.ContentShareInvitation;
-                case CollaborationEventType.RdcControlRequest: return Protobuf.CollaborationEventType.RdcControlRequest;
-                case CollaborationEventType.RdcControlRequestStatus: return Protobuf.CollaborationEventType.RdcControlRequestStatus;
-                case CollaborationEventType.RdcControlRevoke: return Protobuf.CollaborationEventType.RdcControlRevoke;
-                case CollaborationEventType.RdcControlRevokeStatus: return Protobuf.CollaborationEventType.RdcControlRevokeStatus;
-                case CollaborationEventType.RdcInputError: return Protobuf.CollaborationEventType.RdcInputError;
-                case CollaborationEventType.RdcSessionUpdated: return Protobuf.CollaborationEventType.RdcSessionUpdated;
-                case CollaborationEventType.RdcClipboardUploadNotification: return Protobuf.CollaborationEventType.RdcClipboardUploadNotification;
-                default: ReportEnumError(value); return Protobuf.CollaborationEventType.ContentShareInvitation;
+                case CollaborationEventType.MouseDown: return Protobuf.CollaborationEventType.MouseDown;
+                case CollaborationEventType.MouseUp: return Protobuf.CollaborationEventType.MouseUp;
+                case CollaborationEventType.MouseDoubleClick: return Protobuf.CollaborationEventType.MouseDoubleClick;
+                case CollaborationEventType.MouseMove: return Protobuf.CollaborationEventType.MouseMove;
+                case CollaborationEventType.MouseDragged: return Protobuf.CollaborationEventType.MouseDragged;
+                case CollaborationEventType.KeyDown: return Protobuf.CollaborationEventType.KeyDown;
+                case CollaborationEventType.KeyUp: return Protobuf.CollaborationEventType.KeyUp;
+                case CollaborationEventType.MouseScroll: return Protobuf.CollaborationEventType.MouseScroll;
+                default: ReportEnumError(value); return Protobuf.CollaborationEventType.MouseDown;
             }
         }
 
@@ -194,15 +193,15 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.CollaborationEventType.ContentShareInvitation: return CollaborationEventType.ContentShareInvitation;
-                case Protobuf.CollaborationEventType.RdcControlRequest: return CollaborationEventType.RdcControlRequest;
-                case Protobuf.CollaborationEventType.RdcControlRequestStatus: return CollaborationEventType.RdcControlRequestStatus;
-                case Protobuf.CollaborationEventType.RdcControlRevoke: return CollaborationEventType.RdcControlRevoke;
-                case Protobuf.CollaborationEventType.RdcControlRevokeStatus: return CollaborationEventType.RdcControlRevokeStatus;
-                case Protobuf.CollaborationEventType.RdcInputError: return CollaborationEventType.RdcInputError;
-                case Protobuf.CollaborationEventType.RdcSessionUpdated: return CollaborationEventType.RdcSessionUpdated;
-                case Protobuf.CollaborationEventType.RdcClipboardUploadNotification: return CollaborationEventType.RdcClipboardUploadNotification;
-                default: ReportEnumError(value); return CollaborationEventType.ContentShareInvitation;
+                case Protobuf.CollaborationEventType.MouseDown: return CollaborationEventType.MouseDown;
+                case Protobuf.CollaborationEventType.MouseUp: return CollaborationEventType.MouseUp;
+                case Protobuf.CollaborationEventType.MouseDoubleClick: return CollaborationEventType.MouseDoubleClick;
+                case Protobuf.CollaborationEventType.MouseMove: return CollaborationEventType.MouseMove;
+                case Protobuf.CollaborationEventType.MouseDragged: return CollaborationEventType.MouseDragged;
+                case Protobuf.CollaborationEventType.KeyDown: return CollaborationEventType.KeyDown;
+                case Protobuf.CollaborationEventType.KeyUp: return CollaborationEventType.KeyUp;
+                case Protobuf.CollaborationEventType.MouseScroll: return CollaborationEventType.MouseScroll;
+                default: ReportEnumError(value); return CollaborationEventType.MouseDown;
             }
         }
         #endregion // CollaborationEventType
@@ -210,24 +209,23 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region ContentShareEventType
 
         /// <summary>
-        /// Unmatched values fall back to ShareStarted. A receiver therefore sees an unrecognised
-        /// event as the start of a share.
+        /// Unmatched values fall back to None.
         /// </summary>
         public static Protobuf.ContentShareEventType ToProto(this ContentShareEventType value)
         {
             switch (value)
             {
-                case ContentShareEventType.ShareStarted: return Protobuf.ContentShareEventType.ShareStarted;
-                case ContentShareEventType.ShareViewStarted: return Protobuf.ContentShareEventType.ShareViewStarted;
-                case ContentShareEventType.ShareViewEnded: return Protobuf.ContentShareEventType.ShareViewEnded;
-                case ContentShareEventType.ShareEnded: return Protobuf.ContentShareEventType.ShareEnded;
-                case ContentShareEventType.ShareError: return Protobuf.ContentShareEventType.ShareError;
-                case ContentShareEventType.ViewSizeChanged: return Protobuf.ContentShareEventType.ViewSizeChanged;
-                case ContentShareEventType.RdcControlRequest: return Protobuf.ContentShareEventType.RdcControlRequest;
-                case ContentShareEventType.RdcControlRequestStatus: return Protobuf.ContentShareEventType.RdcControlRequestStatus;
-                case ContentShareEventType.RdcControlRevoke: return Protobuf.ContentShareEventType.RdcControlRevoke;
-                case ContentShareEventType.RdcControlRevokeStatus: return Protobuf.ContentShareEventType.RdcControlRevokeStatus;
-                default: ReportEnumError(value); return Protobuf.ContentShareEventType.ShareStarted;
+                case ContentShareEventType.None: return Protobuf.ContentShareEventType.None;
+                case ContentShareEventType.ReceivingStarted: return Protobuf.ContentShareEventType.ReceivingStarted;
+                case ContentShareEventType.ReceivingStopped: return Protobuf.ContentShareEventType.ReceivingStopped;
+                case ContentShareEventType.SendingStarted: return Protobuf.ContentShareEventType.SendingStarted;
+                case ContentShareEventType.SendingUpdated: return Protobuf.ContentShareEventType.SendingUpdated;
+                case ContentShareEventType.SendingStopped: return Protobuf.ContentShareEventType.SendingStopped;
+                case ContentShareEventType.SendingHijacked: return Protobuf.ContentShareEventType.SendingHijacked;
+                case ContentShareEventType.SendingFailed: return Protobuf.ContentShareEventType.SendingFailed;
+                case ContentShareEventType.SendingPaused: return Protobuf.ContentShareEventType.SendingPaused;
+                case ContentShareEventType.SendingResumed: return Protobuf.ContentShareEventType.SendingResumed;
+                default: ReportEnumError(value); return Protobuf.ContentShareEventType.None;
             }
         }
 
@@ -235,17 +233,17 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.ContentShareEventType.ShareStarted: return ContentShareEventType.ShareStarted;
-                case Protobuf.ContentShareEventType.ShareViewStarted: return ContentShareEventType.ShareViewStarted;
-                case Protobuf.ContentShareEventType.ShareViewEnded: return ContentShareEventType.ShareViewEnded;
-                case Protobuf.ContentShareEventType.ShareEnded: return ContentShareEventType.ShareEnded;
-                case Protobuf.ContentShareEventType.ShareError: return ContentShareEventType.ShareError;
-                case Protobuf.ContentShareEventType.ViewSizeChanged: return ContentShareEventType.ViewSizeChanged;
-                case Protobuf.ContentShareEventType.RdcControlRequest: return ContentShareEventType.RdcControlRequest;
-                case Protobuf.ContentShareEventType.RdcControlRequestStatus: return ContentShareEventType.RdcControlRequestStatus;
-                case Protobuf.ContentShareEventType.RdcControlRevoke: return ContentShareEventType.RdcControlRevoke;
-                case Protobuf.ContentShareEventType.RdcControlRevokeStatus: return ContentShareEventType.RdcControlRevokeStatus;
-                default: ReportEnumError(value); return ContentShareEventType.ShareStarted;
+                case Protobuf.ContentShareEventType.None: return ContentShareEventType.None;
+                case Protobuf.ContentShareEventType.ReceivingStarted: return ContentShareEventType.ReceivingStarted;
+                case Protobuf.ContentShareEventType.ReceivingStopped: return ContentShareEventType.ReceivingStopped;
+                case Protobuf.ContentShareEventType.SendingStarted: return ContentShareEventType.SendingStarted;
+                case Protobuf.ContentShareEventType.SendingUpdated: return ContentShareEventType.SendingUpdated;
+                case Protobuf.ContentShareEventType.SendingStopped: return ContentShareEventType.SendingStopped;
+                case Protobuf.ContentShareEventType.SendingHijacked: return ContentShareEventType.SendingHijacked;
+                case Protobuf.ContentShareEventType.SendingFailed: return ContentShareEventType.SendingFailed;
+                case Protobuf.ContentShareEventType.SendingPaused: return ContentShareEventType.SendingPaused;
+                case Protobuf.ContentShareEventType.SendingResumed: return ContentShareEventType.SendingResumed;
+                default: ReportEnumError(value); return ContentShareEventType.None;
             }
         }
         #endregion // ContentShareEventType
@@ -260,8 +258,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case ContentShareParticipantType.None: return Protobuf.ContentShareParticipantType.None;
-                case ContentShareParticipantType.Initiator: return Protobuf.ContentShareParticipantType.Initiator;
-                case ContentShareParticipantType.Viewer: return Protobuf.ContentShareParticipantType.Viewer;
+                case ContentShareParticipantType.Presenter: return Protobuf.ContentShareParticipantType.Presenter;
+                case ContentShareParticipantType.Watcher: return Protobuf.ContentShareParticipantType.Watcher;
                 default: ReportEnumError(value); return Protobuf.ContentShareParticipantType.None;
             }
         }
@@ -271,8 +269,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case Protobuf.ContentShareParticipantType.None: return ContentShareParticipantType.None;
-                case Protobuf.ContentShareParticipantType.Initiator: return ContentShareParticipantType.Initiator;
-                case Protobuf.ContentShareParticipantType.Viewer: return ContentShareParticipantType.Viewer;
+                case Protobuf.ContentShareParticipantType.Presenter: return ContentShareParticipantType.Presenter;
+                case Protobuf.ContentShareParticipantType.Watcher: return ContentShareParticipantType.Watcher;
                 default: ReportEnumError(value); return ContentShareParticipantType.None;
             }
         }
@@ -281,19 +279,19 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region ContentShareState
 
         /// <summary>
-        /// Unmatched values fall back to NotStarted in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.ContentShareState ToProto(this ContentShareState value)
         {
             switch (value)
             {
-                case ContentShareState.NotStarted: return Protobuf.ContentShareState.NotStarted;
-                case ContentShareState.Connecting: return Protobuf.ContentShareState.Connecting;
-                case ContentShareState.Buffering: return Protobuf.ContentShareState.Buffering;
-                case ContentShareState.Started: return Protobuf.ContentShareState.Started;
-                case ContentShareState.Ended: return Protobuf.ContentShareState.Ended;
-                case ContentShareState.Error: return Protobuf.ContentShareState.Error;
-                default: ReportEnumError(value); return Protobuf.ContentShareState.NotStarted;
+                case ContentShareState.None: return Protobuf.ContentShareState.None;
+                case ContentShareState.Unknown: return Protobuf.ContentShareState.Unknown;
+                case ContentShareState.Receiving: return Protobuf.ContentShareState.Receiving;
+                case ContentShareState.Sending: return Protobuf.ContentShareState.Sending;
+                case ContentShareState.SendingPaused: return Protobuf.ContentShareState.SendingPaused;
+                case ContentShareState.Failed: return Protobuf.ContentShareState.Failed;
+                default: ReportEnumError(value); return Protobuf.ContentShareState.None;
             }
         }
 
@@ -301,13 +299,13 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.ContentShareState.NotStarted: return ContentShareState.NotStarted;
-                case Protobuf.ContentShareState.Connecting: return ContentShareState.Connecting;
-                case Protobuf.ContentShareState.Buffering: return ContentShareState.Buffering;
-                case Protobuf.ContentShareState.Started: return ContentShareState.Started;
-                case Protobuf.ContentShareState.Ended: return ContentShareState.Ended;
-                case Protobuf.ContentShareState.Error: return ContentShareState.Error;
-                default: ReportEnumError(value); return ContentShareState.NotStarted;
+                case Protobuf.ContentShareState.None: return ContentShareState.None;
+                case Protobuf.ContentShareState.Unknown: return ContentShareState.Unknown;
+                case Protobuf.ContentShareState.Receiving: return ContentShareState.Receiving;
+                case Protobuf.ContentShareState.Sending: return ContentShareState.Sending;
+                case Protobuf.ContentShareState.SendingPaused: return ContentShareState.SendingPaused;
+                case Protobuf.ContentShareState.Failed: return ContentShareState.Failed;
+                default: ReportEnumError(value); return ContentShareState.None;
             }
         }
         #endregion // ContentShareState
@@ -315,20 +313,21 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region CollaborationTokenStatus
 
         /// <summary>
-        /// Unmatched values fall back to TokenAcquired, not to Error, in both directions.
+        /// The model's EmptyResult and NullParameter have no wire member. Unmatched values fall back to
+        /// None, not to Failure, in both directions.
         /// </summary>
         public static Protobuf.CollaborationTokenStatus ToProto(this CollaborationTokenStatus value)
         {
             switch (value)
             {
-                case CollaborationTokenStatus.TokenAcquired: return Protobuf.CollaborationTokenStatus.TokenAcquired;
-                case CollaborationTokenStatus.TokenDenied: return Protobuf.CollaborationTokenStatus.TokenDenied;
-                case CollaborationTokenStatus.TokenReleased: return Protobuf.CollaborationTokenStatus.TokenReleased;
-                case CollaborationTokenStatus.TokenRevokeReceived: return Protobuf.CollaborationTokenStatus.TokenRevokeReceived;
-                case CollaborationTokenStatus.TokenRevokeRejected: return Protobuf.CollaborationTokenStatus.TokenRevokeRejected;
-                case CollaborationTokenStatus.TokenAcquisitionCancelled: return Protobuf.CollaborationTokenStatus.TokenAcquisitionCancelled;
-                case CollaborationTokenStatus.Error: return Protobuf.CollaborationTokenStatus.Error;
-                default: ReportEnumError(value); return Protobuf.CollaborationTokenStatus.TokenAcquired;
+                case CollaborationTokenStatus.None: return Protobuf.CollaborationTokenStatus.None;
+                case CollaborationTokenStatus.Granted: return Protobuf.CollaborationTokenStatus.Granted;
+                case CollaborationTokenStatus.Denied: return Protobuf.CollaborationTokenStatus.Denied;
+                case CollaborationTokenStatus.Released: return Protobuf.CollaborationTokenStatus.Released;
+                case CollaborationTokenStatus.Revoked: return Protobuf.CollaborationTokenStatus.Revoked;
+                case CollaborationTokenStatus.Cancelled: return Protobuf.CollaborationTokenStatus.Cancelled;
+                case CollaborationTokenStatus.Failure: return Protobuf.CollaborationTokenStatus.Failure;
+                default: ReportEnumError(value); return Protobuf.CollaborationTokenStatus.None;
             }
         }
 
@@ -336,14 +335,14 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.CollaborationTokenStatus.TokenAcquired: return CollaborationTokenStatus.TokenAcquired;
-                case Protobuf.CollaborationTokenStatus.TokenDenied: return CollaborationTokenStatus.TokenDenied;
-                case Protobuf.CollaborationTokenStatus.TokenReleased: return CollaborationTokenStatus.TokenReleased;
-                case Protobuf.CollaborationTokenStatus.TokenRevokeReceived: return CollaborationTokenStatus.TokenRevokeReceived;
-                case Protobuf.CollaborationTokenStatus.TokenRevokeRejected: return CollaborationTokenStatus.TokenRevokeRejected;
-                case Protobuf.CollaborationTokenStatus.TokenAcquisitionCancelled: return CollaborationTokenStatus.TokenAcquisitionCancelled;
-                case Protobuf.CollaborationTokenStatus.Error: return CollaborationTokenStatus.Error;
-                default: ReportEnumError(value); return CollaborationTokenStatus.TokenAcquired;
+                case Protobuf.CollaborationTokenStatus.None: return CollaborationTokenStatus.None;
+                case Protobuf.CollaborationTokenStatus.Granted: return CollaborationTokenStatus.Granted;
+                case Protobuf.CollaborationTokenStatus.Denied: return CollaborationTokenStatus.Denied;
+                case Protobuf.CollaborationTokenStatus.Released: return CollaborationTokenStatus.Released;
+                case Protobuf.CollaborationTokenStatus.Revoked: return CollaborationTokenStatus.Revoked;
+                case Protobuf.CollaborationTokenStatus.Cancelled: return CollaborationTokenStatus.Cancelled;
+                case Protobuf.CollaborationTokenStatus.Failure: return CollaborationTokenStatus.Failure;
+                default: ReportEnumError(value); return CollaborationTokenStatus.None;
             }
         }
         #endregion // CollaborationTokenStatus
@@ -351,16 +350,16 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region CollaborationTokenAcquisitionMode
 
         /// <summary>
-        /// Unmatched values fall back to All in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.CollaborationTokenAcquisitionMode ToProto(this CollaborationTokenAcquisitionMode value)
         {
             switch (value)
             {
-                case CollaborationTokenAcquisitionMode.All: return Protobuf.CollaborationTokenAcquisitionMode.All;
-                case CollaborationTokenAcquisitionMode.ContentShare: return Protobuf.CollaborationTokenAcquisitionMode.ContentShare;
-                case CollaborationTokenAcquisitionMode.Rdc: return Protobuf.CollaborationTokenAcquisitionMode.Rdc;
-                default: ReportEnumError(value); return Protobuf.CollaborationTokenAcquisitionMode.All;
+                case CollaborationTokenAcquisitionMode.None: return Protobuf.CollaborationTokenAcquisitionMode.None;
+                case CollaborationTokenAcquisitionMode.Solicited: return Protobuf.CollaborationTokenAcquisitionMode.Solicited;
+                case CollaborationTokenAcquisitionMode.Unsolicited: return Protobuf.CollaborationTokenAcquisitionMode.Unsolicited;
+                default: ReportEnumError(value); return Protobuf.CollaborationTokenAcquisitionMode.None;
             }
         }
 
@@ -368,10 +367,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.CollaborationTokenAcquisitionMode.All: return CollaborationTokenAcquisitionMode.All;
-                case Protobuf.CollaborationTokenAcquisitionMode.ContentShare: return CollaborationTokenAcquisitionMode.ContentShare;
-                case Protobuf.CollaborationTokenAcquisitionMode.Rdc: return CollaborationTokenAcquisitionMode.Rdc;
-                default: ReportEnumError(value); return CollaborationTokenAcquisitionMode.All;
+                case Protobuf.CollaborationTokenAcquisitionMode.None: return CollaborationTokenAcquisitionMode.None;
+                case Protobuf.CollaborationTokenAcquisitionMode.Solicited: return CollaborationTokenAcquisitionMode.Solicited;
+                case Protobuf.CollaborationTokenAcquisitionMode.Unsolicited: return CollaborationTokenAcquisitionMode.Unsolicited;
+                default: ReportEnumError(value); return CollaborationTokenAcquisitionMode.None;
             }
         }
         #endregion // CollaborationTokenAcquisitionMode
@@ -379,18 +378,18 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region ContentShareType
 
         /// <summary>
-        /// Unmatched values fall back to AudioExtended in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.ContentShareType ToProto(this ContentShareType value)
         {
             switch (value)
             {
-                case ContentShareType.AudioExtended: return Protobuf.ContentShareType.AudioExtended;
-                case ContentShareType.AudioOnly: return Protobuf.ContentShareType.AudioOnly;
-                case ContentShareType.VideoExtended: return Protobuf.ContentShareType.VideoExtended;
-                case ContentShareType.VideoOnly: return Protobuf.ContentShareType.VideoOnly;
-                case ContentShareType.Rdc: return Protobuf.ContentShareType.Rdc;
-                default: ReportEnumError(value); return Protobuf.ContentShareType.AudioExtended;
+                case ContentShareType.None: return Protobuf.ContentShareType.None;
+                case ContentShareType.Desktop: return Protobuf.ContentShareType.Desktop;
+                case ContentShareType.Application: return Protobuf.ContentShareType.Application;
+                case ContentShareType.Window: return Protobuf.ContentShareType.Window;
+                case ContentShareType.Device: return Protobuf.ContentShareType.Device;
+                default: ReportEnumError(value); return Protobuf.ContentShareType.None;
             }
         }
 
@@ -398,12 +397,12 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.ContentShareType.AudioExtended: return ContentShareType.AudioExtended;
-                case Protobuf.ContentShareType.AudioOnly: return ContentShareType.AudioOnly;
-                case Protobuf.ContentShareType.VideoExtended: return ContentShareType.VideoExtended;
-                case Protobuf.ContentShareType.VideoOnly: return ContentShareType.VideoOnly;
-                case Protobuf.ContentShareType.Rdc: return ContentShareType.Rdc;
-                default: ReportEnumError(value); return ContentShareType.AudioExtended;
+                case Protobuf.ContentShareType.None: return ContentShareType.None;
+                case Protobuf.ContentShareType.Desktop: return ContentShareType.Desktop;
+                case Protobuf.ContentShareType.Application: return ContentShareType.Application;
+                case Protobuf.ContentShareType.Window: return ContentShareType.Window;
+                case Protobuf.ContentShareType.Device: return ContentShareType.Device;
+                default: ReportEnumError(value); return ContentShareType.None;
             }
         }
         #endregion // ContentShareType
@@ -411,28 +410,28 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region RDC
 
         /// <summary>
-        /// Unlike most pairs here, the fallback is Rejected rather than the first listed member. An
-        /// unrecognised grant status is therefore never reported as Accepted.
+        /// Unlike most pairs here, the fallback is Denied rather than the first listed member. An
+        /// unrecognised grant status is therefore never reported as Granted.
         /// </summary>
         public static Protobuf.ControlGrantStatusType ToProto(this DTOs.Rdc.ControlGrantStatusType value)
         {
             switch (value)
             {
-                case DTOs.Rdc.ControlGrantStatusType.Accepted: return Protobuf.ControlGrantStatusType.Accepted;
-                case DTOs.Rdc.ControlGrantStatusType.Rejected: return Protobuf.ControlGrantStatusType.Rejected;
-                default: ReportEnumError(value); return Protobuf.ControlGrantStatusType.Rejected;
+                case DTOs.Rdc.ControlGrantStatusType.Granted: return Protobuf.ControlGrantStatusType.Granted;
+                case DTOs.Rdc.ControlGrantStatusType.Denied: return Protobuf.ControlGrantStatusType.Denied;
+                default: ReportEnumError(value); return Protobuf.ControlGrantStatusType.Denied;
             }
         }
         /// <summary>
-        /// Mirrors ToProto: unmatched wire values also become Rejected.
+        /// Mirrors ToProto: unmatched wire values also become Denied.
         /// </summary>
         public static DTOs.Rdc.ControlGrantStatusType ToModel(this Protobuf.ControlGrantStatusType value)
         {
             switch (value)
             {
-                case Protobuf.ControlGrantStatusType.Accepted: return DTOs.Rdc.ControlGrantStatusType.Accepted;
-                case Protobuf.ControlGrantStatusType.Rejected: return DTOs.Rdc.ControlGrantStatusType.Rejected;
-                default: ReportEnumError(value); return DTOs.Rdc.ControlGrantStatusType.Rejected;
+                case Protobuf.ControlGrantStatusType.Granted: return DTOs.Rdc.ControlGrantStatusType.Granted;
+                case Protobuf.ControlGrantStatusType.Denied: return DTOs.Rdc.ControlGrantStatusType.Denied;
+                default: ReportEnumError(value); return DTOs.Rdc.ControlGrantStatusType.Denied;
             }
         }
         
@@ -480,16 +479,16 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region CrashDumpType
 
         /// <summary>
-        /// Unmatched values fall back to None in both directions.
+        /// Unmatched values fall back to Default in both directions.
         /// </summary>
         public static Protobuf.CrashDumpType ToProto(this CrashDumpType value)
         {
             switch (value)
             {
-                case CrashDumpType.None: return Protobuf.CrashDumpType.None;
-                case CrashDumpType.MiniDump: return Protobuf.CrashDumpType.MiniDump;
-                case CrashDumpType.FullDump: return Protobuf.CrashDumpType.FullDump;
-                default: ReportEnumError(value); return Protobuf.CrashDumpType.None;
+                case CrashDumpType.Default: return Protobuf.CrashDumpType.Default;
+                case CrashDumpType.Mini: return Protobuf.CrashDumpType.Mini;
+                case CrashDumpType.Full: return Protobuf.CrashDumpType.Full;
+                default: ReportEnumError(value); return Protobuf.CrashDumpType.Default;
             }
         }
 
@@ -497,10 +496,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.CrashDumpType.None: return CrashDumpType.None;
-                case Protobuf.CrashDumpType.MiniDump: return CrashDumpType.MiniDump;
-                case Protobuf.CrashDumpType.FullDump: return CrashDumpType.FullDump;
-                default: ReportEnumError(value); return CrashDumpType.None;
+                case Protobuf.CrashDumpType.Default: return CrashDumpType.Default;
+                case Protobuf.CrashDumpType.Mini: return CrashDumpType.Mini;
+                case Protobuf.CrashDumpType.Full: return CrashDumpType.Full;
+                default: ReportEnumError(value); return CrashDumpType.Default;
             }
         }
         #endregion // CrashDumpType
@@ -508,18 +507,18 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region DCPConnectionStatus
 
         /// <summary>
-        /// Unmatched values fall back to Connecting in both directions.
+        /// Unmatched values fall back to Unknown in both directions.
         /// </summary>
         public static Protobuf.DCPConnectionStatus ToProto(this DCPConnectionStatus value)
         {
             switch (value)
             {
+                case DCPConnectionStatus.Unknown: return Protobuf.DCPConnectionStatus.Unknown;
+                case DCPConnectionStatus.Idle: return Protobuf.DCPConnectionStatus.Idle;
                 case DCPConnectionStatus.Connecting: return Protobuf.DCPConnectionStatus.Connecting;
                 case DCPConnectionStatus.Connected: return Protobuf.DCPConnectionStatus.Connected;
-                case DCPConnectionStatus.Disconnecting: return Protobuf.DCPConnectionStatus.Disconnecting;
                 case DCPConnectionStatus.Disconnected: return Protobuf.DCPConnectionStatus.Disconnected;
-                case DCPConnectionStatus.Failed: return Protobuf.DCPConnectionStatus.Failed;
-                case DCPConnectionStatus.Abnormal: return Protobuf.DCPConnectionStatus.Abnormal;
+                case DCPConnectionStatus.NotRunning: return Protobuf.DCPConnectionStatus.NotRunning;
                 default: ReportEnumError(value); return Protobuf.DCPConnectionStatus.Connecting;
             }
         }
@@ -528,12 +527,12 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
+                case Protobuf.DCPConnectionStatus.Unknown: return DCPConnectionStatus.Unknown;
+                case Protobuf.DCPConnectionStatus.Idle: return DCPConnectionStatus.Idle;
                 case Protobuf.DCPConnectionStatus.Connecting: return DCPConnectionStatus.Connecting;
                 case Protobuf.DCPConnectionStatus.Connected: return DCPConnectionStatus.Connected;
-                case Protobuf.DCPConnectionStatus.Disconnecting: return DCPConnectionStatus.Disconnecting;
                 case Protobuf.DCPConnectionStatus.Disconnected: return DCPConnectionStatus.Disconnected;
-                case Protobuf.DCPConnectionStatus.Failed: return DCPConnectionStatus.Failed;
-                case Protobuf.DCPConnectionStatus.Abnormal: return DCPConnectionStatus.Abnormal;
+                case Protobuf.DCPConnectionStatus.NotRunning: return DCPConnectionStatus.NotRunning;
                 default: ReportEnumError(value); return DCPConnectionStatus.Connecting;
             }
         }
@@ -568,15 +567,15 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region KeyAction
 
         /// <summary>
-        /// Unmatched values fall back to Press in both directions.
+        /// Unmatched values fall back to KeyDown in both directions.
         /// </summary>
         public static Protobuf.KeyActionType ToProto(this KeyActionType value)
         {
             switch (value)
             {
-                case KeyActionType.Press: return Protobuf.KeyActionType.Press;
-                case KeyActionType.Release: return Protobuf.KeyActionType.Release;
-                default: ReportEnumError(value); return Protobuf.KeyActionType.Press;
+                case KeyActionType.KeyDown: return Protobuf.KeyActionType.KeyDown;
+                case KeyActionType.KeyUp: return Protobuf.KeyActionType.KeyUp;
+                default: ReportEnumError(value); return Protobuf.KeyActionType.KeyDown;
             }
         }
 
@@ -584,9 +583,9 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.KeyActionType.Press: return KeyActionType.Press;
-                case Protobuf.KeyActionType.Release: return KeyActionType.Release;
-                default: ReportEnumError(value); return KeyActionType.Press;
+                case Protobuf.KeyActionType.KeyDown: return KeyActionType.KeyDown;
+                case Protobuf.KeyActionType.KeyUp: return KeyActionType.KeyUp;
+                default: ReportEnumError(value); return KeyActionType.KeyDown;
             }
         }
         #endregion // KeyAction
@@ -594,16 +593,16 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaArchitectureType
 
         /// <summary>
-        /// Unmatched values fall back to NewClient in both directions.
+        /// Unmatched values fall back to Default in both directions.
         /// </summary>
         public static Protobuf.MediaArchitectureType ToProto(this MediaArchitectureType value)
         {
             switch (value)
             {
-                case MediaArchitectureType.NewClient: return Protobuf.MediaArchitectureType.NewClient;
-                case MediaArchitectureType.Outlook: return Protobuf.MediaArchitectureType.Outlook;
-                case MediaArchitectureType.Teams: return Protobuf.MediaArchitectureType.Teams;
-                default: ReportEnumError(value); return Protobuf.MediaArchitectureType.NewClient;
+                case MediaArchitectureType.Default: return Protobuf.MediaArchitectureType.Default;
+                case MediaArchitectureType.OnVideo: return Protobuf.MediaArchitectureType.OnVideo;
+                case MediaArchitectureType.Sequin: return Protobuf.MediaArchitectureType.Sequin;
+                default: ReportEnumError(value); return Protobuf.MediaArchitectureType.Default;
             }
         }
 
@@ -611,10 +610,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaArchitectureType.NewClient: return MediaArchitectureType.NewClient;
-                case Protobuf.MediaArchitectureType.Outlook: return MediaArchitectureType.Outlook;
-                case Protobuf.MediaArchitectureType.Teams: return MediaArchitectureType.Teams;
-                default: ReportEnumError(value); return MediaArchitectureType.NewClient;
+                case Protobuf.MediaArchitectureType.Default: return MediaArchitectureType.Default;
+                case Protobuf.MediaArchitectureType.OnVideo: return MediaArchitectureType.OnVideo;
+                case Protobuf.MediaArchitectureType.Sequin: return MediaArchitectureType.Sequin;
+                default: ReportEnumError(value); return MediaArchitectureType.Default;
             }
         }
         #endregion // MediaArchitectureType
@@ -622,19 +621,19 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaClientState
 
         /// <summary>
-        /// Unmatched values fall back to Disconnected in both directions.
+        /// Unmatched values fall back to Defunct in both directions.
         /// </summary>
         public static Protobuf.MediaClientState ToProto(this MediaClientState value)
         {
             switch (value)
             {
-                case MediaClientState.Disconnected: return Protobuf.MediaClientState.Disconnected;
-                case MediaClientState.Connecting: return Protobuf.MediaClientState.Connecting;
-                case MediaClientState.NetworkConnected: return Protobuf.MediaClientState.NetworkConnected;
-                case MediaClientState.Disconnecting: return Protobuf.MediaClientState.Disconnecting;
-                case MediaClientState.Connected: return Protobuf.MediaClientState.Connected;
-                case MediaClientState.Terminated: return Protobuf.MediaClientState.Terminated;
-                default: ReportEnumError(value); return Protobuf.MediaClientState.Disconnected;
+                case MediaClientState.Defunct: return Protobuf.MediaClientState.Defunct;
+                case MediaClientState.Created: return Protobuf.MediaClientState.Created;
+                case MediaClientState.Deinitialized: return Protobuf.MediaClientState.Deinitialized;
+                case MediaClientState.Initializing: return Protobuf.MediaClientState.Initializing;
+                case MediaClientState.Initialized: return Protobuf.MediaClientState.Initialized;
+                case MediaClientState.Deinitializing: return Protobuf.MediaClientState.Deinitializing;
+                default: ReportEnumError(value); return Protobuf.MediaClientState.Defunct;
             }
         }
 
@@ -642,13 +641,13 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaClientState.Disconnected: return MediaClientState.Disconnected;
-                case Protobuf.MediaClientState.Connecting: return MediaClientState.Connecting;
-                case Protobuf.MediaClientState.NetworkConnected: return MediaClientState.NetworkConnected;
-                case Protobuf.MediaClientState.Disconnecting: return MediaClientState.Disconnecting;
-                case Protobuf.MediaClientState.Connected: return MediaClientState.Connected;
-                case Protobuf.MediaClientState.Terminated: return MediaClientState.Terminated;
-                default: ReportEnumError(value); return MediaClientState.Disconnected;
+                case Protobuf.MediaClientState.Defunct: return MediaClientState.Defunct;
+                case Protobuf.MediaClientState.Created: return MediaClientState.Created;
+                case Protobuf.MediaClientState.Deinitialized: return MediaClientState.Deinitialized;
+                case Protobuf.MediaClientState.Initializing: return MediaClientState.Initializing;
+                case Protobuf.MediaClientState.Initialized: return MediaClientState.Initialized;
+                case Protobuf.MediaClientState.Deinitializing: return MediaClientState.Deinitializing;
+                default: ReportEnumError(value); return MediaClientState.Defunct;
             }
         }
         #endregion // MediaClientState
@@ -656,37 +655,32 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaDeviceAttachResultType
 
         /// <summary>
-        /// The member names differ between the two sides: the model's AttachSucceeded pairs with
-        /// the wire's Attached, and so on. Match by meaning when adding cases. Unmatched values
-        /// fall back to AttachSucceeded / Attached.
+        /// The member names differ in one pair: the model's Failed pairs with the wire's Error.
+        /// Unmatched values fall back to NotSet.
         /// </summary>
         public static Protobuf.MediaDeviceAttachResultType ToProto(this MediaDeviceAttachResultType value)
         {
             switch (value)
             {
-                case MediaDeviceAttachResultType.AttachSucceeded: return Protobuf.MediaDeviceAttachResultType.Attached;
-                case MediaDeviceAttachResultType.AttachCancelled: return Protobuf.MediaDeviceAttachResultType.Cancelled;
-                case MediaDeviceAttachResultType.AttachFailed: return Protobuf.MediaDeviceAttachResultType.Failed;
-                case MediaDeviceAttachResultType.AttachTimedOut: return Protobuf.MediaDeviceAttachResultType.TimedOut;
-                case MediaDeviceAttachResultType.AttachUserDeclined: return Protobuf.MediaDeviceAttachResultType.UserDeclined;
-                default: ReportEnumError(value); return Protobuf.MediaDeviceAttachResultType.Attached;
+                case MediaDeviceAttachResultType.NotSet: return Protobuf.MediaDeviceAttachResultType.NotSet;
+                case MediaDeviceAttachResultType.Normal: return Protobuf.MediaDeviceAttachResultType.Normal;
+                case MediaDeviceAttachResultType.Fallback: return Protobuf.MediaDeviceAttachResultType.Fallback;
+                case MediaDeviceAttachResultType.NotAttached: return Protobuf.MediaDeviceAttachResultType.NotAttached;
+                case MediaDeviceAttachResultType.Failed: return Protobuf.MediaDeviceAttachResultType.Error;
+                default: ReportEnumError(value); return Protobuf.MediaDeviceAttachResultType.NotSet;
             }
         }
 
-        /// <summary>
-        /// The reverse of the renamed pairs in ToProto. An unrecognised wire result is reported as
-        /// AttachSucceeded.
-        /// </summary>
         public static MediaDeviceAttachResultType ToModel(this Protobuf.MediaDeviceAttachResultType value)
         {
             switch (value)
             {
-                case Protobuf.MediaDeviceAttachResultType.Attached: return MediaDeviceAttachResultType.AttachSucceeded;
-                case Protobuf.MediaDeviceAttachResultType.Cancelled: return MediaDeviceAttachResultType.AttachCancelled;
-                case Protobuf.MediaDeviceAttachResultType.Failed: return MediaDeviceAttachResultType.AttachFailed;
-                case Protobuf.MediaDeviceAttachResultType.TimedOut: return MediaDeviceAttachResultType.AttachTimedOut;
-                case Protobuf.MediaDeviceAttachResultType.UserDeclined: return MediaDeviceAttachResultType.AttachUserDeclined;
-                default: ReportEnumError(value); return MediaDeviceAttachResultType.AttachSucceeded;
+                case Protobuf.MediaDeviceAttachResultType.NotSet: return MediaDeviceAttachResultType.NotSet;
+                case Protobuf.MediaDeviceAttachResultType.Normal: return MediaDeviceAttachResultType.Normal;
+                case Protobuf.MediaDeviceAttachResultType.Fallback: return MediaDeviceAttachResultType.Fallback;
+                case Protobuf.MediaDeviceAttachResultType.NotAttached: return MediaDeviceAttachResultType.NotAttached;
+                case Protobuf.MediaDeviceAttachResultType.Error: return MediaDeviceAttachResultType.Failed;
+                default: ReportEnumError(value); return MediaDeviceAttachResultType.NotSet;
             }
         }
         #endregion // MediaDeviceAttachResultType
@@ -694,21 +688,22 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaDeviceConnectionType
 
         /// <summary>
-        /// Unmatched values fall back to INTERFACE_3_5MM_ANALOG in both directions.
+        /// The casing differs between sides (USB and Usb, and so on). Unmatched values fall back to
+        /// None in both directions.
         /// </summary>
         public static Protobuf.MediaDeviceConnectionType ToProto(this MediaDeviceConnectionType value)
         {
             switch (value)
             {
-                case MediaDeviceConnectionType.INTERFACE_3_5MM_ANALOG: return Protobuf.MediaDeviceConnectionType.INTERFACE_3_5MM_ANALOG;
-                case MediaDeviceConnectionType.USB: return Protobuf.MediaDeviceConnectionType.USB;
-                case MediaDeviceConnectionType.DISPLAY_PORT: return Protobuf.MediaDeviceConnectionType.DISPLAY_PORT;
-                case MediaDeviceConnectionType.BUILT_IN: return Protobuf.MediaDeviceConnectionType.BUILT_IN;
-                case MediaDeviceConnectionType.HDMI: return Protobuf.MediaDeviceConnectionType.HDMI;
-                case MediaDeviceConnectionType.DVI: return Protobuf.MediaDeviceConnectionType.DVI;
-                case MediaDeviceConnectionType.BLUETOOTH: return Protobuf.MediaDeviceConnectionType.BLUETOOTH;
-                case MediaDeviceConnectionType.BLUETOOTH_SCO: return Protobuf.MediaDeviceConnectionType.BLUETOOTH_SCO;
-                default: ReportEnumError(value); return Protobuf.MediaDeviceConnectionType.INTERFACE_3_5MM_ANALOG;
+                case MediaDeviceConnectionType.None: return Protobuf.MediaDeviceConnectionType.None;
+                case MediaDeviceConnectionType.Unknown: return Protobuf.MediaDeviceConnectionType.Unknown;
+                case MediaDeviceConnectionType.BuiltIn: return Protobuf.MediaDeviceConnectionType.BuiltIn;
+                case MediaDeviceConnectionType.USB: return Protobuf.MediaDeviceConnectionType.Usb;
+                case MediaDeviceConnectionType.HDMI: return Protobuf.MediaDeviceConnectionType.Hdmi;
+                case MediaDeviceConnectionType.Bluetooth: return Protobuf.MediaDeviceConnectionType.Bluetooth;
+                case MediaDeviceConnectionType.Virtual: return Protobuf.MediaDeviceConnectionType.Virtual;
+                case MediaDeviceConnectionType.ACPI: return Protobuf.MediaDeviceConnectionType.Acpi;
+                default: ReportEnumError(value); return Protobuf.MediaDeviceConnectionType.None;
             }
         }
 
@@ -716,15 +711,15 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaDeviceConnectionType.INTERFACE_3_5MM_ANALOG: return MediaDeviceConnectionType.INTERFACE_3_5MM_ANALOG;
-                case Protobuf.MediaDeviceConnectionType.USB: return MediaDeviceConnectionType.USB;
-                case Protobuf.MediaDeviceConnectionType.DISPLAY_PORT: return MediaDeviceConnectionType.DISPLAY_PORT;
-                case Protobuf.MediaDeviceConnectionType.BUILT_IN: return MediaDeviceConnectionType.BUILT_IN;
-                case Protobuf.MediaDeviceConnectionType.HDMI: return MediaDeviceConnectionType.HDMI;
-                case Protobuf.MediaDeviceConnectionType.DVI: return MediaDeviceConnectionType.DVI;
-                case Protobuf.MediaDeviceConnectionType.BLUETOOTH: return MediaDeviceConnectionType.BLUETOOTH;
-                case Protobuf.MediaDeviceConnectionType.BLUETOOTH_SCO: return MediaDeviceConnectionType.BLUETOOTH_SCO;
-                default: ReportEnumError(value); return MediaDeviceConnectionType.INTERFACE_3_5MM_ANALOG;
+                case Protobuf.MediaDeviceConnectionType.None: return MediaDeviceConnectionType.None;
+                case Protobuf.MediaDeviceConnectionType.Unknown: return MediaDeviceConnectionType.Unknown;
+                case Protobuf.MediaDeviceConnectionType.BuiltIn: return MediaDeviceConnectionType.BuiltIn;
+                case Protobuf.MediaDeviceConnectionType.Usb: return MediaDeviceConnectionType.USB;
+                case Protobuf.MediaDeviceConnectionType.Hdmi: return MediaDeviceConnectionType.HDMI;
+                case Protobuf.MediaDeviceConnectionType.Bluetooth: return MediaDeviceConnectionType.Bluetooth;
+                case Protobuf.MediaDeviceConnectionType.Virtual: return MediaDeviceConnectionType.Virtual;
+                case Protobuf.MediaDeviceConnectionType.Acpi: return MediaDeviceConnectionType.ACPI;
+                default: ReportEnumError(value); return MediaDeviceConnectionType.None;
             }
         }
         #endregion // MediaDeviceConnectionType
@@ -732,23 +727,23 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaDeviceError
 
         /// <summary>
-        /// Unmatched values fall back to CommunicationFailure, not to Unknown, in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.MediaDeviceErrorType ToProto(this MediaDeviceErrorType value)
         {
             switch (value)
             {
-                case MediaDeviceErrorType.CommunicationFailure: return Protobuf.MediaDeviceErrorType.CommunicationFailure;
-                case MediaDeviceErrorType.CreateFailed: return Protobuf.MediaDeviceErrorType.CreateFailed;
+                case MediaDeviceErrorType.None: return Protobuf.MediaDeviceErrorType.None;
+                case MediaDeviceErrorType.InputTimeout: return Protobuf.MediaDeviceErrorType.InputTimeout;
+                case MediaDeviceErrorType.NoMicrophonePermission: return Protobuf.MediaDeviceErrorType.NoMicrophonePermission;
+                case MediaDeviceErrorType.DeviceInUse: return Protobuf.MediaDeviceErrorType.DeviceInUse;
+                case MediaDeviceErrorType.UnsupportedSampleRate: return Protobuf.MediaDeviceErrorType.UnsupportedSampleRate;
+                case MediaDeviceErrorType.AudioServiceUnavailable: return Protobuf.MediaDeviceErrorType.AudioServiceUnavailable;
                 case MediaDeviceErrorType.NotFound: return Protobuf.MediaDeviceErrorType.NotFound;
-                case MediaDeviceErrorType.StartFailed: return Protobuf.MediaDeviceErrorType.StartFailed;
-                case MediaDeviceErrorType.StopFailed: return Protobuf.MediaDeviceErrorType.StopFailed;
-                case MediaDeviceErrorType.ConfigurationFailed: return Protobuf.MediaDeviceErrorType.ConfigurationFailed;
-                case MediaDeviceErrorType.DevicePluggedOut: return Protobuf.MediaDeviceErrorType.DevicePluggedOut;
-                case MediaDeviceErrorType.RemoteProcedureCallFailed: return Protobuf.MediaDeviceErrorType.RemoteProcedureCallFailed;
-                case MediaDeviceErrorType.BusyOrInUse: return Protobuf.MediaDeviceErrorType.BusyOrInUse;
-                case MediaDeviceErrorType.Unknown: return Protobuf.MediaDeviceErrorType.Unknown;
-                default: ReportEnumError(value); return Protobuf.MediaDeviceErrorType.CommunicationFailure;
+                case MediaDeviceErrorType.Other: return Protobuf.MediaDeviceErrorType.Other;
+                case MediaDeviceErrorType.Invalid: return Protobuf.MediaDeviceErrorType.Invalid;
+                case MediaDeviceErrorType.Internal: return Protobuf.MediaDeviceErrorType.Internal;
+                default: ReportEnumError(value); return Protobuf.MediaDeviceErrorType.None;
             }
         }
 
@@ -756,17 +751,17 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaDeviceErrorType.CommunicationFailure: return MediaDeviceErrorType.CommunicationFailure;
-                case Protobuf.MediaDeviceErrorType.CreateFailed: return MediaDeviceErrorType.CreateFailed;
+                case Protobuf.MediaDeviceErrorType.None: return MediaDeviceErrorType.None;
+                case Protobuf.MediaDeviceErrorType.InputTimeout: return MediaDeviceErrorType.InputTimeout;
+                case Protobuf.MediaDeviceErrorType.NoMicrophonePermission: return MediaDeviceErrorType.NoMicrophonePermission;
+                case Protobuf.MediaDeviceErrorType.DeviceInUse: return MediaDeviceErrorType.DeviceInUse;
+                case Protobuf.MediaDeviceErrorType.UnsupportedSampleRate: return MediaDeviceErrorType.UnsupportedSampleRate;
+                case Protobuf.MediaDeviceErrorType.AudioServiceUnavailable: return MediaDeviceErrorType.AudioServiceUnavailable;
                 case Protobuf.MediaDeviceErrorType.NotFound: return MediaDeviceErrorType.NotFound;
-                case Protobuf.MediaDeviceErrorType.StartFailed: return MediaDeviceErrorType.StartFailed;
-                case Protobuf.MediaDeviceErrorType.StopFailed: return MediaDeviceErrorType.StopFailed;
-                case Protobuf.MediaDeviceErrorType.ConfigurationFailed: return MediaDeviceErrorType.ConfigurationFailed;
-                case Protobuf.MediaDeviceErrorType.DevicePluggedOut: return MediaDeviceErrorType.DevicePluggedOut;
-                case Protobuf.MediaDeviceErrorType.RemoteProcedureCallFailed: return MediaDeviceErrorType.RemoteProcedureCallFailed;
-                case Protobuf.MediaDeviceErrorType.BusyOrInUse: return MediaDeviceErrorType.BusyOrInUse;
-                case Protobuf.MediaDeviceErrorType.Unknown: return MediaDeviceErrorType.Unknown;
-                default: ReportEnumError(value); return MediaDeviceErrorType.CommunicationFailure;
+                case Protobuf.MediaDeviceErrorType.Other: return MediaDeviceErrorType.Other;
+                case Protobuf.MediaDeviceErrorType.Invalid: return MediaDeviceErrorType.Invalid;
+                case Protobuf.MediaDeviceErrorType.Internal: return MediaDeviceErrorType.Internal;
+                default: ReportEnumError(value); return MediaDeviceErrorType.None;
             }
         }
         #endregion // MediaDeviceError
@@ -774,17 +769,17 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaDeviceType
 
         /// <summary>
-        /// Unmatched values fall back to Render in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.MediaDeviceType ToProto(this MediaDeviceType value)
         {
             switch (value)
             {
-                case MediaDeviceType.Render: return Protobuf.MediaDeviceType.Render;
-                case MediaDeviceType.Audio: return Protobuf.MediaDeviceType.Audio;
-                case MediaDeviceType.Video: return Protobuf.MediaDeviceType.Video;
-                case MediaDeviceType.Sharing: return Protobuf.MediaDeviceType.Sharing;
-                default: ReportEnumError(value); return Protobuf.MediaDeviceType.Render;
+                case MediaDeviceType.None: return Protobuf.MediaDeviceType.None;
+                case MediaDeviceType.AudioIn: return Protobuf.MediaDeviceType.AudioIn;
+                case MediaDeviceType.AudioOut: return Protobuf.MediaDeviceType.AudioOut;
+                case MediaDeviceType.VideoIn: return Protobuf.MediaDeviceType.VideoIn;
+                default: ReportEnumError(value); return Protobuf.MediaDeviceType.None;
             }
         }
 
@@ -792,11 +787,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaDeviceType.Render: return MediaDeviceType.Render;
-                case Protobuf.MediaDeviceType.Audio: return MediaDeviceType.Audio;
-                case Protobuf.MediaDeviceType.Video: return MediaDeviceType.Video;
-                case Protobuf.MediaDeviceType.Sharing: return MediaDeviceType.Sharing;
-                default: ReportEnumError(value); return MediaDeviceType.Render;
+                case Protobuf.MediaDeviceType.None: return MediaDeviceType.None;
+                case Protobuf.MediaDeviceType.AudioIn: return MediaDeviceType.AudioIn;
+                case Protobuf.MediaDeviceType.AudioOut: return MediaDeviceType.AudioOut;
+                case Protobuf.MediaDeviceType.VideoIn: return MediaDeviceType.VideoIn;
+                default: ReportEnumError(value); return MediaDeviceType.None;
             }
         }
         #endregion // MediaDeviceType
@@ -804,16 +799,16 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaDisconnectDirection
 
         /// <summary>
-        /// Unmatched values fall back to Incoming, not to Unknown, in both directions.
+        /// Unmatched values fall back to Unknown in both directions.
         /// </summary>
         public static Protobuf.MediaDisconnectDirection ToProto(this DTOs.MediaDisconnectDirection value)
         {
             switch (value)
             {
-                case DTOs.MediaDisconnectDirection.Incoming: return Protobuf.MediaDisconnectDirection.Incoming;
-                case DTOs.MediaDisconnectDirection.Outgoing: return Protobuf.MediaDisconnectDirection.Outgoing;
                 case DTOs.MediaDisconnectDirection.Unknown: return Protobuf.MediaDisconnectDirection.Unknown;
-                default: ReportEnumError(value); return Protobuf.MediaDisconnectDirection.Incoming;
+                case DTOs.MediaDisconnectDirection.Local: return Protobuf.MediaDisconnectDirection.Local;
+                case DTOs.MediaDisconnectDirection.Remote: return Protobuf.MediaDisconnectDirection.Remote;
+                default: ReportEnumError(value); return Protobuf.MediaDisconnectDirection.Unknown;
             }
         }
 
@@ -821,10 +816,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaDisconnectDirection.Incoming: return DTOs.MediaDisconnectDirection.Incoming;
-                case Protobuf.MediaDisconnectDirection.Outgoing: return DTOs.MediaDisconnectDirection.Outgoing;
                 case Protobuf.MediaDisconnectDirection.Unknown: return DTOs.MediaDisconnectDirection.Unknown;
-                default: ReportEnumError(value); return DTOs.MediaDisconnectDirection.Incoming;
+                case Protobuf.MediaDisconnectDirection.Local: return DTOs.MediaDisconnectDirection.Local;
+                case Protobuf.MediaDisconnectDirection.Remote: return DTOs.MediaDisconnectDirection.Remote;
+                default: ReportEnumError(value); return DTOs.MediaDisconnectDirection.Unknown;
             }
         }
         #endregion // MediaDisconnectDirection
@@ -838,11 +833,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case MediaDisconnectReason.Normal: return Protobuf.MediaDisconnectReason.Normal;
-                case MediaDisconnectReason.Timeout: return Protobuf.MediaDisconnectReason.Timeout;
-                case MediaDisconnectReason.Failure: return Protobuf.MediaDisconnectReason.Failure;
-                case MediaDisconnectReason.Rejected: return Protobuf.MediaDisconnectReason.Rejected;
                 case MediaDisconnectReason.Unknown: return Protobuf.MediaDisconnectReason.Unknown;
+                case MediaDisconnectReason.Normal: return Protobuf.MediaDisconnectReason.Normal;
+                case MediaDisconnectReason.Unexpected: return Protobuf.MediaDisconnectReason.Unexpected;
+                case MediaDisconnectReason.Error: return Protobuf.MediaDisconnectReason.Error;
+                case MediaDisconnectReason.Other: return Protobuf.MediaDisconnectReason.Other;
                 default: ReportEnumError(value); return Protobuf.MediaDisconnectReason.Normal;
             }
         }
@@ -851,11 +846,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaDisconnectReason.Normal: return MediaDisconnectReason.Normal;
-                case Protobuf.MediaDisconnectReason.Timeout: return MediaDisconnectReason.Timeout;
-                case Protobuf.MediaDisconnectReason.Failure: return MediaDisconnectReason.Failure;
-                case Protobuf.MediaDisconnectReason.Rejected: return MediaDisconnectReason.Rejected;
                 case Protobuf.MediaDisconnectReason.Unknown: return MediaDisconnectReason.Unknown;
+                case Protobuf.MediaDisconnectReason.Normal: return MediaDisconnectReason.Normal;
+                case Protobuf.MediaDisconnectReason.Unexpected: return MediaDisconnectReason.Unexpected;
+                case Protobuf.MediaDisconnectReason.Error: return MediaDisconnectReason.Error;
+                case Protobuf.MediaDisconnectReason.Other: return MediaDisconnectReason.Other;
                 default: ReportEnumError(value); return MediaDisconnectReason.Normal;
             }
         }
@@ -864,16 +859,16 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaFacadeFallbackOption
 
         /// <summary>
-        /// Unmatched values fall back to NativeClient, not to None, in both directions.
+        /// Unmatched values fall back to Default in both directions.
         /// </summary>
         public static Protobuf.MediaFacadeFallbackOption ToProto(this MediaFacadeFallbackOption value)
         {
             switch (value)
             {
-                case MediaFacadeFallbackOption.NativeClient: return Protobuf.MediaFacadeFallbackOption.NativeClient;
-                case MediaFacadeFallbackOption.WebRTC: return Protobuf.MediaFacadeFallbackOption.WebRTC;
-                case MediaFacadeFallbackOption.None: return Protobuf.MediaFacadeFallbackOption.None;
-                default: ReportEnumError(value); return Protobuf.MediaFacadeFallbackOption.NativeClient;
+                case MediaFacadeFallbackOption.Default: return Protobuf.MediaFacadeFallbackOption.Default;
+                case MediaFacadeFallbackOption.Normal: return Protobuf.MediaFacadeFallbackOption.Normal;
+                case MediaFacadeFallbackOption.Disallow: return Protobuf.MediaFacadeFallbackOption.Disallow;
+                default: ReportEnumError(value); return Protobuf.MediaFacadeFallbackOption.Default;
             }
         }
 
@@ -881,10 +876,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaFacadeFallbackOption.NativeClient: return MediaFacadeFallbackOption.NativeClient;
-                case Protobuf.MediaFacadeFallbackOption.WebRTC: return MediaFacadeFallbackOption.WebRTC;
-                case Protobuf.MediaFacadeFallbackOption.None: return MediaFacadeFallbackOption.None;
-                default: ReportEnumError(value); return MediaFacadeFallbackOption.NativeClient;
+                case Protobuf.MediaFacadeFallbackOption.Default: return MediaFacadeFallbackOption.Default;
+                case Protobuf.MediaFacadeFallbackOption.Normal: return MediaFacadeFallbackOption.Normal;
+                case Protobuf.MediaFacadeFallbackOption.Disallow: return MediaFacadeFallbackOption.Disallow;
+                default: ReportEnumError(value); return MediaFacadeFallbackOption.Default;
             }
         }
         #endregion // MediaFacadeFallbackOption
@@ -892,15 +887,15 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaFacadeType
 
         /// <summary>
-        /// Unmatched values fall back to SecureRtp in both directions.
+        /// Unmatched values fall back to Default in both directions.
         /// </summary>
         public static Protobuf.MediaFacadeType ToProto(this MediaFacadeType value)
         {
             switch (value)
             {
-                case MediaFacadeType.SecureRtp: return Protobuf.MediaFacadeType.SecureRtp;
-                case MediaFacadeType.Dtls: return Protobuf.MediaFacadeType.Dtls;
-                default: ReportEnumError(value); return Protobuf.MediaFacadeType.SecureRtp;
+                case MediaFacadeType.Default: return Protobuf.MediaFacadeType.Default;
+                case MediaFacadeType.Custom: return Protobuf.MediaFacadeType.Custom;
+                default: ReportEnumError(value); return Protobuf.MediaFacadeType.Default;
             }
         }
 
@@ -908,9 +903,9 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaFacadeType.SecureRtp: return MediaFacadeType.SecureRtp;
-                case Protobuf.MediaFacadeType.Dtls: return MediaFacadeType.Dtls;
-                default: ReportEnumError(value); return MediaFacadeType.SecureRtp;
+                case Protobuf.MediaFacadeType.Default: return MediaFacadeType.Default;
+                case Protobuf.MediaFacadeType.Custom: return MediaFacadeType.Custom;
+                default: ReportEnumError(value); return MediaFacadeType.Default;
             }
         }
         #endregion // MediaFacadeType
@@ -918,20 +913,20 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaFlowEventType
 
         /// <summary>
-        /// Unmatched values fall back to AttributeValueChanged in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.MediaFlowEventType ToProto(this MediaFlowEventType value)
         {
             switch (value)
             {
-                case MediaFlowEventType.AttributeValueChanged: return Protobuf.MediaFlowEventType.AttributeValueChanged;
-                case MediaFlowEventType.MediaFeatureActiveSpeakerStateChanged: return Protobuf.MediaFlowEventType.MediaFeatureActiveSpeakerStateChanged;
-                case MediaFlowEventType.StreamPropertyChanged: return Protobuf.MediaFlowEventType.StreamPropertyChanged;
-                case MediaFlowEventType.StreamDisabled: return Protobuf.MediaFlowEventType.StreamDisabled;
-                case MediaFlowEventType.StreamQualityChanged: return Protobuf.MediaFlowEventType.StreamQualityChanged;
-                case MediaFlowEventType.StreamStateChanged: return Protobuf.MediaFlowEventType.StreamStateChanged;
-                case MediaFlowEventType.DataFlowDegraded: return Protobuf.MediaFlowEventType.DataFlowDegraded;
-                default: ReportEnumError(value); return Protobuf.MediaFlowEventType.AttributeValueChanged;
+                case MediaFlowEventType.None: return Protobuf.MediaFlowEventType.None;
+                case MediaFlowEventType.AudioLost: return Protobuf.MediaFlowEventType.AudioLost;
+                case MediaFlowEventType.AudioRecovered: return Protobuf.MediaFlowEventType.AudioRecovered;
+                case MediaFlowEventType.VideoLost: return Protobuf.MediaFlowEventType.VideoLost;
+                case MediaFlowEventType.VideoRecovered: return Protobuf.MediaFlowEventType.VideoRecovered;
+                case MediaFlowEventType.ContentLost: return Protobuf.MediaFlowEventType.ContentLost;
+                case MediaFlowEventType.ContentRecovered: return Protobuf.MediaFlowEventType.ContentRecovered;
+                default: ReportEnumError(value); return Protobuf.MediaFlowEventType.None;
             }
         }
 
@@ -939,14 +934,14 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaFlowEventType.AttributeValueChanged: return MediaFlowEventType.AttributeValueChanged;
-                case Protobuf.MediaFlowEventType.MediaFeatureActiveSpeakerStateChanged: return MediaFlowEventType.MediaFeatureActiveSpeakerStateChanged;
-                case Protobuf.MediaFlowEventType.StreamPropertyChanged: return MediaFlowEventType.StreamPropertyChanged;
-                case Protobuf.MediaFlowEventType.StreamDisabled: return MediaFlowEventType.StreamDisabled;
-                case Protobuf.MediaFlowEventType.StreamQualityChanged: return MediaFlowEventType.StreamQualityChanged;
-                case Protobuf.MediaFlowEventType.StreamStateChanged: return MediaFlowEventType.StreamStateChanged;
-                case Protobuf.MediaFlowEventType.DataFlowDegraded: return MediaFlowEventType.DataFlowDegraded;
-                default: ReportEnumError(value); return MediaFlowEventType.AttributeValueChanged;
+                case Protobuf.MediaFlowEventType.None: return MediaFlowEventType.None;
+                case Protobuf.MediaFlowEventType.AudioLost: return MediaFlowEventType.AudioLost;
+                case Protobuf.MediaFlowEventType.AudioRecovered: return MediaFlowEventType.AudioRecovered;
+                case Protobuf.MediaFlowEventType.VideoLost: return MediaFlowEventType.VideoLost;
+                case Protobuf.MediaFlowEventType.VideoRecovered: return MediaFlowEventType.VideoRecovered;
+                case Protobuf.MediaFlowEventType.ContentLost: return MediaFlowEventType.ContentLost;
+                case Protobuf.MediaFlowEventType.ContentRecovered: return MediaFlowEventType.ContentRecovered;
+                default: ReportEnumError(value); return MediaFlowEventType.None;
             }
         }
         #endregion // MediaFlowEventType
@@ -954,17 +949,18 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaLayoutItemType
 
         /// <summary>
-        /// Unmatched values fall back to IncomingAudio in both directions.
+        /// The model's VideoStream pairs with the wire's Video. Unmatched values fall back to None in
+        /// both directions.
         /// </summary>
         public static Protobuf.MediaLayoutItemType ToProto(this MediaLayoutItemType value)
         {
             switch (value)
             {
-                case MediaLayoutItemType.IncomingAudio: return Protobuf.MediaLayoutItemType.IncomingAudio;
-                case MediaLayoutItemType.IncomingVideo: return Protobuf.MediaLayoutItemType.IncomingVideo;
-                case MediaLayoutItemType.OutgoingAudio: return Protobuf.MediaLayoutItemType.OutgoingAudio;
-                case MediaLayoutItemType.OutgoingVideo: return Protobuf.MediaLayoutItemType.OutgoingVideo;
-                default: ReportEnumError(value); return Protobuf.MediaLayoutItemType.IncomingAudio;
+                case MediaLayoutItemType.None: return Protobuf.MediaLayoutItemType.None;
+                case MediaLayoutItemType.VideoStream: return Protobuf.MediaLayoutItemType.Video;
+                case MediaLayoutItemType.AudioOnly: return Protobuf.MediaLayoutItemType.AudioOnly;
+                case MediaLayoutItemType.SuspendedVideo: return Protobuf.MediaLayoutItemType.SuspendedVideo;
+                default: ReportEnumError(value); return Protobuf.MediaLayoutItemType.None;
             }
         }
 
@@ -972,11 +968,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaLayoutItemType.IncomingAudio: return MediaLayoutItemType.IncomingAudio;
-                case Protobuf.MediaLayoutItemType.IncomingVideo: return MediaLayoutItemType.IncomingVideo;
-                case Protobuf.MediaLayoutItemType.OutgoingAudio: return MediaLayoutItemType.OutgoingAudio;
-                case Protobuf.MediaLayoutItemType.OutgoingVideo: return MediaLayoutItemType.OutgoingVideo;
-                default: ReportEnumError(value); return MediaLayoutItemType.IncomingAudio;
+                case Protobuf.MediaLayoutItemType.None: return MediaLayoutItemType.None;
+                case Protobuf.MediaLayoutItemType.Video: return MediaLayoutItemType.VideoStream;
+                case Protobuf.MediaLayoutItemType.AudioOnly: return MediaLayoutItemType.AudioOnly;
+                case Protobuf.MediaLayoutItemType.SuspendedVideo: return MediaLayoutItemType.SuspendedVideo;
+                default: ReportEnumError(value); return MediaLayoutItemType.None;
             }
         }
         #endregion // MediaLayoutItemType
@@ -984,18 +980,18 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaPlatformType
 
         /// <summary>
-        /// The casing differs between sides: the model uses WebRTC and the wire uses WebRtc.
-        /// Unmatched values fall back to WebRTC, not to Unknown.
+        /// The casing differs between sides: the model uses DCP and the wire uses Dcp. Unmatched values
+        /// fall back to Default.
         /// </summary>
         public static Protobuf.MediaPlatformType ToProto(this MediaPlatformType value)
         {
             switch (value)
             {
-                case MediaPlatformType.WebRTC: return Protobuf.MediaPlatformType.WebRtc;
-                case MediaPlatformType.Native: return Protobuf.MediaPlatformType.Native;
-                case MediaPlatformType.Rdc: return Protobuf.MediaPlatformType.Rdc;
-                case MediaPlatformType.Unknown: return Protobuf.MediaPlatformType.Unknown;
-                default: ReportEnumError(value); return Protobuf.MediaPlatformType.WebRtc;
+                case MediaPlatformType.Default: return Protobuf.MediaPlatformType.Default;
+                case MediaPlatformType.Desktop: return Protobuf.MediaPlatformType.Desktop;
+                case MediaPlatformType.DCP: return Protobuf.MediaPlatformType.Dcp;
+                case MediaPlatformType.Other: return Protobuf.MediaPlatformType.Other;
+                default: ReportEnumError(value); return Protobuf.MediaPlatformType.Default;
             }
         }
 
@@ -1003,11 +999,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaPlatformType.WebRtc: return MediaPlatformType.WebRTC;
-                case Protobuf.MediaPlatformType.Native: return MediaPlatformType.Native;
-                case Protobuf.MediaPlatformType.Rdc: return MediaPlatformType.Rdc;
-                case Protobuf.MediaPlatformType.Unknown: return MediaPlatformType.Unknown;
-                default: ReportEnumError(value); return MediaPlatformType.WebRTC;
+                case Protobuf.MediaPlatformType.Default: return MediaPlatformType.Default;
+                case Protobuf.MediaPlatformType.Desktop: return MediaPlatformType.Desktop;
+                case Protobuf.MediaPlatformType.Dcp: return MediaPlatformType.DCP;
+                case Protobuf.MediaPlatformType.Other: return MediaPlatformType.Other;
+                default: ReportEnumError(value); return MediaPlatformType.Default;
             }
         }
         #endregion // MediaPlatformType
@@ -1015,16 +1011,18 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaSessionAttributeValueType
 
         /// <summary>
-        /// Unmatched values fall back to String in both directions.
+        /// The names differ between sides: NONE, ATTRIBUTE and JSON_ATTR pair with
+        /// AttributevaluetypeNone, AttributevaluetypeAttribute and AttributevaluetypeJsonAttr.
+        /// Unmatched values fall back to the none member.
         /// </summary>
         public static Protobuf.MediaSessionAttributeValueType ToProto(this MediaSessionAttributeValueType value)
         {
             switch (value)
             {
-                case MediaSessionAttributeValueType.String: return Protobuf.MediaSessionAttributeValueType.String;
-                case MediaSessionAttributeValueType.Integer: return Protobuf.MediaSessionAttributeValueType.Integer;
-                case MediaSessionAttributeValueType.Binary: return Protobuf.MediaSessionAttributeValueType.Binary;
-                default: ReportEnumError(value); return Protobuf.MediaSessionAttributeValueType.String;
+                case MediaSessionAttributeValueType.NONE: return Protobuf.MediaSessionAttributeValueType.AttributevaluetypeNone;
+                case MediaSessionAttributeValueType.ATTRIBUTE: return Protobuf.MediaSessionAttributeValueType.AttributevaluetypeAttribute;
+                case MediaSessionAttributeValueType.JSON_ATTR: return Protobuf.MediaSessionAttributeValueType.AttributevaluetypeJsonAttr;
+                default: ReportEnumError(value); return Protobuf.MediaSessionAttributeValueType.AttributevaluetypeNone;
             }
         }
 
@@ -1032,10 +1030,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaSessionAttributeValueType.String: return MediaSessionAttributeValueType.String;
-                case Protobuf.MediaSessionAttributeValueType.Integer: return MediaSessionAttributeValueType.Integer;
-                case Protobuf.MediaSessionAttributeValueType.Binary: return MediaSessionAttributeValueType.Binary;
-                default: ReportEnumError(value); return MediaSessionAttributeValueType.String;
+                case Protobuf.MediaSessionAttributeValueType.AttributevaluetypeNone: return MediaSessionAttributeValueType.NONE;
+                case Protobuf.MediaSessionAttributeValueType.AttributevaluetypeAttribute: return MediaSessionAttributeValueType.ATTRIBUTE;
+                case Protobuf.MediaSessionAttributeValueType.AttributevaluetypeJsonAttr: return MediaSessionAttributeValueType.JSON_ATTR;
+                default: ReportEnumError(value); return MediaSessionAttributeValueType.NONE;
             }
         }
         #endregion // MediaSessionAttributeValueType
@@ -1043,18 +1041,18 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaSessionState
 
         /// <summary>
-        /// Unmatched values fall back to Uninitialized in both directions.
+        /// Unmatched values fall back to Defunct in both directions.
         /// </summary>
         public static Protobuf.MediaSessionState ToProto(this MediaSessionState value)
         {
             switch (value)
             {
-                case MediaSessionState.Uninitialized: return Protobuf.MediaSessionState.Uninitialized;
-                case MediaSessionState.Preparing: return Protobuf.MediaSessionState.Preparing;
-                case MediaSessionState.Prepared: return Protobuf.MediaSessionState.Prepared;
+                case MediaSessionState.Defunct: return Protobuf.MediaSessionState.Defunct;
+                case MediaSessionState.Disconnected: return Protobuf.MediaSessionState.Disconnected;
+                case MediaSessionState.Connecting: return Protobuf.MediaSessionState.Connecting;
                 case MediaSessionState.Connected: return Protobuf.MediaSessionState.Connected;
-                case MediaSessionState.Closed: return Protobuf.MediaSessionState.Closed;
-                default: ReportEnumError(value); return Protobuf.MediaSessionState.Uninitialized;
+                case MediaSessionState.Disconnecting: return Protobuf.MediaSessionState.Disconnecting;
+                default: ReportEnumError(value); return Protobuf.MediaSessionState.Defunct;
             }
         }
 
@@ -1062,12 +1060,12 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaSessionState.Uninitialized: return MediaSessionState.Uninitialized;
-                case Protobuf.MediaSessionState.Preparing: return MediaSessionState.Preparing;
-                case Protobuf.MediaSessionState.Prepared: return MediaSessionState.Prepared;
+                case Protobuf.MediaSessionState.Defunct: return MediaSessionState.Defunct;
+                case Protobuf.MediaSessionState.Disconnected: return MediaSessionState.Disconnected;
+                case Protobuf.MediaSessionState.Connecting: return MediaSessionState.Connecting;
                 case Protobuf.MediaSessionState.Connected: return MediaSessionState.Connected;
-                case Protobuf.MediaSessionState.Closed: return MediaSessionState.Closed;
-                default: ReportEnumError(value); return MediaSessionState.Uninitialized;
+                case Protobuf.MediaSessionState.Disconnecting: return MediaSessionState.Disconnecting;
+                default: ReportEnumError(value); return MediaSessionState.Defunct;
             }
         }
         #endregion // MediaSessionState
@@ -1075,16 +1073,16 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaStreamDirection
 
         /// <summary>
-        /// Unmatched values fall back to None in both directions.
+        /// Unmatched values fall back to Unknown in both directions.
         /// </summary>
         public static Protobuf.MediaStreamDirection ToProto(this MediaStreamDirection value)
         {
             switch (value)
             {
-                case MediaStreamDirection.None: return Protobuf.MediaStreamDirection.None;
+                case MediaStreamDirection.Unknown: return Protobuf.MediaStreamDirection.Unknown;
                 case MediaStreamDirection.Receive: return Protobuf.MediaStreamDirection.Receive;
-                case MediaStreamDirection.Send: return Protobuf.MediaStreamDirection.Send;
-                default: ReportEnumError(value); return Protobuf.MediaStreamDirection.None;
+                case MediaStreamDirection.Transmit: return Protobuf.MediaStreamDirection.Transmit;
+                default: ReportEnumError(value); return Protobuf.MediaStreamDirection.Unknown;
             }
         }
 
@@ -1092,10 +1090,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaStreamDirection.None: return MediaStreamDirection.None;
+                case Protobuf.MediaStreamDirection.Unknown: return MediaStreamDirection.Unknown;
                 case Protobuf.MediaStreamDirection.Receive: return MediaStreamDirection.Receive;
-                case Protobuf.MediaStreamDirection.Send: return MediaStreamDirection.Send;
-                default: ReportEnumError(value); return MediaStreamDirection.None;
+                case Protobuf.MediaStreamDirection.Transmit: return MediaStreamDirection.Transmit;
+                default: ReportEnumError(value); return MediaStreamDirection.Unknown;
             }
         }
         #endregion // MediaStreamDirection
@@ -1103,19 +1101,19 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaStreamState
 
         /// <summary>
-        /// Unmatched values fall back to Unknown in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.MediaStreamState ToProto(this MediaStreamState value)
         {
             switch (value)
             {
-                case MediaStreamState.Unknown: return Protobuf.MediaStreamState.Unknown;
-                case MediaStreamState.Started: return Protobuf.MediaStreamState.Started;
-                case MediaStreamState.Paused: return Protobuf.MediaStreamState.Paused;
+                case MediaStreamState.None: return Protobuf.MediaStreamState.None;
                 case MediaStreamState.Stopped: return Protobuf.MediaStreamState.Stopped;
-                case MediaStreamState.Destroyed: return Protobuf.MediaStreamState.Destroyed;
-                case MediaStreamState.Waiting: return Protobuf.MediaStreamState.Waiting;
-                default: ReportEnumError(value); return Protobuf.MediaStreamState.Unknown;
+                case MediaStreamState.Started: return Protobuf.MediaStreamState.Started;
+                case MediaStreamState.Closing: return Protobuf.MediaStreamState.Closing;
+                case MediaStreamState.Closed: return Protobuf.MediaStreamState.Closed;
+                case MediaStreamState.Failed: return Protobuf.MediaStreamState.Failed;
+                default: ReportEnumError(value); return Protobuf.MediaStreamState.None;
             }
         }
 
@@ -1123,13 +1121,13 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.MediaStreamState.Unknown: return MediaStreamState.Unknown;
-                case Protobuf.MediaStreamState.Started: return MediaStreamState.Started;
-                case Protobuf.MediaStreamState.Paused: return MediaStreamState.Paused;
+                case Protobuf.MediaStreamState.None: return MediaStreamState.None;
                 case Protobuf.MediaStreamState.Stopped: return MediaStreamState.Stopped;
-                case Protobuf.MediaStreamState.Destroyed: return MediaStreamState.Destroyed;
-                case Protobuf.MediaStreamState.Waiting: return MediaStreamState.Waiting;
-                default: ReportEnumError(value); return MediaStreamState.Unknown;
+                case Protobuf.MediaStreamState.Started: return MediaStreamState.Started;
+                case Protobuf.MediaStreamState.Closing: return MediaStreamState.Closing;
+                case Protobuf.MediaStreamState.Closed: return MediaStreamState.Closed;
+                case Protobuf.MediaStreamState.Failed: return MediaStreamState.Failed;
+                default: ReportEnumError(value); return MediaStreamState.None;
             }
         }
         #endregion // MediaStreamState
@@ -1137,39 +1135,36 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MediaStreamType
 
         /// <summary>
-        /// Unmatched values fall back to AudioCapture, not to Unknown, in both directions.
+        /// The model's members from Camera on have no wire member. Unmatched values fall back to None
+        /// in both directions.
         /// </summary>
         public static Protobuf.MediaStreamType ToProto(this MediaStreamType value)
         {
             switch (value)
             {
-                case MediaStreamType.AudioCapture: return Protobuf.MediaStreamType.AudioCapture;
-                case MediaStreamType.AudioRender: return Protobuf.MediaStreamType.AudioRender;
-                case MediaStreamType.VideoCapture: return Protobuf.MediaStreamType.VideoCapture;
-                case MediaStreamType.VideoRender: return Protobuf.MediaStreamType.VideoRender;
-                case MediaStreamType.ContentRender: return Protobuf.MediaStreamType.ContentRender;
-                case MediaStreamType.ContentCapture: return Protobuf.MediaStreamType.ContentCapture;
-                case MediaStreamType.Unknown: return Protobuf.MediaStreamType.Unknown;
-                default: ReportEnumError(value); return Protobuf.MediaStreamType.AudioCapture;
+                case MediaStreamType.None: return Protobuf.MediaStreamType.None;
+                case MediaStreamType.Local: return Protobuf.MediaStreamType.Local;
+                case MediaStreamType.Remote: return Protobuf.MediaStreamType.Remote;
+                case MediaStreamType.Content: return Protobuf.MediaStreamType.Content;
+                case MediaStreamType.ContentReflection: return Protobuf.MediaStreamType.ContentReflection;
+                case MediaStreamType.Device: return Protobuf.MediaStreamType.Device;
+                case MediaStreamType.Test: return Protobuf.MediaStreamType.Test;
+                default: ReportEnumError(value); return Protobuf.MediaStreamType.None;
             }
         }
 
-        /// <summary>
-        /// The case order differs from ToProto, but switch case order does not affect the result.
-        /// Each pair still maps to its same-named member.
-        /// </summary>
         public static MediaStreamType ToModel(this Protobuf.MediaStreamType value)
         {
             switch (value)
             {
-                case Protobuf.MediaStreamType.AudioCapture: return MediaStreamType.AudioCapture;
-                case Protobuf.MediaStreamType.AudioRender: return MediaStreamType.AudioRender;
-                case Protobuf.MediaStreamType.VideoCapture: return MediaStreamType.VideoCapture;
-                case Protobuf.MediaStreamType.VideoRender: return MediaStreamType.VideoRender;
-                case Protobuf.MediaStreamType.ContentCapture: return MediaStreamType.ContentCapture;
-                case Protobuf.MediaStreamType.ContentRender: return MediaStreamType.ContentRender;
-                case Protobuf.MediaStreamType.Unknown: return MediaStreamType.Unknown;
-                default: ReportEnumError(value); return MediaStreamType.AudioCapture;
+                case Protobuf.MediaStreamType.None: return MediaStreamType.None;
+                case Protobuf.MediaStreamType.Local: return MediaStreamType.Local;
+                case Protobuf.MediaStreamType.Remote: return MediaStreamType.Remote;
+                case Protobuf.MediaStreamType.Content: return MediaStreamType.Content;
+                case Protobuf.MediaStreamType.ContentReflection: return MediaStreamType.ContentReflection;
+                case Protobuf.MediaStreamType.Device: return MediaStreamType.Device;
+                case Protobuf.MediaStreamType.Test: return MediaStreamType.Test;
+                default: ReportEnumError(value); return MediaStreamType.None;
             }
         }
         #endregion // MediaStreamType
@@ -1184,8 +1179,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case MirrorViewMode.Default: return Protobuf.MirrorViewMode.Default;
-                case MirrorViewMode.Normal: return Protobuf.MirrorViewMode.Normal;
-                case MirrorViewMode.Mirror: return Protobuf.MirrorViewMode.Mirror;
+                case MirrorViewMode.NotMirrored: return Protobuf.MirrorViewMode.NotMirrored;
+                case MirrorViewMode.Mirrored: return Protobuf.MirrorViewMode.Mirrored;
                 default: ReportEnumError(value); return Protobuf.MirrorViewMode.Default;
             }
         }
@@ -1195,8 +1190,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case Protobuf.MirrorViewMode.Default: return MirrorViewMode.Default;
-                case Protobuf.MirrorViewMode.Normal: return MirrorViewMode.Normal;
-                case Protobuf.MirrorViewMode.Mirror: return MirrorViewMode.Mirror;
+                case Protobuf.MirrorViewMode.NotMirrored: return MirrorViewMode.NotMirrored;
+                case Protobuf.MirrorViewMode.Mirrored: return MirrorViewMode.Mirrored;
                 default: ReportEnumError(value); return MirrorViewMode.Default;
             }
         }
@@ -1205,18 +1200,19 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region MouseButton
 
         /// <summary>
+        /// The names differ between sides: None, XButton1 and XButton2 pair with Defined, X1 and X2.
         /// Unmatched values fall back to Left in both directions.
         /// </summary>
         public static Protobuf.SendCollaborationEventsRequest.Types.MouseButtons ToProto(this MouseButtons value)
         {
             switch (value)
             {
+                case MouseButtons.None: return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Defined;
                 case MouseButtons.Left: return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Left;
-                case MouseButtons.X1: return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.X1;
-                case MouseButtons.X2: return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.X2;
                 case MouseButtons.Middle: return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Middle;
                 case MouseButtons.Right: return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Right;
-                case MouseButtons.Defined: return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Defined;
+                case MouseButtons.XButton1: return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.X1;
+                case MouseButtons.XButton2: return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.X2;
                 default: ReportEnumError(value); return Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Left;
             }
         }
@@ -1225,12 +1221,12 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
+                case Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Defined: return MouseButtons.None;
                 case Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Left: return MouseButtons.Left;
-                case Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.X1: return MouseButtons.X1;
-                case Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.X2: return MouseButtons.X2;
                 case Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Middle: return MouseButtons.Middle;
                 case Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Right: return MouseButtons.Right;
-                case Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.Defined: return MouseButtons.Defined;
+                case Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.X1: return MouseButtons.XButton1;
+                case Protobuf.SendCollaborationEventsRequest.Types.MouseButtons.X2: return MouseButtons.XButton2;
                 default: ReportEnumError(value); return MouseButtons.Left;
             }
         }
@@ -1273,19 +1269,19 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region PropertyKey
 
         /// <summary>
-        /// Unmatched values fall back to Peer, not to Unknown, in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.PropertyKey ToProto(this PropertyKey value)
         {
             switch (value)
             {
-                case PropertyKey.Peer: return Protobuf.PropertyKey.Peer;
-                case PropertyKey.ContentBufferingProgress: return Protobuf.PropertyKey.ContentBufferingProgress;
-                case PropertyKey.ShareErrorType: return Protobuf.PropertyKey.ShareErrorType;
-                case PropertyKey.RdcInvalidInputType: return Protobuf.PropertyKey.RdcInvalidInputType;
-                case PropertyKey.RdcInvalidParameters: return Protobuf.PropertyKey.RdcInvalidParameters;
-                case PropertyKey.Unknown: return Protobuf.PropertyKey.Unknown;
-                default: ReportEnumError(value); return Protobuf.PropertyKey.Peer;
+                case PropertyKey.None: return Protobuf.PropertyKey.None;
+                case PropertyKey.Reserved: return Protobuf.PropertyKey.Reserved;
+                case PropertyKey.VideoCaptureSetResolution: return Protobuf.PropertyKey.VideoCaptureSetResolution;
+                case PropertyKey.EnableVideoDebugging: return Protobuf.PropertyKey.EnableVideoDebugging;
+                case PropertyKey.EnableVideoRendering: return Protobuf.PropertyKey.EnableVideoRendering;
+                case PropertyKey.EnableVideoPresenting: return Protobuf.PropertyKey.EnableVideoPresenting;
+                default: ReportEnumError(value); return Protobuf.PropertyKey.None;
             }
         }
 
@@ -1293,13 +1289,13 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.PropertyKey.Peer: return PropertyKey.Peer;
-                case Protobuf.PropertyKey.ContentBufferingProgress: return PropertyKey.ContentBufferingProgress;
-                case Protobuf.PropertyKey.ShareErrorType: return PropertyKey.ShareErrorType;
-                case Protobuf.PropertyKey.RdcInvalidInputType: return PropertyKey.RdcInvalidInputType;
-                case Protobuf.PropertyKey.RdcInvalidParameters: return PropertyKey.RdcInvalidParameters;
-                case Protobuf.PropertyKey.Unknown: return PropertyKey.Unknown;
-                default: ReportEnumError(value); return PropertyKey.Peer;
+                case Protobuf.PropertyKey.None: return PropertyKey.None;
+                case Protobuf.PropertyKey.Reserved: return PropertyKey.Reserved;
+                case Protobuf.PropertyKey.VideoCaptureSetResolution: return PropertyKey.VideoCaptureSetResolution;
+                case Protobuf.PropertyKey.EnableVideoDebugging: return PropertyKey.EnableVideoDebugging;
+                case Protobuf.PropertyKey.EnableVideoRendering: return PropertyKey.EnableVideoRendering;
+                case Protobuf.PropertyKey.EnableVideoPresenting: return PropertyKey.EnableVideoPresenting;
+                default: ReportEnumError(value); return PropertyKey.None;
             }
         }
         #endregion // PropertyKey
@@ -1314,8 +1310,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case RenderCreateMode.Default: return Protobuf.RenderCreateMode.Default;
-                case RenderCreateMode.Teams: return Protobuf.RenderCreateMode.Teams;
-                case RenderCreateMode.Outlook: return Protobuf.RenderCreateMode.Outlook;
+                case RenderCreateMode.Legacy: return Protobuf.RenderCreateMode.Legacy;
+                case RenderCreateMode.Extended: return Protobuf.RenderCreateMode.Extended;
                 default: ReportEnumError(value); return Protobuf.RenderCreateMode.Default;
             }
         }
@@ -1325,8 +1321,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case Protobuf.RenderCreateMode.Default: return RenderCreateMode.Default;
-                case Protobuf.RenderCreateMode.Teams: return RenderCreateMode.Teams;
-                case Protobuf.RenderCreateMode.Outlook: return RenderCreateMode.Outlook;
+                case Protobuf.RenderCreateMode.Legacy: return RenderCreateMode.Legacy;
+                case Protobuf.RenderCreateMode.Extended: return RenderCreateMode.Extended;
                 default: ReportEnumError(value); return RenderCreateMode.Default;
             }
         }
@@ -1335,33 +1331,29 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region RenderDeviceMode
 
         /// <summary>
-        /// The names differ between sides: the model's Windowed pairs with the wire's Sharing.
-        /// Unmatched values fall back to that pair.
+        /// Unmatched values fall back to Default in both directions.
         /// </summary>
         public static Protobuf.RenderDeviceMode ToProto(this RenderDeviceMode value)
         {
             switch (value)
             {
-                case RenderDeviceMode.Windowed: return Protobuf.RenderDeviceMode.Sharing;
-                case RenderDeviceMode.Shared: return Protobuf.RenderDeviceMode.Shared;
-                case RenderDeviceMode.Exclusive: return Protobuf.RenderDeviceMode.Exclusive;
-                case RenderDeviceMode.Tabbed: return Protobuf.RenderDeviceMode.Tabbed;
-                default: ReportEnumError(value); return Protobuf.RenderDeviceMode.Sharing;
+                case RenderDeviceMode.Default: return Protobuf.RenderDeviceMode.Default;
+                case RenderDeviceMode.Hardware: return Protobuf.RenderDeviceMode.Hardware;
+                case RenderDeviceMode.Software: return Protobuf.RenderDeviceMode.Software;
+                case RenderDeviceMode.Reference: return Protobuf.RenderDeviceMode.Reference;
+                default: ReportEnumError(value); return Protobuf.RenderDeviceMode.Default;
             }
         }
 
-        /// <summary>
-        /// A wire Sharing value returns Windowed, mirroring ToProto.
-        /// </summary>
         public static RenderDeviceMode ToModel(this Protobuf.RenderDeviceMode value)
         {
             switch (value)
             {
-                case Protobuf.RenderDeviceMode.Sharing: return RenderDeviceMode.Windowed;
-                case Protobuf.RenderDeviceMode.Shared: return RenderDeviceMode.Shared;
-                case Protobuf.RenderDeviceMode.Exclusive: return RenderDeviceMode.Exclusive;
-                case Protobuf.RenderDeviceMode.Tabbed: return RenderDeviceMode.Tabbed;
-                default: ReportEnumError(value); return RenderDeviceMode.Windowed;
+                case Protobuf.RenderDeviceMode.Default: return RenderDeviceMode.Default;
+                case Protobuf.RenderDeviceMode.Hardware: return RenderDeviceMode.Hardware;
+                case Protobuf.RenderDeviceMode.Software: return RenderDeviceMode.Software;
+                case Protobuf.RenderDeviceMode.Reference: return RenderDeviceMode.Reference;
+                default: ReportEnumError(value); return RenderDeviceMode.Default;
             }
         }
         #endregion // RenderDeviceMode
@@ -1369,16 +1361,16 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region StreamPropertyKey
 
         /// <summary>
-        /// Unmatched values fall back to EchoControlState in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.StreamPropertyKey ToProto(this StreamPropertyKey value)
         {
             switch (value)
             {
-                case StreamPropertyKey.EchoControlState: return Protobuf.StreamPropertyKey.EchoControlState;
-                case StreamPropertyKey.NoiseSuppressionState: return Protobuf.StreamPropertyKey.NoiseSuppressionState;
-                case StreamPropertyKey.NoiseSuppressionAggressiveness: return Protobuf.StreamPropertyKey.NoiseSuppressionAggressiveness;
-                default: ReportEnumError(value); return Protobuf.StreamPropertyKey.EchoControlState;
+                case StreamPropertyKey.None: return Protobuf.StreamPropertyKey.None;
+                case StreamPropertyKey.FrameRate: return Protobuf.StreamPropertyKey.FrameRate;
+                case StreamPropertyKey.MirrorView: return Protobuf.StreamPropertyKey.MirrorView;
+                default: ReportEnumError(value); return Protobuf.StreamPropertyKey.None;
             }
         }
 
@@ -1386,10 +1378,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.StreamPropertyKey.EchoControlState: return StreamPropertyKey.EchoControlState;
-                case Protobuf.StreamPropertyKey.NoiseSuppressionState: return StreamPropertyKey.NoiseSuppressionState;
-                case Protobuf.StreamPropertyKey.NoiseSuppressionAggressiveness: return StreamPropertyKey.NoiseSuppressionAggressiveness;
-                default: ReportEnumError(value); return StreamPropertyKey.EchoControlState;
+                case Protobuf.StreamPropertyKey.None: return StreamPropertyKey.None;
+                case Protobuf.StreamPropertyKey.FrameRate: return StreamPropertyKey.FrameRate;
+                case Protobuf.StreamPropertyKey.MirrorView: return StreamPropertyKey.MirrorView;
+                default: ReportEnumError(value); return StreamPropertyKey.None;
             }
         }
         #endregion // StreamPropertyKey
@@ -1397,17 +1389,17 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region VariantObjectType
 
         /// <summary>
-        /// Unmatched values fall back to Null in both directions.
+        /// The model's Color has no wire member. Unmatched values fall back to Null in both directions.
         /// </summary>
         public static Protobuf.VariantObjectType ToProto(this VariantObjectType value)
         {
             switch (value)
             {
                 case VariantObjectType.Null: return Protobuf.VariantObjectType.Null;
+                case VariantObjectType.Boolean: return Protobuf.VariantObjectType.Boolean;
+                case VariantObjectType.Integer: return Protobuf.VariantObjectType.Integer;
                 case VariantObjectType.String: return Protobuf.VariantObjectType.String;
-                case VariantObjectType.Int32: return Protobuf.VariantObjectType.Int32;
-                case VariantObjectType.Bool: return Protobuf.VariantObjectType.Bool;
-                case VariantObjectType.Double: return Protobuf.VariantObjectType.Double;
+                case VariantObjectType.Json: return Protobuf.VariantObjectType.Json;
                 default: ReportEnumError(value); return Protobuf.VariantObjectType.Null;
             }
         }
@@ -1417,10 +1409,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case Protobuf.VariantObjectType.Null: return VariantObjectType.Null;
+                case Protobuf.VariantObjectType.Boolean: return VariantObjectType.Boolean;
+                case Protobuf.VariantObjectType.Integer: return VariantObjectType.Integer;
                 case Protobuf.VariantObjectType.String: return VariantObjectType.String;
-                case Protobuf.VariantObjectType.Int32: return VariantObjectType.Int32;
-                case Protobuf.VariantObjectType.Bool: return VariantObjectType.Bool;
-                case Protobuf.VariantObjectType.Double: return VariantObjectType.Double;
+                case Protobuf.VariantObjectType.Json: return VariantObjectType.Json;
                 default: ReportEnumError(value); return VariantObjectType.Null;
             }
         }
@@ -1436,10 +1428,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case VideoCaptureError.None: return Protobuf.VideoCaptureError.None;
-                case VideoCaptureError.CaptureSynchronizationFailed: return Protobuf.VideoCaptureError.CaptureSynchronizationFailed;
-                case VideoCaptureError.DeviceLockFailed: return Protobuf.VideoCaptureError.DeviceLockFailed;
-                case VideoCaptureError.DeviceOperationFailed: return Protobuf.VideoCaptureError.DeviceOperationFailed;
-                case VideoCaptureError.FrameLayerFailed: return Protobuf.VideoCaptureError.FrameLayerFailed;
+                case VideoCaptureError.Unknown: return Protobuf.VideoCaptureError.Unknown;
+                case VideoCaptureError.NotAvailable: return Protobuf.VideoCaptureError.NotAvailable;
+                case VideoCaptureError.StartError: return Protobuf.VideoCaptureError.StartError;
+                case VideoCaptureError.InternalError: return Protobuf.VideoCaptureError.InternalError;
                 default: ReportEnumError(value); return Protobuf.VideoCaptureError.None;
             }
         }
@@ -1449,10 +1441,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case Protobuf.VideoCaptureError.None: return VideoCaptureError.None;
-                case Protobuf.VideoCaptureError.CaptureSynchronizationFailed: return VideoCaptureError.CaptureSynchronizationFailed;
-                case Protobuf.VideoCaptureError.DeviceLockFailed: return VideoCaptureError.DeviceLockFailed;
-                case Protobuf.VideoCaptureError.DeviceOperationFailed: return VideoCaptureError.DeviceOperationFailed;
-                case Protobuf.VideoCaptureError.FrameLayerFailed: return VideoCaptureError.FrameLayerFailed;
+                case Protobuf.VideoCaptureError.Unknown: return VideoCaptureError.Unknown;
+                case Protobuf.VideoCaptureError.NotAvailable: return VideoCaptureError.NotAvailable;
+                case Protobuf.VideoCaptureError.StartError: return VideoCaptureError.StartError;
+                case Protobuf.VideoCaptureError.InternalError: return VideoCaptureError.InternalError;
                 default: ReportEnumError(value); return VideoCaptureError.None;
             }
         }
@@ -1468,8 +1460,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case VideoCaptureFrameworkType.Default: return Protobuf.VideoCaptureFrameworkType.Default;
-                case VideoCaptureFrameworkType.Teams: return Protobuf.VideoCaptureFrameworkType.Teams;
-                case VideoCaptureFrameworkType.Outlook: return Protobuf.VideoCaptureFrameworkType.Outlook;
+                case VideoCaptureFrameworkType.DirectShow: return Protobuf.VideoCaptureFrameworkType.DirectShow;
+                case VideoCaptureFrameworkType.MediaFoundation: return Protobuf.VideoCaptureFrameworkType.MediaFoundation;
                 default: ReportEnumError(value); return Protobuf.VideoCaptureFrameworkType.Default;
             }
         }
@@ -1479,8 +1471,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case Protobuf.VideoCaptureFrameworkType.Default: return VideoCaptureFrameworkType.Default;
-                case Protobuf.VideoCaptureFrameworkType.Teams: return VideoCaptureFrameworkType.Teams;
-                case Protobuf.VideoCaptureFrameworkType.Outlook: return VideoCaptureFrameworkType.Outlook;
+                case Protobuf.VideoCaptureFrameworkType.DirectShow: return VideoCaptureFrameworkType.DirectShow;
+                case Protobuf.VideoCaptureFrameworkType.MediaFoundation: return VideoCaptureFrameworkType.MediaFoundation;
                 default: ReportEnumError(value); return VideoCaptureFrameworkType.Default;
             }
         }
@@ -1489,17 +1481,17 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region VideoCaptureState
 
         /// <summary>
-        /// Unmatched values fall back to None in both directions.
+        /// Unmatched values fall back to Unknown in both directions.
         /// </summary>
         public static Protobuf.VideoCaptureState ToProto(this VideoCaptureState value)
         {
             switch (value)
             {
-                case VideoCaptureState.None: return Protobuf.VideoCaptureState.None;
-                case VideoCaptureState.LinkerModeActive: return Protobuf.VideoCaptureState.LinkerModeActive;
-                case VideoCaptureState.LinkerModeInactive: return Protobuf.VideoCaptureState.LinkerModeInactive;
-                case VideoCaptureState.Capturing: return Protobuf.VideoCaptureState.Capturing;
-                default: ReportEnumError(value); return Protobuf.VideoCaptureState.None;
+                case VideoCaptureState.Unknown: return Protobuf.VideoCaptureState.Unknown;
+                case VideoCaptureState.Started: return Protobuf.VideoCaptureState.Started;
+                case VideoCaptureState.Stopped: return Protobuf.VideoCaptureState.Stopped;
+                case VideoCaptureState.Failed: return Protobuf.VideoCaptureState.Failed;
+                default: ReportEnumError(value); return Protobuf.VideoCaptureState.Unknown;
             }
         }
 
@@ -1507,11 +1499,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.VideoCaptureState.None: return VideoCaptureState.None;
-                case Protobuf.VideoCaptureState.LinkerModeActive: return VideoCaptureState.LinkerModeActive;
-                case Protobuf.VideoCaptureState.LinkerModeInactive: return VideoCaptureState.LinkerModeInactive;
-                case Protobuf.VideoCaptureState.Capturing: return VideoCaptureState.Capturing;
-                default: ReportEnumError(value); return VideoCaptureState.None;
+                case Protobuf.VideoCaptureState.Unknown: return VideoCaptureState.Unknown;
+                case Protobuf.VideoCaptureState.Started: return VideoCaptureState.Started;
+                case Protobuf.VideoCaptureState.Stopped: return VideoCaptureState.Stopped;
+                case Protobuf.VideoCaptureState.Failed: return VideoCaptureState.Failed;
+                default: ReportEnumError(value); return VideoCaptureState.Unknown;
             }
         }
         #endregion // VideoCaptureState
@@ -1519,19 +1511,18 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region VideoFrameRateConstraint
 
         /// <summary>
-        /// The names differ between sides: for example, FR15 pairs with VideoFrameRate15, and
-        /// Unlimited pairs with VideoFrameRateUnlimited. Unmatched values fall back to Unlimited.
+        /// Unmatched values fall back to Default in both directions.
         /// </summary>
         public static Protobuf.VideoFrameRateConstraint ToProto(this VideoFrameRateConstraint value)
         {
             switch (value)
             {
-                case VideoFrameRateConstraint.Unlimited: return Protobuf.VideoFrameRateConstraint.VideoFrameRateUnlimited;
-                case VideoFrameRateConstraint.FR3: return Protobuf.VideoFrameRateConstraint.VideoFrameRate3;
-                case VideoFrameRateConstraint.FR7: return Protobuf.VideoFrameRateConstraint.VideoFrameRate7;
-                case VideoFrameRateConstraint.FR15: return Protobuf.VideoFrameRateConstraint.VideoFrameRate15;
-                case VideoFrameRateConstraint.FR30: return Protobuf.VideoFrameRateConstraint.VideoFrameRate30;
-                default: ReportEnumError(value); return Protobuf.VideoFrameRateConstraint.VideoFrameRateUnlimited;
+                case VideoFrameRateConstraint.Default: return Protobuf.VideoFrameRateConstraint.Default;
+                case VideoFrameRateConstraint.FrameRate3: return Protobuf.VideoFrameRateConstraint.FrameRate3;
+                case VideoFrameRateConstraint.FrameRate7: return Protobuf.VideoFrameRateConstraint.FrameRate7;
+                case VideoFrameRateConstraint.FrameRate15: return Protobuf.VideoFrameRateConstraint.FrameRate15;
+                case VideoFrameRateConstraint.FrameRate30: return Protobuf.VideoFrameRateConstraint.FrameRate30;
+                default: ReportEnumError(value); return Protobuf.VideoFrameRateConstraint.Default;
             }
         }
 
@@ -1539,12 +1530,12 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.VideoFrameRateConstraint.VideoFrameRateUnlimited: return VideoFrameRateConstraint.Unlimited;
-                case Protobuf.VideoFrameRateConstraint.VideoFrameRate3: return VideoFrameRateConstraint.FR3;
-                case Protobuf.VideoFrameRateConstraint.VideoFrameRate7: return VideoFrameRateConstraint.FR7;
-                case Protobuf.VideoFrameRateConstraint.VideoFrameRate15: return VideoFrameRateConstraint.FR15;
-                case Protobuf.VideoFrameRateConstraint.VideoFrameRate30: return VideoFrameRateConstraint.FR30;
-                default: ReportEnumError(value); return VideoFrameRateConstraint.Unlimited;
+                case Protobuf.VideoFrameRateConstraint.Default: return VideoFrameRateConstraint.Default;
+                case Protobuf.VideoFrameRateConstraint.FrameRate3: return VideoFrameRateConstraint.FrameRate3;
+                case Protobuf.VideoFrameRateConstraint.FrameRate7: return VideoFrameRateConstraint.FrameRate7;
+                case Protobuf.VideoFrameRateConstraint.FrameRate15: return VideoFrameRateConstraint.FrameRate15;
+                case Protobuf.VideoFrameRateConstraint.FrameRate30: return VideoFrameRateConstraint.FrameRate30;
+                default: ReportEnumError(value); return VideoFrameRateConstraint.Default;
             }
         }
         #endregion // VideoFrameRateConstraint
@@ -1552,20 +1543,19 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region VideoQuality
 
         /// <summary>
-        /// The names differ between sides: QualityN pairs with HiN, for example Quality360 with
-        /// Hi360. Unmatched values fall back to Off.
+        /// Unmatched values fall back to Default in both directions.
         /// </summary>
         public static Protobuf.VideoQuality ToProto(this VideoQuality value)
         {
             switch (value)
             {
-                case VideoQuality.Off: return Protobuf.VideoQuality.Off;
-                case VideoQuality.Quality45: return Protobuf.VideoQuality.Hi45;
-                case VideoQuality.Quality90: return Protobuf.VideoQuality.Hi90;
-                case VideoQuality.Quality180: return Protobuf.VideoQuality.Hi180;
-                case VideoQuality.Quality360: return Protobuf.VideoQuality.Hi360;
-                case VideoQuality.Quality720: return Protobuf.VideoQuality.Hi720;
-                default: ReportEnumError(value); return Protobuf.VideoQuality.Off;
+                case VideoQuality.Default: return Protobuf.VideoQuality.Default;
+                case VideoQuality.Resolution45P: return Protobuf.VideoQuality.Resolution45P;
+                case VideoQuality.Resolution90P: return Protobuf.VideoQuality.Resolution90P;
+                case VideoQuality.Resolution180P: return Protobuf.VideoQuality.Resolution180P;
+                case VideoQuality.Resolution360P: return Protobuf.VideoQuality.Resolution360P;
+                case VideoQuality.Resolution720P: return Protobuf.VideoQuality.Resolution720P;
+                default: ReportEnumError(value); return Protobuf.VideoQuality.Default;
             }
         }
 
@@ -1573,13 +1563,13 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.VideoQuality.Off: return VideoQuality.Off;
-                case Protobuf.VideoQuality.Hi45: return VideoQuality.Quality45;
-                case Protobuf.VideoQuality.Hi90: return VideoQuality.Quality90;
-                case Protobuf.VideoQuality.Hi180: return VideoQuality.Quality180;
-                case Protobuf.VideoQuality.Hi360: return VideoQuality.Quality360;
-                case Protobuf.VideoQuality.Hi720: return VideoQuality.Quality720;
-                default: ReportEnumError(value); return VideoQuality.Off;
+                case Protobuf.VideoQuality.Default: return VideoQuality.Default;
+                case Protobuf.VideoQuality.Resolution45P: return VideoQuality.Resolution45P;
+                case Protobuf.VideoQuality.Resolution90P: return VideoQuality.Resolution90P;
+                case Protobuf.VideoQuality.Resolution180P: return VideoQuality.Resolution180P;
+                case Protobuf.VideoQuality.Resolution360P: return VideoQuality.Resolution360P;
+                case Protobuf.VideoQuality.Resolution720P: return VideoQuality.Resolution720P;
+                default: ReportEnumError(value); return VideoQuality.Default;
             }
         }
         #endregion // VideoQuality
@@ -1587,20 +1577,19 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region VideoQualityConstraint
 
         /// <summary>
-        /// The names differ between sides: QualityN pairs with ExactQualityN, and Unlimited pairs
-        /// with VideoQualityUnlimited, which is also the fallback.
+        /// Unmatched values fall back to Default in both directions.
         /// </summary>
         public static Protobuf.VideoQualityConstraint ToProto(this VideoQualityConstraint value)
         {
             switch (value)
             {
-                case VideoQualityConstraint.Unlimited: return Protobuf.VideoQualityConstraint.VideoQualityUnlimited;
-                case VideoQualityConstraint.Quality45: return Protobuf.VideoQualityConstraint.ExactQuality45;
-                case VideoQualityConstraint.Quality90: return Protobuf.VideoQualityConstraint.ExactQuality90;
-                case VideoQualityConstraint.Quality180: return Protobuf.VideoQualityConstraint.ExactQuality180;
-                case VideoQualityConstraint.Quality360: return Protobuf.VideoQualityConstraint.ExactQuality360;
-                case VideoQualityConstraint.Quality720: return Protobuf.VideoQualityConstraint.ExactQuality720;
-                default: ReportEnumError(value); return Protobuf.VideoQualityConstraint.VideoQualityUnlimited;
+                case VideoQualityConstraint.Default: return Protobuf.VideoQualityConstraint.Default;
+                case VideoQualityConstraint.Resolution45P: return Protobuf.VideoQualityConstraint.Resolution45P;
+                case VideoQualityConstraint.Resolution90P: return Protobuf.VideoQualityConstraint.Resolution90P;
+                case VideoQualityConstraint.Resolution180P: return Protobuf.VideoQualityConstraint.Resolution180P;
+                case VideoQualityConstraint.Resolution360P: return Protobuf.VideoQualityConstraint.Resolution360P;
+                case VideoQualityConstraint.Resolution720P: return Protobuf.VideoQualityConstraint.Resolution720P;
+                default: ReportEnumError(value); return Protobuf.VideoQualityConstraint.Default;
             }
         }
 
@@ -1608,13 +1597,13 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.VideoQualityConstraint.VideoQualityUnlimited: return VideoQualityConstraint.Unlimited;
-                case Protobuf.VideoQualityConstraint.ExactQuality45: return VideoQualityConstraint.Quality45;
-                case Protobuf.VideoQualityConstraint.ExactQuality90: return VideoQualityConstraint.Quality90;
-                case Protobuf.VideoQualityConstraint.ExactQuality180: return VideoQualityConstraint.Quality180;
-                case Protobuf.VideoQualityConstraint.ExactQuality360: return VideoQualityConstraint.Quality360;
-                case Protobuf.VideoQualityConstraint.ExactQuality720: return VideoQualityConstraint.Quality720;
-                default: ReportEnumError(value); return VideoQualityConstraint.Unlimited;
+                case Protobuf.VideoQualityConstraint.Default: return VideoQualityConstraint.Default;
+                case Protobuf.VideoQualityConstraint.Resolution45P: return VideoQualityConstraint.Resolution45P;
+                case Protobuf.VideoQualityConstraint.Resolution90P: return VideoQualityConstraint.Resolution90P;
+                case Protobuf.VideoQualityConstraint.Resolution180P: return VideoQualityConstraint.Resolution180P;
+                case Protobuf.VideoQualityConstraint.Resolution360P: return VideoQualityConstraint.Resolution360P;
+                case Protobuf.VideoQualityConstraint.Resolution720P: return VideoQualityConstraint.Resolution720P;
+                default: ReportEnumError(value); return VideoQualityConstraint.Default;
             }
         }
         #endregion // VideoQualityConstraint
@@ -1629,10 +1618,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case VideoQualityIndex.None: return Protobuf.VideoQualityIndex.None;
-                case VideoQualityIndex.ClientMax: return Protobuf.VideoQualityIndex.ClientMax;
-                case VideoQualityIndex.ServerMax: return Protobuf.VideoQualityIndex.ServerMax;
-                case VideoQualityIndex.Negotiated: return Protobuf.VideoQualityIndex.Negotiated;
-                case VideoQualityIndex.CameraOptimal: return Protobuf.VideoQualityIndex.CameraOptimal;
+                case VideoQualityIndex.QualityIndex1: return Protobuf.VideoQualityIndex.QualityIndex1;
+                case VideoQualityIndex.QualityIndex2: return Protobuf.VideoQualityIndex.QualityIndex2;
+                case VideoQualityIndex.QualityIndex3: return Protobuf.VideoQualityIndex.QualityIndex3;
+                case VideoQualityIndex.QualityIndex4: return Protobuf.VideoQualityIndex.QualityIndex4;
                 default: ReportEnumError(value); return Protobuf.VideoQualityIndex.None;
             }
         }
@@ -1642,10 +1631,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case Protobuf.VideoQualityIndex.None: return VideoQualityIndex.None;
-                case Protobuf.VideoQualityIndex.ClientMax: return VideoQualityIndex.ClientMax;
-                case Protobuf.VideoQualityIndex.ServerMax: return VideoQualityIndex.ServerMax;
-                case Protobuf.VideoQualityIndex.Negotiated: return VideoQualityIndex.Negotiated;
-                case Protobuf.VideoQualityIndex.CameraOptimal: return VideoQualityIndex.CameraOptimal;
+                case Protobuf.VideoQualityIndex.QualityIndex1: return VideoQualityIndex.QualityIndex1;
+                case Protobuf.VideoQualityIndex.QualityIndex2: return VideoQualityIndex.QualityIndex2;
+                case Protobuf.VideoQualityIndex.QualityIndex3: return VideoQualityIndex.QualityIndex3;
+                case Protobuf.VideoQualityIndex.QualityIndex4: return VideoQualityIndex.QualityIndex4;
                 default: ReportEnumError(value); return VideoQualityIndex.None;
             }
         }
@@ -1654,15 +1643,15 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region VideoQualityIndexUpdateReason
 
         /// <summary>
-        /// Unmatched values fall back to NetworkBandwidthExceeded in both directions.
+        /// Unmatched values fall back to None in both directions.
         /// </summary>
         public static Protobuf.VideoQualityIndexUpdateReason ToProto(this VideoQualityIndexUpdateReason value)
         {
             switch (value)
             {
-                case VideoQualityIndexUpdateReason.NetworkBandwidthExceeded: return Protobuf.VideoQualityIndexUpdateReason.NetworkBandwidthExceeded;
-                case VideoQualityIndexUpdateReason.CpuUsageExceeded: return Protobuf.VideoQualityIndexUpdateReason.CpuUsageExceeded;
-                default: ReportEnumError(value); return Protobuf.VideoQualityIndexUpdateReason.NetworkBandwidthExceeded;
+                case VideoQualityIndexUpdateReason.None: return Protobuf.VideoQualityIndexUpdateReason.None;
+                case VideoQualityIndexUpdateReason.CpuUsage: return Protobuf.VideoQualityIndexUpdateReason.CpuUsage;
+                default: ReportEnumError(value); return Protobuf.VideoQualityIndexUpdateReason.None;
             }
         }
 
@@ -1670,9 +1659,9 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.VideoQualityIndexUpdateReason.NetworkBandwidthExceeded: return VideoQualityIndexUpdateReason.NetworkBandwidthExceeded;
-                case Protobuf.VideoQualityIndexUpdateReason.CpuUsageExceeded: return VideoQualityIndexUpdateReason.CpuUsageExceeded;
-                default: ReportEnumError(value); return VideoQualityIndexUpdateReason.NetworkBandwidthExceeded;
+                case Protobuf.VideoQualityIndexUpdateReason.None: return VideoQualityIndexUpdateReason.None;
+                case Protobuf.VideoQualityIndexUpdateReason.CpuUsage: return VideoQualityIndexUpdateReason.CpuUsage;
+                default: ReportEnumError(value); return VideoQualityIndexUpdateReason.None;
             }
         }
         #endregion // VideoQualityIndexUpdateReason
@@ -1680,16 +1669,15 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region VideoResourcesLimitedReason
 
         /// <summary>
-        /// Unmatched values fall back to CpuUsageExceeded. This is the opposite default from
-        /// VideoQualityIndexUpdateReason.
+        /// Unmatched values fall back to Unknown in both directions.
         /// </summary>
         public static Protobuf.VideoResourcesLimitedReason ToProto(this VideoResourcesLimitedReason value)
         {
             switch (value)
             {
-                case VideoResourcesLimitedReason.CpuUsageExceeded: return Protobuf.VideoResourcesLimitedReason.CpuUsageExceeded;
-                case VideoResourcesLimitedReason.NetworkBandwidthExceeded: return Protobuf.VideoResourcesLimitedReason.NetworkBandwidthExceeded;
-                default: ReportEnumError(value); return Protobuf.VideoResourcesLimitedReason.CpuUsageExceeded;
+                case VideoResourcesLimitedReason.Unknown: return Protobuf.VideoResourcesLimitedReason.Unknown;
+                case VideoResourcesLimitedReason.AudioSharing: return Protobuf.VideoResourcesLimitedReason.AudioSharing;
+                default: ReportEnumError(value); return Protobuf.VideoResourcesLimitedReason.Unknown;
             }
         }
 
@@ -1697,9 +1685,9 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.VideoResourcesLimitedReason.CpuUsageExceeded: return VideoResourcesLimitedReason.CpuUsageExceeded;
-                case Protobuf.VideoResourcesLimitedReason.NetworkBandwidthExceeded: return VideoResourcesLimitedReason.NetworkBandwidthExceeded;
-                default: ReportEnumError(value); return VideoResourcesLimitedReason.CpuUsageExceeded;
+                case Protobuf.VideoResourcesLimitedReason.Unknown: return VideoResourcesLimitedReason.Unknown;
+                case Protobuf.VideoResourcesLimitedReason.AudioSharing: return VideoResourcesLimitedReason.AudioSharing;
+                default: ReportEnumError(value); return VideoResourcesLimitedReason.Unknown;
             }
         }
         #endregion // VideoResourcesLimitedReason
@@ -1707,17 +1695,17 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region VideoShareSessionState
 
         /// <summary>
-        /// Unmatched values fall back to None in both directions.
+        /// Unmatched values fall back to Idle in both directions.
         /// </summary>
         public static Protobuf.VideoShareSessionState ToProto(this VideoShareSessionState value)
         {
             switch (value)
             {
-                case VideoShareSessionState.None: return Protobuf.VideoShareSessionState.None;
-                case VideoShareSessionState.Active: return Protobuf.VideoShareSessionState.Active;
+                case VideoShareSessionState.Idle: return Protobuf.VideoShareSessionState.Idle;
+                case VideoShareSessionState.Playing: return Protobuf.VideoShareSessionState.Playing;
+                case VideoShareSessionState.Stopped: return Protobuf.VideoShareSessionState.Stopped;
                 case VideoShareSessionState.Paused: return Protobuf.VideoShareSessionState.Paused;
-                case VideoShareSessionState.Ended: return Protobuf.VideoShareSessionState.Ended;
-                default: ReportEnumError(value); return Protobuf.VideoShareSessionState.None;
+                default: ReportEnumError(value); return Protobuf.VideoShareSessionState.Idle;
             }
         }
 
@@ -1725,11 +1713,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         {
             switch (value)
             {
-                case Protobuf.VideoShareSessionState.None: return VideoShareSessionState.None;
-                case Protobuf.VideoShareSessionState.Active: return VideoShareSessionState.Active;
+                case Protobuf.VideoShareSessionState.Idle: return VideoShareSessionState.Idle;
+                case Protobuf.VideoShareSessionState.Playing: return VideoShareSessionState.Playing;
+                case Protobuf.VideoShareSessionState.Stopped: return VideoShareSessionState.Stopped;
                 case Protobuf.VideoShareSessionState.Paused: return VideoShareSessionState.Paused;
-                case Protobuf.VideoShareSessionState.Ended: return VideoShareSessionState.Ended;
-                default: ReportEnumError(value); return VideoShareSessionState.None;
+                default: ReportEnumError(value); return VideoShareSessionState.Idle;
             }
         }
         #endregion // VideoShareSessionState
@@ -1737,19 +1725,19 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
         #region VideoLayoutProfile
 
         /// <summary>
-        /// The type names differ between sides: the model's VideoLayoutProfile pairs with the
-        /// wire's VideoStreamLayoutProfile. Unmatched values fall back to None, not to Unknown.
+        /// The type names differ between sides: the model's VideoLayoutProfile pairs with the wire's
+        /// VideoStreamLayoutProfile. Unmatched values fall back to None.
         /// </summary>
         public static Protobuf.VideoStreamLayoutProfile ToProto(this DTOs.VideoLayoutProfile value)
         {
             switch (value)
             {
                 case DTOs.VideoLayoutProfile.None: return Protobuf.VideoStreamLayoutProfile.None;
-                case DTOs.VideoLayoutProfile.Active: return Protobuf.VideoStreamLayoutProfile.Active;
-                case DTOs.VideoLayoutProfile.Gallery: return Protobuf.VideoStreamLayoutProfile.Gallery;
-                case DTOs.VideoLayoutProfile.Spotlight: return Protobuf.VideoStreamLayoutProfile.Spotlight;
-                case DTOs.VideoLayoutProfile.PushToTalk: return Protobuf.VideoStreamLayoutProfile.PushToTalk;
-                case DTOs.VideoLayoutProfile.Unknown: return Protobuf.VideoStreamLayoutProfile.Unknown;
+                case DTOs.VideoLayoutProfile.ActiveSpeaker: return Protobuf.VideoStreamLayoutProfile.ActiveSpeaker;
+                case DTOs.VideoLayoutProfile.ContinuousPresence: return Protobuf.VideoStreamLayoutProfile.ContinuousPresence;
+                case DTOs.VideoLayoutProfile.ConstantPresence: return Protobuf.VideoStreamLayoutProfile.ConstantPresence;
+                case DTOs.VideoLayoutProfile.Filmstrip: return Protobuf.VideoStreamLayoutProfile.Filmstrip;
+                case DTOs.VideoLayoutProfile.Custom: return Protobuf.VideoStreamLayoutProfile.Custom;
                 default: ReportEnumError(value); return Protobuf.VideoStreamLayoutProfile.None;
             }
         }
@@ -1759,11 +1747,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             switch (value)
             {
                 case Protobuf.VideoStreamLayoutProfile.None: return DTOs.VideoLayoutProfile.None;
-                case Protobuf.VideoStreamLayoutProfile.Active: return DTOs.VideoLayoutProfile.Active;
-                case Protobuf.VideoStreamLayoutProfile.Gallery: return DTOs.VideoLayoutProfile.Gallery;
-                case Protobuf.VideoStreamLayoutProfile.Spotlight: return DTOs.VideoLayoutProfile.Spotlight;
-                case Protobuf.VideoStreamLayoutProfile.PushToTalk: return DTOs.VideoLayoutProfile.PushToTalk;
-                case Protobuf.VideoStreamLayoutProfile.Unknown: return DTOs.VideoLayoutProfile.Unknown;
+                case Protobuf.VideoStreamLayoutProfile.ActiveSpeaker: return DTOs.VideoLayoutProfile.ActiveSpeaker;
+                case Protobuf.VideoStreamLayoutProfile.ContinuousPresence: return DTOs.VideoLayoutProfile.ContinuousPresence;
+                case Protobuf.VideoStreamLayoutProfile.ConstantPresence: return DTOs.VideoLayoutProfile.ConstantPresence;
+                case Protobuf.VideoStreamLayoutProfile.Filmstrip: return DTOs.VideoLayoutProfile.Filmstrip;
+                case Protobuf.VideoStreamLayoutProfile.Custom: return DTOs.VideoLayoutProfile.Custom;
                 default: ReportEnumError(value); return DTOs.VideoLayoutProfile.None;
             }
         }

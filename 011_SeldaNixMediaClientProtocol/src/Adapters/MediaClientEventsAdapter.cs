@@ -149,6 +149,48 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             return new SeldaNix.MediaClient.Events.CollaborationTokenRevokeCompletedEventArgs();
         }
 
+        public static ContentShareTokenEventArgs ToProto(this SeldaNix.MediaClient.Events.ContentShareTokenEventArgs value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            // The model event carries no grant direction, so the wire's stays Unknown.
+            return new ContentShareTokenEventArgs();
+        }
+
+        public static SeldaNix.MediaClient.Events.ContentShareTokenEventArgs ToModel(this ContentShareTokenEventArgs value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            return new SeldaNix.MediaClient.Events.ContentShareTokenEventArgs();
+        }
+
+        public static ContentShareTokenRevokeCompletedEventArgs ToProto(this SeldaNix.MediaClient.Events.ContentShareTokenRevokeCompletedEventArgs value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            // Like the collaboration token's, this event has no fields.
+            return new ContentShareTokenRevokeCompletedEventArgs();
+        }
+
+        public static SeldaNix.MediaClient.Events.ContentShareTokenRevokeCompletedEventArgs ToModel(this ContentShareTokenRevokeCompletedEventArgs value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            return new SeldaNix.MediaClient.Events.ContentShareTokenRevokeCompletedEventArgs();
+        }
+
         public static ContentStreamEventArgs ToProto(this SeldaNix.MediaClient.Events.ContentStreamEventArgs value)
         {
             if (value == null)
@@ -334,10 +376,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
                 return null;
             }
 
-            return new SeldaNix.MediaClient.Events.HardwareAudioOffHookEventArgs()
-            {
-                IsOffHook = value.IsOffHook,
-            };
+            return new SeldaNix.MediaClient.Events.HardwareAudioOffHookEventArgs(value.IsOffHook);
         }
 
         public static HardwareAudioMuteEventArgs ToProto(this SeldaNix.MediaClient.Events.HardwareAudioMuteEventArgs value)
@@ -360,10 +399,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
                 return null;
             }
 
-            return new SeldaNix.MediaClient.Events.HardwareAudioMuteEventArgs()
-            {
-                IsMuted = value.IsMuted,
-            };
+            return new SeldaNix.MediaClient.Events.HardwareAudioMuteEventArgs(value.IsMuted);
         }
 
         public static HidDeviceManagerStateChangedEventArgs ToProto(this SeldaNix.MediaClient.Events.HidDeviceManagerStateChangedEventArgs value)
@@ -387,11 +423,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
                 return null;
             }
 
-            return new SeldaNix.MediaClient.Events.HidDeviceManagerStateChangedEventArgs()
-            {
-                IsActivated = value.IsActivated,
-                IsMuted = value.IsMuted,
-            };
+            return new SeldaNix.MediaClient.Events.HidDeviceManagerStateChangedEventArgs(value.IsActivated, value.IsMuted);
         }
 
         public static MediaClientDeinitializedEventArgs ToProto(this SeldaNix.MediaClient.Events.MediaClientDeinitializedEventArgs value)
@@ -450,10 +482,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
 
             MediaSessionCapabilities protoValue = new MediaSessionCapabilities();
 
-            // The attributes are copied one by one with no conversion, since both sides use the
-            // same element type. The message's repeated field is read-only, so it is filled in
-            // place instead of assigned.
-            CollectionAdapter.ModelToProto(value.RequiredAttributes, protoValue.RequiredAttributes, proto => proto);
+            // The attributes are copied with no conversion, since both sides map the same keys to
+            // the same values. The message's map field is read-only, so it is filled in place
+            // instead of assigned.
+            protoValue.RequiredAttributes.Add(value.RequiredAttributes);
 
             return protoValue;
         }
@@ -469,7 +501,10 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
 
             // This copies the attributes into the collection the new model object already holds.
             // It relies on the model constructor having created RequiredAttributes.
-            CollectionAdapter.ProtoToModel(value.RequiredAttributes, modelValue.RequiredAttributes, model => model);
+            foreach (var attribute in value.RequiredAttributes)
+            {
+                modelValue.RequiredAttributes[attribute.Key] = attribute.Value;
+            }
 
             return modelValue;
         }
@@ -967,7 +1002,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             }
 
             return new SeldaNix.MediaClient.Events.MediaSessionDisconnectingEventArgs(
-                info: MediaClientModelsAdapter.ToModel(value.SessionInfo));
+                mediaSessionInfo: MediaClientModelsAdapter.ToModel(value.SessionInfo));
         }
 
         public static MediaSessionStateChangedEventArgs ToProto(this SeldaNix.MediaClient.Events.MediaSessionStateChangedEventArgs value)
@@ -1011,7 +1046,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             {
                 SequenceNumber = value.SequenceNumber,
 
-                HasError = value.Error,
+                HasError = value.HasError,
 
                 Statistics = MediaClientModelsAdapter.ToProto(value.Statistics),
             };
@@ -1105,7 +1140,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             }
 
             return new SeldaNix.MediaClient.Events.VideoCaptureEventArgs(
-                info: MediaClientModelsAdapter.ToModel(value.CaptureInfo));
+                captureInfo: MediaClientModelsAdapter.ToModel(value.CaptureInfo));
         }
 
         public static VideoQualityIndexChangedEventArgs ToProto(this SeldaNix.MediaClient.Events.VideoQualityIndexChangedEventArgs value)

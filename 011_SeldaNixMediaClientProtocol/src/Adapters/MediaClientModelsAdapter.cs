@@ -188,6 +188,7 @@ using WindowSharingSettingsProto = SeldaNix.MediaClient.Protocol.Protobuf.Window
 
 namespace SeldaNix.MediaClient.Protocol.Adapters
 {
+    using DTOs = SeldaNix.MediaClient.DTOs;
     /// <summary>
     /// Extension methods that convert between the app's data objects and the generated protobuf
     /// messages, one ToProto and one ToModel per type. A null input gives null, except where a
@@ -255,7 +256,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             {
                 ConferenceGuid = value.ConferenceGuid,
                 Direction = value.Direction.ToModel(),
-                Gain = value.Gain,
+                Gain = (int)value.Gain,
             };
 
             return model;
@@ -1191,8 +1192,20 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
                 DeviceName = value.DeviceName.Safe(),
                 Flags = value.Flags,
                 Primary = value.Primary,                
-                MonitorRect = value.MonitorRect.ToModel(),
-                WorkRect = value.WorkRect.ToModel()
+                MonitorRect = ToDesktopRect(value.MonitorRect.ToModel()),
+                WorkRect = ToDesktopRect(value.WorkRect.ToModel())
+            };
+        }
+
+        // The reverse of the copy in ToProto(DisplayDeviceDTO): a null rectangle stays null.
+        private static DesktopRect ToDesktopRect(DTOs.GeometryRect rect)
+        {
+            return rect is null ? null : new DesktopRect
+            {
+                Left = rect.Left,
+                Top = rect.Top,
+                Right = rect.Right,
+                Bottom = rect.Bottom
             };
         }
 
@@ -2668,21 +2681,21 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
                 VariantType = value.VariantType.ToProto()
             };
 
-            // Only the payload field that matches the variant type is filled. String and Void_POD
-            // both use StringValue, and Unknown carries no payload.
+            // Only the payload field that matches the variant type is filled. String and Json
+            // both use StringValue, and Null carries no payload.
             switch (proto.VariantType)
             {
-                case VariantObjectType.Boolean:
+                case Protobuf.VariantObjectType.Boolean:
                     proto.BooleanValue = value.BooleanValue;
                 break;
-                case VariantObjectType.Integer:
+                case Protobuf.VariantObjectType.Integer:
                     proto.IntegerValue = value.IntegerValue;
                 break;
-                case VariantObjectType.String:
-                case VariantObjectType.Void_POD:
+                case Protobuf.VariantObjectType.String:
+                case Protobuf.VariantObjectType.Json:
                     proto.StringValue = value.StringValue ?? string.Empty;
                 break;
-                case VariantObjectType.Unknown:
+                case Protobuf.VariantObjectType.Null:
                 break;
             }
 
@@ -2704,17 +2717,17 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             // Payload fields that do not match the type are left at their defaults on the model.
             switch (value.VariantType)
             {
-                case VariantObjectType.Boolean:
+                case Protobuf.VariantObjectType.Boolean:
                     model.BooleanValue = value.BooleanValue;
                 break;
-                case VariantObjectType.Integer:
+                case Protobuf.VariantObjectType.Integer:
                     model.IntegerValue = value.IntegerValue;
                 break;
-                case VariantObjectType.String:
-                case VariantObjectType.Void_POD:
+                case Protobuf.VariantObjectType.String:
+                case Protobuf.VariantObjectType.Json:
                     model.StringValue = value.StringValue ?? string.Empty;
                 break;
-                case VariantObjectType.Unknown:
+                case Protobuf.VariantObjectType.Null:
                 break;
             }
 

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using SeldaNix.MediaClient.DTOs;
+using SeldaNix.MediaClient.Extensions;
 
 namespace SeldaNix.MediaClient.Protocol.Adapters
 {

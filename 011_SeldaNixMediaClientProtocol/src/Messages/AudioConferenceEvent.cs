@@ -4,6 +4,7 @@ namespace SeldaNix.MediaClient.Protocol.Messages
     using SeldaNix.MediaClient.Protocol.Packet;
     using SeldaNix.MediaClient.Protocol.Protobuf;
     using SeldaNix.MediaClient.Events;
+    using AudioConferenceEventArgs = SeldaNix.MediaClient.Events.AudioConferenceEventArgs;
 
     /// <summary>
     /// The message used to api an <see cref="AudioConferenceEvent"/> event.

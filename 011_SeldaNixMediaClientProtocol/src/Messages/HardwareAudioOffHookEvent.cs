@@ -4,6 +4,7 @@ namespace SeldaNix.MediaClient.Protocol.Messages
     using SeldaNix.MediaClient.Protocol.Packet;
     using SeldaNix.MediaClient.Protocol.Protobuf;
     using SeldaNix.MediaClient.Events;
+    using HardwareAudioOffHookEventArgs = SeldaNix.MediaClient.Events.HardwareAudioOffHookEventArgs;
 
     /// <summary>
     /// The message used to api a <see cref="HardwareAudioOffHookEvent"/> event.

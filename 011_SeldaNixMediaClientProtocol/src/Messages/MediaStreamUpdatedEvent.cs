@@ -5,6 +5,7 @@ namespace SeldaNix.MediaClient.Protocol.Messages
 
     using SeldaNix.MediaClient.Protocol.Adapters;
     using SeldaNix.MediaClient.Protocol.Packet;
+    using DTOs = SeldaNix.MediaClient.DTOs;
 
     using Protobuf = SeldaNix.MediaClient.Protocol.Protobuf.MediaStreamUpdatedEvent;
 

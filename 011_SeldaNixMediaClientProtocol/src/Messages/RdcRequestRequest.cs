@@ -1,6 +1,7 @@
 using SeldaNix.MediaClient.DTOs.Rdc;
 using SeldaNix.MediaClient.Protocol.Adapters;
 using SeldaNix.MediaClient.Protocol.Packet;
+using MessageType = SeldaNix.MediaClient.Protocol.Packet.MessageType;
 using Newtonsoft.Json;
 
 namespace SeldaNix.MediaClient.Protocol.Messages

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using SeldaNix.MediaClient.DTOs.Rdc;
 using SeldaNix.MediaClient.Protocol.Adapters;
 using SeldaNix.MediaClient.Protocol.Packet;
+using MessageType = SeldaNix.MediaClient.Protocol.Packet.MessageType;
 using Newtonsoft.Json;
 
 namespace SeldaNix.MediaClient.Protocol.Messages

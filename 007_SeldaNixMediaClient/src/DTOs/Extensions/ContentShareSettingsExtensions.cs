@@ -33,5 +33,40 @@ namespace SeldaNix.MediaClient.DTOs.Extensions
                 UserData = settings.UserData
             };
         }
+
+        /// <summary>
+        /// Gives back the settings that start the content share the given info describes
+        /// </summary>
+        /// <param name="info">the content share info; null gives null</param>
+        /// <returns>the content share settings, holding copies of the info's parts</returns>
+        public static ContentShareSettings ToContentShareSettings(this ContentShareInfo info)
+        {
+            if (info == null)
+            {
+                return null;
+            }
+
+            return new ContentShareSettings
+            {
+                ShareType = info.ShareType,
+                MonitorDeviceName = info.MonitorDeviceName ?? string.Empty,
+                Context = info.Context ?? string.Empty,
+                EnableAudioSharing = info.AudioSharingEnabled,
+                AudioShareSettings = info.AudioShareSettings?.DeepCopy(),
+                AppSharing = info.AppSharing?.DeepCopy(),
+                WinSharing = info.WinSharing?.DeepCopy(),
+                DeviceSharing = info.DeviceSharing?.DeepCopy(),
+                SharingBorderSettings = info.SharingBorderSettings,
+                UserData = info.UserData
+            };
+        }
+
+        /// <summary>
+        /// Tells whether the settings name the monitor to share
+        /// </summary>
+        public static bool IsMonitorDeviceSpecified(this ContentShareSettings settings)
+        {
+            return !string.IsNullOrWhiteSpace(settings?.MonitorDeviceName);
+        }
     }
 }

@@ -765,7 +765,7 @@ namespace SeldaNix.MediaClient.DTOs.Factories
 			// Only indices that are defined and not reserved pass this check. The constraint
 			// tables hold entries for QualityIndex1 to QualityIndex4, and a lookup for any other
 			// value would throw KeyNotFoundException further down.
-			if (videoQualityIndex == VideoQualityIndex.QualityIndexReserved || !Enum.IsDefined(typeof(VideoQualityIndex), videoQualityIndex))
+			if (videoQualityIndex == VideoQualityIndex.None || !Enum.IsDefined(typeof(VideoQualityIndex), videoQualityIndex))
 			{
 				throw new ArgumentException($"An invalid or unsupported VideoQualityIndex was specified", nameof(videoQualityIndex));
 			}
@@ -857,7 +857,7 @@ namespace SeldaNix.MediaClient.DTOs.Factories
 		{
 			// The same validation as in CreateVideoStreamOccupancyGroupCollection runs here first,
 			// so an invalid argument throws before either collection is built.
-			if (videoQualityIndex == VideoQualityIndex.QualityIndexReserved || !Enum.IsDefined(typeof(VideoQualityIndex), videoQualityIndex))
+			if (videoQualityIndex == VideoQualityIndex.None || !Enum.IsDefined(typeof(VideoQualityIndex), videoQualityIndex))
 			{
 				throw new ArgumentException($"An invalid or unsupported VideoQualityIndex was specified", nameof(videoQualityIndex));
 			}

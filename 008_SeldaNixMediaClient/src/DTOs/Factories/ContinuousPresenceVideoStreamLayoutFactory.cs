@@ -265,7 +265,7 @@ namespace SeldaNix.MediaClient.DTOs.Factories
         {
             // Every key missing from the constraint tables is rejected here, including NotSet.
             // That is why the group builders below can index the tables without checking.
-            if ((videoQualityIndex == VideoQualityIndex.NotSet) ||
+            if ((videoQualityIndex == VideoQualityIndex.None) ||
                 (!Enum.IsDefined(typeof(VideoQualityIndex), videoQualityIndex)))
             {
                 throw new ArgumentException("An invalid or unsupported VideoQualityIndex was specified", nameof(videoQualityIndex));
@@ -302,7 +302,7 @@ namespace SeldaNix.MediaClient.DTOs.Factories
             // Both checks run before anything is built. An unset or out-of-range enum value cast
             // from an int would otherwise reach the constraint tables and fail there with a
             // KeyNotFoundException instead of an ArgumentException.
-            if ((videoQualityIndex == VideoQualityIndex.NotSet) || 
+            if ((videoQualityIndex == VideoQualityIndex.None) || 
                 (!Enum.IsDefined(typeof(VideoQualityIndex), videoQualityIndex)))
             {
                 throw new ArgumentException("An invalid or unsupported VideoQualityIndex was specified", nameof(videoQualityIndex));

@@ -13,6 +13,11 @@ namespace SeldaNix.MediaClient.DTOs.Rdc
         Started,
 
         // Clipboard upload is complete
-        Complete
+        Complete,
+
+        // The outcome of an upload, as the media client protocol carries it
+        Success,
+
+        Failed
     }
 }

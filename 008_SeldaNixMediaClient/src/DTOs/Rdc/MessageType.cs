@@ -51,6 +51,17 @@ namespace SeldaNix.MediaClient.DTOs.Rdc
         /// <summary>
         /// A message type indicating clipboard upload is started or completed on the host's screen.
         /// </summary>
-        ClipboardUploadStatus
+        ClipboardUploadStatus,
+
+        // The message kinds of the media client protocol's RDCSessionUpdatedEventArgs
+        // (SeldaNix.MediaClient.Protocol's EnumAdapter maps them by name).
+        Unknown,
+        ClipboardUploadStarted,
+        ClipboardUploadCompleted,
+        ConnectionConnected,
+        ConnectionNetworkDisconnected,
+        SessionControlRequestRejected,
+        SessionControlRequestAccepted,
+        SessionControlRequestRevoked
     }
 }
