@@ -7,6 +7,7 @@ using SeldaNix.AppUI.Interfaces;
 using SeldaNix.AppUI.Interfaces.ContentSharing;
 using SeldaNix.AppUI.Interfaces.Widget;
 using SeldaNix.AppUI.Modules;
+using SeldaNix.AppUI.Modules.TeleHealth;
 using SeldaNix.AppUI.Modules.WebViewUI;
 using SeldaNix.AppUI.Shell.Interfaces;
 using SeldaNix.AppUI.ViewManagers;
@@ -15,7 +16,7 @@ using SeldaNix.ReactExtensions.Abstract;
 namespace SeldaNix.AppUI
 {
     /// <summary>
-    /// The React package of the application UI: hands the shell, web view, content-sharing and
+    /// The React package of the application UI: hands the shell, web view, TeleHealth, content-sharing and
     /// widget UI modules and the UI's view managers to the React host.
     /// </summary>
     public sealed class AppUIPackage : ReactNativePackageEx, IAppUIPackage
@@ -57,6 +58,7 @@ namespace SeldaNix.AppUI
             {
                 new ShellUIModule(Context, shellWindowManager),
                 new WebViewUIModule(Context),
+                new TeleHealthUIModule(Context, applicationManager),
             };
         }
 
@@ -67,6 +69,7 @@ namespace SeldaNix.AppUI
             {
                 new RadioButtonViewManager(reactContext),
                 new DragNDropViewManager(reactContext),
+                new CollabboardWebViewManager(reactContext),
             };
         }
 

@@ -161,9 +161,15 @@ namespace SeldaNix.MediaFacade
 
         #region Lifetime
 
+        /// <summary>
+        /// Connects to the media client server; from then on its events are raised here.
+        /// </summary>
         public async Task InitializeAsync()
         {
             await ConnectRemotingHostAsync().ConfigureAwait(false);
+            mediaEventSource.Subscribe();
+            deviceEventSource.Subscribe();
+            mediaStreamManagerEventSource.Subscribe();
             IsInitialized = true;
         }
 
@@ -171,6 +177,19 @@ namespace SeldaNix.MediaFacade
         {
             IsInitialized = false;
             Dispose();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && !IsDisposed)
+            {
+                mediaEventSource.Close();
+                deviceEventSource.Close();
+                mediaStreamManagerEventSource.Close();
+                diagnosticsEventSource.Close();
+            }
+
+            base.Dispose(disposing);
         }
 
         #endregion

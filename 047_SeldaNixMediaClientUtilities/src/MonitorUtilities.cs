@@ -47,6 +47,15 @@ namespace SeldaNix.MediaClient.Utilities
             return GetMonitorInfo(WindowNativeMethods.MonitorFromWindow(hwnd, MONITOR_DEFAULTTONEAREST));
         }
 
+        /// <summary>
+        /// The monitor of a window, where <paramref name="flags"/> says what to answer when the
+        /// window is on none (MONITOR_DEFAULTTONULL 0, PRIMARY 1, NEAREST 2).
+        /// </summary>
+        public static MonitorInfo GetMonitorFromWindow(IntPtr hwnd, uint flags)
+        {
+            return GetMonitorInfo(WindowNativeMethods.MonitorFromWindow(hwnd, flags));
+        }
+
         private static MonitorInfo GetMonitorInfo(IntPtr monitor)
         {
             var info = new WindowNativeMethods.MONITORINFOEX();

@@ -34,6 +34,7 @@ using SeldaNix.VideoEffects.DTOs;
 using SeldaNix.VideoEffects.React;
 using SeldaNix.WebView.Core;
 using SeldaNix.WebView.Plugins;
+using WelvoNor;
 
 namespace SeldaNix
 {
@@ -131,6 +132,7 @@ namespace SeldaNix
             var videoEffectsConfiguration = new VideoEffectsConfiguration { BaseDataFolder = ApplicationConstants.BaseDataPath };
             host.AddPackage("VideoEffects", new VideoEffectsPackage(videoEffectsConfiguration));
             host.AddPackage("Updater", new NativeUpdatePackage(new UpdateConfiguration { VideoEffectsConfiguration = videoEffectsConfiguration }));
+            host.AddPackage("WelvoNor", new WelvoNorPackage(new SeldaNixMediaLibraryConfiguration(), container.LoggerManager.LoggerFacade));
             host.AddPackage("Spaces", new SeldaNixSpacesReactPackage());
             host.AddPackage("OutlookIntegrator", new OutlookIntegratorPackage());
 

@@ -3,6 +3,8 @@ using System.Net;
 using System.Threading;
 using Prism.Events;
 using SeldaNix.Logging;
+using SeldaNix.MediaClient.DTOs;
+using SeldaNix.MediaClient.Events;
 using SeldaNix.MediaClient.Protocol.DTOs;
 using SeldaNix.MediaClient.Protocol.Messages;
 using SeldaNix.MediaClient.Protocol.Packet;
@@ -41,12 +43,12 @@ namespace SeldaNix.MediaClient.Protocol.Services.Tests
                 var serverConnected = server.ConnectAsync();
                 Connect(client);
                 Assert.True(serverConnected.Wait(TimeSpan.FromSeconds(10)));
-                server.SendNotification(new ShutdownCommand());
+                server.SendNotification(new MediaLostEvent { EventArgs = new MediaLostEventArgs { EventType = MediaFlowEventType.VideoLost } });
 
                 Assert.True(arrived.Wait(TimeSpan.FromSeconds(20)));
-                Assert.Equal(MessageType.ShutdownCommand, received.MessageType);
+                Assert.Equal(MessageType.MediaLostEvent, received.MessageType);
                 Assert.Equal(ProtocolDirection.Receiving, received.Direction);
-                Assert.IsType<ShutdownCommand>(received.Message);
+                Assert.Equal(MediaFlowEventType.VideoLost, Assert.IsType<MediaLostEvent>(received.Message).EventArgs.EventType);
             }
             finally
             {

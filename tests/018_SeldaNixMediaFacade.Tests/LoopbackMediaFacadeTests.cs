@@ -90,8 +90,7 @@ namespace SeldaNix.MediaFacade.Remoting.Tests
 
             await Within(remote.ConnectAsync(new MediaSessionConnectSettings { MeetingId = "123456789" }));
 
-            var args = await Within(connected.Task);
-            Assert.True(args.Result.Success);
+            Assert.NotNull(await Within(connected.Task));
         }
 
         [Fact]

@@ -98,5 +98,38 @@ namespace WelvoNor.Tests
                 host.Module.HideLocalVideo();
             }
         }
+
+        /// <summary>
+        /// The media client proxy the module hands to the views and the main program's locator: none
+        /// before Init; after it, a proxy that reads the client and re-raises its events as sender,
+        /// until it is disposed. (The package itself can't be loaded here: its view managers are WPF.)
+        /// </summary>
+        [Fact]
+        public void AfterInitTheModuleHandsOutAProxyThatForwardsTheClientsEventsUntilDisposed()
+        {
+            using (var host = new Host())
+            {
+                Assert.Null(host.Module.GetMediaControllerProxy());
+                host.Module.Init(new JObject { ["userAgent"] = "WelvoNor-Tests", ["appVersion"] = "1.0" });
+                host.WaitFor("seldanixInitialized");
+
+                var proxy = host.Module.GetMediaControllerProxy();
+                Assert.False(proxy.IsExpired);
+                Assert.Equal(MediaClientState.Initialized, proxy.State);
+                Assert.NotNull(proxy.CollaborationManager);
+
+                var senders = new BlockingCollection<object>();
+                proxy.LocalAudioEvent += (s, e) => senders.Add(s);
+                host.Module.MuteAudio();
+                Assert.True(senders.TryTake(out var sender, Wait));
+                Assert.Same(proxy, sender);
+
+                proxy.Dispose();
+                Assert.True(proxy.IsExpired);
+                host.Module.UnmuteAudio();
+                host.WaitFor("seldanixAudioUnmuted");
+                Assert.False(senders.TryTake(out _, TimeSpan.FromMilliseconds(200)));
+            }
+        }
     }
 }

@@ -26,6 +26,12 @@ namespace SeldaNix.AppUI.Properties
 
         public static string ContentShareOverlay_ActiveSharing_AppList_Title => Get(nameof(ContentShareOverlay_ActiveSharing_AppList_Title));
 
+        public static string TeleHealthWindow_StartSharingButtonText => Get(nameof(TeleHealthWindow_StartSharingButtonText));
+
+        public static string TeleHealthWindow_StartSharingButtonText_VDI => Get(nameof(TeleHealthWindow_StartSharingButtonText_VDI));
+
+        public static string TeleHealthWindow_StartSharingConfirmation => Get(nameof(TeleHealthWindow_StartSharingConfirmation));
+
         private static string Get(string name) => ResourceManager.GetString(name, Culture);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using SeldaNix.Logging;
 using SeldaNix.Logging.Interfaces;
@@ -186,7 +187,7 @@ namespace SeldaNix.MediaClient.Core
         public IMediaClientProxy GetMediaClientProxy()
         {
             AssertDisposed();
-            throw new NotSupportedException("MediaClientProxy is not part of this build");
+            return new MediaClientProxy(this);
         }
 
         public async Task<IMediaSession> ConnectAsync(MediaSessionConnectSettings settings)
@@ -264,6 +265,31 @@ namespace SeldaNix.MediaClient.Core
             return streamKey.Category == StreamCategory.Participant
                 ? MediaStreamManager.FindStreamAsync(streamKey.GetParticipantKey())
                 : MediaStreamManager.FindStreamAsync(streamKey.GetMediaStreamKey());
+        }
+
+        public bool HasStream(StreamKey streamKey)
+        {
+            return streamKey.Category == StreamCategory.Participant
+                ? MediaStreamManager.HasStream(streamKey.GetParticipantKey())
+                : MediaStreamManager.HasStream(streamKey.GetMediaStreamKey());
+        }
+
+        public IMediaStream FindStream(StreamKey streamKey)
+        {
+            return streamKey.Category == StreamCategory.Participant
+                ? MediaStreamManager.FindStream(streamKey.GetParticipantKey())
+                : MediaStreamManager.FindStream(streamKey.GetMediaStreamKey());
+        }
+
+        public MediaStreamCollection FindStreams(StreamCategory streamCategory)
+        {
+            return new MediaStreamCollection(MediaStreamManager.FindStreams().Where(s => s.StreamCategory == streamCategory));
+        }
+
+        public async Task<MediaStreamCollection> FindStreamsAsync(StreamCategory streamCategory)
+        {
+            var streams = await MediaStreamManager.FindStreamsAsync().ConfigureAwait(false);
+            return new MediaStreamCollection(streams.Where(s => s.StreamCategory == streamCategory));
         }
 
         public MediaStreamCollection FindStreams() => MediaStreamManager.FindStreams();

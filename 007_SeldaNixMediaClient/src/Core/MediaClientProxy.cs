@@ -129,6 +129,11 @@ namespace SeldaNix.MediaClient.Core
         public event EventHandler<MediaDegradationEventArgs>                 MediaDegradationEvent;
         public event EventHandler<CollaborationTokenEventArgs>               CollaborationTokenEvent;
         public event EventHandler<ContentShareEventArgs>                     ContentShareEvent;
+        /// <summary>
+        /// Nothing in the media client raises a content share token event: the engine's token
+        /// changes come as <see cref="CollaborationTokenEvent"/>.
+        /// </summary>
+        public event EventHandler<ContentShareTokenEventArgs>                ContentShareTokenEvent;
 
         #endregion events
 
@@ -301,6 +306,45 @@ namespace SeldaNix.MediaClient.Core
 
             var stream = await MediaClientReference.FindStreamAsync(streamKey).ConfigureAwait(false);
             return stream;
+        }
+        public IMediaStream FindStream(MediaStreamKey streamKey)
+        {
+            return MediaClientReference?.FindStream(streamKey);
+        }
+        public async Task<IMediaStream> FindStreamAsync(MediaStreamKey streamKey)
+        {
+            if (MediaClientReference == null)
+            {
+                return null;
+            }
+
+            return await MediaClientReference.FindStreamAsync(streamKey).ConfigureAwait(false);
+        }
+        public MediaStreamCollection FindStreams()
+        {
+            return MediaClientReference?.FindStreams();
+        }
+        public async Task<MediaStreamCollection> FindStreamsAsync()
+        {
+            if (MediaClientReference == null)
+            {
+                return new MediaStreamCollection();
+            }
+
+            return await MediaClientReference.FindStreamsAsync().ConfigureAwait(false);
+        }
+        public MediaStreamCollection FindStreams(MediaStreamType streamType)
+        {
+            return MediaClientReference?.FindStreams(streamType);
+        }
+        public async Task<MediaStreamCollection> FindStreamsAsync(MediaStreamType streamType)
+        {
+            if (MediaClientReference == null)
+            {
+                return new MediaStreamCollection();
+            }
+
+            return await MediaClientReference.FindStreamsAsync(streamType).ConfigureAwait(false);
         }
         public MediaStreamCollection FindStreams(StreamCategory streamCategory)
         {
@@ -657,7 +701,8 @@ namespace SeldaNix.MediaClient.Core
 
         private IMediaFrameSourceFactory GetMediaFrameSourceFactory()
         {
-            return MediaClientReference?.MediaFrameSourceFactory;
+            // This version of the media client has no frame source factory of its own.
+            throw new NotSupportedException("The media client has no media frame source factory");
         }
 
         private MediaClientInfo GetClientInfo()
@@ -667,7 +712,7 @@ namespace SeldaNix.MediaClient.Core
 
         private MediaClientState GetClientState()
         {
-            return MediaClientReference?.State ?? MediaClientState.Unknown;
+            return MediaClientReference?.State ?? MediaClientState.Defunct;
         }
 
         private VideoCaptureState GeCaptureState()
@@ -677,7 +722,7 @@ namespace SeldaNix.MediaClient.Core
 
         private MediaSessionState GetMediaSessionState()
         {
-            return MediaClientReference?.MediaSessionState ?? MediaSessionState.Unknown;
+            return MediaClientReference?.MediaSessionState ?? MediaSessionState.Defunct;
         }
 
         private ContentShareState GetContentShareState()
@@ -709,7 +754,8 @@ namespace SeldaNix.MediaClient.Core
 
         private IVideoCompositionManager GetVideoCompositionManager()
         {
-            return MediaClientReference?.VideoCompositionManager;
+            // This version of the media client has no video composition manager.
+            throw new NotSupportedException("The media client has no video composition manager");
         }
 
         private IVideoEffectsManager GetVideoEffectsManager()

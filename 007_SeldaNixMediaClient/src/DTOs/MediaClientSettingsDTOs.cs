@@ -516,6 +516,11 @@ namespace SeldaNix.MediaClient.DTOs
         {
         }
 
+        public SaveFileSettings(string fullPath)
+        {
+            FullPath = fullPath ?? string.Empty;
+        }
+
         public SaveFileSettings(SaveFileSettings original)
         {
             if (original == null)

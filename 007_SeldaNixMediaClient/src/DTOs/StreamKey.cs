@@ -50,6 +50,10 @@ namespace SeldaNix.MediaClient.DTOs
 
         public CSRCKey GetParticipantKey() => Category == StreamCategory.Participant ? participantKey : CSRCKey.Invalid;
 
+        public static MediaStreamKey GetMediaStreamKey(StreamKey streamKey) => streamKey.GetMediaStreamKey();
+
+        public static CSRCKey GetParticipantKey(StreamKey streamKey) => streamKey.GetParticipantKey();
+
         public bool IsValid()
         {
             switch (Category)

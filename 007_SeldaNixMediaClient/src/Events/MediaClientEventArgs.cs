@@ -36,8 +36,61 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class CollaborationMouseButtonEventArgs : EventArgs
     {
+        public MouseButtonState ButtonState { get; set; }
+
+        public MouseButton ChangedButton { get; set; }
+
+        public int ClickCount { get; set; }
+
+        public MousePoint Position { get; set; }
+
+        public MouseButtonState LeftButton { get; set; }
+
+        public MouseButtonState MiddleButton { get; set; }
+
+        public MouseButtonState RightButton { get; set; }
+
+        public MouseButtonState XButton1 { get; set; }
+
+        public MouseButtonState XButton2 { get; set; }
+
+        /// <summary>
+        /// Size of the view, size of the video frame shown in it and the view's scroll offsets:
+        /// with them the host maps <see cref="Position"/> onto the shared content.
+        /// </summary>
+        public double ControlWidth { get; set; }
+
+        public double ControlHeight { get; set; }
+
+        public double FrameWidth { get; set; }
+
+        public double FrameHeight { get; set; }
+
+        public double OffsetX { get; set; }
+
+        public double OffsetY { get; set; }
+
         public CollaborationMouseButtonEventArgs()
         {
+        }
+
+        public CollaborationMouseButtonEventArgs(MouseButtonState buttonState, MouseButton changedButton, int clickCount, MousePoint position, MouseButtonState leftButton, MouseButtonState middleButton, MouseButtonState rightButton, MouseButtonState xButton1, MouseButtonState xButton2, double controlWidth, double controlHeight, double frameWidth, double frameHeight, double offsetX, double offsetY)
+        {
+            ButtonState = buttonState;
+            ChangedButton = changedButton;
+            ClickCount = clickCount;
+            Position = position;
+            LeftButton = leftButton;
+            MiddleButton = middleButton;
+            RightButton = rightButton;
+            XButton1 = xButton1;
+            XButton2 = xButton2;
+            ControlWidth = controlWidth;
+            ControlHeight = controlHeight;
+            FrameWidth = frameWidth;
+            FrameHeight = frameHeight;
+            OffsetX = offsetX;
+            OffsetY = offsetY;
         }
 
         public CollaborationMouseButtonEventArgs(CollaborationMouseButtonEventArgs original)
@@ -46,6 +99,22 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            ButtonState = original.ButtonState;
+            ChangedButton = original.ChangedButton;
+            ClickCount = original.ClickCount;
+            Position = original.Position == null ? null : new MousePoint(original.Position.X, original.Position.Y);
+            LeftButton = original.LeftButton;
+            MiddleButton = original.MiddleButton;
+            RightButton = original.RightButton;
+            XButton1 = original.XButton1;
+            XButton2 = original.XButton2;
+            ControlWidth = original.ControlWidth;
+            ControlHeight = original.ControlHeight;
+            FrameWidth = original.FrameWidth;
+            FrameHeight = original.FrameHeight;
+            OffsetX = original.OffsetX;
+            OffsetY = original.OffsetY;
         }
     }
 
@@ -56,8 +125,52 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class CollaborationMouseEventArgs : EventArgs
     {
+        public MousePoint Position { get; set; }
+
+        public MouseButtonState LeftButton { get; set; }
+
+        public MouseButtonState MiddleButton { get; set; }
+
+        public MouseButtonState RightButton { get; set; }
+
+        public MouseButtonState XButton1 { get; set; }
+
+        public MouseButtonState XButton2 { get; set; }
+
+        /// <summary>
+        /// Size of the view, size of the video frame shown in it and the view's scroll offsets:
+        /// with them the host maps <see cref="Position"/> onto the shared content.
+        /// </summary>
+        public double ControlWidth { get; set; }
+
+        public double ControlHeight { get; set; }
+
+        public double FrameWidth { get; set; }
+
+        public double FrameHeight { get; set; }
+
+        public double OffsetX { get; set; }
+
+        public double OffsetY { get; set; }
+
         public CollaborationMouseEventArgs()
         {
+        }
+
+        public CollaborationMouseEventArgs(MousePoint position, MouseButtonState leftButton, MouseButtonState middleButton, MouseButtonState rightButton, MouseButtonState xButton1, MouseButtonState xButton2, double controlWidth, double controlHeight, double frameWidth, double frameHeight, double offsetX, double offsetY)
+        {
+            Position = position;
+            LeftButton = leftButton;
+            MiddleButton = middleButton;
+            RightButton = rightButton;
+            XButton1 = xButton1;
+            XButton2 = xButton2;
+            ControlWidth = controlWidth;
+            ControlHeight = controlHeight;
+            FrameWidth = frameWidth;
+            FrameHeight = frameHeight;
+            OffsetX = offsetX;
+            OffsetY = offsetY;
         }
 
         public CollaborationMouseEventArgs(CollaborationMouseEventArgs original)
@@ -66,6 +179,19 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            Position = original.Position == null ? null : new MousePoint(original.Position.X, original.Position.Y);
+            LeftButton = original.LeftButton;
+            MiddleButton = original.MiddleButton;
+            RightButton = original.RightButton;
+            XButton1 = original.XButton1;
+            XButton2 = original.XButton2;
+            ControlWidth = original.ControlWidth;
+            ControlHeight = original.ControlHeight;
+            FrameWidth = original.FrameWidth;
+            FrameHeight = original.FrameHeight;
+            OffsetX = original.OffsetX;
+            OffsetY = original.OffsetY;
         }
     }
 
@@ -76,8 +202,55 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class CollaborationMouseWheelEventArgs : EventArgs
     {
+        public int Delta { get; set; }
+
+        public MousePoint Position { get; set; }
+
+        public MouseButtonState LeftButton { get; set; }
+
+        public MouseButtonState MiddleButton { get; set; }
+
+        public MouseButtonState RightButton { get; set; }
+
+        public MouseButtonState XButton1 { get; set; }
+
+        public MouseButtonState XButton2 { get; set; }
+
+        /// <summary>
+        /// Size of the view, size of the video frame shown in it and the view's scroll offsets:
+        /// with them the host maps <see cref="Position"/> onto the shared content.
+        /// </summary>
+        public double ControlWidth { get; set; }
+
+        public double ControlHeight { get; set; }
+
+        public double FrameWidth { get; set; }
+
+        public double FrameHeight { get; set; }
+
+        public double OffsetX { get; set; }
+
+        public double OffsetY { get; set; }
+
         public CollaborationMouseWheelEventArgs()
         {
+        }
+
+        public CollaborationMouseWheelEventArgs(int delta, MousePoint position, MouseButtonState leftButton, MouseButtonState middleButton, MouseButtonState rightButton, MouseButtonState xButton1, MouseButtonState xButton2, double controlWidth, double controlHeight, double frameWidth, double frameHeight, double offsetX, double offsetY)
+        {
+            Delta = delta;
+            Position = position;
+            LeftButton = leftButton;
+            MiddleButton = middleButton;
+            RightButton = rightButton;
+            XButton1 = xButton1;
+            XButton2 = xButton2;
+            ControlWidth = controlWidth;
+            ControlHeight = controlHeight;
+            FrameWidth = frameWidth;
+            FrameHeight = frameHeight;
+            OffsetX = offsetX;
+            OffsetY = offsetY;
         }
 
         public CollaborationMouseWheelEventArgs(CollaborationMouseWheelEventArgs original)
@@ -86,6 +259,20 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            Delta = original.Delta;
+            Position = original.Position == null ? null : new MousePoint(original.Position.X, original.Position.Y);
+            LeftButton = original.LeftButton;
+            MiddleButton = original.MiddleButton;
+            RightButton = original.RightButton;
+            XButton1 = original.XButton1;
+            XButton2 = original.XButton2;
+            ControlWidth = original.ControlWidth;
+            ControlHeight = original.ControlHeight;
+            FrameWidth = original.FrameWidth;
+            FrameHeight = original.FrameHeight;
+            OffsetX = original.OffsetX;
+            OffsetY = original.OffsetY;
         }
     }
 
@@ -473,6 +660,12 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaStreamErrorEventArgs : EventArgs
     {
+        public IMediaStreamInfo StreamInfo { get; set; }
+
+        public int ErrorCode { get; set; }
+
+        public string ErrorMessage { get; set; }
+
         public MediaStreamErrorEventArgs()
         {
         }
@@ -483,6 +676,10 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            StreamInfo = original.StreamInfo != null ? new MediaStreamInfo(original.StreamInfo) : null;
+            ErrorCode = original.ErrorCode;
+            ErrorMessage = original.ErrorMessage;
         }
     }
 

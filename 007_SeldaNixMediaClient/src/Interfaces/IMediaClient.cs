@@ -10,7 +10,7 @@ namespace SeldaNix.MediaClient.Interfaces
     /// IMediaClient exposes the interface to controll the events
     /// and state.
     /// </summary>
-    public interface IMediaClient : IAsyncDisposable
+    public interface IMediaClient : IAsyncDisposable, IDisposable
     {
         /// <summary>
         /// Event triggered when the state of IMediaClient
@@ -467,6 +467,26 @@ namespace SeldaNix.MediaClient.Interfaces
         /// Finds the stream a stream key names: a media stream, or a participant's stream.
         /// </summary>
         Task<IMediaStream> FindStreamAsync(StreamKey streamKey);
+
+        /// <summary>
+        /// Tells whether the stream a stream key names is attached.
+        /// </summary>
+        bool HasStream(StreamKey streamKey);
+
+        /// <summary>
+        /// Finds the stream a stream key names: a media stream, or a participant's stream.
+        /// </summary>
+        IMediaStream FindStream(StreamKey streamKey);
+
+        /// <summary>
+        /// Finds the streams of one category.
+        /// </summary>
+        MediaStreamCollection FindStreams(StreamCategory streamCategory);
+
+        /// <summary>
+        /// Finds the streams of one category.
+        /// </summary>
+        Task<MediaStreamCollection> FindStreamsAsync(StreamCategory streamCategory);
 
         #endregion
     }

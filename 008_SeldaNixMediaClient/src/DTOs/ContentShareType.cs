@@ -13,6 +13,7 @@ namespace SeldaNix.MediaClient.DTOs
         Desktop = 1,
         Application = 2,
         Window = 3,
-        Device = 5 // uncommonly not match 4 (which is V2 corresponds to 2)
+        Device = 5, // uncommonly not match 4 (which is V2 corresponds to 2)
+        Whiteboard = 6
     }
 }

@@ -59,7 +59,7 @@ namespace SeldaNix.MediaClient.Commands
 
                 // The manager call is awaited; it returns no value, so success means it did not
                 // throw.
-                await this.GetMediaClient().CollaborationManager.RdcManager.GrantStatusAsync(this.Guid, this.StatusType).ConfigureAwait(false);
+                await this.GetMediaClient().CollaborationManager.RdcManager.GrantStatusAsync(new RdcGrantSettings { Guid = this.Guid, Status = this.StatusType }).ConfigureAwait(false);
 
                 // This is reached only if the grant call did not throw.
                 this.SetResult(true);

@@ -4,6 +4,7 @@ namespace SeldaNix.MediaClient.Commands
     using System.Threading.Tasks;
 
     using SeldaNix.MediaClient.DTOs;
+    using SeldaNix.MediaClient.DTOs.Rdc;
     using SeldaNix.MediaClient.Interfaces;
 
     /// <summary>
@@ -48,7 +49,7 @@ namespace SeldaNix.MediaClient.Commands
                 this.SetInvoked();
 
                 // Success means only that the request call did not throw; no reply is inspected.
-                await this.GetMediaClient().CollaborationManager.RdcManager.RequestAsync(this.Guid).ConfigureAwait(false);
+                await this.GetMediaClient().CollaborationManager.RdcManager.RequestAsync(new RdcRequestSettings { Guid = this.Guid }).ConfigureAwait(false);
 
                 this.SetResult(true);
             }

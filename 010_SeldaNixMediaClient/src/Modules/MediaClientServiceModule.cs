@@ -35,6 +35,7 @@ using Prism.Modularity;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using MessageType = SeldaNix.MediaClient.Protocol.Packet.MessageType;
+using MediaDegradationEvent = SeldaNix.MediaClient.Protocol.Messages.MediaDegradationEvent;
 
 #endregion
 
@@ -253,9 +254,9 @@ namespace SeldaNix.MediaClient.Modules
 					{ MessageType.StopContentShareReflectionRequest, HandleStopContentShareReflectionRequest },
 					{ MessageType.StartAudioContentShareRequest, HandleStartAudioContentShareRequest },
 					{ MessageType.StopAudioContentShareRequest, HandleStopAudioContentShareRequest },
-					{ MessageType.RDCRequestRequest, HandleRdcRequestRequest },
-					{ MessageType.RDCReleaseRequest, HandleRdcReleaseRequest },
-					{ MessageType.RDCGrantStatusRequest, HandleRdcGrantStatusRequest },
+					{ MessageType.RdcRequestRequest, HandleRdcRequestRequest },
+					{ MessageType.RdcReleaseRequest, HandleRdcReleaseRequest },
+					{ MessageType.RdcGrantStatusRequest, HandleRdcGrantStatusRequest },
 					{ MessageType.SendCollaborationEventsRequest, HandleSendCollaborationEventsRequest },
 					{ MessageType.SetVideoReceiveQualityRequest, HandleSetVideoReceiveQualityRequest },
 					{ MessageType.ResetMediaStreamRequest, HandleResetMediaStreamRequest },
@@ -754,7 +755,7 @@ namespace SeldaNix.MediaClient.Modules
 		{
 			await HandleRequestAsync<RdcRequestRequest>(request, message =>
 			{
-				return MediaClientService.InvokeCommandAsync<RdcRequestCommand, string>(message.Guid);
+				return MediaClientService.InvokeCommandAsync<RdcRequestCommand, string>(message.Settings?.Guid);
 			});
 		}
 
@@ -770,7 +771,7 @@ namespace SeldaNix.MediaClient.Modules
 		{
 			await HandleRequestAsync<RdcGrantStatusRequest>(request, message =>
 			{
-				return MediaClientService.InvokeCommandAsync<RdcGrantStatusCommand, string, ControlGrantStatusType>(message.Guid, message.StatusType);
+				return MediaClientService.InvokeCommandAsync<RdcGrantStatusCommand, string, ControlGrantStatusType>(message.Settings?.Guid, message.Settings?.Status ?? default);
 			});
 		}
 
@@ -1006,7 +1007,7 @@ namespace SeldaNix.MediaClient.Modules
 						// Only notifications going toward the media client with a mapped type are
 						// taken. They run on the publisher's thread, so window handlers run on
 						// whichever thread dispatched them.
-						var result = notification.Direction == ProtocolDirection.ToMediaClient && mediaClientWindowEvents.ContainsKey(notification.MessageType);
+						var result = notification.Direction == ProtocolDirection.Receiving && mediaClientWindowEvents.ContainsKey(notification.MessageType);
 						return result;
 					});
 		}
@@ -2237,7 +2238,7 @@ namespace SeldaNix.MediaClient.Modules
 			contentShareSettings.MonitorDeviceName = monitorInfo.DeviceName;
 			contentShareSettings.AppSharing = null;
 			// The window handle is passed as an unsigned 64-bit number.
-			contentShareSettings.WinSharing = new WindowSharingSettings((ulong)(IntPtr)receiverWindowPtr, receiverWindowTitle);
+			contentShareSettings.WinSharing = new WindowSharingSettings((ulong)(IntPtr)receiverWindowPtr, receiverWindowTitle, false);
 			contentShareSettings.DeviceSharing = null;
 			logger.Info($"Content share settings adorned with window sharing - " +
 			    $"ReceiverWindowHandle[{receiverWindowPtr}], " +

@@ -3003,6 +3003,11 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
 
         public static VideoFrameCacheFilterSettingsProto ToProto(this VideoFrameCacheFilterSettingsDTO value)
         {
+            if (value == null)
+            {
+                return null;
+            }
+
             var proto = new VideoFrameCacheFilterSettingsProto
             {
                 FilterTypes = { value.FilterTypes.Select(v => v.ToProto()) },

@@ -138,7 +138,9 @@ namespace SeldaNix.MediaClient.Protocol.Session
 
         public virtual Task<IResult> ConnectAsync()
         {
-            TaskCompletionSource<IResult> completionSource = new TaskCompletionSource<IResult>();
+            // Continuations run off the connection's thread, so a caller that goes on to wait for a
+            // reply (StartupAsync) does not block the thread that would read it.
+            TaskCompletionSource<IResult> completionSource = new TaskCompletionSource<IResult>(TaskCreationOptions.RunContinuationsAsynchronously);
             // Both callbacks use SetResult, so a failed connect still completes the task normally
             // with a failed result, never a faulted one.
             ConnectHandler onConnect = _ => completionSource.SetResult(Result.SuccessfulResult);

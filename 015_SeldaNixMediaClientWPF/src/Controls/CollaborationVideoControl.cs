@@ -83,6 +83,13 @@ namespace SeldaNix.MediaClient.WPF.Controls
         public bool IsViewFocused => IsKeyboardFocusWithin;
 
         /// <summary>
+        /// Gets the size of the frames of the bound source (0 while none is bound).
+        /// </summary>
+        public double FrameWidth => MediaFrameSource?.SourceInfo?.VideoFrameFormat?.Width ?? 0;
+
+        public double FrameHeight => MediaFrameSource?.SourceInfo?.VideoFrameFormat?.Height ?? 0;
+
+        /// <summary>
         /// Zooms to the given factor keeping the point at the centre of the view where it is.
         /// </summary>
         public void PinCenterAndScale(double newScaleFactor)
@@ -119,7 +126,8 @@ namespace SeldaNix.MediaClient.WPF.Controls
             if (EnableCollaborationEvents)
             {
                 CollaborationMouseMove?.Invoke(this, new CollaborationMouseEventArgs(e.GetPosition(this),
-                    e.LeftButton, e.MiddleButton, e.RightButton, e.XButton1, e.XButton2));
+                    State(e.LeftButton), State(e.MiddleButton), State(e.RightButton), State(e.XButton1), State(e.XButton2),
+                    ActualWidth, ActualHeight, FrameWidth, FrameHeight, HorizontalOffset, VerticalOffset));
             }
         }
 
@@ -129,14 +137,19 @@ namespace SeldaNix.MediaClient.WPF.Controls
             if (EnableCollaborationEvents)
             {
                 CollaborationMouseWheel?.Invoke(this, new CollaborationMouseWheelEventArgs(e.Delta, e.GetPosition(this),
-                    e.LeftButton, e.MiddleButton, e.RightButton, e.XButton1, e.XButton2));
+                    State(e.LeftButton), State(e.MiddleButton), State(e.RightButton), State(e.XButton1), State(e.XButton2),
+                    ActualWidth, ActualHeight, FrameWidth, FrameHeight, HorizontalOffset, VerticalOffset));
             }
         }
 
         private CollaborationMouseButtonEventArgs ToButtonArgs(MouseButtonEventArgs e)
         {
-            return new CollaborationMouseButtonEventArgs(e.ButtonState, e.ChangedButton, e.ClickCount, e.GetPosition(this),
-                e.LeftButton, e.MiddleButton, e.RightButton, e.XButton1, e.XButton2);
+            return new CollaborationMouseButtonEventArgs(State(e.ButtonState), (SeldaNix.MediaClient.DTOs.MouseButton)e.ChangedButton, e.ClickCount, e.GetPosition(this),
+                State(e.LeftButton), State(e.MiddleButton), State(e.RightButton), State(e.XButton1), State(e.XButton2),
+                ActualWidth, ActualHeight, FrameWidth, FrameHeight, HorizontalOffset, VerticalOffset);
         }
+
+        // The media client's button enums carry WPF's values.
+        private static SeldaNix.MediaClient.DTOs.MouseButtonState State(MouseButtonState state) => (SeldaNix.MediaClient.DTOs.MouseButtonState)state;
     }
 }

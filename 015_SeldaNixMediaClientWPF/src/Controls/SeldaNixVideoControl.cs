@@ -10,8 +10,6 @@ namespace SeldaNix.MediaClient.WPF.Controls
     {
         public bool ShowInfoBar { get; set; }
 
-        public bool ShowDiagnostics { get; set; }
-
         public string SpeakerName { get; set; } = string.Empty;
 
         public bool SignalStrengthIndicatorVisibility { get; set; }

@@ -38,6 +38,11 @@ namespace SeldaNix.MediaClient.WPF.Controls
         public bool FlipVertically { get; set; }
 
         /// <summary>
+        /// Gets or sets whether the view shows its stream's diagnostics over the video.
+        /// </summary>
+        public bool ShowDiagnostics { get; set; }
+
+        /// <summary>
         /// Gets the frame source bound to this view; null when none is.
         /// </summary>
         public IMediaFrameSource MediaFrameSource { get; private set; }

@@ -8,6 +8,7 @@ using SeldaNix.MediaClient.DTOs;
 using SeldaNix.MediaClient.Events;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.MediaClient.WPF.Controls;
+using CursorType = SeldaNix.MediaClient.DTOs.CursorType;
 
 namespace SeldaNix.MediaClient.WPF.Core
 {
@@ -309,44 +310,44 @@ namespace SeldaNix.MediaClient.WPF.Core
             Cursor cursor = System.Windows.Input.Cursors.Arrow;
             switch (type)
             {
-                case CursorType.DEFAULT:
+                case CursorType.Arrow:
                     cursor = System.Windows.Input.Cursors.Arrow;
                     break;
-                case CursorType.TEXT:
+                case CursorType.IBeam:
                     cursor = System.Windows.Input.Cursors.IBeam;
                     break;
-                case CursorType.POINT:
+                case CursorType.PointingHand:
                     cursor = System.Windows.Input.Cursors.Hand;
                     break;
-                case CursorType.HELP:
+                case CursorType.Help:
                     cursor = System.Windows.Input.Cursors.Help;
                     break;
-                case CursorType.RESIZE_HORIZONTAL:
+                case CursorType.ResizeLeftRight:
                     cursor = System.Windows.Input.Cursors.SizeWE;
                     break;
-                case CursorType.RESIZE_VERTICAL:
+                case CursorType.ResizeUpDown:
                     cursor = System.Windows.Input.Cursors.SizeNS;
                     break;
-                case CursorType.CROSS:
+                case CursorType.CrossHair:
                     cursor = System.Windows.Input.Cursors.Cross;
                     break;
                 // PAN is shown with UpArrow, and WAIT with AppStarting rather than Wait.
-                case CursorType.PAN:
+                case CursorType.UpArrow:
                     cursor = System.Windows.Input.Cursors.UpArrow;
                     break;
-                case CursorType.RESIZE_NORTH_WEST_SOUTH_EAST:
+                case CursorType.NWSE:
                     cursor = System.Windows.Input.Cursors.SizeNWSE;
                     break;
-                case CursorType.RESIZE_NORTH_WEST_SOUTH:
+                case CursorType.NESW:
                     cursor = System.Windows.Input.Cursors.SizeNESW;
                     break;
-                case CursorType.RESIZE_ALL:
+                case CursorType.SizeAll:
                     cursor = System.Windows.Input.Cursors.SizeAll;
                     break;
-                case CursorType.WAIT:
+                case CursorType.CursorWait:
                     cursor = System.Windows.Input.Cursors.AppStarting;
                     break;
-                case CursorType.NA:
+                case CursorType.NotAllowed:
                     cursor = System.Windows.Input.Cursors.No;
                     break;
             }

@@ -1,4 +1,4 @@
-using System.Windows.Input;
+using SeldaNix.MediaClient.DTOs;
 
 namespace SeldaNix.MediaClient.WPF.EventArgs
 {
@@ -38,8 +38,9 @@ namespace SeldaNix.MediaClient.WPF.EventArgs
         /// <param name="rightButton">The state of the Right Mouse Button in the moment of the event reporting.</param>
         /// <param name="xButton1">The state of the first Extra Mouse Button in the moment of the event reporting.</param>
         /// <param name="xButton2">The state of the second Extra Mouse Button in the moment of the event reporting.</param>
-        public CollaborationMouseButtonEventArgs(MouseButtonState buttonState, MouseButton changedButton, int clickCount, System.Windows.Point position, MouseButtonState leftButton, MouseButtonState middleButton, MouseButtonState rightButton, MouseButtonState xButton1, MouseButtonState xButton2)
-            : base(position, leftButton, middleButton, rightButton, xButton1, xButton2)
+        public CollaborationMouseButtonEventArgs(MouseButtonState buttonState, MouseButton changedButton, int clickCount, System.Windows.Point position, MouseButtonState leftButton, MouseButtonState middleButton, MouseButtonState rightButton, MouseButtonState xButton1, MouseButtonState xButton2,
+            double controlWidth, double controlHeight, double frameWidth, double frameHeight, double offsetX, double offsetY)
+            : base(position, leftButton, middleButton, rightButton, xButton1, xButton2, controlWidth, controlHeight, frameWidth, frameHeight, offsetX, offsetY)
         {
             // The values are stored exactly as given, with no check against the per-button states
             // held by the base class. The ChangedButton state is therefore not guaranteed to match

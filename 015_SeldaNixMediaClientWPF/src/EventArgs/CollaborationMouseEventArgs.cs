@@ -1,5 +1,5 @@
 using System;
-using System.Windows.Input;
+using SeldaNix.MediaClient.DTOs;
 
 namespace SeldaNix.MediaClient.WPF.EventArgs
 {
@@ -15,7 +15,8 @@ namespace SeldaNix.MediaClient.WPF.EventArgs
         /// <param name="leftButton">The state of the Left Mouse Button in the moment of the event reporting.</param>
         /// <param name="middleButton">The state of the Middle Mouse Button in the moment of the event reporting.</param>
         /// <param name="rightButton">The state of the Right Mouse Button in the moment of the event reporting.</param>
-        public CollaborationMouseEventArgs(System.Windows.Point position, MouseButtonState leftButton, MouseButtonState middleButton, MouseButtonState rightButton, MouseButtonState xButton1, MouseButtonState xButton2)
+        public CollaborationMouseEventArgs(System.Windows.Point position, MouseButtonState leftButton, MouseButtonState middleButton, MouseButtonState rightButton, MouseButtonState xButton1, MouseButtonState xButton2,
+            double controlWidth, double controlHeight, double frameWidth, double frameHeight, double offsetX, double offsetY)
 	    {
             // Every field is assigned once here and never changes afterwards, because all
             // properties are get-only. One instance can be passed to several handlers without one
@@ -30,6 +31,12 @@ namespace SeldaNix.MediaClient.WPF.EventArgs
             // comment lists only three buttons.
             XButton1 = xButton1;
             XButton2 = xButton2;
+            ControlWidth = controlWidth;
+            ControlHeight = controlHeight;
+            FrameWidth = frameWidth;
+            FrameHeight = frameHeight;
+            OffsetX = offsetX;
+            OffsetY = offsetY;
         }
 
         /// <summary>
@@ -61,5 +68,26 @@ namespace SeldaNix.MediaClient.WPF.EventArgs
         /// The state of the second Extra Mouse Button in the moment of the event reporting.
         /// </summary>
         public MouseButtonState XButton2 { get; }
+
+        /// <summary>
+        /// Gets the view's size: <see cref="Position"/> is in its units.
+        /// </summary>
+        public double ControlWidth { get; }
+
+        public double ControlHeight { get; }
+
+        /// <summary>
+        /// Gets the size of the video frame shown in the view (0 while no frame source is bound).
+        /// </summary>
+        public double FrameWidth { get; }
+
+        public double FrameHeight { get; }
+
+        /// <summary>
+        /// Gets how far the zoomed view is scrolled.
+        /// </summary>
+        public double OffsetX { get; }
+
+        public double OffsetY { get; }
     }
 }

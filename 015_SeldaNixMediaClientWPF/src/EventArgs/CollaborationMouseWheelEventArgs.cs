@@ -1,4 +1,4 @@
-using System.Windows.Input;
+using SeldaNix.MediaClient.DTOs;
 
 namespace SeldaNix.MediaClient.WPF.EventArgs
 {
@@ -22,8 +22,9 @@ namespace SeldaNix.MediaClient.WPF.EventArgs
         /// <param name="rightButton">The state of the Right Mouse Button in the moment of the event reporting.</param>
         /// <param name="xButton1">The state of the first Extra Mouse Button in the moment of the event reporting.</param>
         /// <param name="xButton2">The state of the second Extra Mouse Button in the moment of the event reporting.</param>
-        public CollaborationMouseWheelEventArgs(int delta, System.Windows.Point position, MouseButtonState leftButton, MouseButtonState middleButton, MouseButtonState rightButton, MouseButtonState xButton1, MouseButtonState xButton2)
-            : base(position, leftButton, middleButton, rightButton, xButton1, xButton2)
+        public CollaborationMouseWheelEventArgs(int delta, System.Windows.Point position, MouseButtonState leftButton, MouseButtonState middleButton, MouseButtonState rightButton, MouseButtonState xButton1, MouseButtonState xButton2,
+            double controlWidth, double controlHeight, double frameWidth, double frameHeight, double offsetX, double offsetY)
+            : base(position, leftButton, middleButton, rightButton, xButton1, xButton2, controlWidth, controlHeight, frameWidth, frameHeight, offsetX, offsetY)
         {
             // The delta is kept exactly as passed, with no scaling or sign change, so its sign
             // still gives the direction of the turn. Under the usual WPF convention one wheel

@@ -229,9 +229,9 @@ namespace WelvoNor.Views
                 {
                     if (MediaStreamKey.TryParse(mediaStreamKeyValue, out mediaStreamKey))
                     {
-                        // This control only shows collaboration streams; any other stream type is
-                        // rejected with error code 1.
-                        if (mediaStreamKey.StreamType == MediaStreamType.Collaboration)
+                        // This control only shows collaboration (content share) streams; any other
+                        // stream type is rejected with error code 1.
+                        if (mediaStreamKey.StreamType == MediaStreamType.Content)
                         {
                             this.BindingManager.Bind(view, mediaStreamKey,  this.EventEmitter);
                         }
@@ -294,9 +294,9 @@ namespace WelvoNor.Views
                 {
                     if (StreamKey.TryParse(streamKeyValue, out streamKey))
                     {
-                        // Accepted only when the key is a user stream that maps to a collaboration
-                        // media stream; everything else is code 1.
-                        if (streamKey.Category == StreamCategory.User && streamKey.GetMediaStreamKey().StreamType == MediaStreamType.Collaboration)
+                        // Accepted only when the key names a media stream that is a collaboration
+                        // (content share) stream; everything else is code 1.
+                        if (streamKey.Category == StreamCategory.MediaStream && streamKey.GetMediaStreamKey().StreamType == MediaStreamType.Content)
                         {
                             this.BindingManager.Bind(view, streamKey,  this.EventEmitter);
                         }

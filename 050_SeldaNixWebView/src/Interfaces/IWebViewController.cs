@@ -65,5 +65,7 @@ namespace SeldaNix.WebView.Interfaces
         string GetHostObjectScriptingNamespace(string hostObjectName);
 
         string GetHostObjectScriptingMethod(string hostObjectName, string methodName);
+
+        void Harden();
     }
 }

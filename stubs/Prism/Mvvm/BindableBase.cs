@@ -33,6 +33,24 @@ namespace Prism.Mvvm
         }
 
         /// <summary>
+        /// Sets the storage to the value and, only when the value differs, runs
+        /// <paramref name="onChanged"/> and then raises <see cref="PropertyChanged"/>.
+        /// </summary>
+        /// <returns>True when the value was changed.</returns>
+        protected virtual bool SetProperty<T>(ref T storage, T value, System.Action onChanged, [CallerMemberName] string propertyName = null)
+        {
+            if (EqualityComparer<T>.Default.Equals(storage, value))
+            {
+                return false;
+            }
+
+            storage = value;
+            onChanged?.Invoke();
+            RaisePropertyChanged(propertyName);
+            return true;
+        }
+
+        /// <summary>
         /// Raises <see cref="PropertyChanged"/> for the named property.
         /// </summary>
         protected void RaisePropertyChanged([CallerMemberName] string propertyName = null)
