@@ -26,6 +26,14 @@ namespace SeldaNix.AppUI.Properties
 
         public static string ContentShareOverlay_ActiveSharing_AppList_Title => Get(nameof(ContentShareOverlay_ActiveSharing_AppList_Title));
 
+        public static string ContentShare_InfoBar_StopSharing => Get(nameof(ContentShare_InfoBar_StopSharing));
+
+        public static string ContentShare_InfoBar_SharingThisScreen => Get(nameof(ContentShare_InfoBar_SharingThisScreen));
+
+        public static string ContentShare_InfoBar_SharingApplication => Get(nameof(ContentShare_InfoBar_SharingApplication));
+
+        public static string ContentShare_InfoBar_SharingWindow => Get(nameof(ContentShare_InfoBar_SharingWindow));
+
         public static string TeleHealthWindow_StartSharingButtonText => Get(nameof(TeleHealthWindow_StartSharingButtonText));
 
         public static string TeleHealthWindow_StartSharingButtonText_VDI => Get(nameof(TeleHealthWindow_StartSharingButtonText_VDI));

@@ -41,5 +41,15 @@ namespace SeldaNix.MediaClient.Interfaces
         DTOs.VideoFrameReference TryAcquireLatestFrame();
 
         void OnMediaError(DTOs.MediaFrameError mediaFrameError);
+
+        /// <summary>
+        /// Whether the last frame is still handed out once the source is stopped or closed.
+        /// </summary>
+        bool? ShouldRetainLastFrame { get; set; }
+
+        /// <summary>
+        /// Starts the source; a given initial frame is delivered first.
+        /// </summary>
+        void Start(DTOs.VideoFrame initialFrame);
     }
 }

@@ -18,6 +18,10 @@ namespace SeldaNix.MediaClient.DTOs
         Started = 30,
         Closing = 40,
         Closed = 50,
-        Failed = 99
+        Failed = 99,
+        /// <summary>
+        /// No stream to take a state from.
+        /// </summary>
+        Invalid = -1
     }
 }

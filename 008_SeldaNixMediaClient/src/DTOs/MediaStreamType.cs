@@ -29,6 +29,10 @@ namespace SeldaNix.MediaClient.DTOs
         Undefined = 107,
         AudioOnly = 108,
         AudioOverlay = 109,
-        RemoteOverlay = 110
+        RemoteOverlay = 110,
+        /// <summary>
+        /// No stream to take a type from.
+        /// </summary>
+        Invalid = -1
     }
 }

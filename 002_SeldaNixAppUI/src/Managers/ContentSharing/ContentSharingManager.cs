@@ -368,7 +368,7 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
                             var shareParams = new SeldaNix.MediaClient.DTOs.ContentShareSettings
                                                   {
                                                       ShareType = SeldaNix.MediaClient.DTOs.ContentShareType.Desktop,
-                                                      MonitorSlot = selection.MonitorId,
+                                                      MonitorDeviceName = selection.MonitorId,
                                                       UserData = selection.DeepCopy(),
                                                       SharingBorderSettings = new SeldaNix.MediaClient.DTOs.SharingBorderSettings()
                                                       {
@@ -427,15 +427,15 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
                         var shareParams = new SeldaNix.MediaClient.DTOs.ContentShareSettings
                                               {
                                                   ShareType = Convert(selection.ShareType),
-                                                  MonitorSlot = selection.MonitorId,
+                                                  MonitorDeviceName = selection.MonitorId,
                                                   AppSharing =
-                                                      new SeldaNix.MediaClient.DTOs.AppSharingParams()
+                                                      new SeldaNix.MediaClient.DTOs.ApplicationSharingSettings()
                                                           {
                                                               ApplicationName = selection.ApplicationName,
                                                               AppId = selection.ApplicationId
                                                           },
                                                   WinSharing =
-                                                      new SeldaNix.MediaClient.DTOs.WinSharingParams()
+                                                      new SeldaNix.MediaClient.DTOs.WindowSharingSettings()
                                                           {
                                                               WindowTitle = selection.WindowTitle,
                                                               WindowHandle = selection.WindowHandle
@@ -572,7 +572,7 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
             // Other event types are ignored.
             switch (e.EventType)
             {
-                case SeldaNix.MediaClient.DTOs.ContentShareEventType.ContentShareStarted:
+                case SeldaNix.MediaClient.DTOs.ContentShareEventType.SendingStarted:
                     if (this.ContentSharingStartedEvent != null)
                     {
                         // Handlers run on the thread pool, not on the media client's event thread
@@ -585,7 +585,7 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
 
                     break;
 
-                case SeldaNix.MediaClient.DTOs.ContentShareEventType.ContentShareUpdated:
+                case SeldaNix.MediaClient.DTOs.ContentShareEventType.SendingUpdated:
                     if (this.ContentSharingUpdatedEvent != null)
                     {
                         Task.Run(() =>
