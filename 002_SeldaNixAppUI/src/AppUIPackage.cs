@@ -6,11 +6,14 @@ using SeldaNix.ApplicationCore.Interfaces;
 using SeldaNix.AppUI.Interfaces;
 using SeldaNix.AppUI.Interfaces.ContentSharing;
 using SeldaNix.AppUI.Interfaces.Widget;
+using SeldaNix.AppUI.Managers.ContentSharing;
 using SeldaNix.AppUI.Modules;
+using SeldaNix.AppUI.Modules.ContentSharing;
 using SeldaNix.AppUI.Modules.TeleHealth;
 using SeldaNix.AppUI.Modules.WebViewUI;
 using SeldaNix.AppUI.Shell.Interfaces;
 using SeldaNix.AppUI.ViewManagers;
+using SeldaNix.AppUI.ViewManagers.ContentSharing;
 using SeldaNix.ReactExtensions.Abstract;
 
 namespace SeldaNix.AppUI
@@ -25,6 +28,7 @@ namespace SeldaNix.AppUI
 
         private readonly IApplicationManager applicationManager;
         private readonly IShellWindowManager shellWindowManager;
+        private ContentSharingManager contentSharingManager;
 
         #endregion
 
@@ -54,8 +58,15 @@ namespace SeldaNix.AppUI
         /// <inheritdoc />
         protected override IReadOnlyList<INativeModule> CreateNativeModules()
         {
+            // One content sharing manager serves the selector module and the content sharing views.
+            contentSharingManager = new ContentSharingManager(Context, applicationManager);
+            contentSharingManager.Start();
+            var contentSharingUIModule = new ContentSharingUIModule(Context, contentSharingManager);
+            ContentSharingUIModule = contentSharingUIModule;
+
             return new List<INativeModule>
             {
+                contentSharingUIModule,
                 new ShellUIModule(Context, shellWindowManager),
                 new WebViewUIModule(Context),
                 new TeleHealthUIModule(Context, applicationManager),
@@ -70,7 +81,14 @@ namespace SeldaNix.AppUI
                 new RadioButtonViewManager(reactContext),
                 new DragNDropViewManager(reactContext),
                 new CollabboardWebViewManager(reactContext),
+                new ContentSharingViewManager(applicationManager, contentSharingManager),
             };
+        }
+
+        /// <inheritdoc />
+        protected override void DestroyNativeModules()
+        {
+            contentSharingManager?.Dispose();
         }
 
         #endregion

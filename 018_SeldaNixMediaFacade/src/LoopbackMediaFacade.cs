@@ -196,7 +196,7 @@ namespace SeldaNix.MediaFacade
 
         #region Media
 
-        public Task InitializeMediaAsync(MediaClientInitializationSettings settings) => throw NotOnTheProtocol(MessageType.InitializeMediaClientRequest);
+        public Task InitializeMediaAsync(MediaClientInitializationSettings settings) => SendRequestMessageAsync(new InitializeMediaClientRequest { Settings = settings });
 
         public void DeinitializeMedia() => throw NotOnTheProtocol(MessageType.DeinitializeMediaClientRequest);
 
@@ -330,7 +330,8 @@ namespace SeldaNix.MediaFacade
 
         #region Content share and collaboration
 
-        public Task<ContentShareInfo> StartContentShareAsync(ContentShareSettings settings) => throw NotOnTheProtocol(MessageType.StartContentShareResponse);
+        public async Task<ContentShareInfo> StartContentShareAsync(ContentShareSettings settings)
+            => (await SendRequestMessageAsync<StartContentShareResponse>(new StartContentShareRequest { Settings = settings }).ConfigureAwait(false)).ContentShareInfo;
 
         public Task StopContentShareAsync() => throw NotOnTheProtocol(MessageType.StopContentShareRequest);
 
@@ -349,7 +350,7 @@ namespace SeldaNix.MediaFacade
 
         public Task StopContentShareReflectionAsync() => throw NotOnTheProtocol(MessageType.StopContentShareReflectionRequest);
 
-        public Task StartAudioContentShareAsync(AudioContentShareSettings settings) => throw NotOnTheProtocol(MessageType.StartAudioContentShareRequest);
+        public Task StartAudioContentShareAsync(AudioContentShareSettings settings) => SendRequestMessageAsync(new StartAudioContentShareRequest { Settings = settings });
 
         public Task StopAudioContentShareAsync() => throw NotOnTheProtocol(MessageType.StopAudioContentShareRequest);
 
@@ -414,6 +415,14 @@ namespace SeldaNix.MediaFacade
             void On<T>(MessageType type, Action<T> raise) where T : class, IMessage
                 => dispatcher.SubscribeToNotification(type, notification => raise(notification.GetMessage<T>()));
 
+            On<MediaClientInitializedEvent>(MessageType.MediaClientInitializedEvent, m => mediaEventSource.RaiseInitializedEvent(m.EventArgs));
+            On<MediaClientDeinitializedEvent>(MessageType.MediaClientDeinitializedEvent, m => mediaEventSource.RaiseDeinitializedEvent(m.EventArgs));
+            On<VideoCaptureEvent>(MessageType.VideoCaptureEvent, m => mediaEventSource.RaiseCaptureEvent(m.EventArgs));
+            On<LocalAudioEvent>(MessageType.LocalAudioEvent, m => mediaEventSource.RaiseLocalAudioEvent(m.EventArgs));
+            On<LocalVideoEvent>(MessageType.LocalVideoEvent, m => mediaEventSource.RaiseLocalVideoEvent(m.EventArgs));
+            On<RemoteAudioEvent>(MessageType.RemoteAudioEvent, m => mediaEventSource.RaiseRemoteAudioEvent(m.EventArgs));
+            On<RemoteVideoEvent>(MessageType.RemoteVideoEvent, m => mediaEventSource.RaiseRemoteVideoEvent(m.EventArgs));
+            On<ContentStreamEvent>(MessageType.ContentStreamEvent, m => mediaEventSource.RaiseContentStreamEvent(m.EventArgs));
             On<MediaSessionConnectedEvent>(MessageType.MediaSessionConnectedEvent, m => mediaEventSource.RaiseConnectedEvent(m.EventArgs));
             On<MediaSessionDisconnectedEvent>(MessageType.MediaSessionDisconnectedEvent, m => mediaEventSource.RaiseDisconnectedEvent(m.EventArgs));
             On<MediaDeviceAttachedEvent>(MessageType.MediaDeviceAttachedEvent, m => mediaEventSource.RaiseMediaDeviceAttachedEvent(m.EventArgs));

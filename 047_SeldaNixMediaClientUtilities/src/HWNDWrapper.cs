@@ -196,6 +196,58 @@ namespace SeldaNix.MediaClient.Utilities
             return FromHandle(WindowNativeMethods.GetAncestor(HWND, WindowNativeMethods.GA_ROOTOWNER));
         }
 
+        /// <summary>
+        /// Moves and sizes the window (screen coordinates, or the parent's client coordinates for a child).
+        /// </summary>
+        public bool MoveWindow(int left, int top, int width, int height)
+        {
+            return WindowNativeMethods.MoveWindow(HWND, left, top, width, height, true);
+        }
+
+        /// <summary>
+        /// Clips the window to a copy of the region; the caller keeps and frees its own region.
+        /// </summary>
+        public bool SetClipRegion(IntPtr hrgn)
+        {
+            // The window takes ownership of the region it is given, so it gets a copy.
+            var copy = NativeMethods.CreateRectRgn(0, 0, 0, 0);
+            NativeMethods.CombineRgn(copy, hrgn, IntPtr.Zero, CombineRgnMode.RGN_COPY);
+
+            if (WindowNativeMethods.SetWindowRgn(HWND, copy, true) == 0)
+            {
+                NativeMethods.DeleteObject(copy);
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Makes the window a child of the parent (null: a top level window again).
+        /// </summary>
+        public void SetParent(HWNDWrapper parent)
+        {
+            WindowNativeMethods.SetParent(HWND, parent);
+        }
+
+        /// <summary>
+        /// Lets mouse input pass through the window to the windows below it.
+        /// </summary>
+        public void SetClickThrough()
+        {
+            var exStyle = ExStyle | WindowStylesEx.Transparent | WindowStylesEx.Layered;
+            WindowNativeMethods.SetWindowLong(HWND, WindowNativeMethods.GWL_EXSTYLE, unchecked((int)exStyle));
+        }
+
+        /// <summary>
+        /// Keeps the window above all windows that are not topmost, without moving, sizing or activating it.
+        /// </summary>
+        public bool PlaceWindowTopMost()
+        {
+            return WindowNativeMethods.SetWindowPos(HWND, WindowNativeMethods.HWND_TOPMOST, 0, 0, 0, 0,
+                WindowNativeMethods.SWP_NOMOVE | WindowNativeMethods.SWP_NOSIZE | WindowNativeMethods.SWP_NOACTIVATE);
+        }
+
         public static implicit operator IntPtr(HWNDWrapper window)
         {
             return window?.HWND ?? IntPtr.Zero;

@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
+using ReactNative.Bridge;
 using SeldaNix.ApplicationCore.DTOs;
 using SeldaNix.ApplicationCore.Interfaces;
 using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.AppUI.Events.ContentSharing;
+using SeldaNix.AppUI.Managers.ContentSharing;
 using SeldaNix.AppUI.ViewModels.ContentSharing;
 using SeldaNix.Common.Utilities;
+using WelvoNor.Modules;
 using Xunit;
 
 namespace SeldaNix.AppUI.Tests
@@ -91,6 +97,55 @@ namespace SeldaNix.AppUI.Tests
 
             Assert.NotNull(canceled);
             Assert.False(selected);
+        }
+
+        /// <summary>
+        /// A selection made in the in-meeting content sharing view goes to the content sharing
+        /// manager, which starts the share with the media client that the media module (042) in the
+        /// same React context hands out; the engine stand-in refuses a second share while one runs.
+        /// </summary>
+        [Fact]
+        public async Task ASelectedApplicationIsSharedThroughTheMediaModulesClient()
+        {
+            var context = new ReactContext();
+            var events = new BlockingCollection<string>();
+            context.JavaScriptModuleInvoked += (s, e) => events.Add(string.Join(" ", e.Arguments));
+            using (var media = new WelvoNorModule(context))
+            {
+                context.RegisterNativeModule(media);
+                media.Initialize();
+                void WaitFor(string text)
+                {
+                    string next;
+                    do
+                    {
+                        Assert.True(events.TryTake(out next, TimeSpan.FromSeconds(10)), text);
+                    }
+                    while (!next.Contains(text));
+                }
+
+                media.Init(new JObject { ["userAgent"] = "AppUI-Tests", ["appVersion"] = "1.0" });
+                WaitFor("seldanixInitialized");
+                media.Connect(new JObject { ["meetingNumericId"] = "123456789" });
+                WaitFor("\"newState\": \"Connected\"");
+
+                var manager = new ContentSharingManager(context, Unsafe.As<IApplicationManager>(new object()));
+                var selection = new ContentShareSelection
+                {
+                    ShareType = UIContentShareType.Application,
+                    MonitorId = @"\\.\DISPLAY1",
+                    ApplicationId = Process.GetCurrentProcess().Id,
+                    ApplicationName = "Editor",
+                };
+
+                var shared = await manager.StartPresentationRequest(selection);
+                var again = await manager.StartPresentationRequest(selection);
+
+                Assert.Equal(ContentShareSelectionResult.Selected, shared.Item1);
+                Assert.Same(selection, shared.Item2);
+                Assert.Equal(ContentShareSelectionResult.Exception, again.Item1);
+                Assert.Null(again.Item2);
+            }
         }
     }
 }

@@ -93,7 +93,9 @@ namespace SeldaNix.MediaClient.Core
             MediaCaptureManager = new MediaCaptureManager(mediaFacade);
             VideoEffectsManager = new VideoEffectsManager(mediaFacade, loggerFacade);
             VideoFrameCacheManager = new VideoFrameCacheManager(mediaFacade, loggerFacade);
-            ContentShareManager = new ContentShareManager(mediaFacade, loggerFacade);
+            var contentShareManager = new ContentShareManager(mediaFacade, loggerFacade);
+            contentShareManager.Initialize();
+            ContentShareManager = contentShareManager;
             CollaborationManager = new CollaborationManager(new RdcManager(mediaFacade), new VideoShareSessionManager(mediaFacade, loggerFacade));
 
             mediaStreamManager.StreamAttachEvent += (s, e) => StreamAttachEvent?.Invoke(this, e);

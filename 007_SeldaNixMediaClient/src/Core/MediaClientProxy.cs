@@ -734,7 +734,7 @@ namespace SeldaNix.MediaClient.Core
         {
             // Hands out the result of DeepCopy rather than the engine's ContentShareInfo instance
             // itself.
-            return MediaClientReference?.ContentShareManager?.ContentShareInfo.DeepCopy();
+            return MediaClientReference?.ContentShareManager?.ContentShareInfo?.DeepCopy();
         }
 
         /// <summary>
