@@ -5,15 +5,19 @@ using ReactNative.UIManager;
 using SeldaNix.ApplicationCore.Interfaces;
 using SeldaNix.AppUI.Interfaces;
 using SeldaNix.AppUI.Interfaces.ContentSharing;
+using SeldaNix.AppUI.Interfaces.WeatherPersonMode;
 using SeldaNix.AppUI.Interfaces.Widget;
 using SeldaNix.AppUI.Managers.ContentSharing;
 using SeldaNix.AppUI.Modules;
 using SeldaNix.AppUI.Modules.ContentSharing;
 using SeldaNix.AppUI.Modules.TeleHealth;
 using SeldaNix.AppUI.Modules.WebViewUI;
+using SeldaNix.AppUI.Modules.Widget;
 using SeldaNix.AppUI.Shell.Interfaces;
 using SeldaNix.AppUI.ViewManagers;
 using SeldaNix.AppUI.ViewManagers.ContentSharing;
+using SeldaNix.Common.UI.Services;
+using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.ReactExtensions.Abstract;
 
 namespace SeldaNix.AppUI
@@ -28,6 +32,8 @@ namespace SeldaNix.AppUI
 
         private readonly IApplicationManager applicationManager;
         private readonly IShellWindowManager shellWindowManager;
+        private readonly IMediaClientLocator mediaClientLocator;
+        private readonly IWeatherPersonModeManager weatherPersonModeManager;
         private ContentSharingManager contentSharingManager;
 
         #endregion
@@ -37,10 +43,17 @@ namespace SeldaNix.AppUI
         /// </summary>
         /// <param name="applicationManager">The application manager the UI modules work with.</param>
         /// <param name="shellWindowManager">The manager of the shell (main) window.</param>
-        public AppUIPackage(IApplicationManager applicationManager, IShellWindowManager shellWindowManager)
+        /// <param name="mediaClientLocator">The locator of the media client the widget follows.</param>
+        /// <param name="weatherPersonModeManager">The weather person mode state the widget follows.</param>
+        /// <remarks>The widget UI module is registered when both the media client locator and the weather
+        /// person mode manager are given.</remarks>
+        public AppUIPackage(IApplicationManager applicationManager, IShellWindowManager shellWindowManager,
+                            IMediaClientLocator mediaClientLocator = null, IWeatherPersonModeManager weatherPersonModeManager = null)
         {
             this.applicationManager = applicationManager ?? throw new ArgumentNullException(nameof(applicationManager));
             this.shellWindowManager = shellWindowManager ?? throw new ArgumentNullException(nameof(shellWindowManager));
+            this.mediaClientLocator = mediaClientLocator;
+            this.weatherPersonModeManager = weatherPersonModeManager;
         }
 
         #region IAppUIPackage
@@ -64,13 +77,26 @@ namespace SeldaNix.AppUI
             var contentSharingUIModule = new ContentSharingUIModule(Context, contentSharingManager);
             ContentSharingUIModule = contentSharingUIModule;
 
-            return new List<INativeModule>
+            var modules = new List<INativeModule>
             {
                 contentSharingUIModule,
                 new ShellUIModule(Context, shellWindowManager),
                 new WebViewUIModule(Context),
                 new TeleHealthUIModule(Context, applicationManager),
             };
+
+            if (mediaClientLocator != null && weatherPersonModeManager != null)
+            {
+                // The widget window keeps itself out of content shares through the exclusion service.
+                ServiceLocator<IContentShareWindowExclusionService>.Instance =
+                    ServiceLocator<IContentShareWindowExclusionService>.Instance ?? new ContentShareWindowExclusionService();
+                var widgetUIModule = new WidgetUIModule(Context, applicationManager, (IWindowManager)shellWindowManager,
+                                                        mediaClientLocator, weatherPersonModeManager);
+                WidgetUIModule = widgetUIModule;
+                modules.Add(widgetUIModule);
+            }
+
+            return modules;
         }
 
         /// <inheritdoc />
@@ -81,6 +107,8 @@ namespace SeldaNix.AppUI
                 new RadioButtonViewManager(reactContext),
                 new DragNDropViewManager(reactContext),
                 new CollabboardWebViewManager(reactContext),
+                new LiveReactionPanelViewManager(reactContext),
+                new LiveReactionStripViewManager(reactContext),
                 new ContentSharingViewManager(applicationManager, contentSharingManager),
             };
         }

@@ -3,7 +3,6 @@ namespace SeldaNix.AppUI.DTOs
     using Newtonsoft.Json;
     using Newtonsoft.Json.Serialization;
     using System;
-    using SeldaNix.VideoEffects.Net;
 
     /// <summary>
     ///  Defines the Java <code>com.seldanix.nativewrapper.WPAPIs.LiveReactionFeed</code> class

@@ -32,5 +32,13 @@ namespace SeldaNix.AppUI.Properties
             get => (bool)this[nameof(SelectWeatherPersonModeAnimationEnabled)];
             set => this[nameof(SelectWeatherPersonModeAnimationEnabled)] = value;
         }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool FirstTimeUserToolTipAnimationEnabled
+        {
+            get => (bool)this[nameof(FirstTimeUserToolTipAnimationEnabled)];
+            set => this[nameof(FirstTimeUserToolTipAnimationEnabled)] = value;
+        }
     }
 }

@@ -36,6 +36,8 @@ namespace SeldaNix.MediaClient.DTOs
 
         public int SignalStrength { get; set; }
 
+        public ImageInfo ParticipantImage { get; set; }
+
         /// <summary>
         /// A copy that later changes of this instance do not reach (the name is immutable and shared).
         /// </summary>

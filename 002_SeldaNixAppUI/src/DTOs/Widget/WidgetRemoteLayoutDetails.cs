@@ -4,6 +4,7 @@ namespace SeldaNix.AppUI.DTOs.Widget
     using Newtonsoft.Json;
     using Newtonsoft.Json.Serialization;
     using System;
+    using CSize = WindowSize;
 
     /// <summary>
     /// Describes the remote video layout mode and count of the layout items.

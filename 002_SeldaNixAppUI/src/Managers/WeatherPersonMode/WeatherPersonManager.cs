@@ -33,7 +33,7 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
         private bool isWeatherPersonModeVisible;
         private bool isContentShareReflectionStarted;
         private Size contentSize;
-        private bool isVerizonVideoEffectsInstalled;
+        private bool isDalradexVideoEffectsInstalled;
         private bool isVerizonVideoEffectsInstallation;
         private bool isVideoRemotelyMuted;
         private bool isCompositionStarted;
@@ -44,7 +44,7 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
         public event EventHandler WeatherPersonModePopUpEvent;
         public event EventHandler ContentShareReflectionStartedEvent;
         public event EventHandler ContentShareSizeChangedEvent;
-        public event EventHandler VerizonVideoEffectsInstalledEvent;
+        public event EventHandler DalradexVideoEffectsInstalledEvent;
         public event EventHandler WeatherpersonShareStartedEvent;
         public event EventHandler WeatherpersonShareStoppedEvent;
         public event EventHandler WeatherpersonSelfViewResizeEvent;
@@ -133,23 +133,23 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
             }
         }
 
-        public VerizonVideoEffectsInstallationSettings VerizonVideoEffectsInstallationSettings { get; set; }
+        public DalradexVideoEffectsInstallationSettings DalradexVideoEffectsInstallationSettings { get; set; }
 
-        public bool IsVerizonVideoEffectsInstalled
+        public bool IsDalradexVideoEffectsInstalled
         {
-            get => isVerizonVideoEffectsInstalled;
+            get => isDalradexVideoEffectsInstalled;
             set
             {
-                if (isVerizonVideoEffectsInstalled != value)
+                if (isDalradexVideoEffectsInstalled != value)
                 {
-                    isVerizonVideoEffectsInstalled = value;
+                    isDalradexVideoEffectsInstalled = value;
                     if (value)
                     {
                         // Becoming installed also raises the enable event without changing the
                         // enabled flag, so listeners re-read the enabled state once the library is
                         // usable.
                         WeatherPersonModeEnableEvent?.Invoke(this, EventArgs.Empty);
-                        VerizonVideoEffectsInstalledEvent?.Invoke(this, EventArgs.Empty);
+                        DalradexVideoEffectsInstalledEvent?.Invoke(this, EventArgs.Empty);
                     }
                 }
             }
@@ -290,13 +290,13 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
                             await videoEffectsManagerClient.InitializeAsync(new VideoEffectsSettings
                             {
                                 AutoEnabled = true,
-                                Library = MediaClient.DTOs.VideoEffectLibrary.Verizon,
+                                Library = MediaClient.DTOs.VideoEffectLibrary.Dalradex,
                                 LibraryPath = videoEffectsManager.GetInstallPath(VideoEffectsLibrary.Verizon)
                             });
                         }
 
                         logger.Info($"VB SDK installation per Machine isntalled: True ");
-                        IsVerizonVideoEffectsInstalled = true;
+                        IsDalradexVideoEffectsInstalled = true;
                     }
                     else
                     {
@@ -316,12 +316,12 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
                                 await videoEffectsManagerClient.InitializeAsync(new VideoEffectsSettings
                                 {
                                     AutoEnabled = true,
-                                    Library = MediaClient.DTOs.VideoEffectLibrary.Verizon,
+                                    Library = MediaClient.DTOs.VideoEffectLibrary.Dalradex,
                                     LibraryPath = videoEffectsManager.GetInstallPath(VideoEffectsLibrary.Verizon)
                                 });
                             }
 
-                            IsVerizonVideoEffectsInstalled = true;
+                            IsDalradexVideoEffectsInstalled = true;
                         }
                         else
                         {
@@ -353,8 +353,8 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
                             // be assigned before this path runs; a malformed URL or version string
                             // throws and ends in the error dialog below.
                             await videoEffectsManager.InstallAsync(VideoEffectsLibrary.Verizon,
-                                                                   new Uri(VerizonVideoEffectsInstallationSettings.VerizonLibraryUrl),
-                                                                   new Version(VerizonVideoEffectsInstallationSettings.VerizonLibraryVersion));
+                                                                   new Uri(DalradexVideoEffectsInstallationSettings.VerizonLibraryUrl),
+                                                                   new Version(DalradexVideoEffectsInstallationSettings.VerizonLibraryVersion));
 
                             // Initialize Verizon video effects
                             if (videoEffectsManager.IsInstalled(VideoEffectsLibrary.Verizon))
@@ -362,7 +362,7 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
                                 await videoEffectsManagerClient.InitializeAsync(new VideoEffectsSettings
                                 {
                                     AutoEnabled = true,
-                                    Library = MediaClient.DTOs.VideoEffectLibrary.Verizon,
+                                    Library = MediaClient.DTOs.VideoEffectLibrary.Dalradex,
                                     LibraryPath = videoEffectsManager.GetInstallPath(VideoEffectsLibrary.Verizon)
                                 });
                                 // The installed flag is set only after the client confirms
@@ -372,7 +372,7 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
                                 {
                                     progressDialog.Close();
 
-                                    IsVerizonVideoEffectsInstalled = true;
+                                    IsDalradexVideoEffectsInstalled = true;
 
                                     var successDialog = new InstallingVirtualBackgroundWindow
                                     {

@@ -22,6 +22,7 @@ using SeldaNix.MediaClient.Events;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.Windows.Common.Native;
 using SeldaNix.Windows.Common.Utilities;
+using CSize = SeldaNix.AppUI.DTOs.Widget.WindowSize;
 using Newtonsoft.Json;
 using System.ComponentModel;
 using System.Windows.Interop;
@@ -1130,7 +1131,7 @@ namespace SeldaNix.AppUI.Managers.Widget
                     // This branch expects widgetViewModel to be set whenever widgetWindow is set.
                     // CreateWidgetWindow assigns them together.
                     result.ViewMode = this.widgetViewModel.ViewMode;
-                    result.ShowSignalStrengthIndicators = this.widgetViewModel.Sequin.ShowSignalStrengthIndicators;
+                    result.ShowSignalStrengthIndicators = this.widgetViewModel.ShowSignalStrengthIndicators;
                     result.IsHintVisible = this.widgetViewModel.IsHintVisible;
                 }
                 return result;

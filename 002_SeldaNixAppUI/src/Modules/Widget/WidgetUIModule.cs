@@ -22,7 +22,7 @@ namespace SeldaNix.AppUI.Modules.Widget
     /// <summary>
     /// Native Widget UI react module
     /// </summary>
-    public sealed class WidgetUIModule : ReactNativeModuleEx
+    public sealed class WidgetUIModule : ReactNativeModuleEx, IWidgetUIModule
     {
         private readonly ILogger logger = new LazyLogger<WidgetUIModule>();
 

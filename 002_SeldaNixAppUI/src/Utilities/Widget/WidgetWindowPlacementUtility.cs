@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using SeldaNix.AppUI.DTOs.Widget;
+using SeldaNix.Common.Utilities;
 using SeldaNix.Windows.Common.Native;
 using SeldaNix.Windows.Common.Native.Enums;
 using SeldaNix.Windows.Common.Utilities;
