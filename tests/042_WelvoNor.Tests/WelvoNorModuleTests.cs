@@ -131,5 +131,22 @@ namespace WelvoNor.Tests
                 Assert.False(senders.TryTake(out _, TimeSpan.FromMilliseconds(200)));
             }
         }
+
+        /// <summary>
+        /// The engine's plain "connected" message (no result, no settings) reaches script as
+        /// seldanixConnected, as the call state goes to Connected.
+        /// </summary>
+        [Fact]
+        public void ConnectingThroughTheModuleSendsConnectedToScript()
+        {
+            using (var host = new Host())
+            {
+                host.Module.Init(new JObject { ["userAgent"] = "WelvoNor-Tests", ["appVersion"] = "1.0" });
+                host.WaitFor("seldanixInitialized");
+
+                host.Module.Connect(new JObject { ["meetingNumericId"] = "123456789" });
+                host.WaitFor("seldanixConnected");
+            }
+        }
     }
 }

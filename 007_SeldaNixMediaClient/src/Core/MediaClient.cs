@@ -25,6 +25,7 @@ namespace SeldaNix.MediaClient.Core
         private MediaClientState state = MediaClientState.Created;
         private MediaSessionState mediaSessionState = MediaSessionState.Disconnected;
         private MediaSession mediaSession;
+        private MediaSessionConnectSettings connectSettings;
 
         #endregion
 
@@ -85,9 +86,13 @@ namespace SeldaNix.MediaClient.Core
             MediaClientInfo = new MediaClientInfo { MediaFacadeSettings = mediaClientSettings.MediaFacadeSettings };
 
             DeviceManager = new MediaDeviceManager(mediaFacade, loggerFacade);
-            var mediaStreamManager = new MediaStreamManager(mediaFacade);
+            var mediaFrameSourceFactory = new MediaFrameSourceFactory(loggerFacade);
+            MediaFrameSourceFactory = mediaFrameSourceFactory;
+            var mediaStreamManager = new MediaStreamManager(mediaFacade, new MediaStreamFactory(mediaFacade, mediaFrameSourceFactory, loggerFacade), loggerFacade);
             MediaStreamManager = mediaStreamManager;
-            ParticipantStreamManager = mediaStreamManager;
+            var participantStreamManager = new ParticipantStreamManager(mediaFacade, mediaStreamManager, mediaFrameSourceFactory, loggerFacade);
+            participantStreamManager.Initialize();
+            ParticipantStreamManager = participantStreamManager;
             AudioSystemManager = new AudioSystemManager(mediaFacade);
             AudioConferenceManager = new AudioConferenceManager(mediaFacade);
             MediaCaptureManager = new MediaCaptureManager(mediaFacade);
@@ -136,8 +141,13 @@ namespace SeldaNix.MediaClient.Core
         public IMediaStreamManager MediaStreamManager { get; }
 
         /// <summary>
-        /// Gets the participant stream manager: the stream manager answers for participant streams
-        /// (007's ParticipantStreamManager is not part of this build).
+        /// Gets the factory of the frame sources of the client's streams (handed on by its proxy).
+        /// </summary>
+        internal IMediaFrameSourceFactory MediaFrameSourceFactory { get; }
+
+        /// <summary>
+        /// Gets the participant stream manager: it follows each participant (contributing source) across the
+        /// media streams that carry it.
         /// </summary>
         public IParticipantStreamManager ParticipantStreamManager { get; }
 
@@ -201,6 +211,7 @@ namespace SeldaNix.MediaClient.Core
             }
 
             SetMediaSessionState(MediaSessionState.Connecting);
+            connectSettings = settings;
             ConnectingEvent?.Invoke(this, new MediaSessionConnectingEventArgs(settings));
             try
             {
@@ -239,7 +250,7 @@ namespace SeldaNix.MediaClient.Core
             if (disposing)
             {
                 mediaSession?.Dispose();
-                foreach (var manager in new object[] { DeviceManager, MediaStreamManager, AudioSystemManager, AudioConferenceManager, MediaCaptureManager,
+                foreach (var manager in new object[] { DeviceManager, ParticipantStreamManager, MediaStreamManager, AudioSystemManager, AudioConferenceManager, MediaCaptureManager,
                     VideoEffectsManager, VideoFrameCacheManager, ContentShareManager, CollaborationManager.RdcManager, CollaborationManager.VideoShareSessionManager })
                 {
                     (manager as IDisposable)?.Dispose();
@@ -262,34 +273,41 @@ namespace SeldaNix.MediaClient.Core
 
         public Task<IMediaStream> FindStreamAsync(MediaStreamKey streamKey) => MediaStreamManager.FindStreamAsync(streamKey);
 
-        public Task<IMediaStream> FindStreamAsync(StreamKey streamKey)
+        public async Task<IMediaStream> FindStreamAsync(StreamKey streamKey)
         {
             return streamKey.Category == StreamCategory.Participant
-                ? MediaStreamManager.FindStreamAsync(streamKey.GetParticipantKey())
-                : MediaStreamManager.FindStreamAsync(streamKey.GetMediaStreamKey());
+                ? await ParticipantStreamManager.FindStreamAsync(streamKey.GetParticipantKey()).ConfigureAwait(false)
+                : await MediaStreamManager.FindStreamAsync(streamKey.GetMediaStreamKey()).ConfigureAwait(false);
         }
 
         public bool HasStream(StreamKey streamKey)
         {
             return streamKey.Category == StreamCategory.Participant
-                ? MediaStreamManager.HasStream(streamKey.GetParticipantKey())
+                ? ParticipantStreamManager.HasStream(streamKey.GetParticipantKey())
                 : MediaStreamManager.HasStream(streamKey.GetMediaStreamKey());
         }
 
         public IMediaStream FindStream(StreamKey streamKey)
         {
             return streamKey.Category == StreamCategory.Participant
-                ? MediaStreamManager.FindStream(streamKey.GetParticipantKey())
+                ? ParticipantStreamManager.FindStream(streamKey.GetParticipantKey())
                 : MediaStreamManager.FindStream(streamKey.GetMediaStreamKey());
         }
 
         public MediaStreamCollection FindStreams(StreamCategory streamCategory)
         {
-            return new MediaStreamCollection(MediaStreamManager.FindStreams().Where(s => s.StreamCategory == streamCategory));
+            return streamCategory == StreamCategory.Participant
+                ? new MediaStreamCollection(ParticipantStreamManager.FindStreams())
+                : new MediaStreamCollection(MediaStreamManager.FindStreams().Where(s => s.StreamCategory == streamCategory));
         }
 
         public async Task<MediaStreamCollection> FindStreamsAsync(StreamCategory streamCategory)
         {
+            if (streamCategory == StreamCategory.Participant)
+            {
+                return new MediaStreamCollection(await ParticipantStreamManager.FindStreamsAsync().ConfigureAwait(false));
+            }
+
             var streams = await MediaStreamManager.FindStreamsAsync().ConfigureAwait(false);
             return new MediaStreamCollection(streams.Where(s => s.StreamCategory == streamCategory));
         }
@@ -411,6 +429,11 @@ namespace SeldaNix.MediaClient.Core
 
         private void OnConnected(object sender, MediaSessionConnectedEventArgs e)
         {
+            if (e != null)
+            {
+                e.Settings = e.Settings ?? connectSettings;
+            }
+
             SetMediaSessionState(e?.Result?.Success == false ? MediaSessionState.Disconnected : MediaSessionState.Connected);
             ConnectedEvent?.Invoke(this, e);
         }

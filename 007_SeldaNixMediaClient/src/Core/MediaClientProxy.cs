@@ -701,8 +701,7 @@ namespace SeldaNix.MediaClient.Core
 
         private IMediaFrameSourceFactory GetMediaFrameSourceFactory()
         {
-            // This version of the media client has no frame source factory of its own.
-            throw new NotSupportedException("The media client has no media frame source factory");
+            return (MediaClientReference as MediaClient)?.MediaFrameSourceFactory;
         }
 
         private MediaClientInfo GetClientInfo()

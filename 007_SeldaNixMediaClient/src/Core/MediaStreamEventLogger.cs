@@ -305,7 +305,7 @@ namespace SeldaNix.MediaClient.Core
         {
             // Participant events carry no stream type here, so they are always treated as video
             // and always recorded.
-            Record(args, MediaStreamType.Video);
+            Record(args, MediaStreamType.Camera);
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace SeldaNix.MediaClient.Core
         /// <param name="args">The event arguments.</param>
         public static void Record(ParticipantStreamUpdateEventArgs args)
         {
-            Record(args, MediaStreamType.Video);
+            Record(args, MediaStreamType.Camera);
         }
 
         /// <summary>
@@ -323,7 +323,7 @@ namespace SeldaNix.MediaClient.Core
         /// <param name="args">The event arguments.</param>
         public static void Record(ParticipantStreamDetachEventArgs args)
         {
-            Record(args, MediaStreamType.Video);
+            Record(args, MediaStreamType.Camera);
         }
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace SeldaNix.MediaClient.Core
         {
             // Only video events are kept; audio and other types are filtered out before any
             // locking.
-            if (!IsInitialized || mediaStreamType != MediaStreamType.Video)
+            if (!IsInitialized || mediaStreamType != MediaStreamType.Camera)
             {
                 return;
             }
@@ -743,7 +743,7 @@ namespace SeldaNix.MediaClient.Core
                 return "[No Media Streams]";
             }
 
-            var mediaStreams = mediaStreamManager.FindStreams(MediaStreamType.Video);
+            var mediaStreams = mediaStreamManager.FindStreams(MediaStreamType.Camera);
 
             // A manager that exists but holds no video streams prints the same text as a missing
             // manager, so the log cannot tell the two apart.

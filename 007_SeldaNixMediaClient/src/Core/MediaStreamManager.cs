@@ -1,24 +1,28 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Threading.Tasks;
+using SeldaNix.Logging;
+using SeldaNix.Logging.Interfaces;
 using SeldaNix.MediaClient.DTOs;
 using SeldaNix.MediaClient.Events;
 using SeldaNix.MediaClient.Exceptions;
 using SeldaNix.MediaClient.Interfaces;
+using SeldaNix.MediaClient.Utilities;
 using IMediaFacade = SeldaNix.MediaFacade.Interfaces.IMediaFacade;
 
 namespace SeldaNix.MediaClient.Core
 {
     /// <summary>
-    /// The media client's stream manager: follows the streams the media facade attaches and
-    /// detaches, and hands their events on. It also answers for participant (CSRC) streams, which
-    /// the facade does not report: 007's ParticipantStreamManager derives them from media stream
-    /// objects, which are not part of this build, so none is ever attached here.
+    /// The media client's stream manager: for each stream the media facade attaches it creates and starts a
+    /// <see cref="MediaStream"/> (through the media stream factory), hands the stream's events on, and closes
+    /// it when the facade detaches it.
     /// </summary>
-    internal sealed class MediaStreamManager : MediaFacadeHost, IMediaStreamManager, IParticipantStreamManager
+    internal sealed class MediaStreamManager : MediaFacadeHost, IMediaStreamManager
     {
-        private readonly ConcurrentDictionary<MediaStreamKey, MediaStreamInfo> streams = new ConcurrentDictionary<MediaStreamKey, MediaStreamInfo>();
-        private uint sequenceNumber;
+        private readonly ConcurrentDictionary<MediaStreamKey, IMediaStream> streams = new ConcurrentDictionary<MediaStreamKey, IMediaStream>();
+        private readonly IMediaStreamFactory mediaStreamFactory;
+        private readonly ILogger logger;
 
         public event EventHandler<MediaStreamAttachEventArgs> StreamAttachEvent;
         public event EventHandler<MediaStreamUpdateEventArgs> StreamUpdateEvent;
@@ -26,14 +30,10 @@ namespace SeldaNix.MediaClient.Core
         public event EventHandler<MediaStreamErrorEventArgs> StreamErrorEvent;
         public event EventHandler<MediaStreamDetachEventArgs> StreamDetachEvent;
 
-#pragma warning disable CS0067 // no participant stream is ever attached (see the class comment)
-        public event EventHandler<ParticipantStreamAttachEventArgs> ParticipantStreamAttachEvent;
-        public event EventHandler<ParticipantStreamUpdateEventArgs> ParticipantStreamUpdateEvent;
-        public event EventHandler<ParticipantStreamDetachEventArgs> ParticipantStreamDetachEvent;
-#pragma warning restore CS0067
-
-        public MediaStreamManager(IMediaFacade mediaFacade) : base(mediaFacade)
+        public MediaStreamManager(IMediaFacade mediaFacade, IMediaStreamFactory mediaStreamFactory, ILoggerFacade loggerFacade) : base(mediaFacade)
         {
+            this.mediaStreamFactory = mediaStreamFactory ?? throw new ArgumentNullException(nameof(mediaStreamFactory), "Media stream factory argument is required!");
+            logger = new LazyLogger<MediaStreamManager>(loggerFacade);
             mediaFacade.MediaStreamManagerEventSource.StreamAttachEvent += OnStreamAttached;
             mediaFacade.MediaStreamManagerEventSource.StreamDetachEvent += OnStreamDetached;
             IsInitialized = true;
@@ -41,25 +41,29 @@ namespace SeldaNix.MediaClient.Core
 
         public bool IsInitialized { get; private set; }
 
-        public bool HasStream(MediaStreamKey mediaStreamKey) => mediaStreamKey != null && streams.ContainsKey(mediaStreamKey);
+        public bool HasStream(MediaStreamKey mediaStreamKey) => streams.ContainsKey(mediaStreamKey);
 
-        public bool HasStream(CSRCKey participantKey) => false;
+        public bool HasStream(CSRCKey participantKey) => FindStream(participantKey) != null;
 
-        public IMediaStream FindStream(MediaStreamKey mediaStreamKey) => throw NoStreamObjects();
+        public IMediaStream FindStream(MediaStreamKey mediaStreamKey) => streams.TryGetValue(mediaStreamKey, out var mediaStream) ? mediaStream : null;
 
-        public Task<IMediaStream> FindStreamAsync(MediaStreamKey mediaStreamKey) => throw NoStreamObjects();
+        public Task<IMediaStream> FindStreamAsync(MediaStreamKey mediaStreamKey) => Task.FromResult(FindStream(mediaStreamKey));
 
-        public IMediaStream FindStream(CSRCKey participantKey) => throw NoStreamObjects();
+        /// <summary>
+        /// Finds the stream whose frames come from the given participant (contributing source).
+        /// </summary>
+        public IMediaStream FindStream(CSRCKey participantKey) =>
+            participantKey.IsValid() ? streams.Values.FirstOrDefault(s => s.ContributingSource == participantKey) : null;
 
-        public Task<IMediaStream> FindStreamAsync(CSRCKey participantKey) => throw NoStreamObjects();
+        public Task<IMediaStream> FindStreamAsync(CSRCKey participantKey) => Task.FromResult(FindStream(participantKey));
 
-        public MediaStreamCollection FindStreams() => throw NoStreamObjects();
+        public MediaStreamCollection FindStreams() => new MediaStreamCollection(streams.Values);
 
-        public Task<MediaStreamCollection> FindStreamsAsync() => throw NoStreamObjects();
+        public Task<MediaStreamCollection> FindStreamsAsync() => Task.FromResult(FindStreams());
 
-        public MediaStreamCollection FindStreams(MediaStreamType mediaStreamType) => throw NoStreamObjects();
+        public MediaStreamCollection FindStreams(MediaStreamType mediaStreamType) => new MediaStreamCollection(streams.Values.Where(s => s.MediaStreamType == mediaStreamType));
 
-        public Task<MediaStreamCollection> FindStreamsAsync(MediaStreamType mediaStreamType) => throw NoStreamObjects();
+        public Task<MediaStreamCollection> FindStreamsAsync(MediaStreamType mediaStreamType) => Task.FromResult(FindStreams(mediaStreamType));
 
         public Task ResetStreamAsync(MediaStreamKey mediaStreamKey)
         {
@@ -79,66 +83,106 @@ namespace SeldaNix.MediaClient.Core
             return MediaFacade.SetPropertyAsync(propertyObject);
         }
 
-        public IMediaFrameSource CreateMediaFrameSource(MediaStreamKey mediaStreamKey) => throw NoStreamObjects();
+        public IMediaFrameSource CreateMediaFrameSource(MediaStreamKey mediaStreamKey) =>
+            (FindStream(mediaStreamKey) ?? throw new MediaStreamNotFoundException(mediaStreamKey, "Media stream not found!")).CreateMediaFrameSource();
 
-        public Task<IMediaFrameSource> CreateMediaFrameSourceAsync(MediaStreamKey mediaStreamKey) => throw NoStreamObjects();
+        public Task<IMediaFrameSource> CreateMediaFrameSourceAsync(MediaStreamKey mediaStreamKey) =>
+            (FindStream(mediaStreamKey) ?? throw new MediaStreamNotFoundException(mediaStreamKey, "Media stream not found!")).CreateMediaFrameSourceAsync();
 
-        IParticipantStream IParticipantStreamManager.FindStream(CSRCKey participantKey) => throw NoParticipantStream();
-
-        Task<IParticipantStream> IParticipantStreamManager.FindStreamAsync(CSRCKey participantKey) => throw NoParticipantStream();
-
-        IParticipantStream IParticipantStreamManager.FindStream(MediaStreamKey mediaStreamKey) => throw NoParticipantStream();
-
-        Task<IParticipantStream> IParticipantStreamManager.FindStreamAsync(MediaStreamKey mediaStreamKey) => throw NoParticipantStream();
-
-        ParticipantStreamCollection IParticipantStreamManager.FindStreams() => new ParticipantStreamCollection();
-
-        Task<ParticipantStreamCollection> IParticipantStreamManager.FindStreamsAsync() => Task.FromResult(new ParticipantStreamCollection());
-
-        Task IParticipantStreamManager.ResetStreamAsync(CSRCKey participantKey) => throw NoParticipantStream();
-
-        public VideoFrameData GetLastFrameForParticipant(CSRCKey participantKey)
+        protected override void Dispose(bool disposing)
         {
-            AssertMediaFacade();
-            return MediaFacade.GetLastFrameForParticipant(participantKey);
+            if (disposing && !CheckDisposed() && MediaFacade != null)
+            {
+                MediaFacade.MediaStreamManagerEventSource.StreamAttachEvent -= OnStreamAttached;
+                MediaFacade.MediaStreamManagerEventSource.StreamDetachEvent -= OnStreamDetached;
+                foreach (var key in streams.Keys.ToList())
+                {
+                    if (streams.TryRemove(key, out var mediaStream))
+                    {
+                        Release(mediaStream);
+                    }
+                }
+
+                IsInitialized = false;
+            }
+
+            base.Dispose(disposing);
         }
-
-        private static ParticipantStreamNotFoundException NoParticipantStream() => new ParticipantStreamNotFoundException("No participant stream is attached");
-
-        /// <summary>
-        /// The stream objects (MediaStream, built by 007's MediaStreamFactory) are not part of this
-        /// build; only the attach/detach tracking is.
-        /// </summary>
-        private static NotSupportedException NoStreamObjects() => new NotSupportedException("Media stream objects are not available");
 
         private void OnStreamAttached(object sender, SeldaNix.MediaFacade.Events.MediaStreamAttachEventArgs e)
         {
-            if (e?.MediaStreamSettings == null || IsDisposed)
+            if (e?.MediaStreamSettings == null || CheckDisposed())
             {
                 return;
             }
 
             var key = e.MediaStreamSettings.MediaStreamKey;
-            var info = new MediaStreamInfo(key);
-            streams[key] = info;
-            StreamAttachEvent?.Invoke(this, new MediaStreamAttachEventArgs(info, ++sequenceNumber));
+            try
+            {
+                var mediaStream = mediaStreamFactory.Create(e.MediaStreamSettings);
+                mediaStream.UpdatedEvent += OnStreamUpdated;
+                mediaStream.SourceUpdatedEvent += OnStreamSourceUpdated;
+                mediaStream.MediaErrorEvent += OnStreamError;
+                mediaStream.Start();
+                if (streams.TryGetValue(key, out var previous))
+                {
+                    logger.Warn($"Media stream [{key}] attached again - the previous one is replaced");
+                    Release(previous);
+                }
+
+                streams[key] = mediaStream;
+                var args = new MediaStreamAttachEventArgs(new MediaStreamInfo(mediaStream.StreamInfo),
+                    StreamEventSequenceGenerator.AttachDetachSequenceNumberGenerator.GetNext());
+                MediaStreamEventLogger.Record(args);
+                EventDispatcher.Dispatch(this, StreamAttachEvent, args, errorHandler: ex => EventDispatcherLoggerHelper.LogError(logger, nameof(StreamAttachEvent), ex));
+            }
+            catch (Exception ex)
+            {
+                logger.Error($"Failed to attach media stream [{key}] - {ex}");
+            }
         }
 
         private void OnStreamDetached(object sender, SeldaNix.MediaFacade.Events.MediaStreamDetachEventArgs e)
         {
-            if (e == null || IsDisposed || !streams.TryRemove(e.MediaStreamKey, out var info))
+            if (e == null || CheckDisposed() || !streams.TryRemove(e.MediaStreamKey, out var mediaStream))
             {
                 return;
             }
 
-            StreamDetachEvent?.Invoke(this, new MediaStreamDetachEventArgs
+            var info = new MediaStreamInfo(mediaStream.StreamInfo);
+            Release(mediaStream);
+            var args = new MediaStreamDetachEventArgs
             {
                 StreamKey = info.StreamKey,
                 MediaStreamKey = e.MediaStreamKey,
                 StreamInfo = info,
-                SequenceNumber = ++sequenceNumber,
+                SequenceNumber = StreamEventSequenceGenerator.AttachDetachSequenceNumberGenerator.GetNext(),
                 LastFrame = e.LastFrame,
-            });
+            };
+            MediaStreamEventLogger.Record(args);
+            EventDispatcher.Dispatch(this, StreamDetachEvent, args, errorHandler: ex => EventDispatcherLoggerHelper.LogError(logger, nameof(StreamDetachEvent), ex));
         }
+
+        private void Release(IMediaStream mediaStream)
+        {
+            mediaStream.UpdatedEvent -= OnStreamUpdated;
+            mediaStream.SourceUpdatedEvent -= OnStreamSourceUpdated;
+            mediaStream.MediaErrorEvent -= OnStreamError;
+            (mediaStream as IDisposable)?.Dispose();
+        }
+
+        private void OnStreamUpdated(object sender, MediaStreamUpdateEventArgs e)
+        {
+            MediaStreamEventLogger.Record(e);
+            StreamUpdateEvent?.Invoke(this, e);
+        }
+
+        private void OnStreamSourceUpdated(object sender, MediaStreamSourceUpdateEventArgs e)
+        {
+            MediaStreamEventLogger.Record(e);
+            StreamSourceUpdateEvent?.Invoke(this, e);
+        }
+
+        private void OnStreamError(object sender, MediaStreamErrorEventArgs e) => StreamErrorEvent?.Invoke(this, e);
     }
 }

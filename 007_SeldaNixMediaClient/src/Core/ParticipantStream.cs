@@ -228,7 +228,7 @@ namespace SeldaNix.MediaClient.Core
             this.AssertClosed();
 
             // Any exception from locating the backing stream or changing state goes to
-            // HandleError. HandleError sets the Error state, which closes the stream for good, and
+            // HandleError. HandleError sets the Failed state, which closes the stream for good, and
             // rethrows the exception as ParticipantStreamException.
             try
             {
@@ -545,7 +545,7 @@ namespace SeldaNix.MediaClient.Core
         /// <summary>
         /// Check if the stream is closed or closing
         /// </summary>
-        private bool IsStreamClosed() => this.StreamState == MediaStreamState.Closed || this.StreamState == MediaStreamState.Error || this.IsDisposed || this.IsDisposing;
+        private bool IsStreamClosed() => this.StreamState == MediaStreamState.Closed || this.StreamState == MediaStreamState.Failed || this.IsDisposed || this.IsDisposing;
 
         /// <summary>
         /// Asserts that we are closed or disposed and throws an exception if so
@@ -807,7 +807,7 @@ namespace SeldaNix.MediaClient.Core
             try
             {
                 // Check to see if we are closed
-                if (this.StreamState == MediaStreamState.Closing || this.StreamState == MediaStreamState.Closed || this.StreamState == MediaStreamState.Error)
+                if (this.StreamState == MediaStreamState.Closing || this.StreamState == MediaStreamState.Closed || this.StreamState == MediaStreamState.Failed)
                 {
                     if (!this.IsDisposing)
                     {
@@ -851,7 +851,7 @@ namespace SeldaNix.MediaClient.Core
             this.logger.Error(message);
 
             // Set the stream state
-            this.SetState(MediaStreamState.Error);
+            this.SetState(MediaStreamState.Failed);
 
             // Raise an error to the consumers
             throw new ParticipantStreamException(message, ex);

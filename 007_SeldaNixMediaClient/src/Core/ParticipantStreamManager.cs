@@ -178,7 +178,7 @@ namespace SeldaNix.MediaClient.Core
 
         {
 
-            if (mediaStreamKey.StreamType != MediaStreamType.SSRC)
+            if (mediaStreamKey.StreamType != MediaStreamType.Camera)
 
             {
 
@@ -323,7 +323,7 @@ namespace SeldaNix.MediaClient.Core
 
 
 
-            if (mediaStreamKey.StreamType != MediaStreamType.SSRC)
+            if (mediaStreamKey.StreamType != MediaStreamType.Camera)
 
             {
 
@@ -377,7 +377,7 @@ namespace SeldaNix.MediaClient.Core
 
 
 
-            if (mediaStreamKey.StreamType != MediaStreamType.SSRC)
+            if (mediaStreamKey.StreamType != MediaStreamType.Camera)
 
             {
 
@@ -885,7 +885,7 @@ namespace SeldaNix.MediaClient.Core
 
         {
 
-            if (e.StreamInfo.MediaStreamType != MediaStreamType.SSRC)
+            if (e.StreamInfo.MediaStreamType != MediaStreamType.Camera)
 
             {
 
@@ -905,7 +905,7 @@ namespace SeldaNix.MediaClient.Core
 
         {
 
-            if (e.StreamInfo.MediaStreamType != MediaStreamType.SSRC)
+            if (e.StreamInfo.MediaStreamType != MediaStreamType.Camera)
 
             {
 
@@ -935,7 +935,7 @@ namespace SeldaNix.MediaClient.Core
 
         {
 
-            if ((mediaStreamKey.StreamType != MediaStreamType.SSRC) || !participantKey.IsValid())
+            if ((mediaStreamKey.StreamType != MediaStreamType.Camera) || !participantKey.IsValid())
 
             {
 
@@ -1014,7 +1014,7 @@ namespace SeldaNix.MediaClient.Core
 
             this.logger.Debug($"CheckStreamsConsistency [forcePerforming={forcePerforming}]");
 
-            var mediaStreams = MediaStreamManager.FindStreams(MediaStreamType.SSRC);
+            var mediaStreams = MediaStreamManager.FindStreams(MediaStreamType.Camera);
 
             int mediaStreamsAmount = mediaStreams.Count();
 
@@ -1143,7 +1143,7 @@ namespace SeldaNix.MediaClient.Core
 
             {
 
-                if (mediaStreamKey.StreamType != MediaStreamType.SSRC)
+                if (mediaStreamKey.StreamType != MediaStreamType.Camera)
 
                 {
 

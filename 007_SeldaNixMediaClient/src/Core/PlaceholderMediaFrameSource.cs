@@ -4,9 +4,9 @@ namespace SeldaNix.MediaClient.Core
     using System.Threading.Tasks;
     using Logging;
     using Logging.Interfaces;
-    using MediaClient.DTOs;
-    using MediaClient.Exceptions;
-    using MediaClient.Interfaces;
+    using SeldaNix.MediaClient.DTOs;
+    using SeldaNix.MediaClient.Exceptions;
+    using SeldaNix.MediaClient.Interfaces;
 
     /// <summary>A media frame source.</summary>
     /// <remarks>Implementation is based on strategy of appending video frame to an end of a video frame queue.</remarks>
@@ -85,13 +85,13 @@ namespace SeldaNix.MediaClient.Core
         public bool IsClosed { get; private set; }
 
         /// <summary>Gets the source information.</summary>
-        public IMediaFrameSourceInfo SourceInfo => this.mediaFrameSourceInfo;
+        public MediaFrameSourceInfo SourceInfo => this.mediaFrameSourceInfo;
 
         /// <summary>Gets information describing the frame.</summary>
-        public IMediaFrameStatistics FrameStatistics => new MediaFrameStatistics();
+        public MediaFrameStatistics FrameStatistics => new MediaFrameStatistics();
 
         /// <summary>Gets information describing the stream.</summary>
-        public IVideoStreamStats StreamStatistics => new VideoStreamStats();
+        public VideoStreamStats StreamStatistics => new VideoStreamStats();
 
         /// <summary>Gets or sets a value indicating whether we should retain last frame.</summary>
         public bool? ShouldRetainLastFrame { get; set; }

@@ -548,6 +548,8 @@ namespace SeldaNix.MediaClient.Events
     {
         public MediaSessionConnectedEventArgs()
         {
+            // A default-built event (the engine's plain "connected" message) reports success.
+            Result = DTOs.Result.SuccessfulResult;
         }
 
         public MediaSessionConnectedEventArgs(MediaSessionConnectedEventArgs original)
@@ -690,8 +692,21 @@ namespace SeldaNix.MediaClient.Events
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public sealed class MediaStreamStateChangedEventArgs : EventArgs
     {
+        public IMediaStreamInfo StreamInfo { get; set; }
+
+        public MediaStreamState OldState { get; set; }
+
+        public MediaStreamState NewState { get; set; }
+
         public MediaStreamStateChangedEventArgs()
         {
+        }
+
+        public MediaStreamStateChangedEventArgs(IMediaStreamInfo streamInfo, MediaStreamState oldState, MediaStreamState newState)
+        {
+            StreamInfo = streamInfo != null ? new MediaStreamInfo(streamInfo) : null;
+            OldState = oldState;
+            NewState = newState;
         }
 
         public MediaStreamStateChangedEventArgs(MediaStreamStateChangedEventArgs original)
@@ -700,6 +715,10 @@ namespace SeldaNix.MediaClient.Events
             {
                 return;
             }
+
+            StreamInfo = original.StreamInfo != null ? new MediaStreamInfo(original.StreamInfo) : null;
+            OldState = original.OldState;
+            NewState = original.NewState;
         }
     }
 
@@ -720,6 +739,13 @@ namespace SeldaNix.MediaClient.Events
 
         public MediaStreamUpdateEventArgs()
         {
+        }
+
+        public MediaStreamUpdateEventArgs(IMediaStreamInfo streamInfo)
+        {
+            StreamInfo = streamInfo != null ? new MediaStreamInfo(streamInfo) : null;
+            StreamKey = streamInfo?.StreamKey ?? default(StreamKey);
+            MediaStreamKey = streamInfo?.MediaStreamKey ?? MediaStreamKey.Invalid;
         }
 
         public MediaStreamUpdateEventArgs(MediaStreamUpdateEventArgs original)

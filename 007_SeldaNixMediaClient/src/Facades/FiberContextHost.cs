@@ -17,6 +17,8 @@ namespace SeldaNix.MediaClient.Facades
         protected FiberContextHost(FiberContext fiberContext)
         {
             FiberContext = fiberContext;
+            ObjectId = Core.ObjectIDGenerator.GetNext();
+            ObjectName = ObjectId.ToString();
         }
 
         #endregion constructors
@@ -27,6 +29,16 @@ namespace SeldaNix.MediaClient.Facades
         /// The fiber context (native engine handle) this object works over.
         /// </summary>
         protected FiberContext FiberContext { get; }
+
+        /// <summary>
+        /// The object's id, unique in the process.
+        /// </summary>
+        public uint ObjectId { get; }
+
+        /// <summary>
+        /// The object's name in the log; the id unless the object names itself.
+        /// </summary>
+        public string ObjectName { get; protected set; }
 
         /// <summary>
         /// Indicates if the object has been disposed.

@@ -21,8 +21,8 @@ namespace SeldaNix.MediaClient.Facades
         private const int VideoFramePoolCapacity = 30;
         private readonly ILogger logger;
         private readonly ObjectPool<VideoFrame> videoFrameObjectPool;
-        private readonly MediaStatistics mediaStatistics;
-        private readonly MediaStatisticsWatcher mediaStatisticsWatcher;
+        private readonly MediaFrameStatistics mediaStatistics;
+        private readonly MediaFrameStatisticsWatcher mediaStatisticsWatcher;
         private VideoFrame latestVideoFrame;
         private readonly object callbackLocker = new object();
         private readonly object statisticsWatcherLocker = new object();
@@ -59,8 +59,8 @@ namespace SeldaNix.MediaClient.Facades
 
             ObjectName = $"MediaStreamEventSource[{StreamKey}-{ObjectId}]";
 
-            mediaStatistics = new MediaStatistics();
-            mediaStatisticsWatcher = new MediaStatisticsWatcher(mediaStatistics);
+            mediaStatistics = new MediaFrameStatistics();
+            mediaStatisticsWatcher = new MediaFrameStatisticsWatcher(mediaStatistics);
 
             logger = new LazyLogger(ObjectName, loggerFacade);
             logger.Trace("Created");
@@ -118,6 +118,24 @@ namespace SeldaNix.MediaClient.Facades
         #region IEventSource
 
         public bool IsSubscribed { get; private set; }
+
+        public bool IsClosed { get; private set; }
+
+        /// <summary>
+        /// Subscribe and Unsubscribe finish before they return, so no transition is ever pending.
+        /// </summary>
+        public bool IsSubscribing => false;
+
+        public bool IsUnsubscribing => false;
+
+        /// <summary>
+        /// Closes the event source: the native listeners are unregistered for good.
+        /// </summary>
+        public void Close()
+        {
+            Unsubscribe();
+            IsClosed = true;
+        }
 
         public void Subscribe()
         {

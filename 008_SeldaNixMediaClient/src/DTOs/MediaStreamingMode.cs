@@ -17,6 +17,17 @@ namespace SeldaNix.MediaClient.DTOs
         None = 1,
         Audio = 2,
         Video = 3,
-        AudioVideo = 4
+        AudioVideo = 4,
+
+        /// <summary>
+        /// The stream is active while its frame source gives inactive (placeholder) frames, as a
+        /// participant stream does until its backing media stream reports its own mode.
+        /// </summary>
+        ActiveGenerateInactive = 5,
+
+        /// <summary>
+        /// Neither the stream nor its frames are active: a participant stream with no backing media stream.
+        /// </summary>
+        InactiveGenerateInactive = 6
     }
 }
