@@ -7,6 +7,7 @@ using SeldaNix.ApplicationCore;
 using SeldaNix.ApplicationCore.DTOs;
 using SeldaNix.ApplicationCore.Managers;
 using SeldaNix.AppUI;
+using SeldaNix.AppUI.Managers.WeatherPersonMode;
 using SeldaNix.AppUI.Shell;
 using SeldaNix.AudioDriver;
 using SeldaNix.AudioManager.React;
@@ -17,6 +18,7 @@ using SeldaNix.Config;
 using SeldaNix.Diagnostics;
 using SeldaNix.Diagnostics.Managers;
 using SeldaNix.JSCrashReporter;
+using SeldaNix.Locators;
 using SeldaNix.Logging;
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.Managers;
@@ -29,8 +31,10 @@ using SeldaNix.SendReportHandler.DTOs;
 using SeldaNix.Spaces.React;
 using SeldaNix.Updater.DTOs;
 using SeldaNix.Updater.React;
+using SeldaNix.VideoShare;
 using SeldaNix.ViewModels;
 using SeldaNix.VideoEffects.DTOs;
+using SeldaNix.VideoEffects.Managers;
 using SeldaNix.VideoEffects.React;
 using SeldaNix.WebView.Core;
 using SeldaNix.WebView.Plugins;
@@ -115,7 +119,10 @@ namespace SeldaNix
             jsCrashReporter.RegisterErrorHandler(container.ExceptionManager.HandleJavascriptException);
 
             host.AddPackage("ApplicationCore", new ApplicationCorePackage(applicationManager));
-            host.AddPackage("AppUI", new AppUIPackage(applicationManager, shellWindowManager));
+            var videoEffectsConfiguration = new VideoEffectsConfiguration { BaseDataFolder = ApplicationConstants.BaseDataPath };
+            var mediaClientLocator = new MediaClientLocator(host);
+            var weatherPersonModeManager = new WeatherPersonManager(mediaClientLocator, new VideoEffectsManager(videoEffectsConfiguration));
+            host.AddPackage("AppUI", new AppUIPackage(applicationManager, shellWindowManager, mediaClientLocator, weatherPersonModeManager));
             host.AddPackage("Diagnostics", new DiagnosticsPackage(container.LoggerManager,
                 new TraceEventLoggerManager(new ReduxLogConfiguration()),
                 new TraceEventLoggerManager(new ReactBridgeLogConfiguration())));
@@ -129,10 +136,10 @@ namespace SeldaNix
             host.AddPackage("UIComponents", new SeldaNixUIComponentsPackage(ThemeManager.GetFocusStyle()));
             host.AddPackage("ProtocolHandler", new ProtocolHandlerPackage(container.ProtocolHandlerManager));
             host.AddPackage("AudioManager", new AudioManagerPackage(new AudioDriverManager()));
-            var videoEffectsConfiguration = new VideoEffectsConfiguration { BaseDataFolder = ApplicationConstants.BaseDataPath };
             host.AddPackage("VideoEffects", new VideoEffectsPackage(videoEffectsConfiguration));
             host.AddPackage("Updater", new NativeUpdatePackage(new UpdateConfiguration { VideoEffectsConfiguration = videoEffectsConfiguration }));
             host.AddPackage("WelvoNor", new WelvoNorPackage(new SeldaNixMediaLibraryConfiguration(), container.LoggerManager.LoggerFacade));
+            host.AddPackage("VideoShare", new VideoSharePackage(mediaClientLocator, host.GetPackage<ApplicationCorePackage>().ActiveSessionManager));
             host.AddPackage("Spaces", new SeldaNixSpacesReactPackage());
             host.AddPackage("OutlookIntegrator", new OutlookIntegratorPackage());
 

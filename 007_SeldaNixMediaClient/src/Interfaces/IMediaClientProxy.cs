@@ -259,5 +259,27 @@ namespace SeldaNix.MediaClient.Interfaces
         /// </summary>
         /// <returns>The status of the operation.</returns>
 		Task StopAudioContentShareAsync();
+
+        /// <summary>
+        /// The video composition manager of the media client.
+        /// </summary>
+        IVideoCompositionManager VideoCompositionManager { get; }
+
+        /// <summary>
+        /// The video effects manager of the media client.
+        /// </summary>
+        IVideoEffectsManager VideoEffectsManager { get; }
+
+        /// <summary>
+        /// Start reflecting the shared content back to this client.
+        /// </summary>
+        /// <returns>The status of the operation.</returns>
+        Task StartContentShareReflectionAsync();
+
+        /// <summary>
+        /// Stop reflecting the shared content back to this client.
+        /// </summary>
+        /// <returns>The status of the operation.</returns>
+        Task StopContentShareReflectionAsync();
     }
 }

@@ -229,8 +229,8 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
             WeatherpersonShareStartedEvent?.Invoke(this, EventArgs.Empty);
 
             isCompositionStarted = true;
-            // The requested composition mode is not passed on; Picture is always used.
-            return mediaClientLocator.GetMediaClient().VideoCompositionManager.StartVideoCompositionAsync(VideoCompositionMode.Picture, videoCompositionSettings);
+            // The requested composition mode is not passed on; the weather person mode is always used.
+            return mediaClientLocator.GetMediaClient().VideoCompositionManager.StartVideoCompositionAsync(VideoCompositionMode.WeatherPersonMode, videoCompositionSettings);
         }
 
         public Task StopVideoCompositionAsync()

@@ -84,12 +84,12 @@ namespace SeldaNix.AppUI.UserControls.Thumbs
             var topPixels = canvasHeight - designerItem.ActualHeight;
             var videoCompositionSettings = new VideoCompositionSettings()
             {
-                BaseCompositionLayerType = CompositionLayerType.EntireWindow,
+                BaseCompositionLayerType = CompositionLayerType.Content,
                 OverlayCompositionConfigs = new OverlayCompositionSettingsCollection()
                 {
                     new OverlayCompositionSettings()
                     {
-                        Type = CompositionLayerType.Widget,
+                        Type = CompositionLayerType.PrimaryCamera,
                         Xoffset = (float) (leftPixels / canvasWidth),
                         Yoffset = (float) (topPixels / canvasHeight),
                         Width =  (float) (designerItem.ActualWidth / canvasWidth),
@@ -99,7 +99,7 @@ namespace SeldaNix.AppUI.UserControls.Thumbs
                     }
                 }
             };
-            widgetViewModel.WeatherPersonManager.StartVideoCompositionAsync(VideoCompositionMode.SplitScreenContent, videoCompositionSettings);
+            widgetViewModel.WeatherPersonManager.StartVideoCompositionAsync(VideoCompositionMode.WeatherPersonMode, videoCompositionSettings);
             // If the video is already remotely muted, the flag stays false so that unmuting starts
             // composition again.
             isWeatherPersonModeStarted = !widgetViewModel.WeatherPersonManager.IsVideoRemotelyMuted;
@@ -229,12 +229,12 @@ namespace SeldaNix.AppUI.UserControls.Thumbs
         {
             var videoCompositionSettings = new VideoCompositionSettings()
             {
-                BaseCompositionLayerType = CompositionLayerType.EntireWindow,
+                BaseCompositionLayerType = CompositionLayerType.Content,
                 OverlayCompositionConfigs = new OverlayCompositionSettingsCollection()
                 {
                     new OverlayCompositionSettings()
                     {
-                        Type = CompositionLayerType.Widget,
+                        Type = CompositionLayerType.PrimaryCamera,
                         Xoffset = (float) (leftComposition / widthComposition),
                         Yoffset = (float) (topComposition / heightComposition),
                         Width =  (float) (designerItem.ActualWidth / widthComposition),
@@ -275,12 +275,12 @@ namespace SeldaNix.AppUI.UserControls.Thumbs
                     var weatherPersonWidgetHeight = weatherPersonWidgetWidth / (16.0 / 9.0);
                     var videoCompositionSettings = new VideoCompositionSettings()
                     {
-                        BaseCompositionLayerType = CompositionLayerType.EntireWindow,
+                        BaseCompositionLayerType = CompositionLayerType.Content,
                         OverlayCompositionConfigs = new OverlayCompositionSettingsCollection()
                         {
                             new OverlayCompositionSettings()
                             {
-                                Type = CompositionLayerType.Widget,
+                                Type = CompositionLayerType.PrimaryCamera,
                                 Xoffset = (float) ((canvasWidth - weatherPersonWidgetWidth) / canvasWidth),
                                 Yoffset = (float) ((canvasHeight - weatherPersonWidgetHeight) / canvasHeight),
                                 Width =  (float)(weatherPersonWidgetWidth / canvasWidth),
@@ -290,7 +290,7 @@ namespace SeldaNix.AppUI.UserControls.Thumbs
                             }
                         }
                     };
-                    await widgetViewModel.WeatherPersonManager.StartVideoCompositionAsync(VideoCompositionMode.SplitScreenContent, videoCompositionSettings);
+                    await widgetViewModel.WeatherPersonManager.StartVideoCompositionAsync(VideoCompositionMode.WeatherPersonMode, videoCompositionSettings);
                     // Resends the item's real position relative to the content, on the UI thread,
                     // once composition has restarted.
                     this.Dispatcher.Invoke(() => OnContentShareSizeChangedEvent(this, EventArgs.Empty));
