@@ -13,19 +13,7 @@ namespace SeldaNix.Windows.Common.Utilities
         /// </summary>
         public static bool CheckDirectoryExists(string directory)
         {
-            if (string.IsNullOrWhiteSpace(directory))
-            {
-                return false;
-            }
-
-            try
-            {
-                return Directory.Exists(directory);
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return MediaClient.Utilities.FileUtilities.CheckDirectoryExists(directory);
         }
 
         /// <summary>
@@ -34,20 +22,7 @@ namespace SeldaNix.Windows.Common.Utilities
         /// </summary>
         public static bool CheckDirectoryExists(string directory, bool create)
         {
-            if (CheckDirectoryExists(directory) || !create || string.IsNullOrWhiteSpace(directory))
-            {
-                return CheckDirectoryExists(directory);
-            }
-
-            try
-            {
-                Directory.CreateDirectory(directory);
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return MediaClient.Utilities.FileUtilities.CheckDirectoryExists(directory, create);
         }
 
         /// <summary>
