@@ -1,8 +1,8 @@
-using System;
+using System.Linq;
 using System.Windows;
-using Microsoft.Win32;
 using SeldaNix.Logging;
 using SeldaNix.Logging.Interfaces;
+using SeldaNix.Windows.Common.Utilities;
 
 namespace SeldaNix.Bootstrapper
 {
@@ -11,7 +11,7 @@ namespace SeldaNix.Bootstrapper
     /// </summary>
     internal static class DotNetVersionChecker
     {
-        private const string FullSetupKey = @"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full";
+        private const string FullProfile = @"v4\Full";
 
         /// <summary>
         /// The lowest release number of .NET Framework 4.8.
@@ -35,18 +35,7 @@ namespace SeldaNix.Bootstrapper
 
         private static int GetInstalledRelease()
         {
-            try
-            {
-                using (var key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(FullSetupKey))
-                {
-                    return key?.GetValue("Release") is int release ? release : 0;
-                }
-            }
-            catch (Exception ex)
-            {
-                Logger.Error($"Failed to read the installed .NET Framework release - {ex}");
-                return 0;
-            }
+            return DotNetVersionUtility.DotNetVersions.Where(version => version.Name == FullProfile).Select(version => version.Release).DefaultIfEmpty(0).Max();
         }
     }
 }
