@@ -18,6 +18,14 @@ namespace SeldaNix.AppUI.Properties
         /// </summary>
         public static CultureInfo Culture { get; set; }
 
+        public static string AnnotationTextItemPlaceholderText => Get(nameof(AnnotationTextItemPlaceholderText));
+
+        public static string AnnotationEndToolbarButtonText => Get(nameof(AnnotationEndToolbarButtonText));
+
+        public static string AnnotationShareScreenIndicatorText => Get(nameof(AnnotationShareScreenIndicatorText));
+
+        public static string AnnotationYouAreSharingText => Get(nameof(AnnotationYouAreSharingText));
+
         public static string ContentShareOverlayWindow_ClickHereToStartSharingText => Get(nameof(ContentShareOverlayWindow_ClickHereToStartSharingText));
 
         public static string ContentShareOverlayWindow_FooterText => Get(nameof(ContentShareOverlayWindow_FooterText));

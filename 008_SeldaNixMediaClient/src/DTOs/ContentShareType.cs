@@ -14,6 +14,9 @@ namespace SeldaNix.MediaClient.DTOs
         Application = 2,
         Window = 3,
         Device = 5, // uncommonly not match 4 (which is V2 corresponds to 2)
-        Whiteboard = 6
+        Whiteboard = 6,
+
+        /// <summary>A window with its sound, as the App UI's annotation window asks to be shared.</summary>
+        WindowAndAudio = 7
     }
 }
