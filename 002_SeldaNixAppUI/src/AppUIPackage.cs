@@ -9,6 +9,7 @@ using SeldaNix.AppUI.Interfaces.WeatherPersonMode;
 using SeldaNix.AppUI.Interfaces.Widget;
 using SeldaNix.AppUI.Managers.ContentSharing;
 using SeldaNix.AppUI.Modules;
+using SeldaNix.AppUI.Modules.Annotation;
 using SeldaNix.AppUI.Modules.ContentSharing;
 using SeldaNix.AppUI.Modules.TeleHealth;
 using SeldaNix.AppUI.Modules.WebViewUI;
@@ -23,7 +24,7 @@ using SeldaNix.ReactExtensions.Abstract;
 namespace SeldaNix.AppUI
 {
     /// <summary>
-    /// The React package of the application UI: hands the shell, web view, TeleHealth, content-sharing and
+    /// The React package of the application UI: hands the shell, web view, TeleHealth, content-sharing, annotation and
     /// widget UI modules and the UI's view managers to the React host.
     /// </summary>
     public sealed class AppUIPackage : ReactNativePackageEx, IAppUIPackage
@@ -77,9 +78,14 @@ namespace SeldaNix.AppUI
             var contentSharingUIModule = new ContentSharingUIModule(Context, contentSharingManager);
             ContentSharingUIModule = contentSharingUIModule;
 
+            // The widget window and the annotation toolbar keep themselves out of content shares through the exclusion service.
+            ServiceLocator<IContentShareWindowExclusionService>.Instance =
+                ServiceLocator<IContentShareWindowExclusionService>.Instance ?? new ContentShareWindowExclusionService();
+
             var modules = new List<INativeModule>
             {
                 contentSharingUIModule,
+                new AnnotationUIModule(Context, applicationManager),
                 new ShellUIModule(Context, shellWindowManager),
                 new WebViewUIModule(Context),
                 new TeleHealthUIModule(Context, applicationManager),
@@ -87,9 +93,6 @@ namespace SeldaNix.AppUI
 
             if (mediaClientLocator != null && weatherPersonModeManager != null)
             {
-                // The widget window keeps itself out of content shares through the exclusion service.
-                ServiceLocator<IContentShareWindowExclusionService>.Instance =
-                    ServiceLocator<IContentShareWindowExclusionService>.Instance ?? new ContentShareWindowExclusionService();
                 var widgetUIModule = new WidgetUIModule(Context, applicationManager, (IWindowManager)shellWindowManager,
                                                         mediaClientLocator, weatherPersonModeManager);
                 WidgetUIModule = widgetUIModule;
