@@ -132,7 +132,7 @@ namespace SeldaNix.MediaClient.WPF.ViewModels {
         }
 
         /// <summary>
-        /// Checks run in order: null, then type must be VideoIn, then a valid key. Each failure is
+        /// Checks run in order: null, then type must be Remote (incoming video), then a valid key. Each failure is
         /// logged and throws. A duplicate key is only logged and ignored.
         /// </summary>
         public void AddStream(IMediaStream mediaStream, string speakerName, bool showSignalStrengthIndicator, int signalStrengthLevel, MicIconMode micIconMode,
@@ -141,9 +141,9 @@ namespace SeldaNix.MediaClient.WPF.ViewModels {
                 logger.Error("Failed to add remote stream - The media stream was not specified.");
                 throw new ArgumentNullException("mediaStream", "Failed to add remote stream - The media stream argument is required!");
             }
-            MediaStreamKey streamKey = mediaStream.StreamKey;
+            MediaStreamKey streamKey = mediaStream.MediaStreamKey;
 
-            if (mediaStream.StreamType != MediaStreamType.VideoIn) {
+            if (mediaStream.MediaStreamType != MediaStreamType.Remote) {
                 logger.Error($"Failed to add remote stream [{streamKey}] - The media stream type is invalid.");
                 throw new ArgumentException("Failed to add remote stream - Invalid media stream type", "mediaStream");
             }
@@ -192,7 +192,7 @@ namespace SeldaNix.MediaClient.WPF.ViewModels {
                 return;
             }
 
-            MediaStreamKey streamKey = streamInfo.StreamKey;
+            MediaStreamKey streamKey = streamInfo.MediaStreamKey;
 
             VideoLayoutViewModel remoteVideoViewModel = FindStream(streamKey);
 
@@ -229,7 +229,7 @@ namespace SeldaNix.MediaClient.WPF.ViewModels {
                 foreach (MediaLayoutItemViewModel remotePanel in RemoteVideoList) {
                     // Linear search. Only VideoLayoutViewModel items carry a stream key, so other
                     // items never match.
-                    if (remotePanel is VideoLayoutViewModel remoteVideoViewModel && streamKey == remoteVideoViewModel.StreamKey) {
+                    if (remotePanel is VideoLayoutViewModel remoteVideoViewModel && streamKey == remoteVideoViewModel.MediaStreamKey) {
                         return true;
                     }
                 }
@@ -241,7 +241,7 @@ namespace SeldaNix.MediaClient.WPF.ViewModels {
         public VideoLayoutViewModel FindStream(MediaStreamKey streamKey) {
             lock (remoteVideoListLocker) {
                 foreach (MediaLayoutItemViewModel remotePanel in RemoteVideoList) {
-                    if (remotePanel is VideoLayoutViewModel remoteVideoViewModel && streamKey == remoteVideoViewModel.StreamKey) {
+                    if (remotePanel is VideoLayoutViewModel remoteVideoViewModel && streamKey == remoteVideoViewModel.MediaStreamKey) {
                         return remoteVideoViewModel;
                     }
                 }
