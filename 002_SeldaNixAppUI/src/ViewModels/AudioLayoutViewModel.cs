@@ -52,7 +52,7 @@ namespace SeldaNix.AppUI.ViewModels
         /// <summary>
         /// Gets the name for this participant.
         /// </summary>
-        public string ParticipantName => this.visualParticipant.ParticipantName.Name;
+        public string ParticipantName => this.visualParticipant.ParticipantName.ToString();
 
         /// <summary>
         /// Gets the external tag to display for this participant.

@@ -275,5 +275,11 @@ namespace SeldaNix.MediaClient.DTOs
         public override int GetHashCode() => name.GetHashCode();
 
         public override string ToString() => name;
+
+        /// <summary>
+        /// The tag shown beside the name (the participant name control's ExternalTag). The name's
+        /// wire form is one string, which carries no tag, so it stays empty.
+        /// </summary>
+        public string ExternalTag { get; } = string.Empty;
     }
 }

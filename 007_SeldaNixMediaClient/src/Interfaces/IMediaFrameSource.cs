@@ -7,7 +7,7 @@ namespace SeldaNix.MediaClient.Interfaces
     /// Delivers video frames from one stream; FrameArrived signals that a newer frame can be
     /// acquired.
     /// </summary>
-    public interface IMediaFrameSource : IObjectBase, IDisposable
+    public interface IMediaFrameSource : IDisposableObject, IObjectBase, IDisposable
     {
         event EventHandler FrameArrived;
 

@@ -12,7 +12,7 @@ namespace SeldaNix.AppUI.Utilities.Widget
     /// </summary>
     public class ContinuousPresenceItemComparer : IComparer
     {
-        private static readonly MediaStreamKey MainSreamKey = new MediaStreamKey(MediaStreamType.MediaStreamTypeMain, 0);
+        private static readonly MediaStreamKey MainSreamKey = new MediaStreamKey(MediaStreamType.Remote, 0);
         private readonly List<string> guidsOrder;
 
         public ContinuousPresenceItemComparer(IReadOnlyList<string> guidsOrder)

@@ -75,7 +75,7 @@ namespace SeldaNix.AppUI.ViewModels.Widget
             // Keeps a private deep copy so later changes to the stream's own info cannot change
             // StreamKey, StreamIndex or StreamType here; new contributors come in only through
             // Update.
-            this.StreamInfo = mediaStream.StreamInfo.DeepCopy();
+            this.StreamInfo = new MediaStreamInfo(mediaStream.StreamInfo);
         }
         #endregion Constructors
 
@@ -128,17 +128,17 @@ namespace SeldaNix.AppUI.ViewModels.Widget
         /// <summary>
         /// Gets the stream key
         /// </summary>
-        public MediaStreamKey StreamKey => StreamInfo.StreamKey;
+        public MediaStreamKey StreamKey => StreamInfo.MediaStreamKey;
 
         /// <summary>
         /// Gets the stream index
         /// </summary>
-        public int StreamIndex => StreamInfo.StreamIndex;
+        public int StreamIndex => StreamInfo.MediaStreamIndex;
 
         /// <summary>
         /// Gets the stream type
         /// </summary>
-        public MediaStreamType StreamType => StreamInfo.StreamType;
+        public MediaStreamType StreamType => StreamInfo.MediaStreamType;
 
         /// <summary>
         /// Gets or sets the media frame source
