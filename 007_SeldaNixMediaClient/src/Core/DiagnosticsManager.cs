@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 
 using SeldaNix.MediaClient.DTOs;
-using SeldaNix.MediaClient.Enums;
 using SeldaNix.MediaClient.Events;
 using SeldaNix.MediaClient.Exceptions;
 using SeldaNix.MediaClient.Interfaces;
@@ -150,7 +149,7 @@ namespace SeldaNix.MediaClient.Core
         public async Task RequestLocalMediaSessionStatisticsAsync()
         {
             // Only the local peer connection statistics type is requested.
-            var statsTypesFilter = new MediaSessionStatsTypesFilterCollection() { MediaSessionStatsTypes.LOCAL_PEER_CONNECTION_STATS };
+            var statsTypesFilter = new MediaSessionStatsTypesFilterCollection() { MediaSessionStatsTypes.Local };
             var filter = new MediaSessionStatsFilter(statsTypesFilter);
             // The second argument, "LOCAL", is passed with the request.
             var request = new MediaSessionStatsRequest(filter, "LOCAL");
@@ -164,7 +163,7 @@ namespace SeldaNix.MediaClient.Core
         public async Task RequestRemoteMediaSessionStatisticsAsync()
         {
             // Only the remote peer connection statistics type is requested.
-            var statsTypesFilter = new MediaSessionStatsTypesFilterCollection() { MediaSessionStatsTypes.REMOTE_PEER_CONNECTION_STATS };
+            var statsTypesFilter = new MediaSessionStatsTypesFilterCollection() { MediaSessionStatsTypes.Remote };
             var filter = new MediaSessionStatsFilter(statsTypesFilter);
             // The second argument, "REMOTE", is passed with the request.
             var request = new MediaSessionStatsRequest(filter, "REMOTE");

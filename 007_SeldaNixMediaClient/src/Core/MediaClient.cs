@@ -102,6 +102,7 @@ namespace SeldaNix.MediaClient.Core
             contentShareManager.Initialize();
             ContentShareManager = contentShareManager;
             CollaborationManager = new CollaborationManager(new RdcManager(mediaFacade), new VideoShareSessionManager(mediaFacade, loggerFacade));
+            DiagnosticsManager = new DiagnosticsManager(mediaFacade, loggerFacade);
 
             mediaStreamManager.StreamAttachEvent += (s, e) => StreamAttachEvent?.Invoke(this, e);
             mediaStreamManager.StreamDetachEvent += (s, e) => StreamDetachEvent?.Invoke(this, e);
@@ -133,10 +134,7 @@ namespace SeldaNix.MediaClient.Core
 
         public ICollaborationManager CollaborationManager { get; }
 
-        /// <summary>
-        /// Gets the diagnostics manager; 007's DiagnosticsManager is not part of this build.
-        /// </summary>
-        public IDiagnosticsManager DiagnosticsManager => null;
+        public IDiagnosticsManager DiagnosticsManager { get; }
 
         public IMediaStreamManager MediaStreamManager { get; }
 
@@ -251,7 +249,7 @@ namespace SeldaNix.MediaClient.Core
             {
                 mediaSession?.Dispose();
                 foreach (var manager in new object[] { DeviceManager, ParticipantStreamManager, MediaStreamManager, AudioSystemManager, AudioConferenceManager, MediaCaptureManager,
-                    VideoEffectsManager, VideoFrameCacheManager, ContentShareManager, CollaborationManager.RdcManager, CollaborationManager.VideoShareSessionManager })
+                    VideoEffectsManager, VideoFrameCacheManager, ContentShareManager, CollaborationManager.RdcManager, CollaborationManager.VideoShareSessionManager, DiagnosticsManager })
                 {
                     (manager as IDisposable)?.Dispose();
                 }

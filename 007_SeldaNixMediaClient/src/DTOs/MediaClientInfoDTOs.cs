@@ -335,6 +335,14 @@ namespace SeldaNix.MediaClient.DTOs
 
         }
 
+        /// <summary>
+        /// A filter that asks for the given statistics types (all of them when the set is empty).
+        /// </summary>
+        public MediaSessionStatsFilter(MediaSessionStatsTypesFilterCollection statsTypes)
+        {
+            Filter = statsTypes?.ToString() ?? string.Empty;
+        }
+
         public MediaSessionStatsFilter DeepCopy() => new MediaSessionStatsFilter(this);
     }
 
@@ -363,6 +371,15 @@ namespace SeldaNix.MediaClient.DTOs
             Filter = original.Filter?.DeepCopy();
             UserData = original.UserData;
 
+        }
+
+        /// <summary>
+        /// A request with the given filter; the user data comes back with the statistics it asked for.
+        /// </summary>
+        public MediaSessionStatsRequest(MediaSessionStatsFilter filter, string userData = "")
+        {
+            Filter = filter;
+            UserData = userData;
         }
 
         public MediaSessionStatsRequest DeepCopy() => new MediaSessionStatsRequest(this);

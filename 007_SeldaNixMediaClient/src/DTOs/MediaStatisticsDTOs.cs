@@ -18,6 +18,11 @@ namespace SeldaNix.MediaClient.DTOs
         public MediaSessionVideoStatistics VideoStats { get; set; }
 
         public BandwidthStatistics BandwidthStats { get; set; }
+
+        /// <summary>
+        /// The request these statistics answer (its user data tells the requester they are its own).
+        /// </summary>
+        public MediaSessionStatsRequest Request { get; set; }
     }
 
     /// <summary>
@@ -95,6 +100,19 @@ namespace SeldaNix.MediaClient.DTOs
         public double SignalToNoiseRatio { get; set; }
 
         public AudioStreamStats AudioStreamStats { get; set; }
+
+        public int InboundBitrate { get; set; }
+
+        public int OutboundBitrate { get; set; }
+
+        /// <summary>
+        /// The state of the engine's noise removal (DNR), as the engine names it.
+        /// </summary>
+        public string DnrStatus { get; set; }
+
+        public double DnrNoiseRemoval { get; set; }
+
+        public double DnrSuppressionGain { get; set; }
     }
 
     /// <summary>
@@ -173,6 +191,11 @@ namespace SeldaNix.MediaClient.DTOs
         public int RetransmitBitRate { get; set; }
 
         public string Codec { get; set; }
+
+        /// <summary>
+        /// The participant a share stream comes from.
+        /// </summary>
+        public CSRCKey ParticipantKey { get; set; }
     }
 
     /// <summary>

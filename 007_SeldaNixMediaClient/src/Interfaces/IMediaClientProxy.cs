@@ -139,6 +139,11 @@ namespace SeldaNix.MediaClient.Interfaces
         ICollaborationManager CollaborationManager { get; }
 
         /// <summary>
+        /// The Diagnostics Manager (media session statistics).
+        /// </summary>
+        IDiagnosticsManager DiagnosticsManager { get; }
+
+        /// <summary>
         /// The information regarding the content being shared.
         /// </summary>
         ContentShareInfo ContentShareInfo { get; }
