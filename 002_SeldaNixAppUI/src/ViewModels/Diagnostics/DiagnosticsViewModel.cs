@@ -199,7 +199,7 @@ namespace SeldaNix.AppUI.ViewModels.Diagnostics
                 // we'll use the result when we get the event,
                 // so just discard the result here.
                 // We care about exceptions 
-                _ = await diagnosticsManager.RequestMediaSessionStatisticsAsync(this.StatsRequest);
+                await diagnosticsManager.RequestMediaSessionStatisticsAsync(this.StatsRequest);
             }
             catch (Exception ex)
             {

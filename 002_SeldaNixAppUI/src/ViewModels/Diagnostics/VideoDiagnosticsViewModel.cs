@@ -47,7 +47,7 @@ namespace SeldaNix.AppUI.ViewModels.Diagnostics
             int index = 0;
             foreach(var stream in new VideoStreams(stats))
             {
-                sb.AppendLine(stream.MediaStreamKey.StreamType == MediaStreamType.SHARE_MEDIA_STREAM
+                sb.AppendLine(stream.MediaStreamKey.StreamType == MediaStreamType.ScreenShare
                         ? $"{index++}. {stream.MediaStreamKey}\t{stream.ParticipantKey}\t{stream.Width}x{stream.Height}@{stream.FrameRate}\t{stream.TotalBitRate}bps\tLoss: {stream.CumulativeLost} [{stream.InstantaneousLoss}%]"
                         : $"{index++}. {stream.MediaStreamKey}\tN/A\t{stream.Width}x{stream.Height}@{stream.FrameRate}\t{stream.TotalBitRate}bps\tLoss: {stream.CumulativeLost} [{stream.InstantaneousLoss}%]");
 
