@@ -15,8 +15,10 @@
  * Built by 016_SeldaNixMediaFacade/SeldaNixMediaFacade.csproj with the machine's gcc into
  * libfiberclient-facade.so.
  */
+#define _GNU_SOURCE /* strcasestr */
 #include <stdint.h>
 #include <stdlib.h>
+#include <stdio.h>
 #include <string.h>
 
 #define EXPORT __attribute__((visibility("default")))
@@ -28,7 +30,8 @@ typedef void (*MediaDeviceEventCallback)(const char *changeData);
 typedef void (*DisplayDeviceEventCallback)(uint8_t layoutChanged, uint8_t endSharing);
 typedef void (*MediaStreamAttachedCallback)(int32_t streamType, int32_t streamIndex);
 typedef void (*MediaStreamDetachedCallback)(int32_t streamType, int32_t streamIndex, const char *videoFrameData);
-typedef void (*MediaSessionStatsReceivedCallback)(const char *statistics, uint8_t error);
+/* the managed bool of this callback is a 4-byte BOOL */
+typedef void (*MediaSessionStatsReceivedCallback)(const char *statistics, int32_t error);
 typedef void (*RdcEventCallback)(int32_t messageType, const char *data);
 
 /* the engine's stream type of a participant camera (MediaClientInteropTypes.MediaStreamType.Camera) */
@@ -190,14 +193,79 @@ EXPORT uint8_t BJN_RevokeCollaborationToken(Engine *e)
 }
 
 /* ---- statistics ---- */
-EXPORT uint8_t BJN_RequestAllMediaSessionStatistics(Engine *e)
+/* MediaClientInteropTypes.MediaSessionStatsFilter and MediaSessionStatsRequest, passed by value (ANSI strings) */
+typedef struct { const char *Filter; const char *VideoStreamFilter; } StatsFilter;
+typedef struct { StatsFilter Filter; const char *UserData; } StatsRequest;
+
+/* Appends text to the statistics JSON; what does not fit is cut off (the buffer holds far more than is written). */
+static void put(char *json, const char *text)
 {
-    if (e->stats) e->stats("{}", 0);
+    size_t len = strlen(json);
+    if (len < 4095) strncat(json, text, 4095 - len);
+}
+
+/* Appends a JSON string (quoted, with quotes, backslashes and control characters escaped). */
+static void put_string(char *json, const char *text)
+{
+    char c[8];
+    put(json, "\"");
+    for (; text && *text; text++) {
+        if (*text == '"' || *text == '\\') snprintf(c, sizeof c, "\\%c", *text);
+        else if ((unsigned char)*text < 0x20) snprintf(c, sizeof c, "\\u%04x", *text);
+        else snprintf(c, sizeof c, "%c", *text);
+        put(json, c);
+    }
+    put(json, "\"");
+}
+
+/* Whether the filter (names of SeldaNix.MediaClient.DTOs.MediaSessionStatsTypes, comma-separated) asks for a
+ * section: an empty filter or All asks for every one; Local stands for what is sent, Remote for what is received. */
+static int asks(const char *filter, const char *section, const char *side)
+{
+    return !filter || !*filter || strcasestr(filter, "All") || strcasestr(filter, section) || strcasestr(filter, side);
+}
+
+/* Reports the statistics of what the stand-in holds: the request it answers, the microphone level while
+ * connected, the participant camera it receives while connected, and the camera and content share it sends
+ * while they are on. Nothing flows, so there are no byte, loss or bitrate counts. */
+static uint8_t send_statistics(Engine *e, const StatsRequest *request)
+{
+    char json[4096] = "{";
+    const char *filter = request ? request->Filter.Filter : NULL;
+    if (!e->initialized) return 0;
+    if (request) {
+        put(json, "\"request\":{\"filter\":{\"filter\":");
+        put_string(json, request->Filter.Filter);
+        put(json, ",\"videoStreamFilter\":");
+        put_string(json, request->Filter.VideoStreamFilter);
+        put(json, "},\"userData\":");
+        put_string(json, request->UserData);
+        put(json, "},");
+    }
+    if (e->connected && asks(filter, "Audio", "Local"))
+        put(json, e->audioMuted ? "\"audioStats\":{\"transmitLevel\":0,\"audioStreamStats\":{}},"
+                                : "\"audioStats\":{\"transmitLevel\":1,\"audioStreamStats\":{}},");
+    put(json, "\"videoStats\":{\"videoReceiveStats\":[");
+    if (e->connected && asks(filter, "VideoReceive", "Remote"))
+        put(json, "{\"mediaStreamKey\":\"Camera-0\",\"mediaStreamDirection\":\"receive\"}");
+    put(json, "],\"videoTransmitStats\":[");
+    if (e->connected && !e->videoMuted && asks(filter, "VideoSend", "Local"))
+        put(json, "{\"mediaStreamKey\":\"Camera-0\",\"mediaStreamDirection\":\"transmit\"}");
+    if (e->sharing && !e->sharePaused && asks(filter, "ContentSend", "Local"))
+        put(json, json[strlen(json) - 1] == '[' ? "{\"mediaStreamKey\":\"ScreenShare-0\",\"mediaStreamDirection\":\"transmit\"}"
+                                                : ",{\"mediaStreamKey\":\"ScreenShare-0\",\"mediaStreamDirection\":\"transmit\"}");
+    put(json, "]}}");
+    if (e->stats) e->stats(json, 0);
     return 1;
 }
-EXPORT uint8_t BJN_RequestMediaSessionStatistics(Engine *e)
+
+EXPORT uint8_t BJN_RequestAllMediaSessionStatistics(Engine *e)
 {
-    return BJN_RequestAllMediaSessionStatistics(e);
+    return send_statistics(e, NULL);
+}
+EXPORT uint8_t BJN_RequestMediaSessionStatistics(Engine *e, StatsRequest request)
+{
+    return send_statistics(e, &request);
 }
 
 /* ---- video effects ---- */
