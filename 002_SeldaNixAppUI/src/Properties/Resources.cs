@@ -34,6 +34,10 @@ namespace SeldaNix.AppUI.Properties
 
         public static string ContentShare_InfoBar_SharingWindow => Get(nameof(ContentShare_InfoBar_SharingWindow));
 
+        public static string ContentShare_InfoBar_PauseSharing => Get(nameof(ContentShare_InfoBar_PauseSharing));
+
+        public static string ContentShare_InfoBar_ResumeSharing => Get(nameof(ContentShare_InfoBar_ResumeSharing));
+
         public static string TeleHealthWindow_StartSharingButtonText => Get(nameof(TeleHealthWindow_StartSharingButtonText));
 
         public static string TeleHealthWindow_StartSharingButtonText_VDI => Get(nameof(TeleHealthWindow_StartSharingButtonText_VDI));

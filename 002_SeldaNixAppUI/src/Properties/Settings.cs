@@ -40,5 +40,16 @@ namespace SeldaNix.AppUI.Properties
             get => (bool)this[nameof(FirstTimeUserToolTipAnimationEnabled)];
             set => this[nameof(FirstTimeUserToolTipAnimationEnabled)] = value;
         }
+
+        /// <summary>
+        /// Whether the computer's sound is shared with the content (the selector's last choice).
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("False")]
+        public bool ShareComputerSound
+        {
+            get => (bool)this[nameof(ShareComputerSound)];
+            set => this[nameof(ShareComputerSound)] = value;
+        }
     }
 }

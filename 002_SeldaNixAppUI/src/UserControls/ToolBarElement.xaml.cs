@@ -1,4 +1,5 @@
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using System;
 using System.Linq;
 using System.Windows;

@@ -50,6 +50,13 @@ namespace SeldaNix.AppUI.Views
         /// Runs on Loaded, so the window exists on screen when capture exclusion is applied; this
         /// keeps the overlay out of the shared content.
         /// </summary>
+        public ContentShareOverlayWindow(ViewModels.Collaboration.ContentShareOverlayViewModel viewModel)
+        {
+            DataContext = viewModel ?? throw new ArgumentNullException(nameof(viewModel), @"Failed to create content share overlay window");
+            InitializeComponent();
+            Loaded += OnWindowLoaded;
+        }
+
         private void OnWindowLoaded(object sender, RoutedEventArgs e)
         {
             // exclude content share overlay window from screen capture

@@ -33,5 +33,14 @@ namespace SeldaNix.AppUI.Views
             DataContext = viewModel;
             InitializeComponent();
         }
+
+        /// <summary>
+        /// Ctor used to set the collaboration view model on data context.
+        /// </summary>
+        public ContentSharingView(ViewModels.Collaboration.ContentSharingViewModel viewModel)
+        {
+            DataContext = viewModel;
+            InitializeComponent();
+        }
     }
 }

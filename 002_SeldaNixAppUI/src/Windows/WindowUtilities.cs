@@ -31,7 +31,7 @@ namespace SeldaNix.Windows.Common.Utilities
         /// <summary>
         /// Shows the window above the others and gives it the input focus.
         /// </summary>
-        public static void BringWindowToTop(Window window)
+        public static void BringWindowToTop(this Window window)
         {
             if (window == null)
             {

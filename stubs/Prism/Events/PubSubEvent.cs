@@ -10,6 +10,14 @@ namespace Prism.Events
     public class PubSubEvent : EventBase
     {
         /// <summary>
+        /// Subscribes on the publisher's thread, holding the subscriber weakly.
+        /// </summary>
+        public SubscriptionToken Subscribe(Action action)
+        {
+            return InternalSubscribe(action, ThreadOption.PublisherThread, false, null);
+        }
+
+        /// <summary>
         /// Calls every subscriber.
         /// </summary>
         public virtual void Publish()

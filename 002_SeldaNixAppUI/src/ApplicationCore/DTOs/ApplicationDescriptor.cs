@@ -24,6 +24,8 @@ namespace SeldaNix.ApplicationCore.DTOs
             MainWindowTitle = other.MainWindowTitle;
             MonitorId = other.MonitorId;
             ApplicationIcon = new AppIcon(other.ApplicationIcon);
+            ImageName = other.ImageName;
+            MainWindowHandle = other.MainWindowHandle;
         }
 
         /// <summary>
@@ -41,6 +43,18 @@ namespace SeldaNix.ApplicationCore.DTOs
         public string MonitorId { get; set; }
 
         public AppIcon ApplicationIcon { get; set; }
+
+        /// <summary>
+        /// Gets or sets the process's image name (without extension).
+        /// </summary>
+        public string ImageName { get; set; }
+
+        public ulong MainWindowHandle { get; set; }
+
+        /// <summary>
+        /// MonitorId, under the name the collaboration code uses.
+        /// </summary>
+        public string DeviceName { get => MonitorId; set => MonitorId = value; }
 
         public IReadOnlyList<WindowDescriptor> Windows => windows;
 

@@ -18,6 +18,11 @@ namespace SeldaNix.ApplicationCore.DTOs
         public string MonitorId { get; set; }
 
         /// <summary>
+        /// MonitorId, under the name the collaboration code uses.
+        /// </summary>
+        public string DeviceName { get => MonitorId; set => MonitorId = value; }
+
+        /// <summary>
         /// Gets or sets the id (process id) of the owning application.
         /// </summary>
         public int ApplicationId { get; set; }

@@ -105,6 +105,8 @@ namespace SeldaNix.ApplicationCore.Utilities
                         Id = id,
                         Title = string.IsNullOrWhiteSpace(description) ? process.ProcessName : description,
                         MainWindowTitle = process.MainWindowTitle,
+                        ImageName = process.ProcessName,
+                        MainWindowHandle = (ulong)process.MainWindowHandle.ToInt64(),
                         MonitorId = MonitorUtilities.GetMonitorFromHandle(process.MainWindowHandle)?.DeviceName,
                         ApplicationIcon = new AppIcon(GetIconBase64(path))
                     };

@@ -35,6 +35,24 @@ namespace SeldaNix.AppUI.DTOs.ContentSharing
         [JsonProperty("windowTitle")]
         public string WindowTitle { get; set; }
 
+        /// <summary>
+        /// The monitor's device name, under the name the collaboration code uses: MonitorId.
+        /// </summary>
+        [JsonIgnore]
+        public string DeviceName { get => MonitorId; set => MonitorId = value; }
+
+        /// <summary>
+        /// Whether the computer's sound is shared with the content.
+        /// </summary>
+        [JsonProperty("enableAudioSharing")]
+        public bool EnableAudioSharing { get; set; }
+
+        /// <summary>
+        /// Whether the presenter is shown over the content (weather person mode).
+        /// </summary>
+        [JsonProperty("enableWeatherPersonMode")]
+        public bool EnableWeatherPersonMode { get; set; }
+
         public ContentShareSelection() { }
 
         /// <summary>

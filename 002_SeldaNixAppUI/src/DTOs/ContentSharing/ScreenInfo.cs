@@ -12,5 +12,10 @@ namespace SeldaNix.AppUI.DTOs.ContentSharing
         public MonitorInfo MonitorInfo { get; set; }
 
         public bool ShowAppList { get; set; }
+
+        /// <summary>
+        /// DisplayNumber as a number.
+        /// </summary>
+        public int MonitorNumber { get; set; }
     }
 }

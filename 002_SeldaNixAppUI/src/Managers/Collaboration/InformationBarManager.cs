@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media;
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.AppUI.ViewModels.Collaboration;
 using SeldaNix.AppUI.Views;
 using SeldaNix.Common.UI.Services;
@@ -14,6 +15,7 @@ using SeldaNix.Logging;
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.Windows.Common.Native;
 using SeldaNix.Windows.Common.Utilities;
+using SeldaNix.Common.Utilities;
 
 namespace SeldaNix.AppUI.Managers.Collaboration
 {
@@ -236,7 +238,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
                         monitor.Info.Monitor.Left,
                         monitor.Info.Monitor.Top,
                         0, 0,
-                        SWP.SWP_NOZORDER | SWP.SWP_NOSIZE | SWP.SWP_NOACTIVATE);
+                        SWP.NOZORDER | SWP.NOSIZE | SWP.NOACTIVATE);
 
                     border.WindowState = WindowState.Maximized;
                     border.BringWindowToTop();
@@ -302,7 +304,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
                         (int)left,
                         (int)top,
                         0, 0,
-                        SWP.SWP_NOZORDER | SWP.SWP_NOSIZE | SWP.SWP_NOACTIVATE);
+                        SWP.NOZORDER | SWP.NOSIZE | SWP.NOACTIVATE);
                 };
 
                 infoBarWindow.OnDragCompleted += InfoBarWindowOnDragCompleted;
@@ -360,7 +362,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
                     (int)left,
                     (int)infoBarWindow.Top,
                     0, 0,
-                    SWP.SWP_NOZORDER | SWP.SWP_NOSIZE | SWP.SWP_NOACTIVATE);
+                    SWP.NOZORDER | SWP.NOSIZE | SWP.NOACTIVATE);
             }
         }
 

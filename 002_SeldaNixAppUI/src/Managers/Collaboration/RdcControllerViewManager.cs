@@ -4,7 +4,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.AppUI.Events.Collaboration;
+using SeldaNix.AppUI.Events.ContentSharing;
 using SeldaNix.AppUI.Shell.Interfaces;
 using SeldaNix.AppUI.ViewModels;
 using SeldaNix.AppUI.Views;
@@ -90,7 +92,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             // On timeout, the overlay is cleared and disabled, and the load result becomes false.
             this.cancellationTokenRegistration = cancellationTokenSource.Token.Register(() =>
             {
-                this.windowManager.SetTitleOverlayContent(null, enable: false);
+                this.windowManager.SetTitleOverlayContent(null, visible: false);
                 this.loadedTaskCompletionSource.TrySetResult(false);
                 this.Cleanup();
             });
@@ -118,7 +120,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
                     this.UnloadedEvent?.Invoke(this, EventArgs.Empty);
                 };
 
-                this.windowManager.SetTitleOverlayContent(remoteDesktopControllerView, enable: true);
+                this.windowManager.SetTitleOverlayContent(remoteDesktopControllerView, visible: true);
                 this.Cleanup();
             });
 
@@ -135,7 +137,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             this.ExecuteOnDispatcher(() =>
             {
                 this.UnsubscribeFromControllerViewModelEvents();
-                this.windowManager.SetTitleOverlayContent(null, enable: true);
+                this.windowManager.SetTitleOverlayContent(null, visible: true);
 
                 this.remoteDesktopControllerView = null;
                 this.controllerViewModel = null;

@@ -9,6 +9,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
 
     using SeldaNix.ApplicationCore.Interfaces;
     using SeldaNix.Common.Utilities;
+    using SeldaNix.Windows.Common.Utilities;
     using SeldaNix.AppUI.Views;
 
     /// <summary>
@@ -337,7 +338,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
         {
             try
             {
-                MonitorInfoCollection availableMonitors = MonitorUtilities.GetMonitors();
+                var availableMonitors = MonitorUtilities.GetMonitors();
                 if (availableMonitors.Count <= 0)
                 {
                     return;

@@ -1,4 +1,5 @@
 using SeldaNix.AppUI.Events.Collaboration;
+using SeldaNix.AppUI.Events.ContentSharing;
 using SeldaNix.AppUI.Managers.Collaboration;
 using Newtonsoft.Json.Linq;
 using ReactNative.Bridge;

@@ -1,4 +1,5 @@
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,5 +1,7 @@
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.AppUI.Events.Collaboration;
+using SeldaNix.AppUI.Events.ContentSharing;
 using SeldaNix.AppUI.Interfaces.WeatherPersonMode;
 using SeldaNix.AppUI.Managers.Collaboration;
 using SeldaNix.AppUI.ViewModels.Collaboration;
@@ -329,7 +331,7 @@ namespace SeldaNix.AppUI.ViewManagers.Collaboration
 
                 // Only the App installer type installs with visible UI; every other installer type
                 // installs silently.
-                var isInstalledSilently = this.applicationManager.AppDetails.AppInstallerType != AppInstallerType.App;
+                var isInstalledSilently = this.applicationManager.AppDetails.AppInstallerType != AppInstallerType.UserExe;
 
                 await this.weatherPersonModeManager.InstallVirtualBackgroundIfRequired(this.GetOwner, isInstalledSilently);
                 return;

@@ -1,5 +1,7 @@
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.AppUI.Events.Collaboration;
+using SeldaNix.AppUI.Events.ContentSharing;
 using SeldaNix.AppUI.Utilities;
 using SeldaNix.ApplicationCore.DTOs;
 using SeldaNix.ApplicationCore.Interfaces;
@@ -7,6 +9,7 @@ using SeldaNix.Logging;
 using SeldaNix.Logging.Attributes;
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.Windows.Common.Utilities;
+using SeldaNix.Common.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -105,7 +108,7 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
         private void OnMainWindowLocationChanged(object sender, EventArgs e)
         {
             // If no monitor is found, the row's DeviceName is left unchanged.
-            var monitorInfo = MonitorUtilities.GetMonitorFromWindow(new WindowInteropHelper(applicationManager.AppMainWindow).Handle, 0u);
+            var monitorInfo = MonitorUtilities.GetMonitorFromHandle(new WindowInteropHelper(applicationManager.AppMainWindow).Handle);
             if (monitorInfo == null)
             {
                 return;
@@ -490,13 +493,13 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
                     continue;
                 }
 
-                var descClone = new ApplicationDescriptor(descriptor, false)
+                var descClone = new ApplicationDescriptor(descriptor)
                 {
                     DeviceName = deviceName
                 };
 
                 var windows = descriptor.GetWindowsByMonitor(deviceName);
-                if (windows != null && windows.Length > 0)
+                if (windows != null && windows.Count > 0)
                 {
                     foreach (var win in windows)
                     {

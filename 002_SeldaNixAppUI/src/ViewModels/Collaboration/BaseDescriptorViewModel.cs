@@ -1,4 +1,5 @@
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.ApplicationCore.DTOs;
 using Prism.Mvvm;
 using System.Windows.Media;

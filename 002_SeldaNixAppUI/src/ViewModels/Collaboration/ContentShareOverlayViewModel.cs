@@ -6,12 +6,15 @@ using System.Windows;
 using System.Windows.Input;
 
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.AppUI.Events.Collaboration;
+using SeldaNix.AppUI.Events.ContentSharing;
 using SeldaNix.AppUI.Interfaces.WeatherPersonMode;
 using SeldaNix.AppUI.Utilities;
 using SeldaNix.ApplicationCore.DTOs;
 using SeldaNix.ApplicationCore.Interfaces;
 using SeldaNix.Windows.Common.Utilities;
+using SeldaNix.Common.Utilities;
 
 using Prism.Commands;
 using Prism.Mvvm;

@@ -1,5 +1,7 @@
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.AppUI.Events.Collaboration;
+using SeldaNix.AppUI.Events.ContentSharing;
 using SeldaNix.AppUI.Interfaces.WeatherPersonMode;
 using SeldaNix.AppUI.Managers.Collaboration;
 using SeldaNix.AppUI.Properties;
@@ -10,6 +12,7 @@ using SeldaNix.MediaClient.Events;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.Whiteboarding;
 using SeldaNix.Windows.Common.Utilities;
+using SeldaNix.Common.Utilities;
 using Newtonsoft.Json.Linq;
 using Prism.Commands;
 using Prism.Mvvm;
@@ -123,7 +126,7 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
             {
                 // Seeds the RDC flag from the current state. Afterwards it changes only in
                 // RdcManager_SessionUpdated.
-                isRdcSessionActive = (rdcManager.State == RdcSessionState.Connected);
+                isRdcSessionActive = (rdcManager.State == RdcSessionState.SessionActive);
                 rdcManager.SessionUpdated += RdcManager_SessionUpdated;
             }
 
@@ -711,7 +714,7 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
 
         private void RdcManager_SessionUpdated(object sender, RdcEventArgs e)
         {
-            if (e.MessageType == MessageType.SessionUpdated)
+            if (e.MessageType == MessageType.RdcManagerStateChanged)
             {
                 // Messages without a "state" entry leave the RDC flag unchanged.
                 e.Data.TryGetValue("state", out JToken value);
@@ -720,7 +723,7 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
                     // The token is converted to an int and cast to the enum. Only Connected counts
                     // as active.
                     RdcSessionState state = (RdcSessionState)Convert.ToInt32(value);
-                    isRdcSessionActive = (state == RdcSessionState.Connected);
+                    isRdcSessionActive = (state == RdcSessionState.SessionActive);
 
                     // All four layout properties derive from the RDC flag, so each binding is
                     // refreshed.

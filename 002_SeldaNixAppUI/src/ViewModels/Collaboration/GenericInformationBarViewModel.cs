@@ -1,4 +1,5 @@
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using Prism.Mvvm;
 using System.Collections.ObjectModel;
 
