@@ -74,7 +74,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
         /// <param name="applicationManager">Application manager object.</param>
         /// <param name="activeSessionManager">The signed-in user and meeting, for the selector.</param>
         /// <param name="shellWindowManager">The shell window that shows the remote desktop controller view.</param>
-        /// <param name="weatherPersonModeManager">The weather person mode state.</param>
+        /// <param name="weatherPersonModeManager">The weather person mode state; the package may have none.</param>
         public CollaborationManager(
             ReactContext reactContext,
             IApplicationManager applicationManager,
@@ -86,7 +86,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             this.applicationManager = applicationManager;
             this.activeSessionManager = activeSessionManager;
             this.shellWindowManager = shellWindowManager;
-            this.WeatherPersonModeManager = weatherPersonModeManager ?? throw new ArgumentNullException(nameof(weatherPersonModeManager));
+            this.WeatherPersonModeManager = weatherPersonModeManager;
         }
         #endregion
 

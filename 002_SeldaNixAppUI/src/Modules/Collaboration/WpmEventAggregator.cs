@@ -45,7 +45,13 @@ namespace SeldaNix.AppUI.Modules.Collaboration
         throw new ArgumentNullException(nameof(collaborationManager), "Collaboration manager argument is required!");
       }
 
+      // The application's package may have no weather person mode manager: nothing to forward then.
       var manager = this.WeatherPersonModeManager = collaborationManager.WeatherPersonModeManager;
+      if (manager == null)
+      {
+        return;
+      }
+
       manager.WeatherPersonModeEnableEvent += weatherPersonModeEnabled = Forward("weatherPersonModeEnabled");
       manager.WeatherPersonModeVisibleEvent += weatherPersonModeVisible = Forward("weatherPersonModeVisible");
       manager.ContentShareReflectionStartedEvent += contentShareReflectionStarted = Forward("contentShareReflectionStarted");
@@ -61,12 +67,12 @@ namespace SeldaNix.AppUI.Modules.Collaboration
     /// </summary>
     public void Dispose()
     {
-      if (this.disposedValue)
+      var manager = this.WeatherPersonModeManager;
+      if (this.disposedValue || manager == null)
       {
         return;
       }
 
-      var manager = this.WeatherPersonModeManager;
       manager.WeatherPersonModeEnableEvent -= weatherPersonModeEnabled;
       manager.WeatherPersonModeVisibleEvent -= weatherPersonModeVisible;
       manager.ContentShareReflectionStartedEvent -= contentShareReflectionStarted;
