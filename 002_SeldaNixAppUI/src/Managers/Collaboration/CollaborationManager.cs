@@ -40,7 +40,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
     /// share selector, the remote desktop controller view, whiteboarding, computer sound and video
     /// clip sharing, pause state, the weather person mode and the notification info bar.
     /// </summary>
-    public class CollaborationManager : ContentSharingManager
+    public class CollaborationManager : ContentSharingManager, IDisposable
     {
         #region Private Fields
         private readonly ILogger logger = new LazyLogger();
@@ -189,6 +189,16 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             this.informationBarManager?.Dispose();
             this.informationBarManager = null;
             base.Stop();
+        }
+
+        /// <summary>
+        /// Stops this manager (the content sharing manager's Dispose stops only its own part), then
+        /// disposes the content sharing manager.
+        /// </summary>
+        public new void Dispose()
+        {
+            this.Stop();
+            base.Dispose();
         }
         #endregion
 

@@ -28,7 +28,7 @@ using WindowDescriptor = SeldaNix.ApplicationCore.DTOs.WindowDescriptor;
 
 namespace SeldaNix.AppUI.Modules.Collaboration
 {
-    public sealed class CollaborationUIModule : ReactNativeModuleEx
+    public sealed class CollaborationUIModule : ReactNativeModuleEx, SeldaNix.AppUI.Interfaces.ContentSharing.IContentSharingUIModule
     {
         private const string StartContentShareFromDropTarget = "startContentShareFromDropTarget";
         private const string DropToShareRequestState = "dropToShareRequestState";
