@@ -6,19 +6,19 @@ using Newtonsoft.Json.Linq;
 using ReactNative.Bridge;
 using SeldaNix.AppUI.Managers.Collaboration;
 using ReactNative.Modules.Core;
-using SeldaNix.AppUI.Exceptions.Collaboration;
+using SeldaNix.AppUI.Exceptions.ContentSharing;
 using System.Linq;
 using SeldaNix.AppUI.DTOs;
 using SeldaNix.AppUI.DTOs.Collaboration;
+using SeldaNix.AppUI.DTOs.ContentSharing;
 using SeldaNix.AppUI.Events.Meetings;
 using SeldaNix.AppUI.Exceptions;
-using SeldaNix.AppUI.Localization;
 using SeldaNix.MediaClient.DTOs;
 using SeldaNix.Logging;
 using SeldaNix.ApplicationCore.Events;
 
 using DropToShareData = SeldaNix.ApplicationCore.Events.DropToShareData;
-using ContentShareSelection = SeldaNix.AppUI.DTOs.Collaboration.ContentShareSelection;
+using ContentShareSelection = SeldaNix.AppUI.DTOs.ContentSharing.ContentShareSelection;
 using SeldaNix.ReactExtensions.Events;
 using SeldaNix.ReactExtensions.Abstract;
 using System.Windows.Controls;
@@ -28,7 +28,7 @@ using WindowDescriptor = SeldaNix.ApplicationCore.DTOs.WindowDescriptor;
 
 namespace SeldaNix.AppUI.Modules.Collaboration
 {
-    public sealed class CollaborationUIModule : ReactNativeModuleEx
+    public sealed class CollaborationUIModule : ReactNativeModuleEx, SeldaNix.AppUI.Interfaces.ContentSharing.IContentSharingUIModule
     {
         private const string StartContentShareFromDropTarget = "startContentShareFromDropTarget";
         private const string DropToShareRequestState = "dropToShareRequestState";
