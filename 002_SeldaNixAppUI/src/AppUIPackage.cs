@@ -7,16 +7,16 @@ using SeldaNix.AppUI.Interfaces;
 using SeldaNix.AppUI.Interfaces.ContentSharing;
 using SeldaNix.AppUI.Interfaces.WeatherPersonMode;
 using SeldaNix.AppUI.Interfaces.Widget;
-using SeldaNix.AppUI.Managers.ContentSharing;
+using SeldaNix.AppUI.Managers.Collaboration;
 using SeldaNix.AppUI.Modules;
 using SeldaNix.AppUI.Modules.Annotation;
-using SeldaNix.AppUI.Modules.ContentSharing;
+using SeldaNix.AppUI.Modules.Collaboration;
 using SeldaNix.AppUI.Modules.TeleHealth;
 using SeldaNix.AppUI.Modules.WebViewUI;
 using SeldaNix.AppUI.Modules.Widget;
 using SeldaNix.AppUI.Shell.Interfaces;
 using SeldaNix.AppUI.ViewManagers;
-using SeldaNix.AppUI.ViewManagers.ContentSharing;
+using SeldaNix.AppUI.ViewManagers.Collaboration;
 using SeldaNix.Common.UI.Services;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.ReactExtensions.Abstract;
@@ -35,7 +35,8 @@ namespace SeldaNix.AppUI
         private readonly IShellWindowManager shellWindowManager;
         private readonly IMediaClientLocator mediaClientLocator;
         private readonly IWeatherPersonModeManager weatherPersonModeManager;
-        private ContentSharingManager contentSharingManager;
+        private readonly IActiveSessionManager activeSessionManager;
+        private CollaborationManager collaborationManager;
 
         #endregion
 
@@ -46,15 +47,18 @@ namespace SeldaNix.AppUI
         /// <param name="shellWindowManager">The manager of the shell (main) window.</param>
         /// <param name="mediaClientLocator">The locator of the media client the widget follows.</param>
         /// <param name="weatherPersonModeManager">The weather person mode state the widget follows.</param>
+        /// <param name="activeSessionManager">The active session the content sharing views follow.</param>
         /// <remarks>The widget UI module is registered when both the media client locator and the weather
         /// person mode manager are given.</remarks>
         public AppUIPackage(IApplicationManager applicationManager, IShellWindowManager shellWindowManager,
-                            IMediaClientLocator mediaClientLocator = null, IWeatherPersonModeManager weatherPersonModeManager = null)
+                            IMediaClientLocator mediaClientLocator = null, IWeatherPersonModeManager weatherPersonModeManager = null,
+                            IActiveSessionManager activeSessionManager = null)
         {
             this.applicationManager = applicationManager ?? throw new ArgumentNullException(nameof(applicationManager));
             this.shellWindowManager = shellWindowManager ?? throw new ArgumentNullException(nameof(shellWindowManager));
             this.mediaClientLocator = mediaClientLocator;
             this.weatherPersonModeManager = weatherPersonModeManager;
+            this.activeSessionManager = activeSessionManager;
         }
 
         #region IAppUIPackage
@@ -72,10 +76,13 @@ namespace SeldaNix.AppUI
         /// <inheritdoc />
         protected override IReadOnlyList<INativeModule> CreateNativeModules()
         {
-            // One content sharing manager serves the selector module and the content sharing views.
-            contentSharingManager = new ContentSharingManager(Context, applicationManager);
-            contentSharingManager.Start();
-            var contentSharingUIModule = new ContentSharingUIModule(Context, contentSharingManager);
+            // One collaboration manager serves the content sharing module and the content sharing views. Its module
+            // is the fuller of the two that script knows as the content sharing module (ContentSharingUIModule
+            // is the other); the script events it listens to come through the package's own aggregator.
+            collaborationManager = new CollaborationManager(Context, applicationManager, activeSessionManager,
+                                                            shellWindowManager, weatherPersonModeManager);
+            collaborationManager.Start();
+            var contentSharingUIModule = new CollaborationUIModule(Context, collaborationManager, new Prism.Events.EventAggregator());
             ContentSharingUIModule = contentSharingUIModule;
 
             // The widget window and the annotation toolbar keep themselves out of content shares through the exclusion service.
@@ -112,14 +119,14 @@ namespace SeldaNix.AppUI
                 new CollabboardWebViewManager(reactContext),
                 new LiveReactionPanelViewManager(reactContext),
                 new LiveReactionStripViewManager(reactContext),
-                new ContentSharingViewManager(applicationManager, contentSharingManager),
+                new ContentSharingViewManager(applicationManager, activeSessionManager, collaborationManager, weatherPersonModeManager),
             };
         }
 
         /// <inheritdoc />
         protected override void DestroyNativeModules()
         {
-            contentSharingManager?.Dispose();
+            collaborationManager?.Dispose();
         }
 
         #endregion

@@ -122,7 +122,8 @@ namespace SeldaNix
             var videoEffectsConfiguration = new VideoEffectsConfiguration { BaseDataFolder = ApplicationConstants.BaseDataPath };
             var mediaClientLocator = new MediaClientLocator(host);
             var weatherPersonModeManager = new WeatherPersonManager(mediaClientLocator, new VideoEffectsManager(videoEffectsConfiguration));
-            host.AddPackage("AppUI", new AppUIPackage(applicationManager, shellWindowManager, mediaClientLocator, weatherPersonModeManager));
+            host.AddPackage("AppUI", new AppUIPackage(applicationManager, shellWindowManager, mediaClientLocator, weatherPersonModeManager,
+                host.GetPackage<ApplicationCorePackage>().ActiveSessionManager));
             host.AddPackage("Diagnostics", new DiagnosticsPackage(container.LoggerManager,
                 new TraceEventLoggerManager(new ReduxLogConfiguration()),
                 new TraceEventLoggerManager(new ReactBridgeLogConfiguration())));
