@@ -47,8 +47,7 @@ namespace SeldaNix.AppUI.Views
         }
 
         /// <summary>
-        /// Runs on Loaded, so the window exists on screen when capture exclusion is applied; this
-        /// keeps the overlay out of the shared content.
+        /// The same, over the collaboration version of the view model.
         /// </summary>
         public ContentShareOverlayWindow(ViewModels.Collaboration.ContentShareOverlayViewModel viewModel)
         {
@@ -57,6 +56,10 @@ namespace SeldaNix.AppUI.Views
             Loaded += OnWindowLoaded;
         }
 
+        /// <summary>
+        /// Runs on Loaded, so the window exists on screen when capture exclusion is applied; this
+        /// keeps the overlay out of the shared content.
+        /// </summary>
         private void OnWindowLoaded(object sender, RoutedEventArgs e)
         {
             // exclude content share overlay window from screen capture
