@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using SeldaNix.UpdateService.Common;
+using SeldaNix.UpdateService.Properties;
 using SeldaNix.VideoEffects.DTOs;
 
 namespace SeldaNix.UpdateService
@@ -36,11 +37,8 @@ namespace SeldaNix.UpdateService
         /// <summary>
         /// White list URLs
         /// </summary>
-        private static readonly List<string> WhiteListUrl = new List<string>
-                                                            {
-                                                                "https://downloads.updates.example/",
-                                                                "https://dev-downloads.updates.example/"
-                                                            };
+        private static List<string> WhiteListUrl => Settings.Default.WhiteListUrl
+            .Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
         /// <summary>
         /// Constructor 

@@ -21,5 +21,14 @@ namespace SeldaNix.UpdateService.Properties {
                 return ((string)(this["AppCenterKey"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://downloads.updates.example/;https://dev-downloads.updates.example/")]
+        public string WhiteListUrl {
+            get {
+                return ((string)(this["WhiteListUrl"]));
+            }
+        }
     }
 }
