@@ -2,6 +2,7 @@
 // ("SHA1 file-name size" per line, e.g. "3F2A... SeldaNix-1.4.0-full.nupkg 1024") in a folder or
 // at an http URL. The install root holds one "app-<version>" folder per installed version; applying a
 // release checks the downloaded package's size and SHA1 and unzips it into a new app-<version> folder.
+// Restarting starts the program from the newest app-<version> folder.
 // Only full packages are applied (delta packages are left out); shortcuts are plain text files.
 using System;
 using System.Collections.Generic;
@@ -191,22 +192,35 @@ namespace Squirrel
         }
 
         /// <summary>
-        /// Starts the application (or <paramref name="exeToStart"/>) again once this process has exited.
+        /// Starts the application (or <paramref name="exeToStart"/>) from the newest app-&lt;version&gt;
+        /// folder of the install root once this process has exited.
         /// </summary>
         public static Task RestartAppWhenExited(string exeToStart = null, string arguments = null)
         {
-            var exe = exeToStart ?? Assembly.GetEntryAssembly()?.Location;
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Process.Start(exe, arguments ?? string.Empty);
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Process.Start(NewestVersionOf(exeToStart), arguments ?? string.Empty);
             return Task.FromResult(true);
         }
 
         /// <summary>
-        /// Starts the application (or <paramref name="exeToStart"/>) again and exits this process.
+        /// Starts the application (or <paramref name="exeToStart"/>) from the newest app-&lt;version&gt;
+        /// folder of the install root and exits this process.
         /// </summary>
         public static void RestartApp(string exeToStart = null, string arguments = null)
         {
-            Process.Start(exeToStart ?? Assembly.GetEntryAssembly()?.Location, arguments ?? string.Empty);
+            Process.Start(NewestVersionOf(exeToStart), arguments ?? string.Empty);
             Environment.Exit(0);
+        }
+
+        /// <summary>
+        /// The program of that name in the newest app-&lt;version&gt; folder of the install root (the folder
+        /// above the running application's folder); the running program where no such folder is.
+        /// </summary>
+        private static string NewestVersionOf(string exeToStart)
+        {
+            var exe = exeToStart ?? Assembly.GetEntryAssembly()?.Location;
+            var installRoot = new UpdateManager(null);
+            var newest = installRoot.CurrentlyInstalledVersion();
+            return newest == null ? exe : Path.Combine(installRoot.AppDirectory(newest.Version), Path.GetFileName(exe));
         }
 
         public void Dispose()

@@ -1,11 +1,15 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.CSharp;
 using SeldaNix.Updater.DTOs;
 using SeldaNix.Updater.Managers;
 using SeldaNix.VideoEffects.DTOs;
@@ -103,6 +107,38 @@ namespace SeldaNix.Updater.Tests
 
             Assert.Equal(2, checks);
             Assert.False(Directory.Exists(Path.Combine(root, "app-2.0.0")));
+        }
+
+        [Fact]
+        public void RestartAfterAnUpdateStartsTheProgramFromTheNewestFolder()
+        {
+            // The same program in the installed folder and in the one an update applied: it notes its
+            // folder in the install root, and the first start restarts through the update manager.
+            const string source = @"using System; using System.IO;
+                class P { static void Main() {
+                    var folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+                    var started = Path.Combine(folder, "".."", ""started.txt"");
+                    var first = !File.Exists(started);
+                    File.AppendAllText(started, Path.GetFileName(folder) + ""\n"");
+                    if (first) new SeldaNix.Updater.Managers.SeldaNixUpdateManager(new SeldaNix.Updater.DTOs.UpdateConfiguration()).RestartAsync().Wait();
+                } }";
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (var app in new[] { "app-1.0.0", "app-2.0.0" })
+            {
+                var folder = Directory.CreateDirectory(Path.Combine(root, app)).FullName;
+                foreach (var library in Directory.GetFiles(bin, "*.dll"))
+                {
+                    File.Copy(library, Path.Combine(folder, Path.GetFileName(library)));
+                }
+                var options = new CompilerParameters(new[] { Path.Combine(bin, "SeldaNix.Updater.dll") }, Path.Combine(folder, "SeldaNix.exe")) { GenerateExecutable = true };
+                Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(options, source).Errors.HasErrors);
+            }
+
+            Process.Start(Path.Combine(root, "app-1.0.0", "SeldaNix.exe")).WaitForExit();
+
+            var log = Path.Combine(root, "started.txt");
+            SpinWait.SpinUntil(() => File.ReadAllLines(log).Length > 1, TimeSpan.FromSeconds(30));
+            Assert.Equal(new[] { "app-1.0.0", "app-2.0.0" }, File.ReadAllLines(log));
         }
 
         [Fact]
