@@ -1,9 +1,15 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Resources;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using SeldaNix.ApplicationCore.DTOs;
 using SeldaNix.Bootstrapper;
+using SeldaNix.Common.UI.Interfaces;
+using SeldaNix.DTOs;
 using SeldaNix.Managers;
 using SeldaNix.Managers.StorageMigrationActions;
 using SeldaNix.Protocol.Events;
@@ -35,6 +41,40 @@ namespace SeldaNix.Tests
             commandLineManager.RemoveWatcher(protocolHandlerManager);
             commandLineManager.Process(new[] { ProtocolUtilities.AddSecurityContext("seldador://command/showpreferences") });
             Assert.False(received.Wait(TimeSpan.FromMilliseconds(500)));
+        }
+
+        [Fact]
+        public void EveryThemeDictionaryTheThemeManagerLoadsIsCompiledIntoTheProgram()
+        {
+            var compiled = new HashSet<string>();
+            using (var reader = new ResourceReader(typeof(EntryPoint).Assembly.GetManifestResourceStream("SeldaNix.g.resources")))
+            {
+                foreach (DictionaryEntry entry in reader)
+                {
+                    compiled.Add((string)entry.Key);
+                }
+            }
+
+            // WPF registers the pack scheme as it starts; Mono has no WPF.
+            if (!UriParser.IsKnownScheme("pack"))
+            {
+                UriParser.Register(new GenericUriParser(GenericUriParserOptions.GenericAuthority), "pack", -1);
+            }
+
+            IThemeResourceLocator[] locators = { new CommonResourceLocator(), new ThemeColorResourceLocator(), new ThemeFileResourceLocator(), new ThemeImageResourceLocator() };
+            var uris = (from theme in new[] { Theme.Default, Theme.Black, Theme.White }
+                        from modifiers in new[] { new List<ThemeModifier>(), new List<ThemeModifier> { ThemeModifier.Vdi } }
+                        from locator in locators
+                        from uri in locator.GetThemeLocations(theme, modifiers)
+                        select uri.OriginalString).Distinct().ToList();
+
+            // A pack URI names the compiled dictionary by its path after "component/", in lower case, as .baml.
+            Assert.Equal(7, uris.Count);
+            foreach (var uri in uris)
+            {
+                var part = uri.Substring(uri.IndexOf(";component/", StringComparison.Ordinal) + ";component/".Length);
+                Assert.Contains(Path.ChangeExtension(part, ".baml").ToLowerInvariant(), compiled);
+            }
         }
 
         [Fact]

@@ -51,6 +51,6 @@ namespace SeldaNix.Managers
 
     internal static class ThemeResourceUri
     {
-        public static Uri Of(string fileName) => new Uri($"pack://application:,,,/SeldaNix;component/Themes/{fileName}", UriKind.Absolute);
+        public static Uri Of(string fileName) => new Uri($"pack://application:,,,/SeldaNix;component/src/Themes/{fileName}", UriKind.Absolute);
     }
 }
