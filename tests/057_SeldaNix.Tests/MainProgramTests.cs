@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Resources;
@@ -8,6 +9,7 @@ using System.Threading;
 using Newtonsoft.Json.Linq;
 using SeldaNix.ApplicationCore.DTOs;
 using SeldaNix.Bootstrapper;
+using SeldaNix.Common.App.Config;
 using SeldaNix.Common.UI.Interfaces;
 using SeldaNix.DTOs;
 using SeldaNix.Managers;
@@ -75,6 +77,17 @@ namespace SeldaNix.Tests
                 var part = uri.Substring(uri.IndexOf(";component/", StringComparison.Ordinal) + ";component/".Length);
                 Assert.Contains(Path.ChangeExtension(part, ".baml").ToLowerInvariant(), compiled);
             }
+        }
+
+        [Fact]
+        public void TheProgramsVersionInformationNamesTheStorageFolderTheDetectorLooksIn()
+        {
+            // The detector looks under LocalAppData\<company>\<product>\<file version>; the app keeps
+            // its storage under LocalAppData\CompanyName\ProductName\<product version>.
+            var info = FileVersionInfo.GetVersionInfo(typeof(EntryPoint).Assembly.Location);
+            Assert.Equal(ApplicationConstants.CompanyName, info.CompanyName);
+            Assert.Equal(ApplicationConstants.ProductName, info.ProductName);
+            Assert.Equal(info.ProductVersion, info.FileVersion);
         }
 
         [Fact]
