@@ -1,5 +1,10 @@
+using System;
+using System.IO;
+using SeldaNix.Common.App.Config;
 using SeldaNix.Detector.Config;
 using SeldaNix.Detector.Detector;
+using SeldaNix.Diagnostics.Managers;
+using SeldaNix.Logging;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -40,6 +45,15 @@ namespace SeldaNix.Detector.Tests
             // App passes "Watcher" or "Detector" as the role.
             Assert.Equal("SeldaNix-Win-Detector-Watcher.log", new DetectorLogConfiguration("Watcher").LoggingOutputFileName);
             Assert.Equal("SeldaNix-Win-Detector.log", new DetectorLogConfiguration("Detector").LoggingOutputFileName);
+
+            // As App starts the watcher's logging: the named file under the log folder gets the lines.
+            var configuration = new DetectorLogConfiguration("Watcher");
+            var line = "watcher started " + Guid.NewGuid();
+            var manager = new LoggerManager();
+            manager.Initialize(configuration);
+            new LazyLogger("App(1)").Info(line);
+            manager.Dispose();
+            Assert.Contains(line, File.ReadAllText(Path.Combine(ApplicationConstants.BaseLogPath, "SeldaNix-Win-Detector-Watcher.log")));
         }
 
         [Fact]

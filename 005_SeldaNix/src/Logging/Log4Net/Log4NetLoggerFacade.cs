@@ -16,8 +16,8 @@ namespace SeldaNix.Logging.Log4Net
     /// <summary>
     /// Hands out loggers of one log4net repository, named by LoggingRepository. The repository is
     /// configured from the log4net config file when UseConfigFile is set and the file exists,
-    /// otherwise from the configuration: a rolling log file when LogToFile is set and the console
-    /// when LogToConsole is set.
+    /// otherwise from the configuration: a rolling log file when LogToFile is set, or when
+    /// UseConfigFile is set and the config file is absent, and the console when LogToConsole is set.
     /// </summary>
     public class Log4NetLoggerFacade : ILoggerFacade, IDisposable
     {
@@ -189,7 +189,7 @@ namespace SeldaNix.Logging.Log4Net
                 ? DefaultPatternLayout
                 : this.Configuration.DefaultPatternLayout;
 
-            if (this.Configuration.LogToFile == true)
+            if (this.Configuration.LogToFile == true || this.Configuration.UseConfigFile == true)
             {
                 var appender = new RollingFileAppender
                 {
