@@ -177,6 +177,11 @@ namespace SeldaNix.ApplicationCore.Tests
             Assert.True((bool)(await Settled(p => module.setEnvironmentVariable(variable, "on", p))).Value);
             Assert.Equal("on", (await Settled(p => module.getEnvironmentVariable(variable, p))).Value);
             Assert.False((bool)(await Settled(p => module.setEnvironmentVariable(" ", "x", p))).Value);
+
+            // The manager knows no command: script gets its empty answer.
+            var command = await Settled(p => module.sendCommand("refresh", new JObject(), p));
+            Assert.True(command.IsResolved);
+            Assert.Null(command.Value);
             module.Dispose();
         }
 

@@ -465,8 +465,7 @@ namespace SeldaNix.ApplicationCore.Modules
 			}
 
 			object result = ApplicationManager.SendCommand(command, commandParameter);
-			// A null result from SendCommand throws here, and the promise is then left unresolved.
-			promise.Resolve(result.ToString());
+			promise.Resolve(result);
 		}
 
 		private void AddEventEmitters()

@@ -489,8 +489,7 @@ namespace SeldaNix.ApplicationCore.Modules
 
             var result = this.systemManager.SendCommand(command, commandParameter);
 
-            // The result is converted to text before it crosses the bridge.
-            promise.Resolve(result.ToString());
+            promise.Resolve(result);
         }
 
         /// <summary>
