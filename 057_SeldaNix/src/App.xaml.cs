@@ -73,8 +73,9 @@ namespace SeldaNix
         {
             base.OnStartup(e);
 
-            container.SetExceptionManager(new HockeyExceptionManager());
+            container.SetExceptionManager(new HockeyExceptionManager(true));
             var applicationManager = new ApplicationManager(this, null, container.ExceptionManager);
+            applicationManager.CrashesCount = container.ExceptionManager.CrashesCount;
             container.SetApplicationManager(applicationManager);
             applicationManager.SetRestartAction(restartParams => Dispatcher.Invoke(() =>
             {
