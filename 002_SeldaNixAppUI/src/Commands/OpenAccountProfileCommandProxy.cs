@@ -11,6 +11,8 @@ namespace SeldaNix.AppUI.Commands
     /// </summary>
     public sealed class OpenAccountProfileCommandProxy : ShellWindowCommandProxy, IOpenAccountProfileCommandProxy
     {
+        private ImageSource profileImage;
+
         public static readonly RoutedUICommand OpenAccountProfile = new RoutedUICommand("Open Account Profile", nameof(OpenAccountProfile), typeof(BlueWindow));
 
         public OpenAccountProfileCommandProxy(BlueWindow window) : base(window, OpenAccountProfile)
@@ -18,7 +20,11 @@ namespace SeldaNix.AppUI.Commands
         }
 
         /// <inheritdoc />
-        public ImageSource ProfileImage { get; private set; }
+        public ImageSource ProfileImage
+        {
+            get => profileImage;
+            private set => SetProperty(ref profileImage, value);
+        }
 
         /// <summary>
         /// Loads the image on the window's dispatcher; a null or empty URI removes it.

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Input;
+using Prism.Mvvm;
 using SeldaNix.Common.UI.Controls;
 
 namespace SeldaNix.AppUI.Commands
@@ -7,10 +8,15 @@ namespace SeldaNix.AppUI.Commands
     /// <summary>
     /// A shell window toolbar command: a routed command bound on the window, with the visible,
     /// enabled and checked state the title bar shows. Executing the command raises
-    /// <see cref="CommandInvoked"/>; it can execute only while visible and enabled.
+    /// <see cref="CommandInvoked"/>; it can execute only while visible and enabled. The window's
+    /// title bar shows it as a button of its <see cref="BlueWindow.TitleBarCommands"/>.
     /// </summary>
-    public abstract class ShellWindowCommandProxy : IShellWindowCommandProxy
+    public abstract class ShellWindowCommandProxy : BindableBase, IShellWindowCommandProxy
     {
+        private bool isVisible = true;
+        private bool isEnabled = true;
+        private bool isChecked;
+
         protected ShellWindowCommandProxy(BlueWindow window, RoutedUICommand command)
         {
             Window = window ?? throw new ArgumentNullException(nameof(window));
@@ -18,6 +24,7 @@ namespace SeldaNix.AppUI.Commands
             window.CommandBindings.Add(new CommandBinding(command,
                 (sender, e) => CommandInvoked?.Invoke(this, EventArgs.Empty),
                 (sender, e) => e.CanExecute = IsVisible && IsEnabled));
+            window.TitleBarCommands.Add(this);
         }
 
         /// <inheritdoc />
@@ -29,17 +36,34 @@ namespace SeldaNix.AppUI.Commands
         public RoutedUICommand Command { get; }
 
         /// <inheritdoc />
-        public bool IsVisible { get; set; } = true;
+        public bool IsVisible
+        {
+            get => isVisible;
+            set => SetProperty(ref isVisible, value, RequeryCanExecute);
+        }
 
         /// <inheritdoc />
-        public bool IsEnabled { get; set; } = true;
+        public bool IsEnabled
+        {
+            get => isEnabled;
+            set => SetProperty(ref isEnabled, value, RequeryCanExecute);
+        }
 
         /// <inheritdoc />
-        public bool IsChecked { get; set; }
+        public bool IsChecked
+        {
+            get => isChecked;
+            set => SetProperty(ref isChecked, value);
+        }
 
         /// <summary>
         /// Gets the window the command is bound on.
         /// </summary>
         protected BlueWindow Window { get; }
+
+        /// <summary>
+        /// The state is set from script's thread; the window's buttons ask the command again on its own.
+        /// </summary>
+        private void RequeryCanExecute() => Window.Dispatcher.BeginInvoke(new Action(CommandManager.InvalidateRequerySuggested));
     }
 }

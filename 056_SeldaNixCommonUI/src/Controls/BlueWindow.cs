@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Windows;
 using System.Windows.Media;
@@ -17,6 +18,17 @@ namespace SeldaNix.Common.UI.Controls
 		public static readonly DependencyProperty TitleOverlayContentProperty = DependencyProperty.Register("TitleOverlayContent", typeof(object), typeof(BlueWindow), new PropertyMetadata(null));
 		public static readonly DependencyProperty TitleLogoProperty = DependencyProperty.Register("TitleLogo", typeof(ImageSource), typeof(BlueWindow), new PropertyMetadata(null));
 		public static readonly DependencyProperty SplashScreenImageProperty = DependencyProperty.Register("SplashScreenImage", typeof(ImageSource), typeof(BlueWindow), new PropertyMetadata(null));
+
+		/// <summary>
+		/// The window's style is BlueWindow's own, in Themes/Generic.xaml.
+		/// </summary>
+		static BlueWindow() => DefaultStyleKeyProperty.OverrideMetadata(typeof(BlueWindow), new FrameworkPropertyMetadata(typeof(BlueWindow)));
+
+		/// <summary>
+		/// The title bar's command buttons: each item offers its routed Command and its IsVisible,
+		/// IsEnabled and IsChecked state (the account profile's also a ProfileImage).
+		/// </summary>
+		public ObservableCollection<object> TitleBarCommands { get; } = new ObservableCollection<object>();
 
 		public bool IsSecureIconVisible
 		{
