@@ -71,6 +71,20 @@ namespace SeldaNix.CrashReporter.Tests
         }
 
         [Fact]
+        public async Task ProgramUploadsTheDumpFolderGivenFirstWithTheSecretGivenSecond()
+        {
+            Assert.Equal(1, Program.Main(new[] { dumpFolder, "app-secret-2" }));
+
+            WriteDump("crash.dmp", new byte[] { 5, 6 }, DateTime.Now);
+            var received = AnswerOnce(200);
+
+            Assert.Equal(0, Program.Main(new[] { dumpFolder, "app-secret-2" }));
+            var (request, body) = await received;
+            Assert.Equal("app-secret-2", request.Headers["app-secret"]);
+            Assert.Equal(Convert.ToBase64String(new byte[] { 5, 6 }), (string)JObject.Parse(body)["logs"][1]["data"]);
+        }
+
+        [Fact]
         public async Task NoDumpSendsNothingAndARefusedUploadFails()
         {
             var received = AnswerOnce(500);
