@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace SeldaNix.AudioDriver.Installer.Tests
@@ -49,6 +50,19 @@ namespace SeldaNix.AudioDriver.Installer.Tests
             Assert.Contains(done, log);
             // The tool itself ran and its output is in the log.
             Assert.Contains("devcon.exe " + command.Replace("update", "install"), log);
+        }
+
+        [Fact]
+        public void InstallSilentlyTrustsTheDriverCertificateByItsThumbprintBeforeInstalling()
+        {
+            var log = RunInstaller("installSilently");
+
+            var verify = Regex.Match(log, @"run command: certutil\.exe -verifystore TrustedPublisher [0-9A-F]{40}\r?\n");
+            Assert.True(verify.Success, log);
+            var add = log.IndexOf("run command: certutil.exe -addstore TrustedPublisher SeldaNixAudioShare.cer", verify.Index, StringComparison.Ordinal);
+            Assert.True(add > 0, log);
+            Assert.True(log.IndexOf(Install, add, StringComparison.Ordinal) > 0, log);
+            Assert.Contains("Driver installed", log);
         }
 
         [Fact]
