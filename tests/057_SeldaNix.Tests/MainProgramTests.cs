@@ -3,12 +3,14 @@ using System.IO;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using SeldaNix.ApplicationCore.DTOs;
+using SeldaNix.AudioDriver.Utilities;
 using SeldaNix.Bootstrapper;
 using SeldaNix.Managers;
 using SeldaNix.Managers.StorageMigrationActions;
 using SeldaNix.Protocol.Events;
 using SeldaNix.Protocol.Managers;
 using SeldaNix.Protocol.Utilities;
+using SeldaNix.Spaces.React.Loader;
 using Xunit;
 
 namespace SeldaNix.Tests
@@ -63,6 +65,20 @@ namespace SeldaNix.Tests
             Assert.Equal("--restarted", File.ReadAllText(output).Trim());
 
             Assert.Throws<FileNotFoundException>(() => ApplicationRestartHelper.Restart(new RestartParams { AppPath = Path.Combine(folder, "missing") }));
+        }
+
+        [Fact]
+        public void WhatTheAppStartsOrLoadsByNameLiesBesideIt()
+        {
+            // The media engine starts the crash reporter from the app's folder by the name in the settings
+            // (CrashReporterAppFileName; the settings class needs WPF, which Mono lacks).
+            Assert.True(File.Exists(SeldaNixAudioDriverHelper.GetProgramPath("SeldaNix.CrashReporter.exe")));
+            Assert.True(File.Exists(SeldaNixAudioDriverHelper.GetProgramPath(SeldaNixAudioDriverHelper.InstallerProgramFileName)));
+            Assert.True(File.Exists(SeldaNixAudioDriverHelper.GetProgramPath(SeldaNixAudioDriverHelper.WatcherProgramFileName)));
+            // The update check reads the version of the driver that ships beside the installer.
+            Assert.NotNull(SeldaNixAudioDriverHelper.GetPackagedDriverVersion());
+            // The spaces loader loads the engine's bridge by name.
+            Assert.Equal(Environment.Is64BitOperatingSystem, SeldaNixSpacesLoader.MeetsSpacesMinimumRequirements());
         }
 
         [Fact]
