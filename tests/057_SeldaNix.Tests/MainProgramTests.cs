@@ -105,7 +105,8 @@ namespace SeldaNix.Tests
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
             var output = Path.Combine(folder, "restarted.txt");
             var script = Path.Combine(folder, "app.sh");
-            File.WriteAllText(script, $"#!/bin/sh\necho \"$@\" > '{output}'\n");
+            // The program keeps running a little, as the app does: one that has exited counts as a failed restart.
+            File.WriteAllText(script, $"#!/bin/sh\necho \"$@\" > '{output}'\nsleep 2\n");
             System.Diagnostics.Process.Start("chmod", $"+x \"{script}\"").WaitForExit();
 
             ApplicationRestartHelper.Restart(new RestartParams { AppPath = "  " + script + " ", Arguments = " --restarted  " });
