@@ -192,6 +192,14 @@ namespace SeldaNix.MediaClient.Core
             SetState(MediaClientState.Deinitializing);
             DeinitializingEvent?.Invoke(this, new MediaClientDeinitializingEventArgs());
             await mediaFacade.DeinitializeMediaAsync().ConfigureAwait(false);
+
+            // The local facade stops its media events before the engine deinitializes and raises
+            // none after it, so its return ends the deinitialization, unless the facade's own
+            // Deinitialized event (the remote one's, from its server) already did.
+            if (State == MediaClientState.Deinitializing)
+            {
+                OnDeinitialized(mediaFacade, new MediaClientDeinitializedEventArgs());
+            }
         }
 
         public IMediaClientProxy GetMediaClientProxy()
