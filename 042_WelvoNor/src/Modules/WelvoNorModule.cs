@@ -668,7 +668,7 @@ namespace WelvoNor.Modules
                     // The placeholder is loaded from the assembly's resources and re-encoded as
                     // PNG, so the app receives the same Base64 text format as a real frame's
                     // Contents.
-                    BitmapSource placeholderImage = new BitmapImage(new Uri("pack://application:,,,/WelvoNor.WPF;component/Images/stock.png"));
+                    BitmapSource placeholderImage = new BitmapImage(new Uri("pack://application:,,,/WelvoNor;component/Images/stock.png"));
 
                     BitmapEncoder placeholderEncoder = new PngBitmapEncoder();
                     placeholderEncoder.Frames.Add(BitmapFrame.Create(placeholderImage));
