@@ -3421,7 +3421,7 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
                 RtxRecoveredPackets = value.RtxRecoveredPackets,
                 FecRecoveredPackets = value.FecRecoveredPackets,
                 RetransmitBitRate = value.RetransmitBitRate,
-                Codec = value.Codec
+                Codec = value.Codec.Safe()
             };
 
             return proto;
