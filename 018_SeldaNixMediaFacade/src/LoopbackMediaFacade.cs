@@ -198,9 +198,9 @@ namespace SeldaNix.MediaFacade
 
         public Task InitializeMediaAsync(MediaClientInitializationSettings settings) => SendRequestMessageAsync(new InitializeMediaClientRequest { Settings = settings });
 
-        public void DeinitializeMedia() => throw NotOnTheProtocol(MessageType.DeinitializeMediaClientRequest);
+        public void DeinitializeMedia() => SendRequest(new DeinitializeMediaClientRequest());
 
-        public Task DeinitializeMediaAsync() => throw NotOnTheProtocol(MessageType.DeinitializeMediaClientRequest);
+        public Task DeinitializeMediaAsync() => SendRequestMessageAsync(new DeinitializeMediaClientRequest());
 
         public async Task<VideoQualityIndex> GetMaxVideoQualityIndexAsync()
             => (await SendRequestMessageAsync<GetMaxVideoQualityIndexResponse>(new GetMaxVideoQualityIndexRequest()).ConfigureAwait(false)).Value;
@@ -333,26 +333,27 @@ namespace SeldaNix.MediaFacade
         public async Task<ContentShareInfo> StartContentShareAsync(ContentShareSettings settings)
             => (await SendRequestMessageAsync<StartContentShareResponse>(new StartContentShareRequest { Settings = settings }).ConfigureAwait(false)).ContentShareInfo;
 
-        public Task StopContentShareAsync() => throw NotOnTheProtocol(MessageType.StopContentShareRequest);
+        public Task StopContentShareAsync() => SendRequestMessageAsync(new StopContentShareRequest());
 
-        public Task PauseContentShareAsync() => throw NotOnTheProtocol(MessageType.PauseContentShareRequest);
+        public Task PauseContentShareAsync() => SendRequestMessageAsync(new PauseContentShareRequest());
 
-        public Task ResumeContentShareAsync() => throw NotOnTheProtocol(MessageType.ResumeContentShareRequest);
+        public Task ResumeContentShareAsync() => SendRequestMessageAsync(new ResumeContentShareRequest());
 
         public Task<CollaborationTokenAcquisitionResult> AcquireCollaborationTokenAsync(CollaborationTokenAcquisitionSettings settings, CancellationToken cancellationToken)
             => throw NotOnTheProtocol("AcquireCollaborationToken");
 
-        public Task ReleaseCollaborationTokenAsync() => throw NotOnTheProtocol(MessageType.ReleaseCollaborationTokenRequest);
+        public Task ReleaseCollaborationTokenAsync() => SendRequestMessageAsync(new ReleaseCollaborationTokenRequest());
 
-        public Task<bool> RevokeCollaborationTokenAsync() => throw NotOnTheProtocol(MessageType.RevokeCollaborationTokenRequest);
+        public async Task<bool> RevokeCollaborationTokenAsync()
+            => (await SendRequestMessageAsync<RevokeCollaborationTokenResponse>(new RevokeCollaborationTokenRequest()).ConfigureAwait(false)).Value;
 
-        public Task StartContentShareReflectionAsync() => throw NotOnTheProtocol(MessageType.StartContentShareReflectionRequest);
+        public Task StartContentShareReflectionAsync() => SendRequestMessageAsync(new StartContentShareReflectionRequest());
 
-        public Task StopContentShareReflectionAsync() => throw NotOnTheProtocol(MessageType.StopContentShareReflectionRequest);
+        public Task StopContentShareReflectionAsync() => SendRequestMessageAsync(new StopContentShareReflectionRequest());
 
         public Task StartAudioContentShareAsync(AudioContentShareSettings settings) => SendRequestMessageAsync(new StartAudioContentShareRequest { Settings = settings });
 
-        public Task StopAudioContentShareAsync() => throw NotOnTheProtocol(MessageType.StopAudioContentShareRequest);
+        public Task StopAudioContentShareAsync() => SendRequestMessageAsync(new StopAudioContentShareRequest());
 
         #endregion
 
@@ -390,9 +391,10 @@ namespace SeldaNix.MediaFacade
         public async Task<bool> SendCommandAsync(string command, VariantObject commandParameter)
             => (await SendRequestMessageAsync<SendCommandResponse>(new SendCommandRequest { Command = command, CommandParameter = commandParameter }).ConfigureAwait(false)).Handled;
 
-        public Task RequestMediaSessionStatisticsAsync() => throw NotOnTheProtocol(MessageType.RequestMediaSessionStatisticsRequest);
+        public Task RequestMediaSessionStatisticsAsync() => SendRequestMessageAsync(new RequestMediaSessionStatisticsRequest());
 
-        public Task RequestMediaSessionStatisticsAsync(MediaSessionStatsRequest request) => throw NotOnTheProtocol(MessageType.RequestMediaSessionStatisticsRequest);
+        // The request message carries no filter: the server requests all the statistics.
+        public Task RequestMediaSessionStatisticsAsync(MediaSessionStatsRequest request) => SendRequestMessageAsync(new RequestMediaSessionStatisticsRequest());
 
         public Task SendAudioDeviceStatisticsAsync(AudioDeviceStats stats) => SendRequestMessageAsync(new SendAudioDeviceStatisticsRequest { AudioDeviceStats = stats });
 
@@ -442,6 +444,7 @@ namespace SeldaNix.MediaFacade
             On<DisplayDeviceEvent>(MessageType.DisplayDeviceEvent, m => deviceEventSource.RaiseDisplayDeviceEvent(m.EventArgs));
             On<MediaStreamAttachedEvent>(MessageType.MediaStreamAttachedEvent, m => mediaStreamManagerEventSource.RaiseStreamAttachEvent(m.MediaStreamKey));
             On<MediaStreamDetachedEvent>(MessageType.MediaStreamDetachedEvent, m => mediaStreamManagerEventSource.RaiseStreamDetachEvent(m.MediaStreamKey));
+            On<MediaSessionStatsReceivedEvent>(MessageType.MediaSessionStatsReceivedEvent, m => diagnosticsEventSource.RaiseMediaSessionStatisticsReceivedEvent(m.EventArgs));
             return dispatcher;
         }
 
