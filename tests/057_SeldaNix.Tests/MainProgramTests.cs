@@ -133,6 +133,11 @@ namespace SeldaNix.Tests
             Assert.NotNull(SeldaNixAudioDriverHelper.GetPackagedDriverVersion());
             // The spaces loader loads the engine's bridge by name.
             Assert.Equal(Environment.Is64BitOperatingSystem, SeldaNixSpacesLoader.MeetsSpacesMinimumRequirements());
+            // ...and the spaces assembly, whose engine manager it creates; that is a WPF type, so under
+            // Mono the creation stops at WPF, not at a missing assembly or type.
+            var spaces = Record.Exception(() => SeldaNixSpacesLoader.CreateEngineManager());
+            Assert.IsType<TypeLoadException>(spaces);
+            Assert.Contains("PresentationFramework", spaces.Message);
         }
 
         [Fact]
