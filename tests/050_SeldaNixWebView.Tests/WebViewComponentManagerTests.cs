@@ -40,6 +40,30 @@ namespace SeldaNix.WebView.Tests
             }
         }
 
+        [Theory]
+        [InlineData(WebControlType.IE11WebBrowser, false)]
+        [InlineData(WebControlType.IE11WebBrowser, true)]
+        [InlineData(WebControlType.WebView2, false)]
+        [InlineData(WebControlType.WebView2, true)]
+        public void TheAdaptersTypesGetInitialSettings(WebControlType adapterType, bool hardened)
+        {
+            WebViewComponentManager.ClearPlugins();
+            try
+            {
+                // As App registers it; the built-in browser needs no registration.
+                WebViewComponentManager.AddPlugin(new WebView2Plugin());
+
+                var settings = WebViewComponentManager.GetInitialWebControlSettings(adapterType, hardened);
+
+                Assert.NotNull(settings);
+                Assert.Equal(!hardened, settings.AreDevToolsEnabled);
+            }
+            finally
+            {
+                WebViewComponentManager.ClearPlugins();
+            }
+        }
+
         [Fact]
         public void WebView2PluginPassesItsCreationPropertiesWithTheSettings()
         {

@@ -18,21 +18,24 @@ namespace SeldaNix.WebView.Core
 
         public static WebControlSettings GetInitialWebControlSettings(WebControlType webControlType, bool hardened)
         {
-            // Types other than the two handled below return null settings.
+            // The built-in browser's types share the first branch, Edge and WebView2 the second.
             WebControlSettings settings = default;
 
             switch (webControlType)
             {
                 case WebControlType.Unknown:
+                case WebControlType.WebBrowser:
+                case WebControlType.IE11WebBrowser:
                 {
-                    // Uses a plugin registered under Unknown when present, otherwise the built-in
+                    // Uses a plugin registered under the type when present, otherwise the built-in
                     // plugin's settings.
                     var plugin = GetPlugin(webControlType);
                     settings = plugin != null ? plugin.GetWebControlSettings(hardened) : DefaultPlugin.GetWebControlSettings(hardened);
                     break;
                 }
                 case WebControlType.Edge:
-                    // No fallback here: an unregistered Edge plugin yields null settings.
+                case WebControlType.WebView2:
+                    // No fallback here: with no plugin registered under the type the settings are null.
                     settings = GetPlugin(webControlType)?.GetWebControlSettings(hardened);
                     break;
             }
