@@ -1,3 +1,5 @@
+using SeldaNix.VideoShare.Modules.DTOs;
+using SeldaNix.VideoShare.Modules.Helpers;
 using SeldaNix.VideoShare.Player.DTOs;
 using SeldaNix.VideoShare.Player.Events;
 using SeldaNix.VideoShare.Player.Interfaces;
@@ -7,7 +9,8 @@ using System.Windows.Controls;
 namespace SeldaNix.VideoShare.Player.Controls
 {
     /// <summary>
-    /// The video share player view: a media element that the controllers drive.
+    /// The video share player view: a media element that the controllers drive, and the action
+    /// buttons, which only tell script which of them was clicked.
     /// </summary>
     internal sealed class PlayerControl : UserControl, ISignaler, IDisposable
     {
@@ -22,7 +25,15 @@ namespace SeldaNix.VideoShare.Player.Controls
         /// </summary>
         public PlayerControl()
         {
-            Content = media;
+            var buttons = new StackPanel { Orientation = Orientation.Horizontal };
+            buttons.Children.Add(MakeButton("Play", PlayerEventReason.PlayClicked));
+            buttons.Children.Add(MakeButton("Cancel", PlayerEventReason.CancelClicked));
+            buttons.Children.Add(MakeButton("Replay", PlayerEventReason.ReplayClicked));
+            buttons.Children.Add(MakeButton("Resume", PlayerEventReason.ResumeClicked));
+            buttons.Children.Add(MakeButton("Pause", PlayerEventReason.PauseClicked));
+            buttons.Children.Add(MakeButton("Stop sharing", PlayerEventReason.StopSharingClicked));
+            DockPanel.SetDock(buttons, Dock.Bottom);
+            Content = new DockPanel { Children = { buttons, media } };
             media.MediaOpened += (s, e) => Started?.Invoke(this, new PlayEventArgs(PlayStatus.Stopped, media.Position,
                 media.NaturalDuration.HasTimeSpan ? media.NaturalDuration.TimeSpan : TimeSpan.Zero));
             media.MediaEnded += (s, e) => Stopped?.Invoke(this, new StoppedEventArgs());
@@ -72,6 +83,24 @@ namespace SeldaNix.VideoShare.Player.Controls
         internal void Mute(bool isMuted) => Dispatcher.Invoke(() => media.IsMuted = isMuted);
 
         internal void DisableVolume(bool isDisabled) => Dispatcher.Invoke(() => media.Volume = isDisabled ? 0 : 0.5);
+
+        /// <summary>
+        /// Makes an action button that raises the player event with its reason; stop sharing also
+        /// requests the stop of the share.
+        /// </summary>
+        private static Button MakeButton(string text, PlayerEventReason reason)
+        {
+            var button = new Button { Content = text };
+            button.Click += (s, e) =>
+            {
+                EventAggregator.RaiseMixPanelEvent(reason);
+                if (reason == PlayerEventReason.StopSharingClicked)
+                {
+                    EventAggregator.RaiseStopSharingRequested();
+                }
+            };
+            return button;
+        }
 
         /// <summary>
         /// Closes the video.
