@@ -114,7 +114,6 @@ namespace SeldaNix.AppUI
         {
             return new List<IViewManager>
             {
-                new RadioButtonViewManager(reactContext),
                 new DragNDropViewManager(reactContext),
                 new CollabboardWebViewManager(reactContext),
                 new LiveReactionPanelViewManager(reactContext),
