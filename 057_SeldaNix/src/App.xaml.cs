@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using SeldaNix.ApplicationCore;
@@ -23,6 +24,7 @@ using SeldaNix.Logging;
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.Managers;
 using SeldaNix.OutlookIntegrator.React;
+using SeldaNix.Properties;
 using SeldaNix.Protocol.React;
 using SeldaNix.ReactExtensions;
 using SeldaNix.ReactNative.UIComponents;
@@ -77,6 +79,19 @@ namespace SeldaNix
             var applicationManager = new ApplicationManager(this, null, container.ExceptionManager);
             applicationManager.CrashesCount = container.ExceptionManager.CrashesCount;
             container.SetApplicationManager(applicationManager);
+            var settings = Settings.Default;
+            // As the media client server does: a malformed override keeps the assembly's version.
+            if (settings.OverrideAppVersion && Version.TryParse(settings.OverrideAppVersionValue, out var appVersion))
+            {
+                applicationManager.OverrideAppVersion(appVersion);
+            }
+
+            // Locale and language not overridden stay null, so the system's are answered.
+            applicationManager.AppDetails.LocalizationDetails = new LocalizationDetails
+            {
+                Locale = settings.OverrideLocale ? new CultureInfo(settings.OverrideLocaleValue) : null,
+                Language = settings.OverrideLanguage ? new CultureInfo(settings.OverrideLanguageValue) : null
+            };
             applicationManager.SetRestartAction(restartParams => Dispatcher.Invoke(() =>
             {
                 RestartParams = restartParams;
@@ -92,12 +107,31 @@ namespace SeldaNix
             ThemeManager.Initialize(applicationManager.VdiMode);
             WebViewComponentManager.AddPlugin(new WebView2Plugin());
 
-            MainWindow = new BlueWindow { Title = ApplicationConstants.AppName };
+            // The place the user left the window, once saved; before that the default size at the
+            // startup location.
+            MainWindow = new BlueWindow
+            {
+                Title = ApplicationConstants.AppName,
+                Width = settings.Width,
+                Height = settings.Height,
+                MinWidth = settings.DefaultMinWidth,
+                MinHeight = settings.DefaultMinHeight,
+                WindowStartupLocation = settings.LocationSaved ? WindowStartupLocation.Manual : settings.MainWindowStartupLocation
+            };
+            if (settings.LocationSaved)
+            {
+                MainWindow.Top = settings.Top;
+                MainWindow.Left = settings.Left;
+                MainWindow.WindowState = settings.WindowState;
+            }
+
             reactNativeHost = CreateReactNativeHost(applicationManager, new ShellWindowManager(MainWindow));
             MainWindow.DataContext = new ShellViewModel(applicationManager, reactNativeHost);
             MainWindow.Content = reactNativeHost;
             reactNativeHost.OnCreate();
             MainWindow.Show();
+            // Subscribed once shown: before that the window has no RestoreBounds to save.
+            MainWindow.Closing += (sender, args) => SaveWindowPlacement((Window)sender);
 
             // The command line this instance was started with goes to the watchers too.
             container.CommandLineManager.Process(e.Args);
@@ -109,6 +143,23 @@ namespace SeldaNix
             reactNativeHost?.Dispose();
             container.ExceptionManager?.Dispose();
             base.OnExit(e);
+        }
+
+        /// <summary>
+        /// Saves the window's place for the next start; a maximized or minimized window saves the
+        /// bounds it restores to.
+        /// </summary>
+        private static void SaveWindowPlacement(Window window)
+        {
+            var settings = Settings.Default;
+            var bounds = window.RestoreBounds;
+            settings.Top = bounds.Top;
+            settings.Left = bounds.Left;
+            settings.Width = bounds.Width;
+            settings.Height = bounds.Height;
+            settings.WindowState = window.WindowState;
+            settings.LocationSaved = true;
+            settings.Save();
         }
 
         private AppReactNativeHost CreateReactNativeHost(ApplicationManager applicationManager, ShellWindowManager shellWindowManager)

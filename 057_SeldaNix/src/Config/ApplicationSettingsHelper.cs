@@ -49,12 +49,14 @@ namespace SeldaNix.Config
             try
             {
                 // When the check deletes a corrupted file, nothing is upgraded and the result
-                // still reports success.
-                if (CheckApplicationSettings(configurationFile))
+                // still reports success. Upgrade runs once, while UpgradeRequired is set: run
+                // again, it would copy the previous version's values over this version's.
+                if (CheckApplicationSettings(configurationFile) && (bool)applicationSettings["UpgradeRequired"])
                 {
                     // Upgrade copies values from the previous version's user settings and Save
                     // persists them. Errors from either land in the catch below.
                     applicationSettings.Upgrade();
+                    applicationSettings["UpgradeRequired"] = false;
                     applicationSettings.Save();
                 }
             }
