@@ -13,6 +13,8 @@ namespace SeldaNix.AppUI.Commands
 
         public WhatIsNewCommandProxy(BlueWindow window) : base(window, WhatIsNew)
         {
+            // Script asks from its own thread; the window blinks the command's button on its own.
+            IconFlashRequested += (sender, e) => window.Dispatcher.BeginInvoke(new Action(() => window.FlashTitleBarCommand(this)));
         }
 
         /// <summary>

@@ -1,7 +1,10 @@
+using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Media;
+using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 
 namespace SeldaNix.Common.UI.Controls
@@ -77,6 +80,15 @@ namespace SeldaNix.Common.UI.Controls
 		public void SetTaskbarLogo(byte[] logo) => Icon = ToImage(logo);
 
 		public void SetSplashScreen(byte[] logo) => SplashScreenImage = ToImage(logo);
+
+		/// <summary>
+		/// Blinks the title bar button of the command, an item of <see cref="TitleBarCommands"/>.
+		/// </summary>
+		public void FlashTitleBarCommand(object command)
+		{
+			var button = (GetTemplateChild("PART_TitleBarCommands") as ItemsControl)?.ItemContainerGenerator.ContainerFromItem(command) as UIElement;
+			button?.BeginAnimation(OpacityProperty, new DoubleAnimation(0.2, TimeSpan.FromMilliseconds(250)) { AutoReverse = true, RepeatBehavior = new RepeatBehavior(3) });
+		}
 
 		private static ImageSource ToImage(byte[] data)
 		{
