@@ -98,6 +98,9 @@ namespace SeldaNix.ApplicationCore.DTOs
             LogPath = original.LogPath is null ? string.Empty : string.Copy(original.LogPath);
             ResourcePath = original.ResourcePath is null ? string.Empty : string.Copy(original.ResourcePath);
             ContentCapturerPath = original.ContentCapturerPath is null ? string.Empty : string.Copy(original.ContentCapturerPath);
+            WWWResourcesPath = original.WWWResourcesPath is null ? string.Empty : string.Copy(original.WWWResourcesPath);
+            VdiMode = original.VdiMode;
+            AppInstallerType = original.AppInstallerType;
             AvoidWindowFiltering = original.AvoidWindowFiltering;
             IsAppVersionOverride = original.IsAppVersionOverride;
             // Version is cloned; FileVersionInfo is shared by reference.
