@@ -156,6 +156,11 @@ namespace SeldaNix.ApplicationCore.Tests
                    { ""gestureType"": ""Push"", ""commandKey"": 10, ""key"": ""NoSuchKey"", ""modifierKeys"": [""None""] }]"), p));
             Assert.True(bad.IsRejected);
             Assert.Empty(manager.Added);
+
+            // Modifier keys also read back in the text form the converter writes.
+            await Settled(p => module.setInputBindings(JArray.Parse(
+                @"[{ ""gestureType"": ""Shortcut"", ""commandKey"": 11, ""key"": ""S"", ""modifierKeys"": ""Control, Shift"" }]"), p));
+            Assert.Equal(System.Windows.Input.ModifierKeys.Control | System.Windows.Input.ModifierKeys.Shift, Assert.Single(manager.Added).ModifierKeys);
         }
 
         [Fact]

@@ -40,9 +40,9 @@ namespace SeldaNix.ApplicationCore.DTOs.Converters
             // Loads the whole token so an array of names can be joined into the comma-separated
             // form Enum.Parse accepts for flags.
             var jsonToken = JToken.Load(reader);
-            var name = String.Empty;
-            // A plain string token has no children, so this array is empty and the name stays
-            // empty, which Enum.Parse rejects.
+            var name = jsonToken.Type == JTokenType.String ? (string)jsonToken : String.Empty;
+            // A plain string token has no children, so this array is empty and the name keeps
+            // the string's text.
             var jsonTokens = jsonToken.ToArray();
             for (var index = 0; index < jsonTokens.Length; index++)
             {
