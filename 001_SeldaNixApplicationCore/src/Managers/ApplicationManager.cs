@@ -487,8 +487,8 @@ namespace SeldaNix.ApplicationCore.Managers
 
         /// <summary>
         /// Fallback details: process id as AppId, the full path of the entry assembly and its
-        /// version. When there is no managed entry assembly, the path comes from an empty string
-        /// and the version is null.
+        /// version. When there is no managed entry assembly or it has no location, the path is
+        /// empty; without an entry assembly the version is null.
         /// </summary>
         private ApplicationDetails GetAppDetails()
         {
@@ -501,7 +501,8 @@ namespace SeldaNix.ApplicationCore.Managers
             var appBuilder = new ApplicationDetailsBuilder();
 
             appBuilder.SetAppId(Process.GetCurrentProcess().Id);
-            appBuilder.SetAppPath(System.IO.Path.GetFullPath(entryAssembly?.Location ?? string.Empty));
+            var location = entryAssembly?.Location;
+            appBuilder.SetAppPath(string.IsNullOrEmpty(location) ? string.Empty : System.IO.Path.GetFullPath(location));
             appBuilder.SetAppVersion(entryAssembly?.GetName().Version);
 
             return appBuilder.Build();
