@@ -132,9 +132,13 @@ namespace SeldaNix.ApplicationCore.Managers
             void NewWindow_SizeStateChanged(object sender, System.EventArgs e)
             {
                 var window = sender as Window;
-                // This cast fails if the window content is null, which happens when no root view
-                // was found for the component.
+                // The window content is null when no root view was found for the component; then
+                // there is nothing to resize.
                 var reactRootView = (FrameworkElement)(window.Content as ReactRootView);
+                if (reactRootView == null)
+                {
+                    return;
+                }
 
                 // so that we make height 40 less then the window height since there is
                 // a name specified at the top of each aux window we have to reduce 40px height
