@@ -205,7 +205,7 @@ namespace SeldaNix.ApplicationCore.Managers
                 await Task.Delay(DetectLoopDelayMs).ConfigureAwait(false);
 
                 var curWin = WindowNativeMethods.GetForegroundWindow();
-                if (curWin == foreground)
+                if (curWin == foreground || curWin == IntPtr.Zero)
                 {
                     continue;
                 }
