@@ -498,17 +498,17 @@ namespace SeldaNix.ApplicationCore.Managers
                 ItemCollection itemCollection = null;
                 var parentMenu = targetItem.Parent;
 
-                if (parentMenu is Menu)
+                if (parentMenu is MenuBase)
                 {
-                    itemCollection = ((Menu)parentMenu).Items;
+                    itemCollection = ((MenuBase)parentMenu).Items;
                 }
                 else if (parentMenu is MenuItem)
                 {
                     itemCollection = ((MenuItem)parentMenu).Items;
                 }
 
-                // Only a Menu or MenuItem parent is handled. For any other parent, such as a
-                // ContextMenu, nothing is removed, but true is still returned.
+                // Only a MenuBase or MenuItem parent is handled. For any other parent, nothing
+                // is removed, but true is still returned.
                 itemCollection?.Remove(targetItem);
 
                 result = true;
@@ -529,19 +529,18 @@ namespace SeldaNix.ApplicationCore.Managers
                 return false;
             }
 
-            var targetMenuItem = GetMenuItemElement(menuKey) as MenuItem;
+            var targetMenuItem = GetMenuItemElement(menuKey) as ItemsControl;
 
             if (targetMenuItem == null)
             {
-                // A missing or non-MenuItem target returns true with nothing removed. Out-of-range
+                // A missing or non-ItemsControl target returns true with nothing removed. Out-of-range
                 // positions also return true.
                 return true;
             }
 
             ExecuteOnDispatcher(() =>
             {
-                // Only MenuItem targets are handled, because the as-cast on line 509 yields null
-                // for the root menu.
+                // Any ItemsControl target is handled, the root menu included.
                 if (targetMenuItem.HasItems && position < targetMenuItem.Items.Count)
                 {
                     targetMenuItem.Items.RemoveAt(position);
@@ -1175,7 +1174,7 @@ namespace SeldaNix.ApplicationCore.Managers
             // Remove top-level sub-menu items
             foreach (var item in toBeRemoved)
             {
-                var itemParent = item.Parent as MenuItem;
+                var itemParent = item.Parent as ItemsControl;
 
                 itemParent?.Items.Remove(item);
             }
@@ -1185,7 +1184,7 @@ namespace SeldaNix.ApplicationCore.Managers
 
             foreach (var subMenuItem in subMenuItems)
             {
-                var subMenuItemParent = subMenuItem.Parent as MenuItem;
+                var subMenuItemParent = subMenuItem.Parent as ItemsControl;
 
                 subMenuItemParent?.Items.Remove(subMenuItem);
             }
@@ -1204,10 +1203,8 @@ namespace SeldaNix.ApplicationCore.Managers
                     continue;
                 }
 
-                // A separator whose parent is a Menu is removed from the root. Separators directly
-                // under a ContextMenu root are skipped, because a ContextMenu is neither a Menu
-                // nor a MenuItem.
-                if (sepItemParent is Menu)
+                // A separator whose parent is a Menu or ContextMenu is removed from the root.
+                if (sepItemParent is MenuBase)
                 {
                     RootMenu.Items.Remove(sepItem);
                 }
