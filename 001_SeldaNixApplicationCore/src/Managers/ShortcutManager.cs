@@ -123,16 +123,32 @@ namespace SeldaNix.ApplicationCore.Managers
         /// </summary>
         public void ClearBindings()
         {
-            // Only the lookup tables are cleared; KeyBindings already on the element stay.
+            // The lookup tables are cleared and this manager's KeyBindings are removed from the element.
+            if (inputElement.Dispatcher.CheckAccess())
+                RemoveKeyBindings();
+            else
+                inputElement.Dispatcher.Invoke(() => { RemoveKeyBindings(); });
             keyToShortCut?.Clear();
             commandKeyToShortcut?.Clear();
-            pushKeyDict?.Clear();
+            lock (pushKeyDict)
+            {
+                pushKeyDict.Clear();
+            }
             isKeyPressedDict?.Clear();
         }
 
         #endregion Public Methods
 
         #region Util/Helper Methods
+        private void RemoveKeyBindings()
+        {
+            for (int i = inputElement.InputBindings.Count - 1; i >= 0; i--)
+            {
+                if (inputElement.InputBindings[i].Command == inputBindingCommand)
+                    inputElement.InputBindings.RemoveAt(i);
+            }
+        }
+
         private void InputElementKeyUp(object sender, KeyEventArgs e)
         {
             // KeyUp looks at the focused element, while KeyDown looks at the event source. Either
@@ -144,13 +160,21 @@ namespace SeldaNix.ApplicationCore.Managers
                 if (isKeyPressedDict.ContainsKey(e.Key))
                 {
                     // Cancelling before the delay ends suppresses the pending press event.
-                    isKeyPressedDict[e.Key]?.Cancel();
+                    lock (pushKeyDict)
+                    {
+                        isKeyPressedDict[e.Key]?.Cancel();
+                    }
                     isKeyPressedDict.Remove(e.Key);
                     if (shortcut.GestureType == GestureType.Push)
                     {
                         // The release event fires only when the press event already fired. A 50 ms
                         // tap of a Push key raises nothing.
-                        if (pushKeyDict.Remove(e.Key)) // fire push event
+                        bool wasPushed;
+                        lock (pushKeyDict)
+                        {
+                            wasPushed = pushKeyDict.Remove(e.Key);
+                        }
+                        if (wasPushed) // fire push event
                         {
                             CreateAndFireEvent(shortcut, false);
                         }
@@ -175,11 +199,14 @@ namespace SeldaNix.ApplicationCore.Managers
                     // IsCancellationRequested check also covers cancellation after scheduling.
                     Task.Delay(PushDelay, tokenSource.Token).ContinueWith((task)=>
                     {
-                        if(tokenSource.IsCancellationRequested)
+                        lock (pushKeyDict)
                         {
-                            return;
+                            if(tokenSource.IsCancellationRequested)
+                            {
+                                return;
+                            }
+                            pushKeyDict.Add(e.Key);
                         }
-                        pushKeyDict.Add(e.Key);
                         CreateAndFireEvent(shortcut, true);
                     }
                     ,tokenSource.Token);
@@ -199,6 +226,10 @@ namespace SeldaNix.ApplicationCore.Managers
                             CreateAndFireEvent(shortcut, true);
                         }
                         , tokenSource.Token);
+                }
+                else if (shortcut.GestureType == GestureType.Shortcut)
+                {
+                    CreateAndFireEvent(shortcut, true);
                 }
             }
         }
