@@ -112,6 +112,18 @@ namespace SeldaNix.ApplicationCore.Tests
 
             Assert.Equal("FileNotFound", missing.Code);
             Assert.Equal("SizeLimitReached", tooLong.Code);
+
+            // An upload cancelled as it starts leaves no cancel behind for the next one.
+            context.JavaScriptModuleInvoked += (s, e) =>
+            {
+                if ($"{e.Arguments[0]} {e.Arguments[1]}".Contains("\"status\":\"uploading\""))
+                {
+                    module.cancelUpload();
+                }
+            };
+            Assert.Equal("canceled", (await Settled(Call(p => module.uploadFileWithProgress(prefix, source, p)))).Value);
+            await Task.Delay(500); // the upload clears its state just after it settles
+            Assert.True((await Settled(Call(p => module.uploadFileWithProgress(prefix, Path.Combine(root, "none.bin"), p)))).IsRejected);
         }
 
         [Fact]

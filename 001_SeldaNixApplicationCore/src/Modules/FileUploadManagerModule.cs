@@ -252,6 +252,7 @@ namespace SeldaNix.ApplicationCore.Modules
                 // cancelled, and then the shared state is cleared for the next upload.
                 await UpdateUploadProgress(FileUploadStatus.Inactive, sentBytes).ConfigureAwait(false);
                 uploadCancellationSource = null;
+                uploadCancellationToken = CancellationToken.None;
                 uploadFilePath = null;
                 uploadFileSize = 0;
             }
