@@ -61,8 +61,8 @@ namespace SeldaNix.ApplicationCore.Utilities
                     return false;
                 }
 
-                // Only the exact Running state counts; any other thread state reports unavailable.
-                if (!this.dispatcher.Thread.IsAlive || this.dispatcher.Thread.ThreadState != ThreadState.Running)
+                // A thread that is stopped or aborted reports unavailable; background and wait flags do not.
+                if (!this.dispatcher.Thread.IsAlive || (this.dispatcher.Thread.ThreadState & (ThreadState.Stopped | ThreadState.Aborted)) != 0)
                 {
                     return false;
                 }
