@@ -391,7 +391,6 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             {
                 if (selection != null)
                 {
-                    this.FireSelectedEvent(selection);
                     this.SetResolved(selection);
                 }
                 else
