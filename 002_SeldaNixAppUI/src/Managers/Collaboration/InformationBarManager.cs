@@ -95,7 +95,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             return Application.Current.Dispatcher.Invoke(() =>
             {
                 //If we are active we just update actions
-                if (!isActive)
+                if (!isActive || informationBarViewModel == null)
                 {
                     return false;
                 }
@@ -110,7 +110,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             // Returns false when no bar is shown, so an anchor set at that point is dropped.
             return Application.Current.Dispatcher.Invoke(() =>
             {
-                if (!isActive)
+                if (!isActive || informationBarViewModel == null)
                 {
                     return false;
                 }
@@ -124,7 +124,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
         {
             return Application.Current.Dispatcher.Invoke(() =>
             {
-                if (!isActive)
+                if (!isActive || informationBarViewModel == null)
                 {
                     return false;
                 }
@@ -146,8 +146,10 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             {
                 if (border != null)
                 {
+                    var borderOwner = border.Owner;
                     border.SizeChanged -= BorderSizeChanged;
                     border.Close();
+                    borderOwner?.Close();
                     border = null;
                 }
 
@@ -338,9 +340,9 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             if (border != null && infoBarWindow != null)
             {
                 // Stores the bar's position as a fraction of the free width so it survives
-                // resizes. For example, left 300 with a 1920 border and a 720 bar gives 300 / 1200
-                // = 0.25.
-                this.infoBarPositionRatio = infoBarWindow.Left / (border.ActualWidth - infoBarWindow.ActualWidth);
+                // resizes. For example, a bar 300 from the border's left edge with a 1920 border and
+                // a 720 bar gives 300 / 1200 = 0.25.
+                this.infoBarPositionRatio = (infoBarWindow.Left - border.Left) / (border.ActualWidth - infoBarWindow.ActualWidth);
             }
         }
 
@@ -353,14 +355,16 @@ namespace SeldaNix.AppUI.Managers.Collaboration
 
                 var infoBarWindowHandle = new WindowInteropHelper(infoBarWindow).Handle;
                 // Reapplies the stored fraction to the new free width. For example, 0.25 of (2560
-                // - 720) puts the left edge at 460.
-                var left = this.infoBarPositionRatio * (border.ActualWidth - infoBarWindow.ActualWidth);
+                // - 720) puts the left edge 460 past the border's left edge, then converts to pixels.
+                var left = border.Left + this.infoBarPositionRatio * (border.ActualWidth - infoBarWindow.ActualWidth);
+                var toDevice = PresentationSource.FromVisual(infoBarWindow)?.CompositionTarget?.TransformToDevice ?? Matrix.Identity;
+                var position = toDevice.Transform(new Point(left, infoBarWindow.Top));
 
                 WindowNativeMethods.SetWindowPos(
                     infoBarWindowHandle,
                     IntPtr.Zero,
-                    (int)left,
-                    (int)infoBarWindow.Top,
+                    (int)position.X,
+                    (int)position.Y,
                     0, 0,
                     SWP.NOZORDER | SWP.NOSIZE | SWP.NOACTIVATE);
             }
