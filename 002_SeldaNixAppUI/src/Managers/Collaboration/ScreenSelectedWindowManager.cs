@@ -128,6 +128,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
         {
             // Only one show may be pending per instance. A second call while a completion source
             // exists throws instead of queuing behind the first.
+            TaskCompletionSource<bool> completionSource;
             lock (this.locker)
             {
                 if (this.taskCompletionSource != null)
@@ -136,6 +137,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
                 }
 
                 this.taskCompletionSource = new TaskCompletionSource<bool>();
+                completionSource = this.taskCompletionSource;
                 this.cancellationTokenSource = new CancellationTokenSource();
                 // Cancelling through Close completes the task with true, which is the same result
                 // as Escape or the window closing. The only path that yields false is a monitor id
@@ -149,7 +151,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             // Run only queues work on the dispatcher, so the await below is what waits for the
             // overlay to end.
             this.Run(monitorId, showTimeout, text, this.cancellationTokenSource.Token);
-            return await this.taskCompletionSource.Task.ConfigureAwait(false);
+            return await completionSource.Task.ConfigureAwait(false);
         }
 
         /// <summary>
@@ -222,6 +224,9 @@ namespace SeldaNix.AppUI.Managers.Collaboration
 
                 this.cancellationTokenRegistration.Dispose();
                 this.cancellationTokenRegistration = default(CancellationTokenRegistration);
+
+                this.taskCompletionSource?.TrySetResult(true);
+                this.taskCompletionSource = null;
             }
 
             // Runs outside the lock because closing may have to be queued on the dispatcher
@@ -239,7 +244,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             {
                 // TrySetResult makes later triggers (Escape, Closed, cancel) no-ops, so the first
                 // result wins. Every trigger still runs Cleanup.
-                this.taskCompletionSource.TrySetResult(result);
+                this.taskCompletionSource?.TrySetResult(result);
             }
 
             this.Cleanup();
