@@ -324,7 +324,6 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
             {
                 if (selection != null)
                 {
-                    this.FireSelectedEvent(selection);
                     this.SetResolved(selection);
                 }
                 else
@@ -455,6 +454,7 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
                 List<ScreenInfo> screenInfoList = GetScreenInfoList();
                 if (screenInfoList.Count <= 0)
                 {
+                    this.SetException(new InvalidOperationException("No monitors available"));
                     return;
                 }
 
