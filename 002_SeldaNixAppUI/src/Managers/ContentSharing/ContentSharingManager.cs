@@ -354,8 +354,8 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
             {
                 var selectionTuple = await this.ShowScreenSelectorOverlayWindowsAsync(showAppList, timeout);
 
-                // Only results that carry a selection get past this check.
-                if (selectionTuple != null && selectionTuple.Item2 != null)
+                // A Selected result must carry a selection to get past this check.
+                if (selectionTuple != null && (selectionTuple.Item2 != null || selectionTuple.Item1 != ContentShareSelectionResult.Selected))
                 {
                     if (selectionTuple.Item1 == ContentShareSelectionResult.Selected)
                     {
