@@ -385,6 +385,14 @@ namespace SeldaNix.AppUI.Managers.WeatherPersonMode
                                     await Task.Delay(InstallVbTimeout);
                                     successDialog.Close();
                                 }
+                                else
+                                {
+                                    throw new InvalidOperationException("Video effects client was not initialised.");
+                                }
+                            }
+                            else
+                            {
+                                throw new InvalidOperationException("Video effects library was not detected after download.");
                             }
                         }
                     }
