@@ -139,6 +139,7 @@ namespace SeldaNix.AppUI.Managers.WebViewUI
 				var webClient = new WebClient();
 				webClient.DownloadProgressChanged += downloadProgressChangedEventHandler;
 				webClient.DownloadFileCompleted += asyncCompletedEventHandler;
+				this.previousProgressPercentage = 0;
 				this.StartWebClientTimeout(webClient);
 				webClient.DownloadFileAsync(uri, fileName);
 			}
