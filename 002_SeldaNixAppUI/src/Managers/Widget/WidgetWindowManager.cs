@@ -173,10 +173,10 @@ namespace SeldaNix.AppUI.Managers.Widget
                     // Destroy resources
                     this.StopWidgetLayoutChangedMonitor();
 
-                    // The view model is destroyed before the forced close, and the forced close
-                    // raises no closed event.
-                    DestroyWidgetViewModel();
+                    // The forced close runs before the view model is destroyed, because it reads the
+                    // widget info. The forced close raises no closed event.
                     ForceWidgetToClose();
+                    DestroyWidgetViewModel();
                 }
             }
             finally
@@ -701,13 +701,14 @@ namespace SeldaNix.AppUI.Managers.Widget
             this.StopWidgetLayoutChangedMonitor();
             UnsubscribeFromWindowEvents();
 
-            // LastWidgetInfo is updated only when it already has a value. Closing has set it just
-            // before, so it normally does.
-            if (this.LastWidgetInfo != null)
+            // The snapshot captured on Closing is kept. The info is read here only when no
+            // snapshot exists.
+            if (this.LastWidgetInfo == null)
             {
                 this.LastWidgetInfo = this.WidgetInfo;
-                this.LastWidgetInfo.IsOpen = false;
             }
+
+            this.LastWidgetInfo.IsOpen = false;
 
             ResetWidgetState();
             FireClosedEvent(this.LastWidgetInfo);
