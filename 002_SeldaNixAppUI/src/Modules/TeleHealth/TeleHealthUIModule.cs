@@ -254,11 +254,18 @@ namespace SeldaNix.AppUI.Modules.TeleHealth
     [ReactMethod]
     public async void activate()
     {
-      // Make sure we have a window manager that we created
-      this.AssertTeleHealthWindowManager();
+      try
+      {
+        // Make sure we have a window manager that we created
+        this.AssertTeleHealthWindowManager();
 
-      // Bring the window to the front
-      await this.TeleHealthWindowManager.BringToFrontAsync().ConfigureAwait(false);
+        // Bring the window to the front
+        await this.TeleHealthWindowManager.BringToFrontAsync().ConfigureAwait(false);
+      }
+      catch (Exception ex)
+      {
+        this.logger.Error($"Failed to activate TeleHealth window - {ex}");
+      }
     }
 
     /// <summary>
@@ -268,11 +275,18 @@ namespace SeldaNix.AppUI.Modules.TeleHealth
     [ReactMethod]
     public async void setTitle(string title)
     {
-      // Make sure we have a window manager that we created
-      this.AssertTeleHealthWindowManager();
+      try
+      {
+        // Make sure we have a window manager that we created
+        this.AssertTeleHealthWindowManager();
 
-      // Update the window title
-      await this.TeleHealthWindowManager.SetTitleAsync(title).ConfigureAwait(false);
+        // Update the window title
+        await this.TeleHealthWindowManager.SetTitleAsync(title).ConfigureAwait(false);
+      }
+      catch (Exception ex)
+      {
+        this.logger.Error($"Failed to set TeleHealth window title - {ex}");
+      }
     }
 
     /// <summary>
