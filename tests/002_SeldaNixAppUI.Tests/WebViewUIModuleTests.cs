@@ -81,6 +81,16 @@ namespace SeldaNix.AppUI.Tests
         }
 
         [Fact]
+        public void AnUpdateCheckWithNoServerAddressIsRejected()
+        {
+            var (host, _) = Host();
+
+            var promise = host.Invoke(ModuleName, "canUpdateFixedWebView2Runtime", new JArray(new JObject()));
+
+            Assert.True(promise.IsRejected);
+        }
+
+        [Fact]
         public void MissingPackageReportsDownloadFailed()
         {
             using (var server = new PackageServer("Other.msi", new byte[] { 1 }))

@@ -54,9 +54,8 @@ namespace SeldaNix.AppUI.Modules.WebViewUI
                 if (WebViewUIManager == null)
                 {
                     logger.Error("Failed to call Get Web View Runtime Details - No WebViewUI Manager");
-                    // This return leaves the promise neither resolved nor rejected, and so do the
-                    // logged exceptions below, because error stays null on those paths. Only a
-                    // null runtime-details result rejects.
+                    // This return leaves the promise neither resolved nor rejected, because error
+                    // stays null on this path. A null runtime-details result or an exception rejects.
                     return;
                 }
 
@@ -73,6 +72,7 @@ namespace SeldaNix.AppUI.Modules.WebViewUI
             catch (Exception ex)
             {
                 logger.Error(string.Format("Failed to call get web view runtime details - {0}", ex));
+                error = new ReactModuleError(ReactModuleError.ReactModuleCode.GET_WEBVIEW_RUNTIME_INFO_FAILED, "Failed to Get Web View Runtime Details");
             }
             finally
             {
@@ -101,13 +101,14 @@ namespace SeldaNix.AppUI.Modules.WebViewUI
                 }
 
                 // The promise is never resolved by this method, so script code gets completion or
-                // failure only through the Downloaded, Extracted, DownloadFailed and
-                // ExtractionFailed events.
+                // failure through the Downloaded, Extracted, DownloadFailed and ExtractionFailed
+                // events; it is rejected only if starting the download throws.
                 WebViewUIManager.DownloadAndExtractWebView2(settings);
             }
             catch (Exception ex)
             {
                 logger.Error(string.Format("Failed to call the DownloadAndExtractWebView2 method - {0}", ex));
+                promise.Reject(ex);
             }
             finally
             {
@@ -140,6 +141,7 @@ namespace SeldaNix.AppUI.Modules.WebViewUI
             catch (Exception ex)
             {
                 logger.Error(string.Format("Failed to call the DownloadAndExtractEvergreenWebView2 method - {0}", ex));
+                promise.Reject(ex);
             }
             finally
             {
@@ -168,14 +170,14 @@ namespace SeldaNix.AppUI.Modules.WebViewUI
                 }
 
                 // Without ConfigureAwait(false), the rest of this method resumes on the captured
-                // context, if there is one. An exception here is only logged, leaving the promise
-                // pending.
+                // context, if there is one. An exception here is logged and rejects the promise.
                 var result = await WebViewUIManager.CanUpdateFixedWebView2Runtime(settings);
                 promise.Resolve(result);
             }
             catch (Exception ex)
             {
                 logger.Error(string.Format("Failed to call the CanUpdateFixedWebView2Runtime method - {0}", ex));
+                promise.Reject(ex);
             }
             finally
             {
