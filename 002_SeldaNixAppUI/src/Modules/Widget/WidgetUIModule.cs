@@ -410,17 +410,23 @@ namespace SeldaNix.AppUI.Modules.Widget
                 return;
             }
 
-            // This method has no try/catch. A parse failure (WidgetInvalidDataException) or a
-            // manager exception escapes this async void method and is raised as unhandled instead
-            // of being logged.
+            // A parse failure (WidgetInvalidDataException) or a manager exception is caught below
+            // and logged rather than escaping this async void method.
             if (jsonSettings == null)
             {
                 return;
             }
             // Unlike showWidget, a null payload never reaches ParseShowParams here; it is ignored
             // by the check above rather than turned into default settings.
-            var widgetSettings = ParseShowParams(jsonSettings);
-            await WidgetWindowManager.UpdateWidgetToolBarAsync(widgetSettings).ConfigureAwait(false);
+            try
+            {
+                var widgetSettings = ParseShowParams(jsonSettings);
+                await WidgetWindowManager.UpdateWidgetToolBarAsync(widgetSettings).ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(string.Format("Failed to update widget toolbar - {0}", ex));
+            }
         }
 
         /// <summary>
