@@ -51,8 +51,6 @@ namespace SeldaNix.AppUI.UserControls.Thumbs
         /// </summary>
         private void OnMoveThumbUnloaded(object sender, RoutedEventArgs e)
         {
-            DragDelta -= new DragDeltaEventHandler(this.OnMoveThumbDragDelta);
-            Loaded -= new RoutedEventHandler(OnMoveThumbLoaded);
             canvas.SizeChanged -= OnCanvasSizeChanged;
             widgetViewModel.WeatherPersonManager.ContentShareSizeChangedEvent -= OnContentShareSizeChangedEvent;
             widgetViewModel.WeatherPersonManager.VideoRemoteMuteEvent -= OnRemoteVideoMuteEvent;
@@ -216,6 +214,7 @@ namespace SeldaNix.AppUI.UserControls.Thumbs
         {
             // Ends the move update even when the popup blocks sending new settings.
             widgetViewModel.WeatherPersonManager.FinishCompositionDataUpdate(Managers.WeatherPersonMode.CompositionDataUpdateType.Move);
+            if (e.HorizontalChange == 0 && e.VerticalChange == 0) return;
             if (widgetViewModel.WeatherPersonManager.IsWarningPopUpVisible) return;
             //Update video composition settings
             UpdateVideoComposition(left, top, width, height);
