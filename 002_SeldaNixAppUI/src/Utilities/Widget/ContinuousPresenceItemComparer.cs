@@ -41,8 +41,8 @@ namespace SeldaNix.AppUI.Utilities.Widget
             if (itemA == null || !guidsOrder.Contains(itemA.ItemKey))
             {
                 // Null items and items not in the order both sort after listed items. Two such
-                // items compare as 1 both ways, so their order among themselves is not consistent.
-                return 1;
+                // items compare as equal.
+                return (itemB == null || !guidsOrder.Contains(itemB.ItemKey)) ? 0 : 1;
             }
 
             // y needs to be after x
@@ -102,12 +102,11 @@ namespace SeldaNix.AppUI.Utilities.Widget
                 return 0;
             }
 
-            // Unlisted or null items go last. When both are unlisted, the result depends on which
-            // argument comes first.
+            // Unlisted or null items go last. When both are unlisted, they compare as equal.
             if (itemA == null || !guidsOrder.Contains(itemA.ItemKey))
             {
                 // x needs to be after y
-                return 1;
+                return (itemB == null || !guidsOrder.Contains(itemB.ItemKey)) ? 0 : 1;
             }
 
             if (itemB == null || !guidsOrder.Contains(itemB.ItemKey))
