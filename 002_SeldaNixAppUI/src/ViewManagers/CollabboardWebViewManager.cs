@@ -48,7 +48,7 @@ namespace SeldaNix.AppUI.ViewManagers
 
             /* open whitelisted hosts in webview instead of openining in OS default browser. */
             /// launch in OS Default Browser
-            if (!this.whitelistedHosts.Contains("https://" + uri.Host))
+            if (!this.whitelistedHosts.Contains(uri.Scheme + "://" + uri.Host))
             {
                 // setting cancel flag to true to cancel navigation.
                 if (e.OriginalEventArgs is CoreWebView2NavigationStartingEventArgs eventArgs)
