@@ -172,7 +172,7 @@ namespace SeldaNix.AppUI.ViewManagers
 			if (parent == null)
 				throw new ArgumentNullException(nameof(parent));
 
-			return 1;
+			return parent.Content != null ? 1 : 0;
 		}
 
 		/// <inheritdoc />
