@@ -49,6 +49,7 @@ namespace SeldaNix.AppUI.Tests
             Assert.True(tile.IsAudioRemoteMuted);
             Assert.False(tile.IsAudioOnly);
             Assert.Contains(nameof(AudioLayoutViewModel.ParticipantName), changed);
+            Assert.Contains(nameof(AudioLayoutViewModel.ParticipantExternalTag), changed);
             Assert.Contains(nameof(AudioLayoutViewModel.IsAudioRemoteMuted), changed);
         }
 

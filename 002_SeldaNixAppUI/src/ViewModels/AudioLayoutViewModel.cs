@@ -186,7 +186,7 @@ namespace SeldaNix.AppUI.ViewModels
 
         /// <summary>
         /// Raises change notifications for exactly this list of properties. ParticipantExternalTag,
-        /// ParticipantImage and LastFrameImageSource are not in it.
+        /// ParticipantImage and LastFrameImageSource are in it.
         /// </summary>
         private void RaiseParticipantPropertiesChanged()
         {
@@ -194,6 +194,9 @@ namespace SeldaNix.AppUI.ViewModels
             this.RaisePropertyChanged(nameof(this.ItemType));
             this.RaisePropertyChanged(nameof(this.ContributingSource));
             this.RaisePropertyChanged(nameof(this.ParticipantName));
+            this.RaisePropertyChanged(nameof(this.ParticipantExternalTag));
+            this.RaisePropertyChanged(nameof(this.ParticipantImage));
+            this.RaisePropertyChanged(nameof(this.LastFrameImageSource));
             this.RaisePropertyChanged(nameof(this.IsAudioOnly));
             this.RaisePropertyChanged(nameof(this.IsSuspendedVideo));
             this.RaisePropertyChanged(nameof(this.IsAudioLocalMuted));
