@@ -262,7 +262,7 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
                         await ProcessDescriptor(descriptor.Value);
                     }
 
-                    UpdateAppList(descriptors);
+                    await UpdateAppList(descriptors);
                 }
 
                 // We have to restore prev selection
@@ -327,7 +327,7 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
         /// Ids held in descriptorsCollection but absent from the new set are dropped from the
         /// dictionary and from Applications.
         /// </summary>
-        private async void UpdateAppList(Dictionary<int, ApplicationDescriptor> appDescriptors)
+        private async Task UpdateAppList(Dictionary<int, ApplicationDescriptor> appDescriptors)
         {
             var appIdsToRemove = descriptorsCollection.Keys.Except(appDescriptors.Keys).ToList();
             var appIdsToAdd = appDescriptors.Keys.Except(descriptorsCollection.Keys).ToList();
@@ -432,8 +432,8 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
         }
 
         /// <summary>
-        /// Each new row replaces an existing row with the same Id. A new row with no match is not
-        /// added. The replacement is a new instance, so an IsSelected set on the old one does not
+        /// The rows with the descriptor's Id are replaced by the new rows, at the first such row's
+        /// position. If no row matches, nothing is added. The replacement is a new instance, so an IsSelected set on the old one does not
         /// carry over; LoadAsync restores the selection afterwards.
         /// </summary>
         private async Task UpdateDescriptor(ApplicationDescriptor descriptor)
@@ -450,16 +450,24 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
 
                     lock (objectLocker)
                     {
+                        var insertPosition = -1;
+                        for (int ii = Applications.Count - 1; ii >= 0; ii--)
+                        {
+                            if (Applications[ii].Id == viewModelList[0].Id)
+                            {
+                                Applications.RemoveAt(ii);
+                                insertPosition = ii;
+                            }
+                        }
+
+                        if (insertPosition < 0)
+                        {
+                            return;
+                        }
+
                         foreach (var viewModel in viewModelList)
                         {
-                            for (int ii = 0; ii < Applications.Count; ii++)
-                            {
-                                if (Applications[ii].Id == viewModel.Id)
-                                {
-                                    Applications[ii] = viewModel;
-                                    break;
-                                }
-                            }
+                            Applications.Insert(insertPosition++, viewModel);
                         }
                     }
                 });
