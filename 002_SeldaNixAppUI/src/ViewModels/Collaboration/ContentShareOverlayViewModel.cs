@@ -43,6 +43,9 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
                     // finalizer path other managed objects may already have been finalized.
                     if (disposing == true)
                     {
+                        this.weatherPersonModeManager.WeatherPersonModeEnableEvent -= OnWeatherPersonModeEvent;
+                        this.weatherPersonModeManager.WeatherPersonModePopUpEvent -= OnWeatherPersonModePopUpEvent;
+                        this.weatherPersonModeManager.WeatherPersonModeVisibleEvent -= OnWeatherPersonModeVisibleEvent;
                         if (this.applicationListViewModel != null)
                         {
                             this.applicationListViewModel.Dispose();
