@@ -511,8 +511,11 @@ namespace SeldaNix.AppUI.ViewModels.ContentSharing
             // Note that application windows on our main monitor will appear as a list of app items
             myselfAppDescriptor?.WindowList?.Clear();
 
-            // Note that if myself descriptor is null, will be added at the end of the list
-            descriptorList.Add(myselfAppDescriptor);
+            // Note that myself descriptor, if present, is added at the end of the list
+            if (myselfAppDescriptor != null)
+            {
+                descriptorList.Add(myselfAppDescriptor);
+            }
 
             return new ObservableCollection<ApplicationDescriptorViewModel>(descriptorList);
         }
