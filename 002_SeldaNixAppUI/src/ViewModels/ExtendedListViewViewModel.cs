@@ -36,8 +36,8 @@ namespace SeldaNix.AppUI.ViewModels
                 return;
             }
 
-            Device sourceItem = (Device)dropInfo.Data;
-            Device targetItem = (Device)dropInfo.TargetItem;
+            Device sourceItem = dropInfo.Data as Device;
+            Device targetItem = dropInfo.TargetItem as Device;
             if (sourceItem != null && targetItem != null)
             {
                 dropInfo.DropTargetAdorner = DropTargetAdorners.Insert;
@@ -73,7 +73,7 @@ namespace SeldaNix.AppUI.ViewModels
             Device nextItem = targetItem;
             if (targetItem != Items.FirstOrDefault())
             {
-                nextItem = (targetIndex + 1 >= (Items.Count - 1)) ? null : Items[targetIndex + 1];
+                nextItem = (targetIndex + 1 >= Items.Count) ? null : Items[targetIndex + 1];
             }
 
             // Swaps the two positions rather than shifting the rest. For example, in a list of
