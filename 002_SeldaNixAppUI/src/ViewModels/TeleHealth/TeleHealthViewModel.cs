@@ -209,7 +209,7 @@ namespace SeldaNix.AppUI.ViewModels.TeleHealth
                // JObject.ToString() yields JSON text, which is inserted as a JavaScript object
                // literal. The '*' target origin lets any page origin receive the message.
                string postMessage = string.Format(@"window.postMessage({0}, '*')", teleHealthState.Data.ToString());
-               webView.WebView.Controller.ExecuteScript(postMessage);
+               this.webView?.WebView?.Controller?.ExecuteScript(postMessage);
             }
          }
       }
