@@ -44,7 +44,7 @@ namespace SeldaNix.AppUI.ViewModels.TeleHealth
                     
                      if (oldValue is not null)
                      {
-                         this.UnsubscribeFromWebViewComponentEvents();
+                         oldValue.NavigationCompleted -= this.OnNavigationCompleted;
                      }
 
                      if (this.webViewComponent is not null)
