@@ -202,6 +202,8 @@ namespace SeldaNix.AppUI.Views
 
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
         {
+            base.OnRenderSizeChanged(sizeInfo);
+
             // Resizing can leave the toolbar outside the window bounds, so it is clamped again and
             // the ratios are recomputed.
             if (toolbarWindow != null)
