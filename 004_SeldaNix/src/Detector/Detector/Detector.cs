@@ -132,6 +132,7 @@ namespace SeldaNix.Detector.Detector
             {
                 // Meeting polling through ScheduledMeetingsListener starts only when the tray icon
                 // is shown.
+                IsTrayIconVisible = true;
                 Wnd.SetTrayWindowVisible(true);
                 ScheduledMeetingsListener.Run();
             }
