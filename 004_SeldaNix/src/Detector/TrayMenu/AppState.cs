@@ -335,7 +335,7 @@ namespace SeldaNix.Detector.TrayMenu
                     clusterPath = "https://localhost:3001/";
                     break;
                 default:
-                    clusterPath = $"https://{cluster}seamapi/";
+                    clusterPath = $"https://{cluster}/seamapi/";
                     break;
             }
 
