@@ -345,6 +345,7 @@ namespace SeldaNix.Detector
 
 							if (childHandle == IntPtr.Zero)
 							{
+								Thread.Sleep(500);
 								childHandle = WindowNativeMethods.FindWindowEx(parentHandle, IntPtr.Zero, "BUTTON", null);
 							}
 						}
