@@ -70,7 +70,7 @@ namespace SeldaNix.Diagnostics.Modules
 
         /// <summary>
         /// The promise resolves only after the manager has finished closing. If the close throws,
-        /// the promise is never settled.
+        /// the promise is rejected.
         /// </summary>
         [ReactMethod]
         public async void close(IPromise promise)
@@ -80,7 +80,16 @@ namespace SeldaNix.Diagnostics.Modules
                 throw new System.ArgumentNullException(nameof(promise));
             }
 
-            await CloseAsync().ConfigureAwait(false);
+            try
+            {
+                await CloseAsync().ConfigureAwait(false);
+            }
+            catch (System.Exception ex)
+            {
+                promise.Reject(ex);
+                return;
+            }
+
             promise.Resolve(true);
         }
     }
