@@ -48,7 +48,16 @@ namespace SeldaNix.Diagnostics.Modules
                 throw new ArgumentNullException(nameof(promise));
             }
 
-            await CloseAsync().ConfigureAwait(false);
+            try
+            {
+                await CloseAsync().ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+                promise.Reject(ex);
+                return;
+            }
+
             promise.Resolve(true);
         }
     }
