@@ -53,9 +53,9 @@ namespace SeldaNix.MediaClient.Configuration
 		public MediaFacadeFallbackOption MediaFacadeFallbackOption
 		{
 			get => (MediaFacadeFallbackOption)this["MediaFacadeFallbackOption"];
-			// Stored as the enum's name text, while the getter casts the stored value straight
+			// Stored as the enum value, which the getter casts straight
 			// back to the enum type.
-			set => this["MediaFacadeFallbackOption"] = value.ToString();
+			set => this["MediaFacadeFallbackOption"] = value;
 		}
 
 		/// <summary>
