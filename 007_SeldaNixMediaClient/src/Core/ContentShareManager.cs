@@ -402,7 +402,7 @@ namespace SeldaNix.MediaClient.Core
             try
             {
                 logger.Info($"Acquiring the collaboration token...");
-                ctar = await MediaFacade.AcquireCollaborationTokenAsync(localSettings, CancellationToken.None).ConfigureAwait(false);
+                ctar = await MediaFacade.AcquireCollaborationTokenAsync(localSettings, cancellationToken).ConfigureAwait(false);
             }
             catch (Exception e)
             {
