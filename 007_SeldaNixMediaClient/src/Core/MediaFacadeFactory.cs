@@ -115,7 +115,7 @@ namespace SeldaNix.MediaClient.Core
                     if (mediaClientSettings.FacadeSettings.CreateType == MediaFacadeCreateType.Default) 
                     {
                         // Let em know the bad news
-                        Logger.Error($"Failed to create media facade (default) - Aborting - {ex}");
+                        Logger?.Error($"Failed to create media facade (default) - Aborting - {ex}");
                         // The rethrow keeps the original stack trace. Only the default path can
                         // end the loop with an exception.
                         throw;
@@ -134,7 +134,7 @@ namespace SeldaNix.MediaClient.Core
         /// <returns>Instance of media facade</returns>
         private IMediaFacade CreateDefault(MediaClientSettings settings, ILoggerFacade loggerFacade)
         {
-            Logger.Info("Creating default media facade...");
+            Logger?.Info("Creating default media facade...");
             // The default facade receives the same settings and logger as any assembly-provided
             // one.
             return new FiberMediaFacade(settings, loggerFacade);
@@ -149,12 +149,12 @@ namespace SeldaNix.MediaClient.Core
         private IMediaFacade CreateFromAssembly(MediaClientSettings settings, ILoggerFacade loggerFacade)
         {
             // Data is treated as an assembly name for Assembly.Load, not as a file path.
-            Logger.Info($"Creating media facade via assembly reference[{settings.FacadeSettings.Data}]...");
+            Logger?.Info($"Creating media facade via assembly reference[{settings.FacadeSettings.Data}]...");
             
             // Lets validate the assembly (this is ok as the thros a specific exception).
             if (string.IsNullOrWhiteSpace(settings.FacadeSettings.Data) == true)
             {
-                Logger.Error("Failed to create media facade via assembly reference - No Assembly Specified");
+                Logger?.Error("Failed to create media facade via assembly reference - No Assembly Specified");
                 // This exception is also caught by Create, which then falls back to the default
                 // facade.
                 throw new MediaClientException("Failed to create media facade via assembly reference - No Assembly Specified");
@@ -171,7 +171,7 @@ namespace SeldaNix.MediaClient.Core
             {
                 // The type is looked up by its exact full name "MediaFacade.MediaFacadeFactory",
                 // which is case-sensitive and namespace-qualified.
-                Logger.Error("Failed to create media facade via assembly reference - MediaFacade.MediaFacadeFactory type was not found");
+                Logger?.Error("Failed to create media facade via assembly reference - MediaFacade.MediaFacadeFactory type was not found");
                 throw new MediaClientException("Failed to create media facade via assembly reference - MediaFacade.MediaFacadeFactory type was not found");
             }
 
@@ -188,7 +188,7 @@ namespace SeldaNix.MediaClient.Core
             {
                 // GetMethod matches only a public method named Create taking exactly
                 // (MediaClientSettings, ILoggerFacade).
-                Logger.Error("Failed to create media facade via assembly reference - MediaFacade.MediaFacadeFactory.CreateMediaFacade method with required argument list was not found");
+                Logger?.Error("Failed to create media facade via assembly reference - MediaFacade.MediaFacadeFactory.CreateMediaFacade method with required argument list was not found");
                 throw new MediaClientException("Failed to create media facade via assembly reference - MediaFacade.MediaFacadeFactory.CreateMediaFacade method with required argument list was not found");
             }
 
@@ -216,7 +216,7 @@ namespace SeldaNix.MediaClient.Core
         [SuppressMessage("Microsoft.Usage", "CA1801:ReviewUnusedParameters", MessageId = "loggerFacade", Justification = "TBD")]
         private IMediaFacade CreateFromDirectory(MediaClientSettings settings, ILoggerFacade loggerFacade)
         {
-            Logger.Info($"Creating media facade via directory reference[{settings.FacadeSettings.Data}]...");
+            Logger?.Info($"Creating media facade via directory reference[{settings.FacadeSettings.Data}]...");
             throw new NotImplementedException("Create media facade from directory is not implemented yet");
         }
 
@@ -235,7 +235,7 @@ namespace SeldaNix.MediaClient.Core
             catch (FileNotFoundException exFileNotFound)
             {
                 // Assembly file was not found
-                Logger.Error("Failed to create media facade via assembly reference - Assembly not found");
+                Logger?.Error("Failed to create media facade via assembly reference - Assembly not found");
                 // Each load failure is wrapped in MediaClientException with the cause kept as the
                 // inner exception. Create catches all of them and falls back.
                 throw new MediaClientException("Failed to create media facade via assembly reference - Assembly not found", exFileNotFound);
@@ -243,31 +243,31 @@ namespace SeldaNix.MediaClient.Core
             catch (FileLoadException exFileLoad)
             {
                 // Assembly file was found, but could not be loaded
-                Logger.Error("Failed to create media facade via assembly reference - Assembly failed to load");
+                Logger?.Error("Failed to create media facade via assembly reference - Assembly failed to load");
                 throw new MediaClientException("Failed to create media facade via assembly reference - Assembly failed to load", exFileLoad);
             }
             catch (BadImageFormatException exBadImageFormat)
             {
                 // Assembly file is not valid (not an assembly)
-                Logger.Error("Failed to create media facade via assembly reference - Assembly format not compatiable");
+                Logger?.Error("Failed to create media facade via assembly reference - Assembly format not compatiable");
                 throw new MediaClientException("Failed to create media facade via assembly reference - Assembly format not compatible", exBadImageFormat);
             }
             catch (PathTooLongException exPathTooLong)
             {
                 // Assembly path is too long
-                Logger.Error("Failed to create media facade via assembly reference - Bad assembly path");
+                Logger?.Error("Failed to create media facade via assembly reference - Bad assembly path");
                 throw new MediaClientException("Failed to create media facade via assembly reference - Bad assembly path", exPathTooLong);
             }
             catch (SecurityException exSecurity)
             {
                 // Security violation attempting to load the assembly
-                Logger.Error("Failed to create media facade via assembly reference - Assembly not accessible");
+                Logger?.Error("Failed to create media facade via assembly reference - Assembly not accessible");
                 throw new MediaClientException("Failed to create media facade via assembly reference - Assembly not accessible", exSecurity);
             }
             catch (Exception exInnerException)
             {
                 // Some unknown exception during the loading
-                Logger.Error($"Failed to create media facade via assembly reference - {exInnerException}");
+                Logger?.Error($"Failed to create media facade via assembly reference - {exInnerException}");
                 // Anything not listed above is also wrapped, so callers only ever see
                 // MediaClientException from this method.
                 throw new MediaClientException("Failed to create media facade via assembly reference - Assembly not found", exInnerException);
