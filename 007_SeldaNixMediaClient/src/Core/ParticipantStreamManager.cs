@@ -765,6 +765,18 @@ namespace SeldaNix.MediaClient.Core
 
                         Deinitialize();
 
+                        foreach (KeyValuePair<CSRCKey, ParticipantStream> participantStreamKeyValue in participantStreamCollection)
+
+                        {
+
+                            participantStreamKeyValue.Value.ParticipantStreamUpdateEvent -= OnParticipantStreamUpdateEvent;
+
+                            participantStreamKeyValue.Value.Dispose();
+
+                        }
+
+                        participantStreamCollection.Clear();
+
                     }
 
                 }
@@ -994,6 +1006,14 @@ namespace SeldaNix.MediaClient.Core
         private void CheckAndPerformStreamsConsistency()
 
         {
+
+            if (CheckDisposed())
+
+            {
+
+                return;
+
+            }
 
             CheckStreamsConsistency(forcePerforming : true);
 
