@@ -36,7 +36,7 @@ namespace SeldaNix.MediaClient.Core
         // Constructors
 
         /// <summary>Default constructor.</summary>
-        public PlaceholderMediaFrameSource() { }
+        public PlaceholderMediaFrameSource() { this.logger = new LazyLogger("PlaceholderMediaFrameSource", null); }
 
         /// <summary>Initializes a new instance of the PlaceholderMediaFrameSource class.</summary>
         /// <param name="streamKey">The key to use for fetching the media stream.</param>
@@ -58,8 +58,7 @@ namespace SeldaNix.MediaClient.Core
             this.ObjectName = $"{streamKey}-{this.ObjectId}";
 
             // The logger is created with a possibly null facade; the parameterless constructor
-            // leaves logger, ids and source info unset, which is why Dispose uses null-conditional
-            // logging.
+            // also creates a logger but leaves ids and source info unset.
             this.logger = new LazyLogger($"PlaceholderMediaFrameSource[{this.ObjectName}]", loggerFacade);
 
             this.logger.Trace("Created");
