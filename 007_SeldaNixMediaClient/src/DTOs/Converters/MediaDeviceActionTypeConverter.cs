@@ -27,8 +27,8 @@ namespace SeldaNix.MediaClient.DTOs.Converters
             // Switch on the type of MediaDeviceType enum to convert to string
             switch ((MediaDeviceActionType)value)
             {
-                // Only these four members produce a JSON value. None has no case here, so keep any
-                // new member in step with ReadJson below.
+                // Only these four members produce a JSON string. Any other value, None included, is
+                // written as null, so keep any new member in step with ReadJson below.
                 case MediaDeviceActionType.List:
                     writer.WriteValue("List");
                     break;
@@ -40,6 +40,9 @@ namespace SeldaNix.MediaClient.DTOs.Converters
                     break;
                 case MediaDeviceActionType.Removed:
                     writer.WriteValue("Removed");
+                    break;
+                default:
+                    writer.WriteNull();
                     break;
             }
         }
