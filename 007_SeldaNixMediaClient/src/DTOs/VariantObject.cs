@@ -130,7 +130,7 @@ namespace SeldaNix.MediaClient.DTOs
                 case VariantObjectType.String:
                     return String.Equals(StringValue, other.StringValue);
                 case VariantObjectType.Json:
-                    return String.Equals(StringValue, other.StringValue);
+                    return String.Equals(stringValue, other.stringValue);
                 case VariantObjectType.Null:
                     return true;
             }
@@ -168,7 +168,7 @@ namespace SeldaNix.MediaClient.DTOs
                         break;
                     case VariantObjectType.String:
                     case VariantObjectType.Json:
-                        hashCode = (hashCode*397) ^ (StringValue != null ? StringValue.GetHashCode() : 0);
+                        hashCode = (hashCode*397) ^ (stringValue != null ? stringValue.GetHashCode() : 0);
                         break;
                 }
 
