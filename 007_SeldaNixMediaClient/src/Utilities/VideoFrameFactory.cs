@@ -44,7 +44,7 @@ namespace SeldaNix.MediaClient.Utilities
                         bitmapImage.EndInit();
 
                         // copy the bitmap to a buffer
-                        var stride = bitmapImage.PixelWidth * ( bitmapImage.Format.BitsPerPixel + 7 ) / 8;
+                        var stride = ( bitmapImage.PixelWidth * bitmapImage.Format.BitsPerPixel + 7 ) / 8;
                         var buffer = new byte[ stride * bitmapImage.PixelHeight ];
                         bitmapImage.CopyPixels( buffer, stride, 0 );
 
@@ -89,7 +89,7 @@ namespace SeldaNix.MediaClient.Utilities
                 var bitmap = BitmapSource.Create( width, height, 96.0, 96.0, pixelFormat, palette, buffer, stride );
 
                 // copy the bitmap to a buffer
-                stride = bitmap.PixelWidth * ( bitmap.Format.BitsPerPixel + 7 ) / 8;
+                stride = ( bitmap.PixelWidth * bitmap.Format.BitsPerPixel + 7 ) / 8;
                 buffer = new byte[ stride * bitmap.PixelHeight ];
                 bitmap.CopyPixels( buffer, stride, 0 );
 
