@@ -136,6 +136,9 @@ namespace SeldaNix.MediaClient.DTOs
             if (!Equals(CrashHandlerSettings, other.CrashHandlerSettings))
                 return false;
 
+            if (!Equals(DolbyNoiseReductionSettings, other.DolbyNoiseReductionSettings))
+                return false;
+
             return true;
         }
 
@@ -161,6 +164,7 @@ namespace SeldaNix.MediaClient.DTOs
                 hashCode = (hashCode*397) ^ (mediaConfigFileSettings != null ? mediaConfigFileSettings.GetHashCode() : 0);
                 hashCode = (hashCode*397) ^ (mediaLogSettings != null ? mediaLogSettings.GetHashCode() : 0);
                 hashCode = (hashCode*397) ^ (crashHandlerSettings != null ? crashHandlerSettings.GetHashCode() : 0);
+                hashCode = (hashCode*397) ^ (dolbyNoiseReductionSettings != null ? dolbyNoiseReductionSettings.GetHashCode() : 0);
                 return hashCode;
             }
         }
