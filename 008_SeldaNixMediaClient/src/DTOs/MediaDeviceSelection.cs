@@ -28,14 +28,14 @@ namespace SeldaNix.MediaClient.DTOs
         }
 
         /// <summary>
-        /// Every argument is dereferenced through DeepCopy, so each must be non-null here.
+        /// Every non-null argument is deep-copied through DeepCopy; a null argument leaves its key null.
         /// </summary>
         [JsonConstructor]
         public MediaDeviceSelection(MediaDeviceKey audioIn, MediaDeviceKey audioOut, MediaDeviceKey videoIn)
         {
-            AudioIn = audioIn.DeepCopy();
-            AudioOut = audioOut.DeepCopy();
-            VideoIn = videoIn.DeepCopy();
+            AudioIn = audioIn?.DeepCopy();
+            AudioOut = audioOut?.DeepCopy();
+            VideoIn = videoIn?.DeepCopy();
         }
 
         #endregion
