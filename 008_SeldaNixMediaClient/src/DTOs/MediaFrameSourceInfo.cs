@@ -133,10 +133,9 @@ namespace SeldaNix.MediaClient.DTOs
         /// <param name="original">The <see cref="IMediaFrameSourceInfo"/></param>
         public MediaFrameSourceInfo(IMediaFrameSourceInfo original)
         {
-            // The copy does not take StreamKey and StreamCategory, so they stay at their defaults;
-            // a copy's StreamKey can differ from the original's, and then Equals and
-            // Update(IMediaStreamInfo) on it will not match.
             if (original == null) { return; }
+            this.StreamKey = original.StreamKey;
+            this.StreamCategory = original.StreamCategory;
             this.MediaStreamKey = original.MediaStreamKey;
             this.ContributingSource = original.ContributingSource;
             this.SourceKind = original.SourceKind ?? string.Empty;
