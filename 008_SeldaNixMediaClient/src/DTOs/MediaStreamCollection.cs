@@ -46,10 +46,11 @@ namespace SeldaNix.MediaClient.DTOs
             }
             set
             {
-                // The setter inserts at the index and shifts later items instead of replacing one.
+                // The setter replaces the item at the index.
                 // index == Count appends, and anything past Count throws
                 // ArgumentOutOfRangeException.
-                this.mediaStreamList.Insert(index, value);
+                if (index == this.mediaStreamList.Count) { this.mediaStreamList.Add(value); }
+                else { this.mediaStreamList[index] = value; }
             }
         }
 
