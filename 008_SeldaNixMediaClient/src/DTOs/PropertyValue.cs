@@ -156,11 +156,17 @@ namespace SeldaNix.MediaClient.DTOs
 
             try
             {
-                if (Value is JObject jObject)
+                if (Value is JToken jToken)
                 {
-                    // Complex objects arrive as a JObject, which Convert.ChangeType cannot handle,
-                    // so they are rebuilt through Json.NET.
-                    Value = jObject.ToObject(Type);
+                    // Complex objects and arrays arrive as a JToken, which Convert.ChangeType cannot
+                    // handle, so they are rebuilt through Json.NET.
+                    Value = jToken.ToObject(Type);
+                }
+                else if (Type.IsEnum)
+                {
+                    // Enums arrive as a number or a name, which Convert.ChangeType cannot turn into
+                    // an enum, so they are rebuilt through Json.NET.
+                    Value = JToken.FromObject(Value).ToObject(Type);
                 }
                 else
                 {
