@@ -122,8 +122,8 @@ namespace SeldaNix.MediaClient.DTOs
         }
 
         /// <summary>
-        /// Folds item hashes in enumeration order, starting from 793. Two sets that are SetEquals
-        /// can enumerate differently and so give different hashes.
+        /// Sums weighted item hashes, starting from 793, so the result does not depend on
+        /// enumeration order and sets that are SetEquals give the same hash.
         /// </summary>
         public override int GetHashCode()
         {
@@ -131,7 +131,7 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 unchecked
                 {
-                    return (current * bigPrimeNumberForComputingHashCode) ^ (turnServer != null ? turnServer.GetHashCode() : 0);
+                    return current + (bigPrimeNumberForComputingHashCode * (turnServer != null ? turnServer.GetHashCode() : 0));
                 }
             });
         }
