@@ -254,6 +254,12 @@ namespace SeldaNix.MediaClient.DTOs
 
         private void SetStringValue(string value)
         {
+            if (VariantType == VariantObjectType.Json)
+            {
+                SetJSONValue(value);
+                return;
+            }
+
             Clear();
 
             // Setting null leaves the variant Null rather than a String holding null.
@@ -267,8 +273,8 @@ namespace SeldaNix.MediaClient.DTOs
         }
 
         /// <summary>
-        /// No property calls this; Json values reach the object through the type tag and
-        /// StringValue.
+        /// StringValue calls this when the type tag is already Json, so Json values reach the
+        /// object through the type tag and StringValue.
         /// </summary>
         private void SetJSONValue(string value)
         {
@@ -284,18 +290,18 @@ namespace SeldaNix.MediaClient.DTOs
         }
 
         /// <summary>
-        /// Json.NET calls ShouldSerialize methods by name, so only the active field is written out;
+        /// Json.NET calls public ShouldSerialize methods by name, so only the active field is written out;
         /// renaming the property or method breaks this.
         /// </summary>
-        private bool ShouldSerializeBooleanValue()
+        public bool ShouldSerializeBooleanValue()
         {
             return VariantType == VariantObjectType.Boolean;
         }
-        private bool ShouldSerializeIntegerValue()
+        public bool ShouldSerializeIntegerValue()
         {
             return VariantType == VariantObjectType.Integer;
         }
-        private bool ShouldSerializeStringValue()
+        public bool ShouldSerializeStringValue()
         {
             return VariantType == VariantObjectType.String || VariantType == VariantObjectType.Json;
         }
