@@ -106,9 +106,9 @@ namespace SeldaNix.MediaClient.DTOs
 
         public override int GetHashCode()
         {
-            // The fold depends on enumeration order, so two equal sets filled in different orders
-            // can hash differently.
-            return this.Aggregate(793, (current, mediaStreamType) => (current * 397) ^ mediaStreamType.GetHashCode());
+            // The fold does not depend on enumeration order, so two equal sets filled in different
+            // orders hash alike.
+            return this.Aggregate(793, (current, mediaStreamType) => current ^ mediaStreamType.GetHashCode());
         }
 
         public static bool operator ==(VideoFrameCacheFilterCollection left, VideoFrameCacheFilterCollection right)
