@@ -167,8 +167,8 @@ namespace SeldaNix.MediaClient.DTOs
             if (ReferenceEquals(this, other))
                 return true;
 
-            // Name and Tag match without regard to case, yet GetHashCode uses the case-sensitive
-            // string hash. Changing either comparison changes how these objects behave as
+            // Name and Tag match without regard to case, and GetHashCode hashes them the same
+            // way. Changing either comparison changes how these objects behave as
             // dictionary keys.
             if (string.Compare(Name, other.Name, StringComparison.OrdinalIgnoreCase) != 0)
                 return false;
@@ -191,8 +191,8 @@ namespace SeldaNix.MediaClient.DTOs
         {
             // The multiply-and-XOR runs on unchecked int by default, so large hashes wrap instead
             // of throwing.
-            var hash = name != null ? name.GetHashCode() : 0;
-            hash = (hash * 397) ^ (tag != null ? tag.GetHashCode() : 0);
+            var hash = name != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(name) : 0;
+            hash = (hash * 397) ^ (tag != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(tag) : 0);
             hash = (hash * 397) ^ (streams != null ? streams.GetHashCode() : 0);
             hash = (hash * 397) ^ (occupancyGroups != null ? occupancyGroups.GetHashCode() : 0);
             hash = (hash * 397) ^ (int)VideoQualityIndex;
