@@ -77,6 +77,21 @@ namespace SeldaNix.MediaClient.Tests
             Assert.Same(error, result.Exception);
         }
 
+        [Fact]
+        public async Task ConnectReturnsTheSessionWhenConnectedArrivesDuringTheCall()
+        {
+            var session = new Mock<IMediaSession>().Object;
+            var mediaClient = new Mock<IMediaClient>();
+            mediaClient.Setup(c => c.ConnectAsync(It.IsAny<MediaSessionConnectSettings>()))
+                .ReturnsAsync(session)
+                .Raises(c => c.ConnectedEvent += null, new MediaSessionConnectedEventArgs());
+
+            var result = await new MediaClientConnectCommand(mediaClient.Object, new MediaSessionConnectSettings()).InvokeAsync();
+
+            Assert.True(result.Success);
+            Assert.Same(session, result.Value);
+        }
+
         private static MediaDeviceSelection Selection(string microphone)
         {
             return new MediaDeviceSelection(

@@ -20,6 +20,9 @@ namespace SeldaNix.MediaClient.Commands
 		/// ConnectAsync throws.
 		/// </summary>
 		private IMediaSession mediaSession;
+		private readonly object connectSync = new object();
+		private bool connectReturned;
+		private MediaSessionConnectedEventArgs pendingConnectedEvent;
 
 		public MediaClientConnectCommand(IMediaClient mediaClient, MediaSessionConnectSettings settings)
 			: base(mediaClient)
@@ -39,7 +42,18 @@ namespace SeldaNix.MediaClient.Commands
 				// Subscribed before connecting so an early ConnectedEvent is not lost.
 				SubscribeToEvents();
 
-				mediaSession = await GetMediaClient().ConnectAsync(mediaSessionConnectSettings).ConfigureAwait(false);
+				var session = await GetMediaClient().ConnectAsync(mediaSessionConnectSettings).ConfigureAwait(false);
+				MediaSessionConnectedEventArgs pending;
+				lock (connectSync)
+				{
+					mediaSession = session;
+					connectReturned = true;
+					pending = pendingConnectedEvent;
+				}
+				if (null != pending)
+				{
+					SetResult(new Result<IMediaSession>(pending.Result.Success, pending.Result.Message, pending.Result.Exception, session));
+				}
 			}
 			catch(Exception e)
 			{
@@ -72,9 +86,18 @@ namespace SeldaNix.MediaClient.Commands
 		private void OnMediaClientConnectedEvent(object sender, MediaSessionConnectedEventArgs e)
 		{
 			UnsubscribeFromEvents();
-			// If the event fires before ConnectAsync returns, mediaSession is still null and the
-			// result carries no session.
-			SetResult(new Result<IMediaSession>(e.Result.Success, e.Result.Message, e.Result.Exception, mediaSession));
+			// If the event fires before ConnectAsync returns, the result is set once the session is known.
+			IMediaSession session;
+			lock (connectSync)
+			{
+				if (!connectReturned)
+				{
+					pendingConnectedEvent = e;
+					return;
+				}
+				session = mediaSession;
+			}
+			SetResult(new Result<IMediaSession>(e.Result.Success, e.Result.Message, e.Result.Exception, session));
 		}
 	}
 #pragma warning restore CS1591
