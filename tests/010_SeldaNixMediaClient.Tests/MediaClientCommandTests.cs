@@ -92,6 +92,23 @@ namespace SeldaNix.MediaClient.Tests
             Assert.Same(session, result.Value);
         }
 
+        [Fact]
+        public async Task FailedContentShareStartSurfacesAsTheCommandError()
+        {
+            var error = new InvalidOperationException("no display");
+            var contentShareManager = new Mock<IContentShareManager>();
+            contentShareManager.Setup(m => m.StartContentShareAsync(It.IsAny<ContentShareSettings>()))
+                .ReturnsAsync((ContentShareInfo)null)
+                .Raises(m => m.ContentShareEvent += null, new ContentShareEventArgs { EventType = ContentShareEventType.SendingFailed, Error = error });
+            var mediaClient = new Mock<IMediaClient>();
+            mediaClient.Setup(c => c.ContentShareManager).Returns(contentShareManager.Object);
+
+            var result = await new MediaClientStartContentShareCommand(mediaClient.Object, new ContentShareSettings()).InvokeAsync();
+
+            Assert.False(result.Success);
+            Assert.Same(error, result.Exception);
+        }
+
         private static MediaDeviceSelection Selection(string microphone)
         {
             return new MediaDeviceSelection(

@@ -15,6 +15,10 @@ namespace SeldaNix.MediaClient.Commands
 
         private readonly ContentShareSettings contentShareSettings;
         private ContentShareInfo contentShareInfo;
+        private readonly object shareEventLock = new object();
+        private bool contentShareInfoStored;
+        private bool shareEventReceived;
+        private Exception shareEventError;
 
         #endregion
 
@@ -59,7 +63,19 @@ namespace SeldaNix.MediaClient.Commands
                 SubscribeToEvents();
                 // The share info is stored for the event handler; the result is not set until the
                 // share event fires.
-                contentShareInfo = await GetMediaClient().ContentShareManager.StartContentShareAsync(contentShareSettings).ConfigureAwait(false);
+                var info = await GetMediaClient().ContentShareManager.StartContentShareAsync(contentShareSettings).ConfigureAwait(false);
+                bool completeNow;
+                lock (shareEventLock)
+                {
+                    contentShareInfo = info;
+                    contentShareInfoStored = true;
+                    completeNow = shareEventReceived;
+                }
+
+                if (completeNow)
+                {
+                    SetResult(shareEventError == null, shareEventError);
+                }
             }
             catch (Exception error)
             {
@@ -100,14 +116,24 @@ namespace SeldaNix.MediaClient.Commands
         #region Private Instance Methods
 
         /// <summary>
-        /// This may run before the await above has stored the share info, in which case the payload
-        /// is null.
+        /// This may run before the await above has stored the share info, in which case the result
+        /// is set once the info is stored.
         /// </summary>
         private void OnMediaClientContentShareEvent(object sender, ContentShareEventArgs e)
         {
             UnsubscribeFromEvents();
-            // Success is reported together with any error the event carries.
-            SetResult(true, e.Error);
+            lock (shareEventLock)
+            {
+                shareEventReceived = true;
+                shareEventError = e.Error;
+                if (!contentShareInfoStored)
+                {
+                    return;
+                }
+            }
+
+            // Success is reported only when the event carries no error.
+            SetResult(e.Error == null, e.Error);
         }
 
         private void SetResult(bool success, Exception error)
