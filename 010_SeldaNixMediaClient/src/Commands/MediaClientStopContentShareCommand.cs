@@ -74,14 +74,14 @@ namespace SeldaNix.MediaClient.Commands
         #region Private Instance Methods
 
         /// <summary>
-        /// Success is always true here even when the event carries an error; callers must check the
-        /// Error property as well.
+        /// Success is false when the event carries an error, and the error is passed on with the
+        /// result.
         /// </summary>
         private void OnMediaClientContentShareEvent(object sender, ContentShareEventArgs e)
         {
             // Unsubscribing first keeps a second event from trying to set the result again.
             UnsubscribeFromEvents();
-            SetResult(true, e.Error);
+            SetResult(e.Error == null, e.Error);
         }
 
         private void SetResult(bool success, Exception error)
