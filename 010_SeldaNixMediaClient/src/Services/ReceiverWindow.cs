@@ -174,22 +174,30 @@ namespace SeldaNix.MediaClient.Services
             refreshTimer.Interval = System.TimeSpan.FromMilliseconds(500);
             // Polls because window moves arrive through no event here; only a rect change raises
             // the event, and geometry changes are left to Update.
+            var weakSelf = new WeakReference<ReceiverWindow>(this);
             refreshTimer.Tick += (sender, e) =>
             {
+                ReceiverWindow self;
+                if (!weakSelf.TryGetTarget(out self))
+                {
+                    ((DispatcherTimer)sender).Stop();
+                    return;
+                }
+
                 var oldPosition = new RECT();
                 var newPosition = new RECT();
 
-                lock (locker)
+                lock (self.locker)
                 {
-                    oldPosition = Position;
+                    oldPosition = self.Position;
                     // Reads WindowRect on every tick, so a moved window is seen within about half
                     // a second.
-                    newPosition = receiverWindowInfo.Window != null ? receiverWindowInfo.Window.WindowRect : new RECT();
-                    Position = newPosition;
+                    newPosition = self.receiverWindowInfo.Window != null ? self.receiverWindowInfo.Window.WindowRect : new RECT();
+                    self.Position = newPosition;
                 }
 
                 if (oldPosition != newPosition)
-                    OnWindowPositionChanged?.Invoke(this, new ReceiverWindowPositionEventArgs(newPosition, receiverWindowInfo.WindowGeometry));
+                    self.OnWindowPositionChanged?.Invoke(self, new ReceiverWindowPositionEventArgs(newPosition, self.receiverWindowInfo.WindowGeometry));
             };
 
             refreshTimer.Start();
