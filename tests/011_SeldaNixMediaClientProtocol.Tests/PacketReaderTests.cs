@@ -54,5 +54,18 @@ namespace SeldaNix.MediaClient.Protocol.Tests
             Assert.Throws<Google.Protobuf.InvalidProtocolBufferException>(() => reader.Read(out _));
             Assert.False(reader.Read(out _));
         }
+
+        [Fact]
+        public void FailedPhotoChunkResponseWithoutDataGoesThrough()
+        {
+            var failed = new CameraPhotoGetChunkResponse { Result = new SeldaNix.MediaClient.DTOs.Result<byte[]>(false, "no photo", null) };
+            var reader = new PacketReader();
+            reader.Append(PacketWriter.Write(new PacketPayload { PacketType = PacketType.Response, RequestID = 3, Message = failed }));
+
+            Assert.True(reader.Read(out PacketPayload received));
+            var response = Assert.IsType<CameraPhotoGetChunkResponse>(received.Message);
+            Assert.False(response.Success);
+            Assert.Equal("no photo", response.Message);
+        }
     }
 }

@@ -28,7 +28,7 @@ namespace SeldaNix.MediaClient.Protocol.Messages
             return new Proto.CameraPhotoGetChunkResponse
             {
                 Result = ResultAdapter.ToProto(this.Result),
-                ChunkData = ByteString.CopyFrom(ChunkData),
+                ChunkData = ChunkData == null ? ByteString.Empty : ByteString.CopyFrom(ChunkData),
             };
         }
 
