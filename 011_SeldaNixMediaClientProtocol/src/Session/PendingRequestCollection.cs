@@ -170,6 +170,8 @@ namespace SeldaNix.MediaClient.Protocol.Session
 
         private void StartRequestTimer()
         {
+            lock (requests)
+            {
             // make sure we have a timer...
             if (requestTimer == null)
             {
@@ -187,6 +189,7 @@ namespace SeldaNix.MediaClient.Protocol.Session
             {
                 requestTimer.Start();
             }
+            }
         }
 
         /// <summary>
@@ -194,9 +197,17 @@ namespace SeldaNix.MediaClient.Protocol.Session
         /// </summary>
         private void StopRequestTimer()
         {
-            requestTimer?.Stop();
-            requestTimer?.Dispose();
-            requestTimer = null;
+            lock (requests)
+            {
+                if (requests.Count != 0)
+                {
+                    return;
+                }
+
+                requestTimer?.Stop();
+                requestTimer?.Dispose();
+                requestTimer = null;
+            }
         }
 
         /// <summary>
