@@ -2,6 +2,7 @@ using SeldaNix.Logging;
 using SeldaNix.Logging.Interfaces;
 using SeldaNix.MediaClient.DTOs;
 using SeldaNix.MediaClient.Protocol.DTOs;
+using SeldaNix.MediaClient.Protocol.Exceptions;
 using SeldaNix.MediaClient.Protocol.Messages;
 using SeldaNix.MediaClient.Protocol.Packet;
 using SeldaNix.MediaClient.Protocol.Transport;
@@ -57,7 +58,7 @@ namespace SeldaNix.MediaClient.Protocol.Session
         /// </summary>
         /// <param name="timeout">The startup timeout value.</param>
         /// <returns>Returns an instance of the <see cref="Task"/> class that can be used to track the progress of the startup operation.</returns>
-        public Task<IResult> StartupAsync(TimeSpan timeout)
+        public async Task<IResult> StartupAsync(TimeSpan timeout)
         {
             // send the startup notification to the server...
             SendStartupMessage();
@@ -75,9 +76,21 @@ namespace SeldaNix.MediaClient.Protocol.Session
                     VersionInfo = versionInfo
                 }, timeout);
 
+            // an expired or dropped version request gives a failed result...
+            IResponse versionResult;
+            try
+            {
+                versionResult = await versionTask.ConfigureAwait(false);
+            }
+            catch (ProtocolSessionException e)
+            {
+                Logger.Error($"Error getting version response: {e.Message}");
+                return new Result(false, e.Message, e);
+            }
+
             // process the version respons and get a boolean value indicating success/failure...
             bool resultOrCompatibleValue;
-            switch (versionTask.Result)
+            switch (versionResult)
             {
                 case VersionResponse versionResponse:
                     switch (versionResponse.Result)
@@ -126,7 +139,7 @@ namespace SeldaNix.MediaClient.Protocol.Session
                     "Client and server protocol versions are not compatible."));
             }
 
-            return taskCompletionSource.Task;
+            return await taskCompletionSource.Task.ConfigureAwait(false);
         }
 
         /// <summary>
