@@ -17,6 +17,7 @@ namespace SeldaNix.MediaClient.Protocol.Transport
         private Thread receiveThread;
         private readonly object flushLock = new object();
         private volatile bool isConnected;
+        private volatile int dispatcherThreadId;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ConnectionBase" /> class.
@@ -183,6 +184,7 @@ namespace SeldaNix.MediaClient.Protocol.Transport
             {
                 try
                 {
+                    this.dispatcherThreadId = Thread.CurrentThread.ManagedThreadId;
                     this.ConnectSync();
                     // The connected flag is set before the receive thread starts, so Disconnect
                     // will flush once data may be flowing.
@@ -226,10 +228,10 @@ namespace SeldaNix.MediaClient.Protocol.Transport
 
             try
             {
-                if (this.isConnected)
+                if (this.isConnected && Thread.CurrentThread.ManagedThreadId != this.dispatcherThreadId)
                 {
                     // Waits until the sends already queued on the dispatcher have run, before the
-                    // socket is closed.
+                    // socket is closed. Skipped on the dispatcher thread, which cannot wait on itself.
                     this.Flush();
                 }
 
