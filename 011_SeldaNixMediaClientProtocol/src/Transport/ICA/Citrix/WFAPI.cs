@@ -238,7 +238,7 @@ namespace SeldaNix.MediaClient.Protocol.Transport.ICA.Citrix
                 if (result == false)
                 {
                     const int ERROR_OPERATION_ABORTED = 995;
-                    const int ERROR_IO_PENDING = 996;
+                    const int ERROR_IO_PENDING = 997;
 
                     int lastError = Marshal.GetLastWin32Error();
                     // This error is what the cancel event produces; it returns null and drops any
