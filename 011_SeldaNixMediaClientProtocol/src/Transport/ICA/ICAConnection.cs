@@ -52,11 +52,11 @@ namespace SeldaNix.MediaClient.Protocol.Transport.ICA
         protected override void ConnectSync()
         {
             this.Logger.Debug("ConnectSync");
-            // The library, cancel event and state timer are created once; a reconnect only reopens
-            // the channel.
-            if (this.vcLib == null)
+            // The library is created once; the cancel event and state timer are created again after
+            // a disconnect, and a reconnect reopens the channel.
+            if (this.vcLib == null || this.connectionStateTimer == null)
             {
-                this.vcLib = new WFAPI(this.Logger);
+                this.vcLib = this.vcLib ?? new WFAPI(this.Logger);
                 this.cancelEvent = new ManualResetEvent(false);
 
                 // Check Terminal Server connection state
