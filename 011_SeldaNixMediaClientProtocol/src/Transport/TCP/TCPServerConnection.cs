@@ -274,7 +274,15 @@ namespace SeldaNix.MediaClient.Protocol.Transport.TCP
         {
             // The handler may run after ShutdownProcess has cleared the field, in which case the
             // exit code is reported as 0.
-            var exitCode = this.process?.ExitCode ?? 0;
+            int exitCode;
+            try
+            {
+                exitCode = this.process?.ExitCode ?? 0;
+            }
+            catch (InvalidOperationException)
+            {
+                exitCode = 0;
+            }
             // The exit code is shown as eight hex digits, for example 1 becomes 0x00000001.
             var msg = $"{connectionSettings.RemotingServerAppName} exited, exit code = 0x{exitCode:X8}";
             Logger.Debug(msg);
