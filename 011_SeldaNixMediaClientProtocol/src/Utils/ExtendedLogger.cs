@@ -16,18 +16,21 @@ namespace SeldaNix.MediaClient.Protocol.Utils
         private readonly ILogger logger;
 
         /// <summary>
-        /// Each type gets one cached instance. The dictionary is read and written without taking
+        /// Each type gets one cached instance. The dictionary is read and written while holding
         /// Locker.
         /// </summary>
         public static ExtendedLogger GetLogger(Type type, ILoggerFacade loggerFacade)
         {
-            if (!Loggers.TryGetValue(type, out var logger))
+            lock (Locker)
             {
-                logger = new ExtendedLogger(type, loggerFacade);
-                Loggers.Add(type, logger);
-            }
+                if (!Loggers.TryGetValue(type, out var logger))
+                {
+                    logger = new ExtendedLogger(type, loggerFacade);
+                    Loggers.Add(type, logger);
+                }
 
-            return logger;
+                return logger;
+            }
         }
 
         private ExtendedLogger(Type type, ILoggerFacade loggerFacade)
