@@ -149,9 +149,9 @@ namespace SeldaNix.MediaClient.Protocol.Protobuf {
           if (other == null) {
             return;
           }
-          audioIn_.Add(other.audioIn_);
-          audioOut_.Add(other.audioOut_);
-          videoIn_.Add(other.videoIn_);
+          foreach (var entry in other.audioIn_) audioIn_[entry.Key] = entry.Value;
+          foreach (var entry in other.audioOut_) audioOut_[entry.Key] = entry.Value;
+          foreach (var entry in other.videoIn_) videoIn_[entry.Key] = entry.Value;
           _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
         }
 
