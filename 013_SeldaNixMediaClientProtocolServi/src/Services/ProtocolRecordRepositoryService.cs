@@ -91,9 +91,15 @@ namespace SeldaNix.MediaClient.Protocol.Services.Services
         /// Returns a copy taken at call time; records added later do not show up in a list already
         /// handed out.
         /// </summary>
-        public IReadOnlyList<IProtocolRecord> RecordList => new System.Collections.ObjectModel.ReadOnlyCollection<IProtocolRecord>(
-            protocolRecordList.Cast<IProtocolRecord>().ToList()
-        );
+        public IReadOnlyList<IProtocolRecord> RecordList
+        {
+            get
+            {
+                lock (protocolRecordList) return new System.Collections.ObjectModel.ReadOnlyCollection<IProtocolRecord>(
+                    protocolRecordList.Cast<IProtocolRecord>().ToList()
+                );
+            }
+        }
 
         #endregion IProtocolRespositoryService implementation
 
@@ -101,8 +107,8 @@ namespace SeldaNix.MediaClient.Protocol.Services.Services
 
         private void SubscribeToProtocolEvents()
         {
-            // Handlers run on background threads and the list has no lock, so adds and lookups
-            // from different events may overlap. The last argument keeps a strong reference, so
+            // Handlers run on background threads, so adds and lookups from different events lock
+            // the list. The last argument keeps a strong reference, so
             // only Dispose stops the callbacks.
             EventAggregator.GetEvent<ProtocolRequestEvent>().Subscribe(OnProtocolRequestEvent, ThreadOption.BackgroundThread, true);
             EventAggregator.GetEvent<ProtocolResponseEvent>().Subscribe(OnProtocolResponseEvent, ThreadOption.BackgroundThread, true);
@@ -131,7 +137,7 @@ namespace SeldaNix.MediaClient.Protocol.Services.Services
                 ResponseMessage = string.Empty,
                 NotificationMessage = string.Empty
             };
-            protocolRecordList.Add(record);
+            lock (protocolRecordList) protocolRecordList.Add(record);
             Added?.Invoke(this, new ProtocolRecordEventArgs { Record = record });
         }
 
@@ -140,6 +146,7 @@ namespace SeldaNix.MediaClient.Protocol.Services.Services
             ProtocolRecord record = null;
             // Only the first record with a matching request id is completed. A notification record
             // (request id 0) would match a response for id 0.
+            lock (protocolRecordList)
             foreach (ProtocolRecord r in protocolRecordList)
             {
                 if (r.RequestId == response.RequestId)
@@ -171,7 +178,7 @@ namespace SeldaNix.MediaClient.Protocol.Services.Services
                 ResponseMessage = string.Empty,
                 NotificationMessage = JsonConvert.SerializeObject(notification.Message)
             };
-            protocolRecordList.Add(record);
+            lock (protocolRecordList) protocolRecordList.Add(record);
             Added?.Invoke(this, new ProtocolRecordEventArgs { Record = record });
         }
 
