@@ -45,8 +45,8 @@ namespace SeldaNix.MediaClient.Server.Services
                     return false;
                 }
 
-                // check the dispatcher thread is alive; and in running state
-                if (!dispatcher.Thread.IsAlive || dispatcher.Thread.ThreadState != ThreadState.Running)
+                // check the dispatcher thread is alive
+                if (!dispatcher.Thread.IsAlive)
                 {
                     return false;
                 }
@@ -148,7 +148,7 @@ namespace SeldaNix.MediaClient.Server.Services
                 throw new InvalidOperationException("The dispatcher is shutting down or has shutdown.");
             }
 
-            if(!dispatcher.Thread.IsAlive || dispatcher.Thread.ThreadState != ThreadState.Running)
+            if(!dispatcher.Thread.IsAlive)
             {
                 throw new InvalidOperationException("The dispatcher thread is not alive or its thread state is not running.");
             }
