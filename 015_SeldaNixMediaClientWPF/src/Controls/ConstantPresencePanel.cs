@@ -57,10 +57,11 @@ namespace SeldaNix.MediaClient.WPF.Controls {
 
             int childContent = Children.Count;
 
-            // 4% of the incoming constraint, not of the fitted box, comes off each side. A
+            // 4% of the incoming constraint, or of the fitted box where the constraint is
+            // unbounded, comes off each side. A
             // 1920x1080 constraint leaves 1843.2x1036.8.
-            double videoMargin = constraint.Width * 0.04;
-            double videoHeight = constraint.Height * 0.04;
+            double videoMargin = (double.IsInfinity(constraint.Width) ? fittingWidth : constraint.Width) * 0.04;
+            double videoHeight = (double.IsInfinity(constraint.Height) ? fittingHeight : constraint.Height) * 0.04;
 
             localConstraints.Width -= videoMargin;
             localConstraints.Height -= videoHeight;
