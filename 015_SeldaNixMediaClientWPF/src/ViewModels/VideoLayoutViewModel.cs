@@ -165,7 +165,7 @@ namespace SeldaNix.MediaClient.WPF.ViewModels
 
       /// <summary>
       /// Async void because command handlers cannot return a task; an exception from the reset is
-      /// not observed by the caller.
+      /// caught here, as no caller observes it.
       /// </summary>
       private async void OnExecuteResetStreamCommand()
       {
@@ -178,7 +178,13 @@ namespace SeldaNix.MediaClient.WPF.ViewModels
 
          // Continuation does not return to the UI thread; nothing after the await touches UI
          // state.
-         await ResetStreamAsync().ConfigureAwait(continueOnCapturedContext: false);
+         try
+         {
+            await ResetStreamAsync().ConfigureAwait(continueOnCapturedContext: false);
+         }
+         catch (Exception)
+         {
+         }
       }
 
       public ICommand MediaFrameSourceTestCommand
