@@ -197,10 +197,9 @@ namespace SeldaNix.MediaClient.WPF.WindowTracking
             {
                 WindowGeometry geometry = new WindowGeometry(window);
 
-                // Covering list is shared by every control in this window: the window-level
-                // coverers found here come first, and each control's front controls are appended
-                // after them, so later controls in the same window also receive the coverers added
-                // for earlier controls.
+                // Covering list holds the window-level coverers found here; each control in this
+                // window gets its own copy of it, to which only that control's front controls are
+                // appended.
                 List<VisualGeometry> covering = new List<VisualGeometry>();
                 foreach (WindowGeometry frontWindow in geometry.GetFrontWindows())
                 {
@@ -231,6 +230,7 @@ namespace SeldaNix.MediaClient.WPF.WindowTracking
                 foreach (ControlTracker controlTracker in controls.GetControls(window))
                 {
                     ControlGeometry controlGeometry = new ControlGeometry(controlTracker.Control);
+                    List<VisualGeometry> controlCovering = new List<VisualGeometry>(covering);
 
                     foreach (ControlGeometry frontControl in controlGeometry.GetFrontControls())
                     {
@@ -238,7 +238,7 @@ namespace SeldaNix.MediaClient.WPF.WindowTracking
                         Intersection intersects = controlGeometry.IntersectsWith(frontControl, out intersection);
                         if (intersects != SeldaNix.MediaClient.WPF.WindowTracking.Intersection.None && frontControl.IsVisible)
                         {
-                            covering.Add(frontControl);
+                            controlCovering.Add(frontControl);
 
                             if (canLog)
                             {
@@ -263,7 +263,7 @@ namespace SeldaNix.MediaClient.WPF.WindowTracking
                         // Update receives everything in front of the control and returns true only
                         // when its geometry or visibility changed; the event fires only then, so
                         // unchanged controls produce no notification on a tick.
-                        if (controlTracker.Update(covering))
+                        if (controlTracker.Update(controlCovering))
                         {
                             logger.Debug($"New position detected. {controlTracker.ToExtendedString()}");
                             OnWindowPositionChanged?.Invoke(this, new WindowPositionChangedEventArgs(
