@@ -256,6 +256,8 @@ namespace SeldaNix.MediaFacade.Core
             this.AssertMediaClientHandle();
 
             // Set initializion related settings.
+            this.UnsubscribeFromDeviceEvents();
+            this.hidDeviceManager?.Dispose();
             this.hidDeviceManager = new HidDeviceManager(settings.MediaDeviceManagerSettings?.HidDeviceManagerSettings, this.loggerFacade);
 
             // Make native method call.
@@ -778,9 +780,8 @@ namespace SeldaNix.MediaFacade.Core
             // becomes 1000, and 30000 becomes 10000.
             var timeout = this.GetCameraPhotoCaptureToFileTimeout();
             // The completion source is filled by whichever comes first: the completed event, the
-            // cancel or timeout callback, or a native failure. Each path calls SetResult, so a
-            // second path firing afterwards throws InvalidOperationException inside its own
-            // callback.
+            // cancel or timeout callback, or a native failure. Each path calls TrySetResult, so a
+            // second path firing afterwards is ignored.
             var tcs = new TaskCompletionSource<IResult<CapturedPhotoFile>>();
             // The linked source is cancelled either by the caller's token or by CancelAfter below,
             // and both cases end up in the same "Canceled" result.
@@ -796,7 +797,7 @@ namespace SeldaNix.MediaFacade.Core
                         args.Height,
                         args.Width);
 
-                    tcs.SetResult(new Result<CapturedPhotoFile>(args.Result, args.ErrorMessage ?? string.Empty, capturedPhotoFile));
+                    tcs.TrySetResult(new Result<CapturedPhotoFile>(args.Result, args.ErrorMessage ?? string.Empty, capturedPhotoFile));
                 };
 
                 // Skipping the timeout under a debugger keeps breakpoints from cancelling an
@@ -819,7 +820,7 @@ namespace SeldaNix.MediaFacade.Core
                         this.logger.Warn($"The photo capture to file request has timed out. - Response wasn't received within the timeout period of {timeout}ms.");
                         // A timeout is returned as a failed Result with a null file rather than as
                         // an exception, so callers must check the result flag.
-                        tcs.SetResult(new Result<CapturedPhotoFile>(false, "Canceled", null));
+                        tcs.TrySetResult(new Result<CapturedPhotoFile>(false, "Canceled", null));
                     }))
                     {
                         // Make native method call.
@@ -829,7 +830,7 @@ namespace SeldaNix.MediaFacade.Core
                         {
                             // A native failure completes the task at once, so the await below
                             // returns immediately with that failure result.
-                            tcs.SetResult(new Result<CapturedPhotoFile>(false, $"Native media client method CameraPhotoCaptureToFile has failed!", null));
+                            tcs.TrySetResult(new Result<CapturedPhotoFile>(false, $"Native media client method CameraPhotoCaptureToFile has failed!", null));
                         }
 
                         return await tcs.Task.ConfigureAwait(false);
@@ -1592,8 +1593,8 @@ namespace SeldaNix.MediaFacade.Core
         /// Starts a native token request and waits for the first of three outcomes: the
         /// CollaborationTokenEvent result, a NullParameter result when the native call returns
         /// false, or an EmptyResult when the caller cancels or the clamped timeout expires. Each
-        /// outcome calls SetResult on the same completion source, so a second outcome arriving
-        /// after the first throws InvalidOperationException from inside that callback.
+        /// outcome calls TrySetResult on the same completion source, so a second outcome arriving
+        /// after the first is ignored.
         /// </summary>
         public async Task<CollaborationTokenAcquisitionResult> AcquireCollaborationTokenAsync(CollaborationTokenAcquisitionSettings settings, CancellationToken cancellationToken)
         {
@@ -1613,7 +1614,7 @@ namespace SeldaNix.MediaFacade.Core
                             args.TokenStatus,
                             args.Context);
 
-                    tcs.SetResult(collaborationTokenAcquisitionResult);
+                    tcs.TrySetResult(collaborationTokenAcquisitionResult);
                 };
 
                 // With a debugger attached no timeout is armed, so the request waits until the
@@ -1640,7 +1641,7 @@ namespace SeldaNix.MediaFacade.Core
                         // The caller's context is echoed back in the result so the caller can
                         // match the empty result to its request. The null-conditional operator
                         // allows settings to be null here.
-                        tcs.SetResult(new CollaborationTokenAcquisitionResult(
+                        tcs.TrySetResult(new CollaborationTokenAcquisitionResult(
                             CollaborationTokenStatus.EmptyResult,
                             settings?.Context));
                         this.logger.Warn($"The acquire collaboration token request has timed out. - Reponse wasn't received within the timeout period of {timeout}ms.");
@@ -1654,7 +1655,7 @@ namespace SeldaNix.MediaFacade.Core
                             // A false return from the native call is reported as a NullParameter
                             // status rather than thrown. The method still awaits the task below,
                             // and that task is already complete at this point.
-                            tcs.SetResult(new CollaborationTokenAcquisitionResult(
+                            tcs.TrySetResult(new CollaborationTokenAcquisitionResult(
                                 CollaborationTokenStatus.NullParameter,
                                 settings?.Context));
                         }
@@ -1698,18 +1699,18 @@ namespace SeldaNix.MediaFacade.Core
             var stopWatch = new Stopwatch();
             stopWatch.Start();
             var tcs = new TaskCompletionSource<bool>();
-            // This source is linked only to a default token and never has CancelAfter called on
-            // it, so the registered timeout callback below is never triggered. Completion
-            // therefore comes only from the revoke event or from a native failure.
+            // This source is linked only to a default token and is cancelled after 2000ms, so
+            // completion comes from the revoke event, a native failure or the timeout callback.
             var cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(new CancellationToken());
             using (cancellationTokenSource)
             {
+                cancellationTokenSource.CancelAfter(2000);
                 EventHandler<CollaborationTokenRevokeCompletedEventArgs> completedHandler = (sender, args) =>
                 {
                     this.logger.Info("The release collaboration token request has succeeded.");
                     // The task completes with true only when the native layer reports that the
                     // revoke completed.
-                    tcs.SetResult(true);
+                    tcs.TrySetResult(true);
                 };
 
                 this.mediaEventSource.CollaborationTokenRevokeCompletedEvent += completedHandler;
@@ -1717,7 +1718,7 @@ namespace SeldaNix.MediaFacade.Core
                 {
                     using (cancellationTokenSource.Token.Register(() =>
                     {
-                        tcs.SetResult(false);
+                        tcs.TrySetResult(false);
                         this.logger.Warn("The release collaboration token request has timed out. - Reponse wasn't received within the timeout period of 2000ms.");
                     }))
                     {
@@ -1726,7 +1727,7 @@ namespace SeldaNix.MediaFacade.Core
                         {
                             // A native failure faults the task, so the await below rethrows
                             // MediaFacadeMethodException instead of returning false.
-                            tcs.SetException(new MediaFacadeMethodException("RevokeCollaborationToken", "Native media client method RevokeCollaborationToken has failed!"));
+                            tcs.TrySetException(new MediaFacadeMethodException("RevokeCollaborationToken", "Native media client method RevokeCollaborationToken has failed!"));
                         }
 
                         var result = await tcs.Task.ConfigureAwait(false);
