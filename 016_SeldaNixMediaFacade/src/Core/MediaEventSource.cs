@@ -1045,10 +1045,17 @@ namespace SeldaNix.MediaFacade.Core
             JObject jsonObject;
             Logger.Info("VSS Callback: " + data);
 
-            // This parse sits outside the try block below. Null, empty or malformed data makes
-            // JObject.Parse throw out of this handler and up through HandleMediaEvent into the
-            // native callback.
-            jsonObject = JObject.Parse(data);
+            // This parse sits outside the try block below. Null, empty or malformed data is
+            // logged and the event is ignored.
+            try
+            {
+                jsonObject = JObject.Parse(data);
+            }
+            catch (Exception e)
+            {
+                Logger.Error(string.Format("Failed to parse video sharing event data. {0}", e));
+                return;
+            }
             // A missing "action" key yields null and is ignored. A present key holding any value
             // is turned into a string and matched against the four known actions.
             var token = jsonObject["action"];
