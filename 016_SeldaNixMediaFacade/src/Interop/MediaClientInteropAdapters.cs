@@ -943,13 +943,13 @@ namespace SeldaNix.MediaFacade.Interop
                     MasterVolume = new AudioVolume
                     {
                         IsMuted = value.SpeakerMuted,
-                        Volume = value.SpeakerVolumeLevel,
+                        Volume = value.SpeakerVolumeLevel < 0 ? -1f : value.SpeakerVolumeLevel / 100f,
                     },
                     
                     SessionVolume = new AudioVolume
                     {
                         IsMuted = value.SpeakerSessionVolumeMuted,
-                        Volume = value.SpeakerSessionVolumeLevel,
+                        Volume = value.SpeakerSessionVolumeLevel < 0 ? -1f : value.SpeakerSessionVolumeLevel / 100f,
                     },
                 },
 
@@ -958,7 +958,7 @@ namespace SeldaNix.MediaFacade.Interop
                     MasterVolume = new AudioVolume
                     {
                         IsMuted = value.MicrophoneMuted,
-                        Volume = value.MicrophoneVolumeLevel,
+                        Volume = value.MicrophoneVolumeLevel < 0 ? -1f : value.MicrophoneVolumeLevel / 100f,
                     },
                     
                     SessionVolume = new AudioVolume
@@ -1657,12 +1657,11 @@ namespace SeldaNix.MediaFacade.Interop
                     }
 
                     interopObj.OverlayCompositionSettings[i++] = entry.ToInteropType();
+                    interopObj.OverlayCompositionSettingsCount++;
                     if (i == MaxOverlayCompositionSettings)
                     {
                         break;
                     }
-
-                    interopObj.OverlayCompositionSettingsCount++;
                 }
             }
             else
