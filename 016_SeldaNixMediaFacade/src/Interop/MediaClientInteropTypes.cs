@@ -711,6 +711,7 @@ namespace SeldaNix.MediaFacade.Interop
         /// Without an explicit CharSet the ByValTStr fields would marshal as ANSI, holding
         /// single-byte characters, not the UTF-16 used by structs that set CharSet.Unicode.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         public struct MediaDeviceSelection
         {
             public const int MaxStrLength = 1024;
