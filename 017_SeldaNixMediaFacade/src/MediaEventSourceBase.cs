@@ -257,14 +257,14 @@ namespace SeldaNix.MediaFacade {
             // failing partway through the sequence.
             if (mediaFlowState == null) throw new ArgumentNullException(nameof(mediaFlowState));
 
-            // These calls go through the single-argument virtual overloads, so the raiseAsync
-            // parameter is never passed on and each event is raised synchronously. Subclass
-            // overrides of those methods are also invoked here.
-            RaiseLocalAudioEvent(new LocalAudioEventArgs { IsMuted = mediaFlowState.OutgoingAudioMuted });
-            RaiseLocalVideoEvent(new LocalVideoEventArgs { IsMuted = mediaFlowState.OutgoingVideoMuted });
-            RaiseRemoteAudioEvent(new RemoteAudioEventArgs { Enabled = mediaFlowState.RemoteAudioEnabled });
-            RaiseRemoteVideoEvent(new RemoteVideoEventArgs { Enabled = mediaFlowState.RemoteVideoEnabled });
-            RaiseContentStreamEvent(new ContentStreamEventArgs { Enabled = mediaFlowState.ContentStreamEnabled });
+            // These calls go through the two-argument virtual overloads, so the raiseAsync
+            // parameter is passed on to each event. Subclass overrides of those methods are
+            // also invoked here.
+            RaiseLocalAudioEvent(new LocalAudioEventArgs { IsMuted = mediaFlowState.OutgoingAudioMuted }, raiseAsync);
+            RaiseLocalVideoEvent(new LocalVideoEventArgs { IsMuted = mediaFlowState.OutgoingVideoMuted }, raiseAsync);
+            RaiseRemoteAudioEvent(new RemoteAudioEventArgs { Enabled = mediaFlowState.RemoteAudioEnabled }, raiseAsync);
+            RaiseRemoteVideoEvent(new RemoteVideoEventArgs { Enabled = mediaFlowState.RemoteVideoEnabled }, raiseAsync);
+            RaiseContentStreamEvent(new ContentStreamEventArgs { Enabled = mediaFlowState.ContentStreamEnabled }, raiseAsync);
         }
 
         /// <summary>
