@@ -29,14 +29,14 @@ namespace SeldaNix.MediaFacade {
         /// <param name="videoFrame">A <see cref="VideoFrame" /> of next frame arrived</param>
         public virtual void RaiseFrameArrivedCallback(VideoFrame videoFrame) {
             // When events cannot be raised, frames are dropped silently rather than queued. The
-            // property is read again on the next line, so a concurrent set to null between the
-            // check and the call can throw.
-            if (!CanRaiseEvent() || FrameArrivedCallback == null)
+            // property is read once into a local, so the check and the call use the same delegate.
+            var frameArrivedCallback = FrameArrivedCallback;
+            if (!CanRaiseEvent() || frameArrivedCallback == null)
                 return;
 
             // Invoked synchronously on the caller's thread; an exception thrown by the callback
             // propagates to whoever raised the frame.
-            FrameArrivedCallback(videoFrame);
+            frameArrivedCallback(videoFrame);
         }
 
         /// <summary>
