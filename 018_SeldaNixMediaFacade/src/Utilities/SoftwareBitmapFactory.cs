@@ -29,9 +29,9 @@ namespace SeldaNix.MediaFacade.Utilities
             
             // Let's calculate the stride of the image from the number of bits per pixel, which determines the format of the image
             // plus the pixel height of the image to create a byte buffer to use to move the pixels from the image to the Software bitmap.
-            var stride = (bitmapImage.PixelWidth * (bitmapImage.Format.BitsPerPixel + 7)) / 8;
+            var stride = (bitmapImage.PixelWidth * bitmapImage.Format.BitsPerPixel + 7) / 8;
             // The buffer covers whole rows of stride bytes; for 10 pixels at 24 bits per pixel the
-            // stride is (10 * 31) / 8 = 38 bytes.
+            // stride is (10 * 24 + 7) / 8 = 30 bytes.
             byte[] pixels = new byte[stride * bitmapImage.PixelHeight];
             bitmapImage.CopyPixels(pixels, stride, 0);
 
@@ -66,7 +66,7 @@ namespace SeldaNix.MediaFacade.Utilities
 
                 // Recomputed from the created bitmap rather than reused, using the same rounding
                 // as the URI overload; for Indexed1 it yields the same value as above.
-                stride = (bitmap.PixelWidth * (bitmap.Format.BitsPerPixel + 7)) / 8;
+                stride = (bitmap.PixelWidth * bitmap.Format.BitsPerPixel + 7) / 8;
                 byte[] pixels = new byte[stride * bitmap.PixelHeight];
                 bitmap.CopyPixels(pixels, stride, 0);
 
