@@ -64,15 +64,17 @@ namespace SeldaNix.OutlookIntegrator.Tests
             var optional = item.Recipients.Add("Bob");
             optional.Type = 2;
             optional.Address = "/o=Exchange/cn=bob";
+            item.Recipients.Add("Cy").Type = 1;
             item.Recipients.Add("Resource").Type = 3;
 
             var attendees = OutlookMeetingDetailsExtractor.ExtractMeetingDetails(item).Attendees;
 
-            Assert.Equal(2, attendees.Count);
+            Assert.Equal(3, attendees.Count);
             Assert.Equal("Organizer", attendees[0].Type);
             Assert.Equal("ann@example.org", attendees[0].Email);
             Assert.Equal("Optional", attendees[1].Type);
             Assert.Equal("/o=Exchange/cn=bob", attendees[1].Email);
+            Assert.Equal("Required", attendees[2].Type);
         }
 
         [Fact]

@@ -77,7 +77,7 @@ namespace SeldaNix.OutlookIntegrator.Utilities
                 case 0:
                     return @"Organizer";
                 case 1:
-                    return @"Required ";
+                    return @"Required";
                 case 2:
                     return @"Optional";
             }
