@@ -55,6 +55,14 @@ namespace SeldaNix.OutlookIntegrator.Tests
         }
 
         [Fact]
+        public void RegionalStagingLinkKeepsItsRegionalHost()
+        {
+            var parts = SeldaNixMeetingDetailsExtractor.GetMeetingParts(Meeting("", "Join at https://eu.stage-seldanix.com/42"));
+
+            Assert.Equal("https://eu.stage-seldanix.com", parts.MeetingApi);
+        }
+
+        [Fact]
         public void AttendeesAreReadFromRecipientsByTypeAndSmtpAddress()
         {
             var item = Meeting("", "https://seldanix.com/1");

@@ -7,7 +7,7 @@ namespace SeldaNix.OutlookIntegrator.Utilities
 {
     public static class SeldaNixMeetingDetailsExtractor
     {
-        public const string SeldaNixMeetingUrlRegExPattern = @"([a-zA-Z]+.)?seldanix.com/[0-9]+(/[0-9]*)?((\?)[\w\-\.,@?^=%&amp;:/~\+#]*[\w\-\@?^=%&amp;/~\+#])?";
+        public const string SeldaNixMeetingUrlRegExPattern = @"((?:[a-zA-Z]+\.)*[a-zA-Z]+.)?seldanix.com/[0-9]+(/[0-9]*)?((\?)[\w\-\.,@?^=%&amp;:/~\+#]*[\w\-\@?^=%&amp;/~\+#])?";
 
         public static Uri GetMeetingUrl(dynamic appointmentItem)
         {
