@@ -187,9 +187,9 @@ namespace SeldaNix.ReactNative.UIComponents.CheckBox
                 throw new ArgumentNullException("parent");
             }
 
-            // This always reports 1, even with no content; GetChildAt then throws through
-            // EnsureChild.
-            return 1;
+            // Only a DependencyObject child is reported; empty or non-visual content counts as
+            // no child.
+            return parent.Content is DependencyObject ? 1 : 0;
         }
 
         /// <summary>
