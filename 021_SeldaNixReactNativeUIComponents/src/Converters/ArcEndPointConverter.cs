@@ -31,8 +31,8 @@ namespace SeldaNix.ReactNative.UIComponents.Converters
                 var percentage = values[4].ExtractDouble();
                 if (!double.IsNaN(percentage) && percentage > 0)
                 {
-                    // This product omits min, so it matches the range only when min is 0.
-                    setValue = (max - min) * percentage;
+                    // The fraction is measured from min across the range.
+                    setValue = min + (max - min) * percentage;
                 }
             }
 
@@ -102,7 +102,7 @@ namespace SeldaNix.ReactNative.UIComponents.Converters
                 if (!double.IsNaN(percentage) && percentage > 0)
                 {
                     // Here size is reused to hold the overridden progress value, not the diameter.
-                    size = (max - min) * percentage;
+                    size = min + (max - min) * percentage;
                 }
             }
 
