@@ -222,9 +222,11 @@ namespace SeldaNix.ReactNative.UIComponents.ExtendedScroll
                 throw new ArgumentNullException(nameof(view));
             }
 
-            // This writes the same property as the horizontal prop, so whichever prop is applied
-            // last decides the result; Hidden still allows scrolling, while Disabled does not.
-            view.HorizontalScrollBarVisibility = showIndicator ? ScrollBarVisibility.Auto : ScrollBarVisibility.Hidden;
+            // This writes the same property as the horizontal prop, but keeps it Disabled while
+            // horizontal scrolling is off; Hidden still allows scrolling, while Disabled does not.
+            view.HorizontalScrollBarVisibility = extendedScrollViewerData[view].HorizontalScrollBarVisibility == ScrollBarVisibility.Disabled
+                ? ScrollBarVisibility.Disabled
+                : showIndicator ? ScrollBarVisibility.Auto : ScrollBarVisibility.Hidden;
         }
 
         /// <summary>
