@@ -327,8 +327,8 @@ namespace SeldaNix.ReactNative.UIComponents.RadioButton
             Style radioButtonStyle = null;
             
             // Matching ignores case, so "trueblue" and "TRUEBLUE" both map to
-            // RadioButtonTrueBlueStyle; a null colorScheme throws here.
-            if (ColorSchemeStyleMap.TryGetValue(colorScheme.ToUpper(), out string styleKeyName))
+            // RadioButtonTrueBlueStyle; a null colorScheme leaves the default look.
+            if (colorScheme != null && ColorSchemeStyleMap.TryGetValue(colorScheme.ToUpper(), out string styleKeyName))
             {
                 // default style
                 radioButtonStyle = Application.Current.TryFindResource(styleKeyName) as Style;
@@ -347,7 +347,7 @@ namespace SeldaNix.ReactNative.UIComponents.RadioButton
         public void SetXamlStyle(System.Windows.Controls.RadioButton view, string xamlStyle)
         {
             // A key that is not found yields null and resets the view to the default style.
-            var style = Application.Current.TryFindResource(xamlStyle) as Style;
+            var style = xamlStyle != null ? Application.Current.TryFindResource(xamlStyle) as Style : null;
             view.Style = style;
         }
 
