@@ -40,7 +40,10 @@ namespace SeldaNix.ReactNative.UIComponents.ShadowView
             // the other setters survive. Whichever setter runs first creates it, and every shadow
             // setter follows this pattern.
             var dropShadowEffect = view.ShadowBorderEffect as DropShadowEffect ?? new DropShadowEffect();
-            dropShadowEffect.Color = ColorHelpers.Parse(color.Value);
+            if (color.HasValue)
+                dropShadowEffect.Color = ColorHelpers.Parse(color.Value);
+            else
+                dropShadowEffect.ClearValue(DropShadowEffect.ColorProperty);
             // Assigning back is what attaches a newly created effect to the view.
             view.ShadowBorderEffect = dropShadowEffect;
         }
@@ -62,8 +65,8 @@ namespace SeldaNix.ReactNative.UIComponents.ShadowView
             double offsetX = offset.Value<double>("width");
             double offsetY = offset.Value<double>("height");
             // Converts the React offset vector to polar form. Width 3 and height 4 give Direction
-            // ≈ 53.13 degrees and ShadowDepth 5. Width 0 and height 0 give 0 and 0.
-            double angle = Math.Atan2(offsetY, offsetX) * (180.0 / Math.PI);
+            // ≈ -53.13 degrees and ShadowDepth 5. Width 0 and height 0 give 0 and 0.
+            double angle = Math.Atan2(-offsetY, offsetX) * (180.0 / Math.PI);
             double depth = Math.Sqrt(Math.Pow(offsetX, 2) + Math.Pow(offsetY, 2));
 
             dropShadowEffect.Direction = angle;
@@ -145,7 +148,7 @@ namespace SeldaNix.ReactNative.UIComponents.ShadowView
             if (child == null)
                 throw new ArgumentNullException("child");
             var childView = child as UIElement;
-            parent.Children.Add(childView);
+            parent.Children.Insert(index, childView);
         }
 
         /// <summary>
