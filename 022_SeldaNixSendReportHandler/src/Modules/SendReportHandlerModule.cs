@@ -1018,10 +1018,12 @@ namespace SeldaNix.SendReportHandler.Modules
 
                 // With HttpWebRequest, most non-success statuses throw here and are caught below,
                 // so the status check mostly covers other 2xx and 3xx codes.
-                var response = (HttpWebResponse)request.GetResponse();
-                if (response.StatusCode != HttpStatusCode.OK)
+                using (var response = (HttpWebResponse)request.GetResponse())
                 {
-                    this.logger.Error($"Failed to upload problem report comment text - HttpStatusCode [{response.StatusCode}]");
+                    if (response.StatusCode != HttpStatusCode.OK)
+                    {
+                        this.logger.Error($"Failed to upload problem report comment text - HttpStatusCode [{response.StatusCode}]");
+                    }
                 }
             }
             catch (Exception ex)
