@@ -83,7 +83,7 @@ namespace SeldaNix.Spaces.React.Loader
             Type evrEngineWrapperType = null;
             try
             {
-                evrEngineWrapperType = spacesEngineAssembly.GetType("EvrCLI.EvrEngineWrapper");
+                evrEngineWrapperType = spacesEngineAssembly.GetType("EvrCLI.EvrEngineWrapper", true);
             }
             catch
             {
@@ -95,6 +95,10 @@ namespace SeldaNix.Spaces.React.Loader
             try
             {
                 methodInfo = evrEngineWrapperType.GetMethod("checkEngineMinRequirements");
+                if (methodInfo == null)
+                {
+                    throw new MissingMethodException("EvrCLI.EvrEngineWrapper", "checkEngineMinRequirements");
+                }
             }
             catch
             {
