@@ -26,6 +26,8 @@ namespace IWshRuntimeLibrary
             get;
         }
 
+        void _VtblGap1_6();
+
         /// <summary>
         /// Setting this changes only the in-memory shortcut; Save must be called to write it to the
         /// .lnk file.
@@ -43,6 +45,8 @@ namespace IWshRuntimeLibrary
             MarshalAs(UnmanagedType.BStr)]
             set;
         }
+
+        void _VtblGap2_8();
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(2001)]
