@@ -141,6 +141,7 @@ namespace SeldaNix.Updater.React {
 
             try {
                 await DownloadVideoEffectsUpdateAsync(updateSettings).ConfigureAwait(false);
+                promise.Resolve(null);
             }
             catch (Exception ex) {
                 logger.Error($"Failed to update virtual background - {ex}");
