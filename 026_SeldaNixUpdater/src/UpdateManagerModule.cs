@@ -230,8 +230,16 @@ namespace SeldaNix.Updater
             logger.Info("Restarting application...");
             // Waits for the restart request to be registered before resolving, so the promise
             // confirms that step and not that a new process has started.
-            await UpdateManager.RestartAppWhenExited().ConfigureAwait(false);
-            promise.Resolve("Success");
+            try
+            {
+                await UpdateManager.RestartAppWhenExited().ConfigureAwait(false);
+                promise.Resolve("Success");
+            }
+            catch (Exception e)
+            {
+                logger.Error($"Cannot restart application: {e}");
+                promise.Reject(e);
+            }
         }
 
         /// <summary>
