@@ -201,10 +201,17 @@ namespace SeldaNix.Updater.React
         public async void restart(IPromise promise)
         {
             logger.Info("Restarting application...");
-            // There is no try/catch here. If RestartAsync throws, the promise is never settled and
-            // the exception escapes an async void method.
-            await updateManager.RestartAsync().ConfigureAwait(false);
-            promise.Resolve("Success");
+            // If RestartAsync throws, the failure is logged and reported through the promise.
+            try
+            {
+                await updateManager.RestartAsync().ConfigureAwait(false);
+                promise.Resolve("Success");
+            }
+            catch (Exception exception)
+            {
+                logger.Error($"Failed to restart application: {exception}");
+                promise.Reject(new InvalidOperationException("Failed to restart application", exception));
+            }
         }
 
         /// <summary>

@@ -1,10 +1,12 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using ReactNative;
 using ReactNative.Bridge;
 using SeldaNix.Updater.DTOs;
+using SeldaNix.Updater.Interfaces;
 using SeldaNix.Updater.React;
 using SeldaNix.VideoEffects.DTOs;
 using Xunit;
@@ -64,6 +66,29 @@ namespace SeldaNix.Updater.React.Tests
             Assert.Equal("Update Service not enabled", update.Message);
             Assert.True(upgrade.IsRejected);
             Assert.Equal("Upgrade to Zion for per-machine installation is not supported", upgrade.Message);
+        }
+
+        [Fact]
+        public void RestartThatFailsRejectsThePromise()
+        {
+            var module = new UpdateManagerModule(new ReactContext(), new FailingRestart());
+            var promise = new Promise();
+
+            module.restart(promise);
+
+            Assert.True(promise.Task.Wait(TimeSpan.FromSeconds(30)));
+            Assert.True(promise.IsRejected);
+        }
+
+        /// <summary>An update manager whose restart fails, as it does when the updater program is missing.</summary>
+        private sealed class FailingRestart : ISeldaNixUpdateManager
+        {
+            public bool IsUpdateServiceInstalled => false;
+            public Task<UpdateResult> UpdateAsync(UpdateSettings updateSettings, Action<string, int> progressCallback) => throw new NotSupportedException();
+            public Task UpdateVirtualBackgroundModuleAsync(UpdateSettings updateSettings) => throw new NotSupportedException();
+            public Task RestartAsync() => Task.FromException(new FileNotFoundException("Update.exe"));
+            public bool IsInstalledAsUser() => true;
+            public void CheckUpdateVideoEffectsModule() { }
         }
     }
 }
