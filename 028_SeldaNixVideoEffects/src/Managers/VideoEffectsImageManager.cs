@@ -124,12 +124,15 @@ namespace SeldaNix.VideoEffects.Managers
             {
                 // Only a different value clears the list, so that stored ThumbnailData matches the
                 // new parameters when the list is built again.
-                if (!thumbnailParameters.Equals(value))
+                lock (objectLocker)
                 {
-                    thumbnailParameters = value;
+                    if (!thumbnailParameters.Equals(value))
+                    {
+                        thumbnailParameters = value;
 
-                    // Forces the collection to be re-parsed
-                    imageCollection = null;
+                        // Forces the collection to be re-parsed
+                        imageCollection = null;
+                    }
                 }
             }
         }
