@@ -238,9 +238,18 @@ namespace SeldaNix.VideoEffects.Managers
                     this.logger.Info("Extract files into " + this.PathToBinaries);
                     Backup();
 
-                    DeleteDirectory(this.PathToBinaries);
-                    CreateDirectory(this.PathToBinaries);
-                    ExtractFiles(zipFile, this.PathToBinaries);
+                    try
+                    {
+                        DeleteDirectory(this.PathToBinaries);
+                        CreateDirectory(this.PathToBinaries);
+                        ExtractFiles(zipFile, this.PathToBinaries);
+                    }
+                    catch
+                    {
+                        DeleteDirectory(this.PathToBinaries);
+                        Restore();
+                        throw;
+                    }
                 }
 
                 CheckInstalled(true);
@@ -390,6 +399,7 @@ namespace SeldaNix.VideoEffects.Managers
             catch (Exception e)
             {
                 this.logger.Error($"Unable to move directory {sourcePath} to {destPath} - {e}");
+                throw;
             }
         }
 
