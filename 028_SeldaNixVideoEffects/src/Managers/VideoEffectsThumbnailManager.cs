@@ -244,10 +244,10 @@ namespace SeldaNix.VideoEffects.Managers
                 return;
             }
 
-            // Landscape and square images keep the desired width and derive the height; portrait
-            // images keep the height and derive the width. For example 2300x1000 into 115x64 gives
+            // Images relatively wider than the box keep the desired width and derive the height;
+            // the others keep the height and derive the width. For example 2300x1000 into 115x64 gives
             // 115x50, and 1080x1920 into 115x64 gives 36x64.
-            if (ratio >= 1.0)
+            if (ratio >= (double)desiredWidth / desiredHeight)
             {
                 desiredHeight = (int)Math.Round(desiredWidth / ratio);
             }
