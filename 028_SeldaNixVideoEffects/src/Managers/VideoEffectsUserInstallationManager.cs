@@ -316,7 +316,16 @@ namespace SeldaNix.VideoEffects.Managers
                     Backup();
                     DeleteDirectory(PathToBinaries);
                     CreateDirectory(PathToBinaries);
-                    ExtractFiles(zipFile, PathToBinaries);
+                    try
+                    {
+                        ExtractFiles(zipFile, PathToBinaries);
+                    }
+                    catch
+                    {
+                        DeleteDirectory(PathToBinaries);
+                        Restore();
+                        throw;
+                    }
                 }
                 
                 CheckInstalled(expectInstalled: true);
