@@ -193,7 +193,7 @@ namespace SeldaNix.VideoShare.Player
             // the measurement.
             var index = bitrates.FindIndex(b => b * UncertaintyMargin <= bitrate);
 
-            if (index == -1)
+            if (index == -1 || index > resourceIndex)
             {
                 logger.Trace("No higher resolution can be used");
                 // The current index is kept. A drop in quality only ever comes from
