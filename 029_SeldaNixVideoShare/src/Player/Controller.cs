@@ -60,6 +60,11 @@ namespace SeldaNix.VideoShare.Player
                 // This throws for the Undefined mode. The throw is caught below and leaves the
                 // field holding the disposed controller.
                 controller = MakeController();
+                if (isHardMuted)
+                {
+                    player.DisableVolume(isHardMuted);
+                    player.Mute(isHardMuted);
+                }
             }
             catch (Exception ex)
             {
@@ -79,8 +84,8 @@ namespace SeldaNix.VideoShare.Player
 
             try
             {
-                // With no controller yet, the flag is only stored. Nothing in this class applies
-                // it to the player later.
+                // With no controller yet, the flag is only stored. SetConfig applies it to the
+                // player once a controller is created.
                 if (controller != null)
                 {
                     player.DisableVolume(isHardMuted);
