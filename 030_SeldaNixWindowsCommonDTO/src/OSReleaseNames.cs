@@ -6,7 +6,7 @@ namespace SeldaNix.Windows.Common.DTO
         /// Fallback for any release not listed; zero is also the default value.
         /// </summary>
         Unknown = 0,
-        Anniversary = 1603,
+        Anniversary = 1607,
         Creators = 1703,
         FallCreators = 1709,
     }
