@@ -166,8 +166,13 @@ namespace SeldaNix.Logging
         /// </returns>
         public bool IsEnabledFor(object level)
         {
-            // Level checks always go through the static LoggerFactory and never create the inner
-            // logger. With no factory facade they return false.
+            // Without an explicit facade, level checks go through the static LoggerFactory and never
+            // create the inner logger. With no factory facade they return false.
+            if (isLoggerFacadeSet)
+            {
+                return Value.IsEnabledFor(level);
+            }
+
             return LoggerFactory.IsLevelEnabled(level);
         }
 
@@ -179,7 +184,7 @@ namespace SeldaNix.Logging
         /// </returns>
         public bool IsVerboseEnabled()
         {
-            return LoggerFactory.IsLevelEnabled(LogLevel.Verbose);
+            return IsEnabledFor(LogLevel.Verbose);
         }
 
         /// <summary>
@@ -190,7 +195,7 @@ namespace SeldaNix.Logging
         /// </returns>
         public bool IsTraceEnabled()
         {
-            return LoggerFactory.IsLevelEnabled(LogLevel.Trace);
+            return IsEnabledFor(LogLevel.Trace);
         }
 
 
@@ -202,7 +207,7 @@ namespace SeldaNix.Logging
         /// </returns>
         public bool IsDebugEnabled()
         {
-            return LoggerFactory.IsLevelEnabled(LogLevel.Debug);
+            return IsEnabledFor(LogLevel.Debug);
         }
 
 
@@ -214,7 +219,7 @@ namespace SeldaNix.Logging
         /// </returns>
         public bool IsInfoEnabled()
         {
-            return LoggerFactory.IsLevelEnabled(LogLevel.Info);
+            return IsEnabledFor(LogLevel.Info);
         }
 
         /// <summary>
@@ -225,7 +230,7 @@ namespace SeldaNix.Logging
         /// </returns>
         public bool IsWarnEnabled()
         {
-            return LoggerFactory.IsLevelEnabled(LogLevel.Warn);
+            return IsEnabledFor(LogLevel.Warn);
         }
 
         /// <summary>
@@ -236,7 +241,7 @@ namespace SeldaNix.Logging
         /// </returns>
         public bool IsErrorEnabled()
         {
-            return LoggerFactory.IsLevelEnabled(LogLevel.Error);
+            return IsEnabledFor(LogLevel.Error);
         }
 
 
@@ -248,7 +253,7 @@ namespace SeldaNix.Logging
         /// </returns>
         public bool IsFatalEnabled()
         {
-            return LoggerFactory.IsLevelEnabled(LogLevel.Fatal);
+            return IsEnabledFor(LogLevel.Fatal);
         }
 
         /// <summary>
@@ -257,8 +262,8 @@ namespace SeldaNix.Logging
         /// <param name="message"></param>
         public void Verbose(string message)
         {
-            // The level is checked before Value, so a disabled level never causes the logger to be
-            // created.
+            // The level is checked before Value, so without an explicit facade a disabled level never
+            // causes the logger to be created.
             if (IsVerboseEnabled())
             {
                 Value.Verbose(message);

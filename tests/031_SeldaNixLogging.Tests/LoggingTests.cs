@@ -18,12 +18,15 @@ namespace SeldaNix.Logging.Tests
             var facade = new TraceLoggerFacade(new LoggingConfiguration { LoggingLevel = LogLevel.Info, LogToConsole = false });
             try
             {
+                // A logger given its own facade writes while the factory has none.
+                new LazyLogger("Own", facade).Info("own facade line");
                 LoggerFactory.SetLoggerFacade(facade);
                 var logger = new LazyLogger("Tests");
                 logger.Debug("hidden line");
                 logger.Warn("shown line");
                 Trace.Flush();
 
+                Assert.Contains("own facade line", output.ToString());
                 Assert.Contains("shown line", output.ToString());
                 Assert.DoesNotContain("hidden line", output.ToString());
             }
