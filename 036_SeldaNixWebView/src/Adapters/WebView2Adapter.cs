@@ -17,6 +17,7 @@ internal class WebView2Adapter : BaseWebControlAdapter
 {
     private WebView2 webControl;
     private bool isInitialized;
+    private bool hardenRequested;
 
     private WebControlSettingsProxy WebControlSettingsProxy { get; set; }
 
@@ -137,8 +138,11 @@ internal class WebView2Adapter : BaseWebControlAdapter
                     LoadSettings(initialSettings);
 
                     // The proxy is created only at this point, so WebControlSettings returns null
-                    // until initialization succeeds; Harden called before then would fail on it.
+                    // until initialization succeeds; Harden called before then is applied here.
                     WebControlSettingsProxy = new WebControlSettingsProxy(webControl);
+
+                    if (hardenRequested)
+                        Harden();
                 }
 
                 // This runs even when the control is null, but the subscribe call then does
@@ -238,6 +242,13 @@ internal class WebView2Adapter : BaseWebControlAdapter
     {
         ExecuteOnDispatcher(() =>
         {
+            if (WebControlSettings == null)
+            {
+                // Applied by Initialize once the settings proxy exists.
+                hardenRequested = true;
+                return;
+            }
+
             WebControlSettings.AreDefaultContextMenusEnabled = false;
             WebControlSettings.AreBrowserAcceleratorKeysEnabled = false;
             WebControlSettings.AreDropTargetNavigationsEnabled = false;
@@ -291,12 +302,12 @@ internal class WebView2Adapter : BaseWebControlAdapter
             return null;
 
         object result = null;
-        // Because the delegate is async void, it returns at its first await. The result read below
-        // is usually still null when returned.
-        Action invoke = async () =>
+        // The delegate pumps the dispatcher until the script completes, so the result is set
+        // before it is returned.
+        Action invoke = () =>
         {
             var script = CreateMethodCallScript(scriptName);
-            var tempResult = await webControl.ExecuteScriptAsync(script).ConfigureAwait(true);
+            var tempResult = WaitForScript(webControl.ExecuteScriptAsync(script));
             result = tempResult;
         };
 
@@ -347,16 +358,15 @@ internal class WebView2Adapter : BaseWebControlAdapter
         if (webControl.Dispatcher.CheckAccess())
         {
             var script = CreateMethodCallScript(scriptName, args);
-            // .Result blocks while the dispatcher waits on script completion, and that completion
-            // also needs the dispatcher.
-            return webControl.ExecuteScriptAsync(script).Result;
+            // The dispatcher keeps pumping while waiting, since script completion also needs it.
+            return WaitForScript(webControl.ExecuteScriptAsync(script));
         }
         else
         {
             return webControl.Dispatcher.Invoke((Func<object>)(() =>
             {
                 var script = CreateMethodCallScript(scriptName, args);
-                return webControl.ExecuteScriptAsync(script).Result;
+                return WaitForScript(webControl.ExecuteScriptAsync(script));
             }));
         }
     }
@@ -395,15 +405,15 @@ internal class WebView2Adapter : BaseWebControlAdapter
 
         if (webControl.Dispatcher.CheckAccess())
         {
-            // Returns the pending Task<string> itself, not the script result.
-            return webControl.ExecuteScriptAsync(javaScript);
+            // Waits for the script and returns its result.
+            return WaitForScript(webControl.ExecuteScriptAsync(javaScript));
         }
         else
         {
             Func<Task<string>> fn = delegate { 
                 return webControl.ExecuteScriptAsync(javaScript);
             };
-            return webControl.Dispatcher.Invoke(fn);
+            return webControl.Dispatcher.Invoke(fn).GetAwaiter().GetResult();
 
         }
     }
@@ -650,6 +660,14 @@ internal class WebView2Adapter : BaseWebControlAdapter
     private static string CreateMethodCallScript(string scriptName)
     {
         return $"{scriptName}();";
+    }
+
+    private static string WaitForScript(Task<string> task)
+    {
+        var frame = new System.Windows.Threading.DispatcherFrame();
+        task.ContinueWith(_ => frame.Continue = false, TaskScheduler.Default);
+        System.Windows.Threading.Dispatcher.PushFrame(frame);
+        return task.GetAwaiter().GetResult();
     }
 
     /// <summary>
