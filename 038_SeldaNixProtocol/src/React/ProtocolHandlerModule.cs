@@ -356,7 +356,7 @@ namespace SeldaNix.Protocol.React
         private void SendEvent(string eventName, ProtocolContext context)
         {
             // Only the authentication status is logged, never the link contents.
-            logger.Info($"Sending Protocol - [{eventName}] with security context status [{context.Authenticated}]");
+            logger.Info($"Sending Protocol - [{eventName}] with security context status [{context?.Authenticated}]");
 
             lock (objectLocker)
             {
@@ -364,7 +364,7 @@ namespace SeldaNix.Protocol.React
                 // uses. An event cannot slip in between its copy and its clear and be lost.
                 if (IsStarted)
                 {
-                    Context.GetJavaScriptModule<RCTDeviceEventEmitter>().emit(eventName, JObject.FromObject(context));
+                    Context.GetJavaScriptModule<RCTDeviceEventEmitter>().emit(eventName, context == null ? null : JObject.FromObject(context));
                 }
                 else
                 {
