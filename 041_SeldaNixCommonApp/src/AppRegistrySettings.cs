@@ -54,6 +54,11 @@ namespace SeldaNix.Common.App
                     return defaultValue;
                 }
 
+                if (registryKey.GetValue(settingName) == null)
+                {
+                    return defaultValue;
+                }
+
                 // A stored value of any other kind throws rather than being converted.
                 if (registryKey.GetValueKind(settingName) != RegistryValueKind.DWord)
                 {
@@ -91,6 +96,11 @@ namespace SeldaNix.Common.App
             using(var registryKey = GetSettingsKey())
             {
                 if (registryKey == null)
+                {
+                    return defaultValue;
+                }
+
+                if (registryKey.GetValue(settingName) == null)
                 {
                     return defaultValue;
                 }
@@ -134,6 +144,11 @@ namespace SeldaNix.Common.App
             using(var registryKey = GetSettingsKey())
             {
                 if (registryKey == null)
+                {
+                    return defaultValue;
+                }
+
+                if (registryKey.GetValue(settingName) == null)
                 {
                     return defaultValue;
                 }
