@@ -3614,7 +3614,7 @@ namespace WelvoNor.Modules
                 var errorMessage = e.Result.Message ?? "Media session disconnect error";
                 if (string.IsNullOrWhiteSpace(errorMessage))
                 {
-                    errorMessage = e.Result?.Exception.Message ?? "Unknown Error";
+                    errorMessage = e.Result.Exception?.Message ?? "Unknown Error";
                 }
                 logger.Info($"EVENT: MEDIA_SESSION_DISCONNECTED - {errorMessage}");
                 
