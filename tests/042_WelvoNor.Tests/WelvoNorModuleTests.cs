@@ -136,15 +136,18 @@ namespace WelvoNor.Tests
         /// The engine's plain "connected" message (no result, no settings) reaches script as
         /// seldanixConnected, as the call state goes to Connected.
         /// </summary>
-        [Fact]
-        public void ConnectingThroughTheModuleSendsConnectedToScript()
+        [Theory]
+        [InlineData("{'meetingNumericId':'123456789'}")]
+        // A TURN server entry may leave out its optional fields, such as the host name.
+        [InlineData("{'meetingNumericId':'123456789','turnServers':[{'address':'127.0.0.1','port':3478}]}")]
+        public void ConnectingThroughTheModuleSendsConnectedToScript(string settings)
         {
             using (var host = new Host())
             {
                 host.Module.Init(new JObject { ["userAgent"] = "WelvoNor-Tests", ["appVersion"] = "1.0" });
                 host.WaitFor("seldanixInitialized");
 
-                host.Module.Connect(new JObject { ["meetingNumericId"] = "123456789" });
+                host.Module.Connect(JObject.Parse(settings));
                 host.WaitFor("seldanixConnected");
             }
         }

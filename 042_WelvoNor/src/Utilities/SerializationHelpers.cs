@@ -213,12 +213,12 @@ namespace WelvoNor.Utilities
                     {
                         var turnServer = new TurnServer
                         {
-                            Address = item["address"].Value<string>() ?? string.Empty,
-                            Protocol = item["protocol"].Value<string>() ?? string.Empty,
-                            Port = item["port"].Value<uint?>() ?? default(uint),
-                            Username = item["username"].Value<string>() ?? string.Empty,
-                            Password = item["password"].Value<string>() ?? string.Empty,
-                            Hostname = item["hostname"].Value<string>() ?? string.Empty,
+                            Address = item.Value<string>("address") ?? string.Empty,
+                            Protocol = item.Value<string>("protocol") ?? string.Empty,
+                            Port = item.Value<uint?>("port") ?? default(uint),
+                            Username = item.Value<string>("username") ?? string.Empty,
+                            Password = item.Value<string>("password") ?? string.Empty,
+                            Hostname = item.Value<string>("hostname") ?? string.Empty,
                             Priority = item.Value<uint?>("priority") ?? default(uint),
                             Bandwidth = item.Value<uint?>("browserbw") ?? default(uint),
                         };
@@ -495,7 +495,8 @@ namespace WelvoNor.Utilities
                 {
                     return jsonSettings.ValueOrDefault("mediaAttributes", new MediaAttributes());
                 }
-                else if (jsonSettings.TryGetValue("mediaAttributes", StringComparison.OrdinalIgnoreCase, out optionalSetting))
+                else if (jsonSettings.TryGetValue("overrideConfigXml", StringComparison.OrdinalIgnoreCase, out optionalSetting)
+                    || jsonSettings.TryGetValue("mediaSessionAttributes", StringComparison.OrdinalIgnoreCase, out optionalSetting))
                 {
                     var overrideConfigXml = jsonSettings.ValueOrEmptyString("overrideConfigXml");
                     var mediaSessionAttributes =
