@@ -56,8 +56,8 @@ namespace WelvoNor.Utilities {
           context.Close();
 
           var bitmap = new RenderTargetBitmap(
-            pixelWidth: (int)control.Width,
-            pixelHeight: (int)control.Height,
+            pixelWidth: (int)control.ActualWidth,
+            pixelHeight: (int)control.ActualHeight,
             dpiX: DefaultDpi,
             dpiY: DefaultDpi,
             pixelFormat: PixelFormats.Pbgra32);
@@ -76,12 +76,14 @@ namespace WelvoNor.Utilities {
 
           MemoryStream frameStream = ScaleAndConvert(
             imageSize: new Size {
-              Width = (int)control.Width,
-              Height = (int)control.Height,
+              Width = (int)control.ActualWidth,
+              Height = (int)control.ActualHeight,
             },
             frameSize: frameSize,
             imageSource: memory);
-          Streams.Add(frameStream);
+          lock (Streams) {
+            Streams.Add(frameStream);
+          }
 
           // Send this value back as a string to SaveToFile or Upload to reach the stream.
           return frameStream.GetHashCode();
@@ -123,7 +125,9 @@ namespace WelvoNor.Utilities {
             },
             frameSize: frameSize,
             imageSource: memory);
-          Streams.Add(frameStream);
+          lock (Streams) {
+            Streams.Add(frameStream);
+          }
 
           return frameStream.GetHashCode();
         }
@@ -176,8 +180,10 @@ namespace WelvoNor.Utilities {
     }
 
     internal static void ClearAllToken() {
-      Streams.ForEach(s => s.Dispose());
-      Streams.Clear();
+      lock (Streams) {
+        Streams.ForEach(s => s.Dispose());
+        Streams.Clear();
+      }
     }
 
     /// <summary>
@@ -222,13 +228,16 @@ namespace WelvoNor.Utilities {
 
     private static MemoryStream ExtractStream(string token) {
       var hash = int.Parse(token);
-      MemoryStream result = Streams.FirstOrDefault(s => s.GetHashCode() == hash);
+      MemoryStream result;
+      lock (Streams) {
+        result = Streams.FirstOrDefault(s => s.GetHashCode() == hash);
 
-      if (result == null) {
-        throw new ArgumentOutOfRangeException($"Token: {token} does not exist.");
+        if (result == null) {
+          throw new ArgumentOutOfRangeException($"Token: {token} does not exist.");
+        }
+
+        Streams.Remove(result);
       }
-
-      Streams.Remove(result);
 
       return result;
     }
