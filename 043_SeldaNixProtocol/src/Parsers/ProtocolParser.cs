@@ -155,7 +155,10 @@ namespace SeldaNix.Protocol.Parsers
                 }
 
                 // Every protocol implementation supplies its own contents validation.
-                ValidateContents();
+                if (!ValidateContents())
+                {
+                    return false;
+                }
             }
             catch
             {
