@@ -131,7 +131,7 @@ namespace SeldaNix.WindowTracking.Utilities
             {
                 if (effectiveOpacityCache.TryGetValue(ancestor, out var value))
                 {
-                    effectiveOpacity *= value;
+                    effectiveOpacity *= value * ancestor.Opacity;
                     break;
                 }
                 else
