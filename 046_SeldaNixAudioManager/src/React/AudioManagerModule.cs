@@ -208,15 +208,24 @@ namespace SeldaNix.AudioManager.React
 
             // The continuation after ConfigureAwait(false) may run on a thread-pool thread. The
             // promise is settled from that thread, not from the one that made the call.
-            var snapshot = await AudioVolumeManager.GetSystemVolumeSnapshot().ConfigureAwait(false);
-            // A null snapshot is reported as code 406 rather than as an empty result.
-            if (snapshot != null)
+            try
             {
-                promise.Resolve(snapshot);
+                var snapshot = await AudioVolumeManager.GetSystemVolumeSnapshot().ConfigureAwait(false);
+                // A null snapshot is reported as code 406 rather than as an empty result.
+                if (snapshot != null)
+                {
+                    promise.Resolve(snapshot);
+                }
+                else
+                {
+                    var error = new ReactModuleError(406, "Failed to get volume snapshot");
+                    error.RejectPromise(promise);
+                }
             }
-            else
+            catch (Exception e)
             {
-                var error = new ReactModuleError(406, "Failed to get volume snapshot");
+                logger.Error($"Failed to get volume snapshot - {e}");
+                var error = new ReactModuleError(100, string.Empty, e);
                 error.RejectPromise(promise);
             }
         }
