@@ -26,6 +26,7 @@ public class AudioManagerPackage : IReactPackage, ILifecycleEventListener, IAudi
     private AudioMeterViewManager audioMeterViewManager;
     private AudioShareDeviceModule audioShareDeviceModule;
     private bool isDisposed;
+    private bool isSuspended;
 
     private ReactContext Context { get; set; }
 
@@ -77,10 +78,17 @@ public class AudioManagerPackage : IReactPackage, ILifecycleEventListener, IAudi
     }
 
     /// <summary>
-    /// Creates and initializes a player or recorder manager only where that field is still null.
+    /// Re-initializes managers kept across a suspend, and creates and initializes a player or
+    /// recorder manager where that field is still null.
     /// </summary>
     public void OnResume()
     {
+        if (isSuspended)
+        {
+            audioPlayerManager?.Initialize();
+            audioRecorderManager?.Initialize();
+            isSuspended = false;
+        }
         InitializeCollaborators();
     }
 
@@ -90,6 +98,7 @@ public class AudioManagerPackage : IReactPackage, ILifecycleEventListener, IAudi
     public void OnSuspend()
     {
         DeinitializeCollaborators();
+        isSuspended = true;
     }
 
     /// <summary>
@@ -185,7 +194,9 @@ public class AudioManagerPackage : IReactPackage, ILifecycleEventListener, IAudi
     private void DestroyCollaborators()
     {
         audioPlayerManager?.Dispose();
+        audioPlayerManager = null;
         audioRecorderManager?.Dispose();
+        audioRecorderManager = null;
     }
 
     /// <summary>
