@@ -226,18 +226,40 @@ namespace SeldaNix.MediaClient.Utilities
                 }
 
                 var directoryInfo = Directory.GetAccessControl(directoryPath);
-                // Both explicit and inherited rules are read. Rules are not matched to the current
-                // user, and a deny rule does not cancel an allow rule.
-                var rules = directoryInfo.GetAccessRules(true, true, typeof(NTAccount));
+                // Both explicit and inherited rules are read. Only rules for the current user or
+                // one of the user's groups count, and a deny rule cancels any allow rule.
+                var rules = directoryInfo.GetAccessRules(true, true, typeof(SecurityIdentifier));
+
+                HashSet<IdentityReference> userSids;
+                using (var identity = WindowsIdentity.GetCurrent())
+                {
+                    userSids = new HashSet<IdentityReference>(identity.Groups ?? new IdentityReferenceCollection());
+                    userSids.Add(identity.User);
+                }
 
                 foreach (FileSystemAccessRule rule in rules)
                 {
+                    if (!userSids.Contains(rule.IdentityReference))
+                    {
+                        continue;
+                    }
+
+                    if (rule.AccessControlType == AccessControlType.Deny)
+                    {
+                        if ((rule.FileSystemRights & accessType) != 0)
+                        {
+                            hasPermissions = false;
+                            break;
+                        }
+
+                        continue;
+                    }
+
                     // HasFlag needs every bit of accessType to be present in a single rule; rights
                     // spread over several rules do not add up.
                     if (rule.FileSystemRights.HasFlag(accessType))
                     {
                         hasPermissions = true;
-                        break;
                     }
                 }
             }
