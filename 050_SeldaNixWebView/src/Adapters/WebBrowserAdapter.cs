@@ -594,17 +594,19 @@ internal class WebBrowserAdapter : BaseWebControlAdapter
     #region Scripting Event Handlers
 
     /// <summary>
-    /// Cancel is copied once; setting it on the wrapper does not reach e, which stays reachable
+    /// Cancel is copied in, and copied back to e after subscribers run; e stays reachable
     /// through OriginalEventArgs.
     /// </summary>
     private void OnWebBrowserNavigating(object? sender, NavigatingCancelEventArgs e)
     {
-        NavigationStarting?.Invoke(this, new WebViewNavigationStartingEventArgs
+        var args = new WebViewNavigationStartingEventArgs
         {
             Uri = e.Uri?.ToString(),
             Cancel = e.Cancel,
             OriginalEventArgs = e
-        });
+        };
+        NavigationStarting?.Invoke(this, args);
+        e.Cancel = args.Cancel;
     }
     /// <summary>
     /// WebBrowser.Navigated is surfaced as ContentLoading.
