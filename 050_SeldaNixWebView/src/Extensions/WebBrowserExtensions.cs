@@ -199,9 +199,9 @@ namespace SeldaNix.WebView.Extensions
                 // The cast truncates, so any DPI from 96.0 up to just under 97 counts as 100
                 // percent.
                 if ((int)dpiX == 96) return 100;
-                // Worked example at 144 DPI: 144 * ((144 - 96) / 96 + 1) = 216, 216 / 25 = 8.64,
-                // the ceiling is 9, and 9 * 25 gives 225. Results are always multiples of 25.
-                return Convert.ToInt32(Math.Ceiling((dpiX * ((dpiX - 96.0f) / 96.0f + 1) / 25d))) * 25;
+                // Worked example at 144 DPI: 100 * ((144 - 96) / 96 + 1) = 150, 150 / 25 = 6,
+                // the ceiling is 6, and 6 * 25 gives 150. Results are always multiples of 25.
+                return Convert.ToInt32(Math.Ceiling((100.0f * ((dpiX - 96.0f) / 96.0f + 1) / 25d))) * 25;
             }
         }
 
