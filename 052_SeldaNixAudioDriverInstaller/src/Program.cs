@@ -15,6 +15,11 @@ namespace SeldaNix.AudioDriver.Installer
     internal class Program
     {
         /// <summary>
+        /// The exit code of the last process run by Execute.
+        /// </summary>
+        private static int lastExitCode;
+
+        /// <summary>
         /// The entry point.
         /// </summary>
         /// <param name="args">
@@ -141,6 +146,11 @@ namespace SeldaNix.AudioDriver.Installer
             StringBuilder output = new StringBuilder();
             Execute(SeldaNixAudioDriverHelper.InstallerFileName, options, output);
             Console.WriteLine(output.ToString());
+            // devcon exits with 1 when a reboot is needed; any other non-zero code is a failure.
+            if (lastExitCode != 0 && lastExitCode != 1)
+            {
+                throw new InvalidOperationException($"Driver installation failed with exit code {lastExitCode}");
+            }
 
             Console.WriteLine("Driver installed");
         }
@@ -157,6 +167,10 @@ namespace SeldaNix.AudioDriver.Installer
             StringBuilder output = new StringBuilder();
             Execute(SeldaNixAudioDriverHelper.InstallerFileName, options, output);
             Console.WriteLine(output.ToString());
+            if (lastExitCode != 0 && lastExitCode != 1)
+            {
+                throw new InvalidOperationException($"Driver removal failed with exit code {lastExitCode}");
+            }
 
             Console.WriteLine("Driver removed");
         }
@@ -196,6 +210,7 @@ namespace SeldaNix.AudioDriver.Installer
             // Both streams have already been read to end at this point, so this only waits for the
             // process to terminate.
             process.WaitForExit();
+            lastExitCode = process.ExitCode;
         }
 
         /// <summary>
