@@ -240,7 +240,14 @@ namespace SeldaNix.OutlookIntegrator.React
                 // source that this fetch has already finished with.
                 cts?.Dispose();
                 cts = null;
-                eventOutlookReleased.Set();
+                try
+                {
+                    eventOutlookReleased.Set();
+                }
+                catch (ObjectDisposedException)
+                {
+                    // The module was destroyed while this fetch was queued; nothing waits on the event.
+                }
                 // Released last, after the event is set, so a queued fetch can only reset the
                 // event after this one has signalled.
                 mutexOutlookAccess.Release();
