@@ -295,8 +295,16 @@ namespace SeldaNix
 		private static bool InitializeAsyncStorageMutex()
 		{
 			asyncStorageMutex = new Mutex(false, "986CAE46-F47F-4C93-9375-EB7DB4C1D149");
-			if (asyncStorageMutex.WaitOne(TimeSpan.FromSeconds(15)))
+			try
+			{
+				if (asyncStorageMutex.WaitOne(TimeSpan.FromSeconds(15)))
+					return true;
+			}
+			catch (AbandonedMutexException)
+			{
+				// Ownership is acquired when the previous owner exited without releasing
 				return true;
+			}
 
 			// Not owned, so it must not be released later
 			asyncStorageMutex.Dispose();
@@ -306,7 +314,14 @@ namespace SeldaNix
 
 		private static void ReleaseAsyncStorageMutex()
 		{
-			asyncStorageMutex?.ReleaseMutex();
+			try
+			{
+				asyncStorageMutex?.ReleaseMutex();
+			}
+			catch (ApplicationException)
+			{
+				// Calling thread does not own the mutex
+			}
 			asyncStorageMutex?.Dispose();
 			asyncStorageMutex = null;
 		}
