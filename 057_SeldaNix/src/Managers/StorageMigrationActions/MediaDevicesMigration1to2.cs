@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using SeldaNix.Logging;
 using SeldaNix.Logging.Interfaces;
 using Newtonsoft.Json;
@@ -88,8 +89,8 @@ namespace SeldaNix.Managers.StorageMigrationActions
 
             private string GetIdName()
             {
-                // string.Replace matches this text literally, not as a pattern.
-                return device.Name.Replace("\\(\\d + -\\s +", "(");
+                // Strips a numbered prefix such as "(2- " inside parentheses.
+                return Regex.Replace(device.Name, "\\(\\d+-\\s+", "(");
             }
 
             private bool IsBlacklisted()
