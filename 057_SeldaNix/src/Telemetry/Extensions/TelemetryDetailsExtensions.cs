@@ -140,7 +140,7 @@ namespace SeldaNix.Telemetry.Extensions
     /// <param name="subKey">SubKey to use</param>
     private static void DeleteFromRegistry(RegistryKey key, string subKey)
     {
-      key?.DeleteSubKeyTree(subKey);
+      key?.DeleteSubKeyTree(subKey, false);
     }
   }
 }
