@@ -290,15 +290,16 @@ namespace SeldaNix.VideoEffects.Managers
                     IEnumerable<string> files = Directory.EnumerateFiles(PathToAdminInterimSyncDirectory);
                     if (files.Any())
                     {
-                        Task.WhenAny(files
+                        Task.WhenAll(files
                          .Select(file => DeleteFilesAsync(file))
-                         .ToArray());
+                         .ToArray()).Wait();
                     }
 
                     // Run all tasks
-                    Task.WhenAny(imageParameters.ImageDetails
-                      .Select(downloadFile => DownloadAdminImage(downloadFile))
-                      .ToArray());
+                    foreach (var downloadFile in imageParameters.ImageDetails)
+                    {
+                        DownloadAdminImage(downloadFile).Wait();
+                    }
                 }
             }).ConfigureAwait(false);
         }
@@ -591,7 +592,11 @@ namespace SeldaNix.VideoEffects.Managers
             BitmapImage bitmap;
             try
             {
-                bitmap = new BitmapImage(new Uri(filename));
+                bitmap = new BitmapImage();
+                bitmap.BeginInit();
+                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                bitmap.UriSource = new Uri(filename);
+                bitmap.EndInit();
                 return true;
             }
             catch (Exception)
@@ -631,7 +636,7 @@ namespace SeldaNix.VideoEffects.Managers
 
         static string CreateUniqueFileName(string folderPath, string uriPath, string id)
         {
-            var extension = Path.GetExtension(uriPath);
+            var extension = Path.GetExtension(uriPath.Split('?', '#')[0]);
             var fileExtension = string.IsNullOrEmpty(extension) ? string.Empty : extension;
             var filename = id + fileExtension;
 
