@@ -68,6 +68,10 @@ namespace SeldaNix.VideoEffects.Tests
 
             Assert.True(refused.IsRejected);
             Assert.IsType<ArgumentException>(refused.Error);
+            // A package that cannot be extracted is refused too.
+            var corrupt = Path.Combine(baseFolder, "corrupt.zip");
+            File.WriteAllText(corrupt, "not a zip");
+            Assert.True(Settle("installDalradexFromZipFile", corrupt, Version(2, 0, 0)).IsRejected);
             Assert.Equal(true, Call("isDalradexInstalled"));
             Assert.Equal(new Version(1, 0, 0, 0), ((JObject)Call("getDalradexVersion")).ToObject<Version>());
             Assert.True(File.Exists(Path.Combine(installPath, "effects.dll")));

@@ -180,9 +180,24 @@ namespace SeldaNix.VideoEffects.Managers
                     Logger.Info($"Extract files into {PathToBinaries}");
                     CreateDirectory(PathToBackup);
                     Backup();
-                    DeleteDirectory(PathToBinaries);
-                    CreateDirectory(PathToBinaries);
-                    ExtractFiles(zipFile, PathToBinaries);
+                    try
+                    {
+                        DeleteDirectory(PathToBinaries);
+                        CreateDirectory(PathToBinaries);
+                        ExtractFiles(zipFile, PathToBinaries);
+                    }
+                    catch
+                    {
+                        try
+                        {
+                            Restore();
+                        }
+                        catch (Exception e)
+                        {
+                            Logger.Error($"Unable to cleanup - {e}");
+                        }
+                        throw;
+                    }
                 }
 
                 CheckInstalled(true);
@@ -289,6 +304,7 @@ namespace SeldaNix.VideoEffects.Managers
             catch (Exception e)
             {
                 Logger.Error($"Unable to move directory {sourcePath} to {destPath} - {e}");
+                throw;
             }
         }
 
