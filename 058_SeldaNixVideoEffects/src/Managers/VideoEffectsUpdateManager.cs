@@ -68,12 +68,12 @@ namespace SeldaNix.VideoEffects.Managers
             }
 
             bool updatesDownloaded = false;
-            if (!updateSettings.ExcludePersonifyLibrary)
+            if (!updateSettings.ExcludePersonifyLibrary && !string.IsNullOrWhiteSpace(updateSettings.PersonifyLibraryUrl) && updateSettings.PersonifyLibraryVersion != null)
             {
                 updatesDownloaded |= await DownloadAsync(VideoEffectsLibrary.Personify, updateSettings.PersonifyLibraryUrl, updateSettings.PersonifyLibraryVersion, forceAdmin).ConfigureAwait(false);
             }
 
-            if (!updateSettings.ExcludeVerizonLibrary)
+            if (!updateSettings.ExcludeVerizonLibrary && !string.IsNullOrWhiteSpace(updateSettings.VerizonLibraryUrl) && updateSettings.VerizonLibraryVersion != null)
             {
                 updatesDownloaded |= await DownloadAsync(VideoEffectsLibrary.Verizon, updateSettings.VerizonLibraryUrl, updateSettings.VerizonLibraryVersion, forceAdmin).ConfigureAwait(false);
             }
