@@ -285,9 +285,8 @@ namespace SeldaNix.ProtocolHandler.Managers {
         public bool ContainsBlackListedProtocolRequest(string[] valueList) {
             var protocol = this.GetProtocolRequest(valueList);
 
-            // Also true when no protocol request is present at all, since an empty string is not
-            // white-listed.
-            return !this.IsProtocolHostWhiteList(protocol);
+            // False when no protocol request is present at all.
+            return !string.IsNullOrEmpty(protocol) && !this.IsProtocolHostWhiteList(protocol);
         }
 
         /// <summary>
@@ -347,8 +346,11 @@ namespace SeldaNix.ProtocolHandler.Managers {
 
             var protocol = this.GetProtocolRequest(valueList);
 
-            // A non-empty list with no protocol request passes an empty string here, which returns
-            // false, so that case counts as invalid.
+            // A non-empty list with no protocol request counts as valid.
+            if (string.IsNullOrEmpty(protocol)) {
+                return true;
+            }
+
             return this.ValidateProtocolRequest(protocol);
         }
 
