@@ -342,6 +342,7 @@ namespace SeldaNix.ApplicationCore.Modules
                 // Unlike the upload, the final Inactive event always reports 0 bytes.
                 await UpdateDownloadProgress(FileDownloadStatus.Inactive, 0).ConfigureAwait(false);
                 downloadCancelationSource = null;
+                downloadCancellationToken = CancellationToken.None;
                 downloadFilePath = null;
                 downloadFileSize = 0;
             }
