@@ -525,11 +525,11 @@ namespace SeldaNix.AppUI.Managers.Collaboration
 
                 var screenInfoCollection = screensInfo.GetScreensInfoList();
 
-                // With no screens no window is created and the pending task is left as is. It then
-                // ends only through the token or Close.
+                // With no screens no window is created and the pending task fails.
                 if(screenInfoCollection.Count <= 0)
                 {
                     logger.Info("Loading Screen Info List is empty. Exiting function [ShowInternal]...");
+                    this.SetException(new InvalidOperationException("No monitors available"));
                     return;
                 }
 
