@@ -344,10 +344,6 @@ namespace SeldaNix.AppUI.Managers.Collaboration
             try
             {
                 var availableMonitors = MonitorUtilities.GetMonitors();
-                if (availableMonitors.Count <= 0)
-                {
-                    return;
-                }
 
                 lock(this.locker)
                 { 
