@@ -395,7 +395,14 @@ namespace SeldaNix.AppUI.Modules.Widget
                 return;
             }
 
-            await WidgetWindowManager.BringToFrontAsync().ConfigureAwait(false);
+            try
+            {
+                await WidgetWindowManager.BringToFrontAsync().ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(string.Format("Failed to activate widget - {0}", ex));
+            }
         }
 
         /// <summary>
