@@ -187,6 +187,8 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
                 this.cancellationTokenRegistration.Dispose();
                 // A default registration makes the next Dispose on it a no-op.
                 this.cancellationTokenRegistration = new CancellationTokenRegistration();
+
+                this.taskCompletionSource?.TrySetResult(true);
             }
 
             this.ForceCloseWindow();
@@ -277,11 +279,6 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
             try
             {
                 var monitors = MonitorUtilities.GetMonitors();
-
-                if (monitors.Count <= 0)
-                {
-                    return;
-                }
 
                 lock (this.locker)
                 {
