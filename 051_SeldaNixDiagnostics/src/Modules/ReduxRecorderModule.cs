@@ -130,7 +130,15 @@ namespace SeldaNix.Diagnostics.Modules
         {
             if (this.reduxRecorderManager != null)
             {
-                await this.reduxRecorderManager.CloseAsync().ConfigureAwait(false);
+                try
+                {
+                    await this.reduxRecorderManager.CloseAsync().ConfigureAwait(false);
+                }
+                catch (Exception ex)
+                {
+                    promise.Reject(ex);
+                    return;
+                }
             }
 
             // The promise resolves with true even when no manager is set, so the script side still
