@@ -35,11 +35,12 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 return participantStreamList[index];
             }
-            // Setting an index inserts at that position and shifts the later items, so Count grows
-            // by one. An index equal to Count appends, and a larger one throws.
+            // Setting an index replaces the item at that position. An index equal to Count
+            // appends, and a larger one throws.
             set
             {
-                participantStreamList.Insert(index, value);
+                if (index == participantStreamList.Count) { participantStreamList.Add(value); }
+                else { participantStreamList[index] = value; }
             }
         }
 
