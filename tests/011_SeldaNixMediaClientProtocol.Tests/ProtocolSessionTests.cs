@@ -2,12 +2,14 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using SeldaNix.Logging;
 using SeldaNix.MediaClient.DTOs;
 using SeldaNix.MediaClient.Protocol.Messages;
 using SeldaNix.MediaClient.Protocol.Packet;
 using SeldaNix.MediaClient.Protocol.Session;
+using SeldaNix.MediaClient.Protocol.Transport;
 using SeldaNix.MediaClient.Protocol.Versioning;
 using Xunit;
 
@@ -118,6 +120,31 @@ namespace SeldaNix.MediaClient.Protocol.Tests
                 Assert.True(Assert.IsType<GenericResponse>(answer.Message).Success);
                 Assert.Equal(SeldaNix.MediaClient.Protocol.DTOs.ProtocolSessionConnectionStatus.Connected, pair.Server.Status);
             }
+        }
+
+        [Fact]
+        public void DisconnectFromTheIOErrorOfAFailedSendReturns()
+        {
+            var connection = new FailingSendConnection();
+            var connected = new ManualResetEventSlim();
+            var disconnected = new ManualResetEventSlim();
+            connection.OnConnected += (_, __) => connected.Set();
+            connection.OnIOError += (_, __) => { connection.Disconnect(); disconnected.Set(); };
+            connection.Connect();
+            Assert.True(connected.Wait(Timeout));
+
+            connection.Send(new byte[] { 1 });
+
+            Assert.True(disconnected.Wait(TimeSpan.FromSeconds(5)));
+        }
+
+        private sealed class FailingSendConnection : ConnectionBase
+        {
+            public FailingSendConnection() : base(null) { }
+            protected override void ConnectSync() { }
+            protected override void DisconnectSync() { }
+            protected override void SendSync(byte[] data) => throw new System.IO.IOException("send failed");
+            protected override byte[] ReceiveSync() { Thread.Sleep(50); return null; }
         }
 
         private static void ConnectRaw(TcpClient client, int port)

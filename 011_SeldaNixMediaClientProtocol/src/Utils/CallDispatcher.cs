@@ -110,7 +110,12 @@ namespace SeldaNix.MediaClient.Protocol.Utils
 
                 try
                 {
-                    this.thread?.Join();
+                    // A Dispose on the dispatcher thread itself cannot wait for that thread; its
+                    // frame ends once the current call returns.
+                    if (this.thread != Thread.CurrentThread)
+                    {
+                        this.thread?.Join();
+                    }
                 }
                 catch (Exception e)
                 {
