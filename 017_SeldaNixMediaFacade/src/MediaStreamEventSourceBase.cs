@@ -46,10 +46,11 @@ namespace SeldaNix.MediaFacade {
         /// </summary>
         /// <param name="videoFrame">A <see cref="VideoFrame" /> of next frame arrived</param>
         public virtual void RaiseFrameSizeChangedCallback(VideoFrame videoFrame) {
-            if (!CanRaiseEvent() || FrameSizeChangedCallback == null)
+            var frameSizeChangedCallback = FrameSizeChangedCallback;
+            if (!CanRaiseEvent() || frameSizeChangedCallback == null)
                 return;
 
-            FrameSizeChangedCallback(videoFrame);
+            frameSizeChangedCallback(videoFrame);
         }
 
         /// <summary>
@@ -58,11 +59,12 @@ namespace SeldaNix.MediaFacade {
         /// Otherwise, this method has no effect.
         /// </summary>
         public virtual void RaiseStreamErrorCallback(int errorCode, string errorMessage) {
-            if (!CanRaiseEvent() || StreamErrorCallback == null)
+            var streamErrorCallback = StreamErrorCallback;
+            if (!CanRaiseEvent() || streamErrorCallback == null)
                 return;
 
             // The error code and message are passed through unchanged, with no validation.
-            StreamErrorCallback(errorCode, errorMessage);
+            streamErrorCallback(errorCode, errorMessage);
         }
 
         /// <summary>
