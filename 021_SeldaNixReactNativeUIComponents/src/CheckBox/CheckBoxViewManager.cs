@@ -313,8 +313,8 @@ namespace SeldaNix.ReactNative.UIComponents.CheckBox
         public void SetColorScheme(System.Windows.Controls.CheckBox view, string colorScheme)
         {
             Style style = null;
-            // A null scheme throws here. An unknown scheme clears the style back to the default.
-            if (this.ColorSchemeStyleMap.TryGetValue(colorScheme.ToUpper(), out string resourceKey))
+            // A null or unknown scheme clears the style back to the default.
+            if (colorScheme != null && this.ColorSchemeStyleMap.TryGetValue(colorScheme.ToUpper(), out string resourceKey))
             {
                 // This returns null if the resource is missing, which also resets the style.
                 style = Application.Current.TryFindResource(resourceKey) as Style;
@@ -326,8 +326,8 @@ namespace SeldaNix.ReactNative.UIComponents.CheckBox
         [ReactProp("xamlStyle")]
         public void SetXamlStyle(System.Windows.Controls.CheckBox view, string xamlStyle)
         {
-            // An unknown key sets the style to null, so the default checkbox style is restored.
-            Style style = Application.Current.TryFindResource(xamlStyle) as Style;
+            // A null or unknown key sets the style to null, so the default checkbox style is restored.
+            Style style = xamlStyle != null ? Application.Current.TryFindResource(xamlStyle) as Style : null;
             view.Style = style;
         }
 
