@@ -17,8 +17,12 @@ namespace IWshRuntimeLibrary
         [DispId(0)]
         string FullName { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(0)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         
+        void _VtblGap1_6();
+        
         [DispId(1003)]
         string IconLocation { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1003)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1003)] [param: In] [param: MarshalAs(UnmanagedType.BStr)] set; }
+        
+        void _VtblGap2_8();
         
         /// <summary>
         /// Setting IconLocation changes nothing on disk until Save is called.
