@@ -153,8 +153,14 @@ namespace SeldaNix.Updater.React {
         public async void restart(IPromise promise) {
             logger.Info("Restarting application...");
             // Squirrel relaunches the app only after this process has exited.
-            await UpdateManager.RestartAppWhenExited(null, null).ConfigureAwait(false);
-            promise.Resolve("Success");
+            try {
+                await UpdateManager.RestartAppWhenExited(null, null).ConfigureAwait(false);
+                promise.Resolve("Success");
+            }
+            catch (Exception ex) {
+                logger.Error($"Cannot restart application - {ex}");
+                promise.Reject(ex);
+            }
         }
 
         [ReactMethod]
