@@ -456,6 +456,7 @@ namespace SeldaNix.VideoEffects.Managers
             catch (Exception e)
             {
                 logger.Error($"Unable to move directory {sourcePath} to {destPath} - {e}");
+                throw;
             }
         }
 
