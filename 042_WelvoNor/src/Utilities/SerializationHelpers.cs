@@ -255,7 +255,7 @@ namespace WelvoNor.Utilities
 				// A missing "sipServerInfo" object or a missing address both become an empty
 				// string, so callers never receive null.
 				return sipServerInfo != null
-					? sipServerInfo["address"].Value<string>() ?? String.Empty
+					? sipServerInfo.Value<string>("address") ?? String.Empty
 					: String.Empty;
             }
 
