@@ -95,7 +95,10 @@ namespace SeldaNix.Protocol.Parsers
 
                 // Validate the rest.
                 // These derived oauth classes, may have there own variances to validate contents.
-                ValidateContents();
+                if (!ValidateContents())
+                {
+                    return false;
+                }
             }
             catch
             {
