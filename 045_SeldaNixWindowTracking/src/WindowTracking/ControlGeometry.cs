@@ -234,7 +234,7 @@ namespace SeldaNix.WindowTracking.WindowTracking
             {
                 if (effectiveOpacityCache.TryGetValue(ancesstor, out double value))
                 {
-                    result *= value;
+                    result *= value * ancesstor.Opacity;
                     break;
                 }
 
