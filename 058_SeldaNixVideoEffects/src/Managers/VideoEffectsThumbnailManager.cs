@@ -252,7 +252,11 @@ namespace SeldaNix.VideoEffects.Managers
         {
             // This decodes the image once at full size only to learn its pixel dimensions, and the
             // image is decoded again at the reduced size in CreateThumbnail.
-            BitmapImage original = new BitmapImage(new Uri(filename));
+            BitmapImage original = new BitmapImage();
+            original.BeginInit();
+            original.CacheOption = BitmapCacheOption.OnLoad;
+            original.UriSource = new Uri(filename);
+            original.EndInit();
             width = original.PixelWidth;
             height = original.PixelHeight;
         }
@@ -273,6 +277,7 @@ namespace SeldaNix.VideoEffects.Managers
 
             BitmapImage bi = new BitmapImage();
             bi.BeginInit();
+            bi.CacheOption = BitmapCacheOption.OnLoad;
             bi.UriSource = new Uri(filename);
             // Setting both decode sizes scales the image to exactly this size. Without aspect
             // ratio handling, the image is stretched to the requested width and height.
