@@ -232,16 +232,16 @@ namespace SeldaNix.VideoEffects.Managers
                 desiredWidth = originalWidth;
                 desiredHeight = originalHeight;
             }
-            else if (originalAspectRatio >= 1)
+            else if (originalAspectRatio >= (double)desiredWidth / desiredHeight)
             {
-                // Landscape or square images are fitted to the desired width. For example,
+                // Images relatively wider than the box are fitted to the desired width. For example,
                 // 1920x1080 into 160x160 gives a ratio of about 1.78, so the height becomes
                 // Math.Round(160 / 1.78) = 90 and the result is 160x90.
                 desiredHeight = (int)Math.Round(desiredWidth / originalAspectRatio);
             }
             else
             {
-                // Portrait images are fitted to the desired height. For example, 1080x1920 into
+                // The others are fitted to the desired height. For example, 1080x1920 into
                 // 160x160 gives a width of Math.Round(160 * 0.5625) = 90.
                 desiredWidth = (int)Math.Round(desiredHeight * originalAspectRatio);
             }
