@@ -93,10 +93,13 @@ namespace SeldaNix.VideoEffects.Managers
 
             set
             {
-                if (!thumbnailParameters.Equals(value))
+                lock (objectLocker)
                 {
-                    thumbnailParameters = value;
-                    imageCollection = null;
+                    if (!thumbnailParameters.Equals(value))
+                    {
+                        thumbnailParameters = value;
+                        imageCollection = null;
+                    }
                 }
             }
         }
