@@ -377,14 +377,14 @@ namespace SeldaNix.ProtocolHandler.React
         /// <param name="context">Event store</param>
         private void SendEvent(string eventName, ProtocolContext context)
         {
-            logger.Info($"Sending Protocol - [{eventName}] with security context status [{context.Authenticated}]");
+            logger.Info($"Sending Protocol - [{eventName}] with security context status [{context?.Authenticated}]");
 
             lock (objectLocker)
             {
                 // When module is started we forward the event immediately...
                 if (IsStarted)
                 {
-                    Context.GetJavaScriptModule<RCTDeviceEventEmitter>().emit(eventName, JObject.FromObject(context));
+                    Context.GetJavaScriptModule<RCTDeviceEventEmitter>().emit(eventName, context == null ? null : JObject.FromObject(context));
                 }
                 // If not started put is to the pending queue to emit once the module is initialized...
                 else
