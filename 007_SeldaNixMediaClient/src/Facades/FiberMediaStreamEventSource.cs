@@ -216,7 +216,8 @@ namespace SeldaNix.MediaClient.Facades
                 return;
             }
 
-            if (FrameArrivedCallback == null)
+            var frameArrivedCallback = FrameArrivedCallback;
+            if (frameArrivedCallback == null)
             {
                 return;
             }
@@ -238,7 +239,7 @@ namespace SeldaNix.MediaClient.Facades
 
             UpdateStatistics(latestVideoFrame);
 
-            FrameArrivedCallback(latestVideoFrame);
+            frameArrivedCallback(latestVideoFrame);
         }
 
         private void OnFrameSizeChangedCallback(IntPtr surface, int width, int height)
@@ -248,7 +249,8 @@ namespace SeldaNix.MediaClient.Facades
                 return;
             }
 
-            if (FrameSizeChangedCallback == null)
+            var frameSizeChangedCallback = FrameSizeChangedCallback;
+            if (frameSizeChangedCallback == null)
             {
                 return;
             }
@@ -259,7 +261,7 @@ namespace SeldaNix.MediaClient.Facades
             var videoFrameFormat = new VideoFrameFormat(width, height);
 
             var videoFrame = new VideoFrame(direct3DSurface, videoFrameFormat, "FIBER");
-            FrameSizeChangedCallback(videoFrame);
+            frameSizeChangedCallback(videoFrame);
         }
 
         private void OnStreamErrorCallback(int errorCode, string errorMessage)
