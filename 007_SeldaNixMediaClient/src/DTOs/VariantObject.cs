@@ -290,21 +290,21 @@ namespace SeldaNix.MediaClient.DTOs
         #region Private Methods
 
         // ReSharper disable once UnusedMember.Local
-        private bool ShouldSerializeBooleanValue()
+        public bool ShouldSerializeBooleanValue()
         {
-            // Newtonsoft calls these ShouldSerialize methods per property, so unset slots are left
+            // Newtonsoft calls these public ShouldSerialize methods per property, so unset slots are left
             // out of the JSON and their throwing getters are not read.
             return booleanValue != null;
         }
 
         // ReSharper disable once UnusedMember.Local
-        private bool ShouldSerializeIntegerValue()
+        public bool ShouldSerializeIntegerValue()
         {
             return integerValue != null;
         }
 
         // ReSharper disable once UnusedMember.Local
-        private bool ShouldSerializeStringValue()
+        public bool ShouldSerializeStringValue()
         {
             return stringValue != null;
         }
