@@ -55,8 +55,7 @@ namespace SeldaNix.Telemetry.Extensions
         }
 
         /// <summary>
-        /// Removes the whole Telemetry subkey, not just Id; DeleteSubKeyTree throws if the subkey
-        /// does not exist.
+        /// Removes the whole Telemetry subkey, not just Id; a missing subkey is ignored.
         /// </summary>
         public static void DeleteFromHKLM(this TelemetryDetails telemetryDetails)
         {
@@ -84,7 +83,7 @@ namespace SeldaNix.Telemetry.Extensions
 
         private static void DeleteFromRegistry(RegistryKey key, string subKey)
         {
-            key?.DeleteSubKeyTree(subKey);
+            key?.DeleteSubKeyTree(subKey, false);
         }
 
         #endregion
