@@ -267,7 +267,11 @@ namespace SeldaNix.VideoEffects.Managers
         {
             // Decodes the whole file just to read its pixel size, and throws if the file cannot be
             // decoded.
-            BitmapImage originalBitmap = new BitmapImage(new Uri(filename));
+            BitmapImage originalBitmap = new BitmapImage();
+            originalBitmap.BeginInit();
+            originalBitmap.CacheOption = BitmapCacheOption.OnLoad;
+            originalBitmap.UriSource = new Uri(filename);
+            originalBitmap.EndInit();
             width = originalBitmap.PixelWidth;
             height = originalBitmap.PixelHeight;
         }
@@ -298,6 +302,7 @@ namespace SeldaNix.VideoEffects.Managers
 
             BitmapImage bitmapImage = new BitmapImage();
             bitmapImage.BeginInit();
+            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
             bitmapImage.UriSource = new Uri(filename);
 
             // Both decode sizes are set, so the image is decoded to exactly this size. Without
