@@ -573,7 +573,11 @@ namespace SeldaNix.VideoEffects.Managers
             try
             {
                 // Decoding is the format check; any exception marks the file as not an image.
-                new BitmapImage(new Uri(filename));
+                var bitmap = new BitmapImage();
+                bitmap.BeginInit();
+                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                bitmap.UriSource = new Uri(filename);
+                bitmap.EndInit();
                 return true;
             }
             catch(Exception)
