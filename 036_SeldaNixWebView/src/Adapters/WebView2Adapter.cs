@@ -601,12 +601,14 @@ internal class WebView2Adapter : BaseWebControlAdapter
 
     private void OnNavigationStarting(object sender, Microsoft.Web.WebView2.Core.CoreWebView2NavigationStartingEventArgs e)
     {
-        NavigationStarting?.Invoke(this, new WebViewNavigationStartingEventArgs
+        var args = new WebViewNavigationStartingEventArgs
         {
             Uri = e.Uri,
             Cancel = e.Cancel,
             OriginalEventArgs = e
-        });
+        };
+        NavigationStarting?.Invoke(this, args);
+        e.Cancel = args.Cancel;
     }
 
     private void OnContentLoading(object sender, Microsoft.Web.WebView2.Core.CoreWebView2ContentLoadingEventArgs e)
