@@ -55,6 +55,14 @@ namespace SeldaNix.OutlookIntegrator.Tests
         }
 
         [Fact]
+        public void RegionalStagingLinkKeepsItsRegionalHost()
+        {
+            var parts = SeldaNixMeetingDetailsExtractor.GetMeetingParts(Meeting("", "Join at https://eu.stage-seldanix.com/42"));
+
+            Assert.Equal("https://eu.stage-seldanix.com", parts.MeetingApi);
+        }
+
+        [Fact]
         public void AttendeesAreReadFromRecipientsByTypeAndSmtpAddress()
         {
             var item = Meeting("", "https://seldanix.com/1");
@@ -64,15 +72,17 @@ namespace SeldaNix.OutlookIntegrator.Tests
             var optional = item.Recipients.Add("Bob");
             optional.Type = 2;
             optional.Address = "/o=Exchange/cn=bob";
+            item.Recipients.Add("Cy").Type = 1;
             item.Recipients.Add("Resource").Type = 3;
 
             var attendees = OutlookMeetingDetailsExtractor.ExtractMeetingDetails(item).Attendees;
 
-            Assert.Equal(2, attendees.Count);
+            Assert.Equal(3, attendees.Count);
             Assert.Equal("Organizer", attendees[0].Type);
             Assert.Equal("ann@example.org", attendees[0].Email);
             Assert.Equal("Optional", attendees[1].Type);
             Assert.Equal("/o=Exchange/cn=bob", attendees[1].Email);
+            Assert.Equal("Required", attendees[2].Type);
         }
 
         [Fact]

@@ -252,6 +252,7 @@ namespace SeldaNix.ApplicationCore.Modules
                 // cancelled, and then the shared state is cleared for the next upload.
                 await UpdateUploadProgress(FileUploadStatus.Inactive, sentBytes).ConfigureAwait(false);
                 uploadCancellationSource = null;
+                uploadCancellationToken = CancellationToken.None;
                 uploadFilePath = null;
                 uploadFileSize = 0;
             }
@@ -341,6 +342,7 @@ namespace SeldaNix.ApplicationCore.Modules
                 // Unlike the upload, the final Inactive event always reports 0 bytes.
                 await UpdateDownloadProgress(FileDownloadStatus.Inactive, 0).ConfigureAwait(false);
                 downloadCancelationSource = null;
+                downloadCancellationToken = CancellationToken.None;
                 downloadFilePath = null;
                 downloadFileSize = 0;
             }

@@ -130,7 +130,7 @@ namespace SeldaNix.MediaClient.DTOs
                 case VariantObjectType.String:
                     return String.Equals(StringValue, other.StringValue);
                 case VariantObjectType.Json:
-                    return String.Equals(StringValue, other.StringValue);
+                    return String.Equals(stringValue, other.stringValue);
                 case VariantObjectType.Null:
                     return true;
             }
@@ -168,7 +168,7 @@ namespace SeldaNix.MediaClient.DTOs
                         break;
                     case VariantObjectType.String:
                     case VariantObjectType.Json:
-                        hashCode = (hashCode*397) ^ (StringValue != null ? StringValue.GetHashCode() : 0);
+                        hashCode = (hashCode*397) ^ (stringValue != null ? stringValue.GetHashCode() : 0);
                         break;
                 }
 
@@ -290,21 +290,21 @@ namespace SeldaNix.MediaClient.DTOs
         #region Private Methods
 
         // ReSharper disable once UnusedMember.Local
-        private bool ShouldSerializeBooleanValue()
+        public bool ShouldSerializeBooleanValue()
         {
-            // Newtonsoft calls these ShouldSerialize methods per property, so unset slots are left
+            // Newtonsoft calls these public ShouldSerialize methods per property, so unset slots are left
             // out of the JSON and their throwing getters are not read.
             return booleanValue != null;
         }
 
         // ReSharper disable once UnusedMember.Local
-        private bool ShouldSerializeIntegerValue()
+        public bool ShouldSerializeIntegerValue()
         {
             return integerValue != null;
         }
 
         // ReSharper disable once UnusedMember.Local
-        private bool ShouldSerializeStringValue()
+        public bool ShouldSerializeStringValue()
         {
             return stringValue != null;
         }

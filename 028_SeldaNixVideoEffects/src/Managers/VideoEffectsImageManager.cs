@@ -124,12 +124,15 @@ namespace SeldaNix.VideoEffects.Managers
             {
                 // Only a different value clears the list, so that stored ThumbnailData matches the
                 // new parameters when the list is built again.
-                if (!thumbnailParameters.Equals(value))
+                lock (objectLocker)
                 {
-                    thumbnailParameters = value;
+                    if (!thumbnailParameters.Equals(value))
+                    {
+                        thumbnailParameters = value;
 
-                    // Forces the collection to be re-parsed
-                    imageCollection = null;
+                        // Forces the collection to be re-parsed
+                        imageCollection = null;
+                    }
                 }
             }
         }
@@ -570,7 +573,11 @@ namespace SeldaNix.VideoEffects.Managers
             try
             {
                 // Decoding is the format check; any exception marks the file as not an image.
-                new BitmapImage(new Uri(filename));
+                var bitmap = new BitmapImage();
+                bitmap.BeginInit();
+                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                bitmap.UriSource = new Uri(filename);
+                bitmap.EndInit();
                 return true;
             }
             catch(Exception)

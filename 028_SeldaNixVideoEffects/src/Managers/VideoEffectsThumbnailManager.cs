@@ -244,10 +244,10 @@ namespace SeldaNix.VideoEffects.Managers
                 return;
             }
 
-            // Landscape and square images keep the desired width and derive the height; portrait
-            // images keep the height and derive the width. For example 2300x1000 into 115x64 gives
+            // Images relatively wider than the box keep the desired width and derive the height;
+            // the others keep the height and derive the width. For example 2300x1000 into 115x64 gives
             // 115x50, and 1080x1920 into 115x64 gives 36x64.
-            if (ratio >= 1.0)
+            if (ratio >= (double)desiredWidth / desiredHeight)
             {
                 desiredHeight = (int)Math.Round(desiredWidth / ratio);
             }
@@ -267,7 +267,11 @@ namespace SeldaNix.VideoEffects.Managers
         {
             // Decodes the whole file just to read its pixel size, and throws if the file cannot be
             // decoded.
-            BitmapImage originalBitmap = new BitmapImage(new Uri(filename));
+            BitmapImage originalBitmap = new BitmapImage();
+            originalBitmap.BeginInit();
+            originalBitmap.CacheOption = BitmapCacheOption.OnLoad;
+            originalBitmap.UriSource = new Uri(filename);
+            originalBitmap.EndInit();
             width = originalBitmap.PixelWidth;
             height = originalBitmap.PixelHeight;
         }
@@ -298,6 +302,7 @@ namespace SeldaNix.VideoEffects.Managers
 
             BitmapImage bitmapImage = new BitmapImage();
             bitmapImage.BeginInit();
+            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
             bitmapImage.UriSource = new Uri(filename);
 
             // Both decode sizes are set, so the image is decoded to exactly this size. Without

@@ -316,7 +316,16 @@ namespace SeldaNix.VideoEffects.Managers
                     Backup();
                     DeleteDirectory(PathToBinaries);
                     CreateDirectory(PathToBinaries);
-                    ExtractFiles(zipFile, PathToBinaries);
+                    try
+                    {
+                        ExtractFiles(zipFile, PathToBinaries);
+                    }
+                    catch
+                    {
+                        DeleteDirectory(PathToBinaries);
+                        Restore();
+                        throw;
+                    }
                 }
                 
                 CheckInstalled(expectInstalled: true);
@@ -447,6 +456,7 @@ namespace SeldaNix.VideoEffects.Managers
             catch (Exception e)
             {
                 logger.Error($"Unable to move directory {sourcePath} to {destPath} - {e}");
+                throw;
             }
         }
 
