@@ -7,7 +7,7 @@ namespace SeldaNix.MediaClient.DTOs
 {
     /// <summary>
     /// The members of the media session statistics that the protocol adapter reads and writes
-    /// (SeldaNix.MediaClient.Protocol's MediaClientModelsAdapter, issue 9).
+    /// (SeldaNix.MediaClient.Protocol's MediaClientModelsAdapter).
     /// </summary>
     public sealed partial class MediaSessionStatistics
     {

@@ -2,7 +2,7 @@ namespace SeldaNix.MediaClient.Extensions
 {
     /// <summary>
     /// String helpers for values that go on the wire, where a null string is not allowed
-    /// (added for SeldaNix.MediaClient.Protocol, issue 9).
+    /// (SeldaNix.MediaClient.Protocol).
     /// </summary>
     public static class StringExtensions
     {
