@@ -593,8 +593,7 @@ namespace SeldaNix.ApplicationCore.Managers
                 }
             }
 
-            var result = new OpenFileDialogResult(accepted, pickedFiles.ToArray());
-            return result;
+            return new OpenFileDialogResult(accepted, pickedFiles.ToArray());
         }
 
         private SaveFileDialogResult SaveOpenFileDialogInternal(FilePickerParameters parameters)
@@ -609,9 +608,7 @@ namespace SeldaNix.ApplicationCore.Managers
             bool accepted = ShowFileDialog(fileDialog);
             // FileName is returned even when the user cancels, so callers must check accepted
             // first.
-            var result = new SaveFileDialogResult(accepted, fileDialog.FileName);
-
-            return result;
+            return new SaveFileDialogResult(accepted, fileDialog.FileName);
         }
     }
 }
