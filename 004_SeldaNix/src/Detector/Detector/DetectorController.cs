@@ -363,7 +363,7 @@ namespace SeldaNix.Detector.Detector
                 foreach (var key in queryParams)
                 {
 
-                    jObject[key.ToString()] = (string)queryParams[key.ToString()];
+                    jObject[key.ToString()] = queryParams[key.ToString()];
 
 
                 }
