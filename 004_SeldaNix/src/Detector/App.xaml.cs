@@ -69,12 +69,12 @@ namespace SeldaNix.Detector
 		        return "Detector";
 		    }
 
-		    if (args.Any(str => string.Compare("Role.Detector", str, StringComparison.OrdinalIgnoreCase) == 0))
+		    if (args.Any(str => string.Compare(Utils.Detector, str, StringComparison.OrdinalIgnoreCase) == 0))
 		    {
 		        return "Detector";
 		    }
 
-		    if (args.Any(str => string.Compare("Role.Watcher", str, StringComparison.OrdinalIgnoreCase) == 0))
+		    if (args.Any(str => string.Compare(Utils.Watcher, str, StringComparison.OrdinalIgnoreCase) == 0))
 		    {
 		        return "Watcher";
 		    }

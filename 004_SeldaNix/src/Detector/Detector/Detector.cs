@@ -48,7 +48,7 @@ namespace SeldaNix.Detector.Detector
                 {
                     try
                     {
-                        Common.App.AppRegistrySettings.Set("ShowMenulet", visible);
+                        Common.App.AppRegistrySettings.Set(AppState.ShowMenuletSettingName, visible);
                     }
                     catch (Exception e)
                     {
@@ -72,7 +72,7 @@ namespace SeldaNix.Detector.Detector
             bool showMenuleEnabled = true;
             try
             {
-                showMenuleEnabled = Common.App.AppRegistrySettings.Get("ShowMenulet", true);
+                showMenuleEnabled = Common.App.AppRegistrySettings.Get(AppState.ShowMenuletSettingName, true);
             }
             catch (Exception e)
             {
@@ -89,7 +89,7 @@ namespace SeldaNix.Detector.Detector
                 {
                     // Another process sets this named event to ask the detector to shut down;
                     // WaitOne blocks the server thread until then.
-                    using (var shutdownSignal = new EventWaitHandle(false, EventResetMode.AutoReset, "25F55C42-A018-462A-89F7-FBC7CCD7F10F"))
+                    using (var shutdownSignal = new EventWaitHandle(false, EventResetMode.AutoReset, Utils.EventStopDetector))
                     {
                         Logger.Info("Detector role, webserver starting. PID=" + Process.GetCurrentProcess().Id);
                         server.Start(IPAddress.Loopback, SeldaNix.Detector.Properties.Settings.Default.Port);
@@ -102,7 +102,7 @@ namespace SeldaNix.Detector.Detector
                     EventWaitHandle oldCrashEvent;
                     // On a server failure, an existing named crash event is reset before the
                     // process exits through the finally block.
-                    if (EventWaitHandle.TryOpenExisting("7A48CFB7-54BE-4423-87F9-D2457A5F1BB7", out oldCrashEvent))
+                    if (EventWaitHandle.TryOpenExisting(DetectorExceptionManager.CrashingEventWaitHandleName, out oldCrashEvent))
                     {
                         oldCrashEvent.Reset();
                     }
@@ -149,7 +149,7 @@ namespace SeldaNix.Detector.Detector
                 // The Local\ prefix scopes the mutex to the current session, so one detector can
                 // run per user session. The constructor takes ownership only when it creates the
                 // mutex.
-                instanceMutex = new Mutex(true, @"Local\B23029DB-DA97-4D7C-9265-B094017BB0E0", out first);
+                instanceMutex = new Mutex(true, Utils.SingleInstanceName, out first);
                 if (first)
                 {
                     return true;

@@ -48,14 +48,14 @@ namespace SeldaNix.Detector.Detector
 
             // ParseArgs always leaves Role as one of these two values when it returns true, so
             // exactly one branch runs.
-            if (Watcher.Role.Equals("Role.Detector"))
+            if (Watcher.Role.Equals(Utils.Detector))
             {
                 if (!Detector.Run())
                 {
                     return false;
                 }
             }
-            else if (Watcher.Role.Equals("Role.Watcher"))
+            else if (Watcher.Role.Equals(Utils.Watcher))
             {
                 Watcher.Run(args);
             }
@@ -147,7 +147,7 @@ namespace SeldaNix.Detector.Detector
             if (args[0].Contains("meetingContext="))
             {
                 // This is an application launch, allow it to proceed.
-                Watcher.Role = "Role.Detector";
+                Watcher.Role = Utils.Detector;
 
                 // grab the meeting context which is everything after the "="
                 var meetingContext = args[0].Substring(15);
@@ -174,9 +174,9 @@ namespace SeldaNix.Detector.Detector
 
             // An unrecognised first argument is treated as a plain detector start rather than an
             // error.
-            if (!Watcher.Role.Equals("Role.Detector") && !Watcher.Role.Equals("Role.Watcher"))
+            if (!Watcher.Role.Equals(Utils.Detector) && !Watcher.Role.Equals(Utils.Watcher))
             {
-                Watcher.Role = "Role.Detector";
+                Watcher.Role = Utils.Detector;
                 return true;
             }
 

@@ -11,7 +11,7 @@ namespace SeldaNix.Detector.Detector
     {
         static readonly ILogger Logger = new LazyLogger(string.Format("Watcher({0})", Process.GetCurrentProcess().Id));
 
-        public static string Role { get; set; } = "Role.Detector";
+        public static string Role { get; set; } = Utils.Detector;
 
         static bool exiting = false;
         static int processId = 0;
@@ -50,9 +50,9 @@ namespace SeldaNix.Detector.Detector
 
                         // The helper launches this process's partner role and passes on this
                         // process's id. The trailing space separates the command from the pid.
-                        string role = Role.Equals("Role.Detector") ? "launchwatcherandexit " : "launchdetectorandexit ";
+                        string role = Role.Equals(Utils.Detector) ? "launchwatcherandexit " : "launchdetectorandexit ";
 
-                        var watcherProcess = Process.Start(ProcessFileName, "Role.Watcher" + (" " + role) + Process.GetCurrentProcess().Id);
+                        var watcherProcess = Process.Start(ProcessFileName, Utils.Watcher + (" " + role) + Process.GetCurrentProcess().Id);
                         if (null == watcherProcess)
                         {
                             Logger.Error("Detector could not create Detector with Watcher role");
@@ -133,11 +133,11 @@ namespace SeldaNix.Detector.Detector
             var command = args[1];
             if (command.Equals("launchdetectorandexit", StringComparison.OrdinalIgnoreCase))
             {
-                LaunchAndExit("Role.Detector" + " pid " + args[2]);
+                LaunchAndExit(Utils.Detector + " pid " + args[2]);
             }
             else if (command.Equals("launchwatcherandexit", StringComparison.OrdinalIgnoreCase))
             {
-                LaunchAndExit("Role.Watcher" + " pid " + args[2]);
+                LaunchAndExit(Utils.Watcher + " pid " + args[2]);
             }
             else if (command.Equals("pid", StringComparison.OrdinalIgnoreCase))
             {
