@@ -139,8 +139,7 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
         /// </summary>
         public async Task<ContentShareSelection> ShowAsync()
         {
-            var result = await ShowAsync(Timeout.InfiniteTimeSpan).ConfigureAwait(false);
-            return result;
+            return await ShowAsync(Timeout.InfiniteTimeSpan).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -173,8 +172,7 @@ namespace SeldaNix.AppUI.Managers.ContentSharing
 
             Run(cancellationTokenSource.Token);
 
-            var result = await this.taskCompletionSource.Task.ConfigureAwait(false);
-            return result;
+            return await this.taskCompletionSource.Task.ConfigureAwait(false);
         }
 
         /// <summary>

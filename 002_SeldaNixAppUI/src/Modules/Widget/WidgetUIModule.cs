@@ -540,8 +540,7 @@ namespace SeldaNix.AppUI.Modules.Widget
                     return new ShowWidgetSettings();
                 }
 
-                var settings = JsonConvert.DeserializeObject<ShowWidgetSettings>(showParams.ToString());
-                return settings;
+                return JsonConvert.DeserializeObject<ShowWidgetSettings>(showParams.ToString());
             }
             catch (Exception ex)
             {
