@@ -558,9 +558,9 @@ namespace SeldaNix.AppUI.Managers.Collaboration
                         {
                             // Screen info is logged as indented JSON, and any serialization
                             // failure is ignored.
-                            var koko = JsonConvert.SerializeObject(screenInfo, Formatting.Indented);
+                            var screenInfoJson = JsonConvert.SerializeObject(screenInfo, Formatting.Indented);
 
-                            logger.Info(koko);
+                            logger.Info(screenInfoJson);
                         }
                         catch (Exception)
                         {

@@ -928,16 +928,16 @@ namespace SeldaNix.AppUI.Managers.Widget
             {
                 return null;
             }
-            double left = 1d;
-            double right = 1d;
+            double scaleX = 1d;
+            double scaleY = 1d;
             // The device transform holds the DPI scale. M11 scales X and M22 scales Y. For
             // example, at 150% scaling a left edge of 100 DIPs becomes 150. If the window has no
             // presentation source yet, a factor of 1 is used.
             PresentationSource source = PresentationSource.FromVisual(window);
             if (source?.CompositionTarget != null)
             {
-                left = source.CompositionTarget.TransformToDevice.M11;
-                right = source.CompositionTarget.TransformToDevice.M22;
+                scaleX = source.CompositionTarget.TransformToDevice.M11;
+                scaleY = source.CompositionTarget.TransformToDevice.M22;
             }
 
             // RestoreBounds gives the normal-state rectangle, so a minimized or maximized widget
@@ -950,8 +950,8 @@ namespace SeldaNix.AppUI.Managers.Widget
 
                 Position = new WindowPosition
                 {
-                    X = (int)(bounds.X * left),
-                    Y = (int)(bounds.Y * right)
+                    X = (int)(bounds.X * scaleX),
+                    Y = (int)(bounds.Y * scaleY)
                 },
                 Size = new CSize
                 {
@@ -1505,7 +1505,7 @@ namespace SeldaNix.AppUI.Managers.Widget
             // The placement window is created far off screen at 1x1, is never activated and does
             // not show in the taskbar. It exists only to become the owner of the widget, so the
             // widget gets no taskbar button of its own and stays above its owner.
-            var _myWindow = new Window
+            var placementWindow = new Window
             {
                 Top = int.MinValue,
                 Left = int.MinValue,
@@ -1520,11 +1520,11 @@ namespace SeldaNix.AppUI.Managers.Widget
             // The placement window must be shown before it is made the owner, because WPF will not
             // take a window that has never been shown as an Owner. It is hidden again once the
             // widget has it.
-            _myWindow.Show();
+            placementWindow.Show();
 
-            var widgetWindowPane = new WidgetWindow(this.widgetViewModel) { Owner = _myWindow };
+            var widgetWindowPane = new WidgetWindow(this.widgetViewModel) { Owner = placementWindow };
 
-            _myWindow.Hide();
+            placementWindow.Hide();
             bool isPersonMoModeEnabledAndContentShared = this.weatherPersonModeManager.IsWeatherPersonModeEnabled &&
                                                  this.weatherPersonModeManager.IsContentSharingStarted;
             // When weather person mode is on and content sharing has started, this vertically
