@@ -977,7 +977,7 @@ namespace SeldaNix.AppUI.Managers.Widget
             // default placement next to the main window.
             if (bounds != null && bounds.IsValid() && bounds.Size.IsPositiveSize())
             {
-                var minSize = new Size(296d, 167d);
+                var minSize = new Size(WidgetWindowConstants.MinimumWindowWidth, WidgetWindowConstants.MinimumWindowHeight);
                 boundingRect = RestoreBoundsWindowPlacementStrategy.CalculatePlacement(window, minSize, bounds);
             }
 

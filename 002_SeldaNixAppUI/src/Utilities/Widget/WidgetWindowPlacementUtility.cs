@@ -49,7 +49,7 @@ namespace SeldaNix.AppUI.Utilities.Widget
             var monitorWorkArea = new Rect(monitor.WorkArea.Left, monitor.WorkArea.Top, monitor.WorkArea.Width, monitor.WorkArea.Height);
 
             // default widget size
-            var widgetMinSize = new Size(296, 167);
+            var widgetMinSize = new Size(WidgetWindowConstants.MinimumWindowWidth, WidgetWindowConstants.MinimumWindowHeight);
 
             // get scale factor for monitor
             double scaleX = 1, scaleY = 1;
@@ -87,7 +87,7 @@ namespace SeldaNix.AppUI.Utilities.Widget
 
         private static Rect GetDefaultFallbackPlacement(Visual visual = null)
         {
-            var defaultPlacementLocation = new Rect(new Point(0, 0), new Size(296, 167));
+            var defaultPlacementLocation = new Rect(new Point(0, 0), new Size(WidgetWindowConstants.DefaultWindowWidth, WidgetWindowConstants.DefaultWindowHeight));
             // No caller in this class passes a visual, so the fallback here is always (0,0) at
             // 296x167 without DPI adjustment.
             return visual == null ? defaultPlacementLocation : PlacementUtilities.AdjustRectForDPI(visual, defaultPlacementLocation);
