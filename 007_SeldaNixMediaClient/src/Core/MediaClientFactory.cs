@@ -43,8 +43,7 @@ namespace SeldaNix.MediaClient.Core
         {
             // Delegates with a null logger facade, so the whole setup below runs with no
             // caller-supplied logger.
-            var mediaClient = await CreateAsync(mediaClientSettings, null);
-            return mediaClient;
+            return await CreateAsync(mediaClientSettings, null);
         }
 
         /// <summary>

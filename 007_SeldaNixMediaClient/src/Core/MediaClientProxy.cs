@@ -246,8 +246,7 @@ namespace SeldaNix.MediaClient.Core
                 return null;
             }
 
-            var displayDevices = await MediaClientReference.ContentShareManager.GetDisplayDevicesAsync().ConfigureAwait(false);
-            return displayDevices;
+            return await MediaClientReference.ContentShareManager.GetDisplayDevicesAsync().ConfigureAwait(false);
         }
         public async Task MuteAudioAsync(bool muteState)
         {
@@ -283,8 +282,7 @@ namespace SeldaNix.MediaClient.Core
                 return default(VideoQualityIndex);
             }
 
-            var videoQualityResponse = await MediaClientReference.GetMaxVideoQualityIndexAsync().ConfigureAwait(false);
-            return videoQualityResponse;
+            return await MediaClientReference.GetMaxVideoQualityIndexAsync().ConfigureAwait(false);
         }
         /// <summary>
         /// Each read of MediaClientReference resolves the weak reference again.
@@ -304,8 +302,7 @@ namespace SeldaNix.MediaClient.Core
                 return null;
             }
 
-            var stream = await MediaClientReference.FindStreamAsync(streamKey).ConfigureAwait(false);
-            return stream;
+            return await MediaClientReference.FindStreamAsync(streamKey).ConfigureAwait(false);
         }
         public IMediaStream FindStream(MediaStreamKey streamKey)
         {
@@ -357,8 +354,7 @@ namespace SeldaNix.MediaClient.Core
                 return new MediaStreamCollection();
             }
 
-            var mediaStreams = await MediaClientReference.FindStreamsAsync(streamCategory).ConfigureAwait(false);
-            return mediaStreams;
+            return await MediaClientReference.FindStreamsAsync(streamCategory).ConfigureAwait(false);
         }
 
         public async Task<ContentShareInfo> StartContentShareAsync(ContentShareSettings shareParams)
@@ -368,8 +364,7 @@ namespace SeldaNix.MediaClient.Core
                 return null;
             }
 
-            var contentShareInfo = await MediaClientReference.ContentShareManager.StartContentShareAsync(shareParams).ConfigureAwait(false);
-            return contentShareInfo;
+            return await MediaClientReference.ContentShareManager.StartContentShareAsync(shareParams).ConfigureAwait(false);
         }
         public async Task StopContentShareAsync()
         {
