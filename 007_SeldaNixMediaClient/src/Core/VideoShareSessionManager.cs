@@ -38,7 +38,7 @@ namespace SeldaNix.MediaClient.Core
 		{
 			// Wraps the facade so the logger is only resolved on first use; every later step in
 			// this class logs through it.
-			this.logger = (ILogger) new LazyLogger<VideoShareSessionManager>(loggerFacade);
+			this.logger = new LazyLogger<VideoShareSessionManager>(loggerFacade);
 
 			// Subscribing here means the instance can receive events before the constructor
 			// finishes logging, so handlers must not rely on anything set after this call.
