@@ -54,7 +54,7 @@ namespace SeldaNix.MediaClient.Facades
 
             StreamKey = streamKey;
             videoFrameObjectPool = new ObjectPool<VideoFrame>(
-                () => new VideoFrame("FIBER"),
+                () => new VideoFrame(MediaFacadeConstants.SourceKind),
                 VideoFramePoolCapacity);
 
             ObjectName = $"MediaStreamEventSource[{StreamKey}-{ObjectId}]";
@@ -260,7 +260,7 @@ namespace SeldaNix.MediaClient.Facades
             var direct3DSurface = new Direct3DSurface(surface, width, height);
             var videoFrameFormat = new VideoFrameFormat(width, height);
 
-            var videoFrame = new VideoFrame(direct3DSurface, videoFrameFormat, "FIBER");
+            var videoFrame = new VideoFrame(direct3DSurface, videoFrameFormat, MediaFacadeConstants.SourceKind);
             frameSizeChangedCallback(videoFrame);
         }
 

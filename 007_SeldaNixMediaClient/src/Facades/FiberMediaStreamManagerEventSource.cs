@@ -258,7 +258,7 @@ namespace SeldaNix.MediaClient.Facades
             }
 
             var mediaStreamKey = new MediaStreamKey(convertedStreamtype, streamIndex);
-            return new MediaStreamInfo(mediaStreamKey, "FIBER");
+            return new MediaStreamInfo(mediaStreamKey, MediaFacadeConstants.SourceKind);
         }
 
         #endregion private methods
