@@ -145,13 +145,13 @@ namespace SeldaNix.MediaClient.DTOs
             if (other == null) return 1;
             if (ReferenceEquals(this, other) || Equals(other)) return 0;
 
-            int num = Width.CompareTo(other.Width);
-            if (num != 0) return num;
+            int comparison = Width.CompareTo(other.Width);
+            if (comparison != 0) return comparison;
 
-            num = Height.CompareTo(other.Height);
-            if (num == 0) return 0;
+            comparison = Height.CompareTo(other.Height);
+            if (comparison == 0) return 0;
 
-            return num;
+            return comparison;
         }
 
         public static int Compare(VideoFrameFormat left, VideoFrameFormat right)
