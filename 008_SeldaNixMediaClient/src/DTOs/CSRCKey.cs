@@ -494,8 +494,8 @@ namespace SeldaNix.MediaClient.DTOs
             {
                 // The hash depends only on Value, so keys that are equal always hash the same; any
                 // two different values give different hashes.
-                int hash = (int)64849;
-                hash = (hash * (int)499) ^ this.Value.GetHashCode();
+                int hash = 64849;
+                hash = (hash * 499) ^ this.Value.GetHashCode();
                 return hash;
             }
         }

@@ -97,7 +97,7 @@ namespace SeldaNix.MediaClient.DTOs
             uint numerator = (uint)frameCount;
             // Whole seconds only, e.g. 250 frames over 12.9 s gives 250/12; the ten-second gate
             // keeps the denominator from being zero.
-            uint denominator = (uint)((TimeSpan)(DateTime.Now - FirstTick)).TotalSeconds;
+            uint denominator = (uint)(DateTime.Now - FirstTick).TotalSeconds;
             return new MediaRatio(numerator: numerator, denominator: denominator);
         }
 
@@ -105,7 +105,7 @@ namespace SeldaNix.MediaClient.DTOs
         {
             // With FirstTick unset the elapsed time counts from DateTime.MinValue, so this is
             // true; CalculateFrameRate checks FirstTick separately for that case.
-            uint totalSeconds = (uint)((TimeSpan)(DateTime.Now - FirstTick)).TotalSeconds;
+            uint totalSeconds = (uint)(DateTime.Now - FirstTick).TotalSeconds;
             return totalSeconds >= FrameRateMinimumTimeElapsedInSeconds;
         }
         #endregion
