@@ -12,8 +12,8 @@ namespace SeldaNix.MediaClient.DTOs.Extensions
         {
             if (obj == null) { return; }
 
-            if (string.IsNullOrWhiteSpace(obj.UserAgent)) { obj.UserAgent = "SeldaNix"; }
-            if (string.IsNullOrWhiteSpace(obj.AppVersion)) { obj.AppVersion = "1.0"; }
+            if (string.IsNullOrWhiteSpace(obj.UserAgent)) { obj.UserAgent = MediaClientDefaults.UserAgent; }
+            if (string.IsNullOrWhiteSpace(obj.AppVersion)) { obj.AppVersion = MediaClientDefaults.AppVersion; }
         }
         #endregion
 
