@@ -374,22 +374,22 @@ namespace SeldaNix.MediaClient.DTOs
         /// <returns></returns>
         private static string GetNormalizedId(char separator, string hardwareId)
         {
-            // Any failure, such as a null id or fewer than three segments making m[2] throw, is
-            // swallowed and reported as an empty string.
+            // Any failure, such as a null id or fewer than three segments making segments[2] throw,
+            // is swallowed and reported as an empty string.
             try
             {
-                var m = hardwareId.ToLowerInvariant().Split(separator);
+                var segments = hardwareId.ToLowerInvariant().Split(separator);
                 // Segments 1 and 2 are used; segment 0 and everything after segment 2 are ignored.
-                var p1 = m[1];
-                var p3 = m[2];
+                var segment1 = segments[1];
+                var segment2 = segments[2];
 
-                if (string.IsNullOrEmpty(p1) || string.IsNullOrEmpty(p3))
+                if (string.IsNullOrEmpty(segment1) || string.IsNullOrEmpty(segment2))
                 {
                     return string.Empty;
                 }
 
-                string[] buffer1 = p1.Split('&');
-                string[] buffer2 = p3.Split('&');
+                string[] buffer1 = segment1.Split('&');
+                string[] buffer2 = segment2.Split('&');
 
                 // Both segments must contain an '&' to produce the four-part "a-b-c-d" id;
                 // otherwise the result is empty.

@@ -96,7 +96,7 @@ namespace SeldaNix.MediaClient.DTOs
         #endregion
 
         private const int bigPrimeNumberForComputingHashCode = 397;
-        private const int aGreaterPrimeNumberForComputingHashCode = 793;
+        private const int hashCodeSeed = 793;
 
         #region From Class IEquatable<TurnServerCollection>
 
@@ -127,7 +127,7 @@ namespace SeldaNix.MediaClient.DTOs
         /// </summary>
         public override int GetHashCode()
         {
-            return this.Aggregate(aGreaterPrimeNumberForComputingHashCode, (current, turnServer) =>
+            return this.Aggregate(hashCodeSeed, (current, turnServer) =>
             {
                 unchecked
                 {
