@@ -27,10 +27,10 @@ namespace SeldaNix.MediaClient.Commands
                 await GetMediaClient().VideoFrameCacheManager.ClearVideoFrameCacheAsync().ConfigureAwait(continueOnCapturedContext: false);
                 SetResult(success: true);
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
                 // The exception is passed on unchanged; no description is added here.
-                SetResult(by);
+                SetResult(ex);
             }
 
             IResult cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);

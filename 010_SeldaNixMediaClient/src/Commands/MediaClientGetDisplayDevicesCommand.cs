@@ -27,9 +27,9 @@ namespace SeldaNix.MediaClient.Commands
                 DisplayDeviceSet result = await GetMediaClient().ContentShareManager.GetDisplayDevicesAsync().ConfigureAwait(continueOnCapturedContext: false);
                 SetResult(result);
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
-                SetResult(success: false, error: by);
+                SetResult(success: false, error: ex);
             }
 
             // Returns whatever was set into TaskCompletionSource, whether the call succeeded or

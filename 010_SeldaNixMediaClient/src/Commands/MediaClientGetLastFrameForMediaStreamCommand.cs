@@ -33,9 +33,9 @@ namespace SeldaNix.MediaClient.Commands
                 VideoFrameData videoFrameData = await GetMediaClient().VideoFrameCacheManager.GetLastFrameForMediaStreamAsync(mediaStreamKey).ConfigureAwait(continueOnCapturedContext: false);
                 SetResult(new Result<VideoFrameData>(videoFrameData));
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
-                SetResult(by);
+                SetResult(ex);
             }
 
             IResult<VideoFrameData> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);

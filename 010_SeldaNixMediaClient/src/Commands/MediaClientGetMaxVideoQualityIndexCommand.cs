@@ -27,9 +27,9 @@ namespace SeldaNix.MediaClient.Commands
                 VideoQualityIndex result = await GetMediaClient().GetMaxVideoQualityIndexAsync().ConfigureAwait(continueOnCapturedContext: false);
                 SetResult(result);
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
-                SetResult(success: false, error: by);
+                SetResult(success: false, error: ex);
             }
 
             IResult<VideoQualityIndex> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);

@@ -30,9 +30,9 @@ namespace SeldaNix.MediaClient.Commands
                 MediaConstraints mediaConstraints = await GetMediaClient().GetMediaConstraintsAsync(mediaArchitecture).ConfigureAwait(continueOnCapturedContext: false);
                 SetResult(mediaConstraints);
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
-                SetResult(by);
+                SetResult(ex);
             }
 
             IResult<MediaConstraints> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);

@@ -27,9 +27,9 @@ namespace SeldaNix.MediaClient.Commands
                 await GetMediaClient().MediaStreamManager.ResetAllStreamsAsync().ConfigureAwait(continueOnCapturedContext: false);
                 SetResult(success: true);
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
-                SetResult(success: false, error: by);
+                SetResult(success: false, error: ex);
             }
 
             IResult cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);

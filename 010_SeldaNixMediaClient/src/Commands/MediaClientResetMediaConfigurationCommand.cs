@@ -27,9 +27,9 @@ namespace SeldaNix.MediaClient.Commands
                 await GetMediaClient().ResetMediaConfigurationAsync().ConfigureAwait(continueOnCapturedContext: false);
                 SetResult(success: true);
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
-                SetResult(by);
+                SetResult(ex);
             }
 
             IResult cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);

@@ -47,9 +47,9 @@ namespace SeldaNix.MediaClient.Commands
                     error = new MediaStreamNotFoundException(MediaStreamKey, "Media stream not found");
                 }
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
-                error = by;
+                error = ex;
             }
             finally
             {

@@ -26,11 +26,11 @@ namespace SeldaNix.MediaClient.Commands
                 // carried in the bool payload.
                 SetResult(new Result<bool>(true, string.Empty, null, isTokenRevoked));
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
                 // On failure the exception message becomes the description and the payload is
                 // false.
-                SetResult(new Result<bool>(false, by.Message, by, false));
+                SetResult(new Result<bool>(false, ex.Message, ex, false));
             }
 
             IResult<bool> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);

@@ -32,9 +32,9 @@ namespace SeldaNix.MediaClient.Commands
                 bool result = await GetMediaClient().SetMediaConfigurationAsync(mediaConfigSettings).ConfigureAwait(continueOnCapturedContext: false);
                 SetResult(new Result<bool>(result));
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
-                SetResult(by);
+                SetResult(ex);
             }
 
             IResult<bool> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);

@@ -31,9 +31,9 @@ namespace SeldaNix.MediaClient.Commands
                 // Success is set only after the update call completes without throwing.
                 SetResult(success: true);
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
-                SetResult(by);
+                SetResult(ex);
             }
 
             IResult cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);

@@ -30,12 +30,12 @@ namespace SeldaNix.MediaClient.Commands
                 await GetMediaClient().UpdateVideoStreamLayoutSettingsAsync(Settings).ConfigureAwait(continueOnCapturedContext: false);
                 SetResult(success: true);
             }
-            catch (Exception by)
+            catch (Exception ex)
             {
                 // Detaches again on failure. The variant used here tolerates a client that has
                 // already been collected.
                 UnsubscribeFromEvents();
-                SetResult(success: false, error: by);
+                SetResult(success: false, error: ex);
             }
 
             IResult cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
