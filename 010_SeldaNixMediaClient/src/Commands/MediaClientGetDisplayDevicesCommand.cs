@@ -34,8 +34,7 @@ namespace SeldaNix.MediaClient.Commands
 
             // Returns whatever was set into TaskCompletionSource, whether the call succeeded or
             // failed.
-            IResult<DisplayDeviceSet> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
-            return cr;
+            return await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
         }
 
         private void SetResult(DisplayDeviceSet displayDeviceCollection)

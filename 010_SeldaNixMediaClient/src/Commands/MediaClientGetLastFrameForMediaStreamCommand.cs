@@ -38,8 +38,7 @@ namespace SeldaNix.MediaClient.Commands
                 SetResult(ex);
             }
 
-            IResult<VideoFrameData> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
-            return cr;
+            return await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
         }
     }
 }

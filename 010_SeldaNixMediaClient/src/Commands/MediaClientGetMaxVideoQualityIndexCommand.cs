@@ -32,8 +32,7 @@ namespace SeldaNix.MediaClient.Commands
                 SetResult(success: false, error: ex);
             }
 
-            IResult<VideoQualityIndex> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
-            return cr;
+            return await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
         }
 
         private void SetResult(VideoQualityIndex videoQualityIndex)

@@ -35,8 +35,7 @@ namespace SeldaNix.MediaClient.Commands
                 SetResult(ex);
             }
 
-            IResult<MediaConstraints> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
-            return cr;
+            return await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
         }
 
         /// <summary>

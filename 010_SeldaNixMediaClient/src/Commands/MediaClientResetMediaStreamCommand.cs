@@ -59,8 +59,7 @@ namespace SeldaNix.MediaClient.Commands
                 }
             }
 
-            IResult cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
-            return cr;
+            return await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
         }
 
         private void SetResult(bool success, Exception error)

@@ -33,8 +33,7 @@ namespace SeldaNix.MediaClient.Commands
                 SetResult(new Result<bool>(false, ex.Message, ex, false));
             }
 
-            IResult<bool> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
-            return cr;
+            return await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
         }
 
         /// <summary>

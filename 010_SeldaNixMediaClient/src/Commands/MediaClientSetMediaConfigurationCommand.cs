@@ -37,8 +37,7 @@ namespace SeldaNix.MediaClient.Commands
                 SetResult(ex);
             }
 
-            IResult<bool> cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
-            return cr;
+            return await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
         }
     }
 }

@@ -36,8 +36,7 @@ namespace SeldaNix.MediaClient.Commands
                 SetResult(ex);
             }
 
-            IResult cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
-            return cr;
+            return await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
         }
     }
 }

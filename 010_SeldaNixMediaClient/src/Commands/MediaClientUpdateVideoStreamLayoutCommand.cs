@@ -38,8 +38,7 @@ namespace SeldaNix.MediaClient.Commands
                 SetResult(success: false, error: ex);
             }
 
-            IResult cr = await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
-            return cr;
+            return await TaskCompletionSource.Task.ConfigureAwait(continueOnCapturedContext: false);
         }
         
         private void SetResult(bool success, Exception error)
