@@ -71,8 +71,7 @@ namespace SeldaNix.MediaClient.Commands
         {
             // The base implementation wraps this value and any exception into the result; this
             // method only makes the call.
-            var outcome = await GetMediaClient().SetStreamPropertyAsync(MediaStreamKey, PropertyObject).ConfigureAwait(false);
-            return outcome;
+            return await GetMediaClient().SetStreamPropertyAsync(MediaStreamKey, PropertyObject).ConfigureAwait(false);
         }
     }
 }

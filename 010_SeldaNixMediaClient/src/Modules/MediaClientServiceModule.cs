@@ -290,9 +290,7 @@ namespace SeldaNix.MediaClient.Modules
 						// Other requests are left for other subscribers. Handling runs on a
 						// background thread, and the subscription holds a strong reference to this
 						// module.
-						var messageType = request.MessageType;
-						var result = mediaClientRequests.ContainsKey(messageType);
-						return result;
+						return mediaClientRequests.ContainsKey(request.MessageType);
 					});
 		}
 
@@ -1007,8 +1005,7 @@ namespace SeldaNix.MediaClient.Modules
 						// Only notifications going toward the media client with a mapped type are
 						// taken. They run on the publisher's thread, so window handlers run on
 						// whichever thread dispatched them.
-						var result = notification.Direction == ProtocolDirection.Receiving && mediaClientWindowEvents.ContainsKey(notification.MessageType);
-						return result;
+						return notification.Direction == ProtocolDirection.Receiving && mediaClientWindowEvents.ContainsKey(notification.MessageType);
 					});
 		}
 
