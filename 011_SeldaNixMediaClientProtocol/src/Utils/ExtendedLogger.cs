@@ -218,7 +218,6 @@ namespace SeldaNix.MediaClient.Protocol.Utils
         /// <param name="args">The arguments.</param>
         private static string FormatMessage(string methodName, string message, params object[] args)
         {
-            var m = methodName;
             // The message is only treated as a format string when arguments are given. A message
             // containing braces with no arguments passes through unchanged. Example: ("Run",
             // "x={0}", 5) gives "Run: x=5".
@@ -227,10 +226,10 @@ namespace SeldaNix.MediaClient.Protocol.Utils
             // With an empty message, only the method name is logged.
             if (!string.IsNullOrEmpty(m2))
             {
-                return m + ": " + m2;
+                return methodName + ": " + m2;
             }
 
-            return m;
+            return methodName;
         }
     }
 }

@@ -17,14 +17,12 @@ namespace SeldaNix.MediaClient.Protocol.Transport.ICA
 
         public static ICAConnection CreateMediaConnection(ILoggerFacade loggerFacade)
         {
-            ICAConnection connection = new ICAConnection(MediaChannelName, loggerFacade);
-            return connection;
+            return new ICAConnection(MediaChannelName, loggerFacade);
         }
 
         public static ICAConnection CreateLoggingConnection(ILoggerFacade loggerFacade)
         {
-            ICAConnection connection = new ICAConnection(LoggingChannelName, loggerFacade);
-            return connection;
+            return new ICAConnection(LoggingChannelName, loggerFacade);
         }
     }
 }
