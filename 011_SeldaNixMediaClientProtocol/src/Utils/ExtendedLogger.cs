@@ -221,12 +221,12 @@ namespace SeldaNix.MediaClient.Protocol.Utils
             // The message is only treated as a format string when arguments are given. A message
             // containing braces with no arguments passes through unchanged. Example: ("Run",
             // "x={0}", 5) gives "Run: x=5".
-            var m2 = message != null ? (args.Length != 0 ? string.Format(message, args) : message) : string.Empty;
+            var formattedMessage = message != null ? (args.Length != 0 ? string.Format(message, args) : message) : string.Empty;
 
             // With an empty message, only the method name is logged.
-            if (!string.IsNullOrEmpty(m2))
+            if (!string.IsNullOrEmpty(formattedMessage))
             {
-                return methodName + ": " + m2;
+                return methodName + ": " + formattedMessage;
             }
 
             return methodName;
