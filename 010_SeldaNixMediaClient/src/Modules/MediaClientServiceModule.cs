@@ -2235,7 +2235,7 @@ namespace SeldaNix.MediaClient.Modules
 			contentShareSettings.MonitorDeviceName = monitorInfo.DeviceName;
 			contentShareSettings.AppSharing = null;
 			// The window handle is passed as an unsigned 64-bit number.
-			contentShareSettings.WinSharing = new WindowSharingSettings((ulong)(IntPtr)receiverWindowPtr, receiverWindowTitle, false);
+			contentShareSettings.WinSharing = new WindowSharingSettings((ulong)receiverWindowPtr, receiverWindowTitle, false);
 			contentShareSettings.DeviceSharing = null;
 			logger.Info($"Content share settings adorned with window sharing - " +
 			    $"ReceiverWindowHandle[{receiverWindowPtr}], " +
