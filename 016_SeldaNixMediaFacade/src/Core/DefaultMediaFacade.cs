@@ -1730,8 +1730,7 @@ namespace SeldaNix.MediaFacade.Core
                             tcs.TrySetException(new MediaFacadeMethodException("RevokeCollaborationToken", "Native media client method RevokeCollaborationToken has failed!"));
                         }
 
-                        var result = await tcs.Task.ConfigureAwait(false);
-                        return result;
+                        return await tcs.Task.ConfigureAwait(false);
                     }
                 }
                 finally

@@ -279,8 +279,7 @@ namespace SeldaNix.MediaFacade.Core
             }
 
             // The connection type is always FIBER
-            MediaStreamSettings settings = new MediaStreamSettings(streamMediaStreamKey, "FIBER");
-            return settings;
+            return new MediaStreamSettings(streamMediaStreamKey, "FIBER");
         }
     }
 }

@@ -341,7 +341,7 @@ namespace SeldaNix.MediaFacade.Interop
 
             // Each identifier and name is deep-copied into the interop structure. AudioOut,
             // AudioIn and VideoIn must be non-null, because they are dereferenced without checks.
-            var settings = new MediaClientInteropTypes.MediaDeviceSelection
+            return new MediaClientInteropTypes.MediaDeviceSelection
             {
                 SpeakerId = obj.AudioOut.DeviceId.DeepCopy(),
                 SpeakerName = obj.AudioOut.DeviceName.DeepCopy(),
@@ -350,8 +350,6 @@ namespace SeldaNix.MediaFacade.Interop
                 CameraId = obj.VideoIn.DeviceId.DeepCopy(),
                 CameraName = obj.VideoIn.DeviceName.DeepCopy(),
             };
-
-            return settings;
         }
 
         public static MediaClientInteropTypes.TurnServer ToInteropType(this TurnServer obj)
@@ -792,13 +790,11 @@ namespace SeldaNix.MediaFacade.Interop
                 return new MediaClientInteropTypes.RdcRequestSettings();
             }
 
-            var dto = new MediaClientInteropTypes.RdcRequestSettings
+            return new MediaClientInteropTypes.RdcRequestSettings
             {
                 Guid = settings.Guid ?? string.Empty,
                 ClipboardAccess = settings.ClipboardAccess,
             };
-
-            return dto;
         }
 
         internal static MediaClientInteropTypes.RdcGrantSettings ToInteropType(this MediaClient.DTOs.Rdc.RdcGrantSettings settings)
@@ -808,7 +804,7 @@ namespace SeldaNix.MediaFacade.Interop
                 return new MediaClientInteropTypes.RdcGrantSettings();
             }
 
-            var dto = new MediaClientInteropTypes.RdcGrantSettings
+            return new MediaClientInteropTypes.RdcGrantSettings
             {
                 Guid = settings.Guid ?? string.Empty,
                 Status = (int)settings.Status,
@@ -816,8 +812,6 @@ namespace SeldaNix.MediaFacade.Interop
                 DownloadUrl = settings.DownloadUrl ?? string.Empty,
                 UploadUrl = settings.UploadUrl ?? string.Empty
             };
-
-            return dto;
         }
 
         /// <summary>
@@ -911,7 +905,7 @@ namespace SeldaNix.MediaFacade.Interop
             // The three *Set flags let the engine tell a missing volume apart from a real volume
             // of zero. When a volume object is absent, its muted flag becomes false and its level
             // becomes -1.
-            var deviceStats = new MediaClientInteropTypes.AudioDeviceStats
+            return new MediaClientInteropTypes.AudioDeviceStats
             {
                 SpeakerMasterVolumeSet = (value.Speaker?.MasterVolume != null),
                 SpeakerSessionVolumeSet = (value.Speaker?.SessionVolume != null),
@@ -926,8 +920,6 @@ namespace SeldaNix.MediaFacade.Interop
                 MicrophoneMuted = value.Microphone?.MasterVolume?.IsMuted ?? false,
                 MicrophoneVolumeLevel = ConvertDecimalToPercentage(value.Microphone?.MasterVolume?.Volume, -1)
             };
-            
-            return deviceStats;
         }
 
         /// <summary>
@@ -1040,9 +1032,7 @@ namespace SeldaNix.MediaFacade.Interop
             // Any object that is neither mouse nor keyboard is treated as a clipboard status
             // object; a different type throws InvalidCastException here.
             var cbCollaborationObject = (MediaClient.DTOs.Rdc.ClipboardCollaborationObject)collaborationObject;
-            var clipboardEvent = RdcSendEventHelpers.CreateClipboardUploadStatus((ushort)cbCollaborationObject.UploadStatus);
-
-            return clipboardEvent;
+            return RdcSendEventHelpers.CreateClipboardUploadStatus((ushort)cbCollaborationObject.UploadStatus);
         }
 
         public static MediaClientInteropTypes.VideoStreamConstraints ToInteropType(this VideoStreamConstraints value)
@@ -1456,13 +1446,11 @@ namespace SeldaNix.MediaFacade.Interop
                 return EmptyMediaSessionStatsFilter();
             }
 
-            var retval = new MediaClientInteropTypes.MediaSessionStatsFilter
+            return new MediaClientInteropTypes.MediaSessionStatsFilter
             {
                 Filter = obj.Filter?.ToString() ?? string.Empty,
                 VideoStreamFilter = obj.VideoStreamFilter?.ToString() ?? string.Empty
             };
-
-            return retval;
         }
 
         public static MediaClientInteropTypes.MediaSessionStatsRequest EmptyMediaSessionStatsRequest()
@@ -1482,13 +1470,11 @@ namespace SeldaNix.MediaFacade.Interop
             // carries both filter strings.
             var filter = obj.Filter ?? new MediaClient.DTOs.MediaSessionStatsFilter();;
         
-            var retval = new MediaClientInteropTypes.MediaSessionStatsRequest
+            return new MediaClientInteropTypes.MediaSessionStatsRequest
             {
                 Filter = filter.ToInteropType(),
                 UserData = obj.UserData ?? string.Empty
             };
-
-            return retval;
         }
 
         public static MediaClientInteropTypes.AudioConferenceSetting ToInteropType(this AudioConferenceSetting obj)
@@ -1523,13 +1509,11 @@ namespace SeldaNix.MediaFacade.Interop
 
             // Missing settings become an empty collection, which converts to zero entries.
             var settings = obj.Settings ?? new AudioConferenceSettings();
-            var requestObj = new MediaClientInteropTypes.AudioConferenceRequest
+            return new MediaClientInteropTypes.AudioConferenceRequest
             {
                 RequestId = obj.RequestId ?? string.Empty,
                 Settings = settings.ToInteropType()
             };
-
-            return requestObj;
         }
 
         public static AudioConferenceRequest ToModelType(this MediaClientInteropTypes.AudioConferenceRequest obj)
@@ -1616,7 +1600,7 @@ namespace SeldaNix.MediaFacade.Interop
                 return new MediaClientInteropTypes.OverlayCompositionSettings();
             }
 
-            var interopObj = new MediaClientInteropTypes.OverlayCompositionSettings
+            return new MediaClientInteropTypes.OverlayCompositionSettings
             {
                 Type = (int) settings.Type,
                 Xoffset = settings.Xoffset,
@@ -1626,8 +1610,6 @@ namespace SeldaNix.MediaFacade.Interop
                 ZOrder = settings.ZOrder,
                 RemoveBackground = settings.RemoveBackground
             };
-
-            return interopObj;
         }
         
         public static MediaClientInteropTypes.VideoCompositionSettings ToInteropType(this MediaClient.DTOs.VideoCompositionSettings obj)
