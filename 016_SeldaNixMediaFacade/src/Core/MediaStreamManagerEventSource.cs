@@ -279,7 +279,7 @@ namespace SeldaNix.MediaFacade.Core
             }
 
             // The connection type is always FIBER
-            return new MediaStreamSettings(streamMediaStreamKey, "FIBER");
+            return new MediaStreamSettings(streamMediaStreamKey, MediaFacadeConstants.SourceKind);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace SeldaNix.MediaFacade.Core
 
             // Up to VideoFramePoolCapacity (10) frames are pooled and reused; each new frame is
             // created with the same "FIBER" tag as the size-change frames.
-            videoFrameObjectPool =  new ObjectPool<VideoFrame>(() => new VideoFrame(@"FIBER"), VideoFramePoolCapacity);
+            videoFrameObjectPool =  new ObjectPool<VideoFrame>(() => new VideoFrame(MediaFacadeConstants.SourceKind), VideoFramePoolCapacity);
 
             // The static generator gives every manager a distinct id, so two managers for the same
             // stream key still get different names.
@@ -139,19 +139,19 @@ namespace SeldaNix.MediaFacade.Core
             {
                 case VideoFrameType.D3D11:
                     var direct3DSurface = new Direct3DSurface(buffer, width, height);
-                    videoFrame = new VideoFrame(direct3DSurface, new VideoFrameFormat(width, height), "FIBER");
+                    videoFrame = new VideoFrame(direct3DSurface, new VideoFrameFormat(width, height), MediaFacadeConstants.SourceKind);
                     break;
 
                 case VideoFrameType.D3D9:
                     var direct3DSurface2 = new Direct3DSurface(buffer, width, height);
-                    videoFrame = new VideoFrame(direct3DSurface2, new VideoFrameFormat(width, height), "FIBER");
+                    videoFrame = new VideoFrame(direct3DSurface2, new VideoFrameFormat(width, height), MediaFacadeConstants.SourceKind);
                     break;
 
                 case VideoFrameType.ARGB:
                     // The software case ignores the buffer and produces a transparent placeholder
                     // of the new size.
                     var bitmap = new SoftwareBitmap(new SolidColorFrameReference(width, height, HexColor.Transparent));
-                    videoFrame = new VideoFrame(bitmap, new VideoFrameFormat(width, height), "FIBER");
+                    videoFrame = new VideoFrame(bitmap, new VideoFrameFormat(width, height), MediaFacadeConstants.SourceKind);
                     break;
             }
 
