@@ -267,8 +267,7 @@ namespace SeldaNix.MediaFacade
         {
             AssertMediaProtocolSessionClient();
 
-            var response = await MediaProtocolSessionClient.SendRequestAsync(request).ConfigureAwait(false);
-            return response;
+            return await MediaProtocolSessionClient.SendRequestAsync(request).ConfigureAwait(false);
         }
 
         /// <summary>
