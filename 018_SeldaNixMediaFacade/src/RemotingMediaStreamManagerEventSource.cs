@@ -33,7 +33,7 @@ namespace SeldaNix.MediaFacade
         internal void RaiseStreamAttachEvent(MediaStreamKey mediaStreamKey, bool raiseAsync)
         {
             // Build the event args
-            var mediaStreamSettings = new MediaStreamSettings(mediaStreamKey, "Remoting");
+            var mediaStreamSettings = new MediaStreamSettings(mediaStreamKey, MediaFacadeConstants.SourceKind);
             var eventArgs = new MediaStreamAttachEventArgs(mediaStreamSettings);
 
             RaiseStreamAttachEvent(eventArgs, raiseAsync);
