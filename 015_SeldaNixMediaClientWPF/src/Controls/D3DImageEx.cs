@@ -41,8 +41,7 @@ namespace SeldaNix.MediaClient.WPF.Controls
             {
                 return null;
             }
-            Byte[] frameBytes = BitmapUtilities.BitmapToBytes(this.LastFrameSource);
-            return frameBytes;
+            return BitmapUtilities.BitmapToBytes(this.LastFrameSource);
         }
     }
 }

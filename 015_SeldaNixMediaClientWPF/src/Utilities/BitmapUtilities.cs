@@ -23,8 +23,7 @@ namespace SeldaNix.MediaClient.WPF.Utilities
                         PngBitmapEncoder encoder = new PngBitmapEncoder();
                         encoder.Frames.Add(BitmapFrame.Create(bitmapSource));
                         encoder.Save(ms);
-                        Byte[] raw = ms.ToArray();
-                        return raw;
+                        return ms.ToArray();
                     }
                 }
             }
