@@ -123,12 +123,12 @@ namespace SeldaNix.MediaClient.Server
             // has a shell without showing any UI.
             if (Server.Properties.Settings.Default.ShowMainWindow)
             {
-                MainWindow = (Window)this.Container.Resolve<Views.MainWindow>();
+                MainWindow = this.Container.Resolve<Views.MainWindow>();
             }
             else
             {
                 // Do not show MainWindow but still want to call Show() on the window
-                MainWindow = this.Container.Resolve<Window>() as Window;
+                MainWindow = this.Container.Resolve<Window>();
 
                 // The title is set only on the hidden window, so it still carries the product
                 // name.
