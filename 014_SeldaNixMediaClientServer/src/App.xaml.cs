@@ -4,6 +4,7 @@ using SeldaNix.MediaClient.Configuration;
 using SeldaNix.MediaClient.Interfaces;
 using SeldaNix.MediaClient.Modules;
 using SeldaNix.MediaClient.Server.Configuration;
+using SeldaNix.MediaClient.Server.DTOs;
 using SeldaNix.MediaClient.Server.Interfaces;
 using SeldaNix.MediaClient.Server.Managers;
 using SeldaNix.MediaClient.Server.Modules;
@@ -377,7 +378,7 @@ namespace SeldaNix.MediaClient.Server
                 if (this.Dispatcher == null)
                 {
                     logger.Warn("Failed to execute shutdown action - Application dispatcher is not available!");
-                    EntryPoint.ExitApplication(8889);
+                    EntryPoint.ExitApplication((int)ApplicationExitCode.ShutdownRequested);
                 }
                 else
                 {

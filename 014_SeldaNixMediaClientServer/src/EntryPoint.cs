@@ -71,7 +71,7 @@ namespace SeldaNix.MediaClient.Server
                 Logger.Info("Application instance is exiting because a pre-launch check/condition has failed...");
                 // ExitApplication never returns, because Environment.Exit ends the process.
                 // Deinitialize below therefore runs only after application.Run returns.
-                ExitApplication(1);
+                ExitApplication((int)ApplicationExitCode.ApplicationLaunchCheckFailure);
             }
 
             Deinitialize(0);
@@ -87,7 +87,7 @@ namespace SeldaNix.MediaClient.Server
             string message = $"Application instance is exiting because of an unhandled exception\n\r{ex}";
 
             Logger.Error(message);
-            ExitApplication(100);
+            ExitApplication((int)ApplicationExitCode.UnhandledException);
         }
         #endregion //Entry point
 

@@ -5,6 +5,7 @@ using SeldaNix.Logging.Interfaces;
 using SeldaNix.MediaClient.Core;
 using SeldaNix.MediaClient.Protocol.Transport;
 using SeldaNix.MediaClient.Protocol.Transport.TCP;
+using SeldaNix.MediaClient.Server.DTOs;
 using SeldaNix.MediaClient.Server.Interfaces;
 using SeldaNix.MediaClient.Server.Properties;
 
@@ -129,12 +130,12 @@ namespace SeldaNix.MediaClient.Server.Modules
                     var applicationService = this.Container.Resolve<IApplicationService>();
                     if (applicationService != null)
                     {
-                        applicationService.Shutdown(8889);
+                        applicationService.Shutdown((int)ApplicationExitCode.ShutdownRequested);
                     }
                     else
                     {
                         logger.Warn("Application manager is not available - Forcing exit.");
-                        Environment.Exit(8889);
+                        Environment.Exit((int)ApplicationExitCode.ShutdownRequested);
                     }
                 };
             logger.Info("Connecting Protocol Session Service...");
