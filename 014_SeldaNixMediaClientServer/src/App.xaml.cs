@@ -247,9 +247,9 @@ namespace SeldaNix.MediaClient.Server
             // The comparison with the working directory is a plain string match that ignores case.
             // A trailing backslash on one side and not the other counts as a difference and makes
             // it set the directory again.
-            string specs = ApplicationConfiguration.ApplicationDetails.AppDirectory;
+            string appDirectory = ApplicationConfiguration.ApplicationDetails.AppDirectory;
 
-            if (string.IsNullOrEmpty(specs))
+            if (string.IsNullOrEmpty(appDirectory))
             {
                 logger.Error("Failed to get application location...");
                 return;
@@ -265,13 +265,13 @@ namespace SeldaNix.MediaClient.Server
             }
 
             // No need to proceed if they are the same
-            if (string.Compare(specs, cwd, StringComparison.OrdinalIgnoreCase) == 0)
+            if (string.Compare(appDirectory, cwd, StringComparison.OrdinalIgnoreCase) == 0)
                 return;
 
             // Warn and synchronize
-            logger.Warn($"Application location [{specs}] and current working directory [{cwd}] are not the same...");
-            // Set specs as the current working directory
-            System.IO.Directory.SetCurrentDirectory(specs);
+            logger.Warn($"Application location [{appDirectory}] and current working directory [{cwd}] are not the same...");
+            // Set the application directory as the current working directory
+            System.IO.Directory.SetCurrentDirectory(appDirectory);
             // Get the current working directory again and print it.
             cwd = System.IO.Directory.GetCurrentDirectory();
             logger.Info($"Current working directory is now {cwd}");

@@ -215,9 +215,9 @@ namespace SeldaNix.MediaClient.Server
             {
                 // Arguments are joined with single spaces, so an argument containing spaces cannot
                 // be told apart in the log.
-                string specs = string.Join(" ", arguments);
+                string joinedArguments = string.Join(" ", arguments);
 
-                Logger.Info($"Application instance is launching with arguments [{specs}]...");
+                Logger.Info($"Application instance is launching with arguments [{joinedArguments}]...");
             }
             else
             {
