@@ -395,7 +395,7 @@ namespace SeldaNix.MediaFacade.Interop
 
             // The slot count is fixed by the native structure. Entries after the ninth non-null
             // one are dropped.
-            const int TurnServerElements = 9;
+            const int TurnServerElements = MediaClientInteropTypes.TurnServerSettings.MaxTurnServerArraySize;
             var dto = new MediaClientInteropTypes.TurnServerSettings
             {
                 ForceTurn = obj.ForceTurn, TurnServers = new MediaClientInteropTypes.TurnServer[TurnServerElements]
@@ -1121,7 +1121,7 @@ namespace SeldaNix.MediaFacade.Interop
                 return new MediaClientInteropTypes.VideoStreamOccupancyGroup();
             }
 
-            const int MaxSpeakerGroupsLimit = 10;
+            const int MaxSpeakerGroupsLimit = MediaClientInteropTypes.VideoStreamOccupancyGroup.MaxSpeakerGroupsCount;
             var result = new MediaClientInteropTypes.VideoStreamOccupancyGroup
             {
                 Id = value.Id,
@@ -1179,7 +1179,7 @@ namespace SeldaNix.MediaFacade.Interop
         /// </summary>
         public static Tuple<uint, MediaClientInteropTypes.VideoStreamOccupancyGroup[]> ToInteropType(this VideoStreamOccupancyGroupCollection collection)
         {
-            const int MaxOccupancyGroupsLimit = 10;
+            const int MaxOccupancyGroupsLimit = MediaClientInteropTypes.VideoStreamLayoutSettings.MaxOccupancyCount;
             // An empty or null collection still yields a full 10-slot array with a count of 0, so
             // the native structure always gets an array of the expected size.
             if ((collection == null) || (collection.Count <= 0))
@@ -1208,7 +1208,7 @@ namespace SeldaNix.MediaFacade.Interop
 
         public static VideoStreamOccupancyGroupCollection ToModelType(this MediaClientInteropTypes.VideoStreamOccupancyGroup[] interopCollection, uint count)
         {
-            const int MaxOccupancyGropusLimit = 10;
+            const int MaxOccupancyGropusLimit = MediaClientInteropTypes.VideoStreamLayoutSettings.MaxOccupancyCount;
             // A null or empty array, or a count of 0, gives an empty collection instead of an
             // error.
             if ((interopCollection == null) || (interopCollection.Length == 0) || (count == 0))
@@ -1256,7 +1256,7 @@ namespace SeldaNix.MediaFacade.Interop
         /// </summary>
         public static Tuple<uint, MediaClientInteropTypes.VideoStreamParameters[]> ToInteropType(this VideoStreamParametersCollection collection)
         {
-            const int MaxParametersLimit = 30;
+            const int MaxParametersLimit = MediaClientInteropTypes.VideoStreamLayoutSettings.MaxStreamsCount;
             if ((collection == null) || (collection.Count <= 0))
             {
                 return new Tuple<uint, MediaClientInteropTypes.VideoStreamParameters[]>(0, 
@@ -1283,7 +1283,7 @@ namespace SeldaNix.MediaFacade.Interop
 
         public static VideoStreamParametersCollection ToModelType(this MediaClientInteropTypes.VideoStreamParameters[] interopCollection, uint count)
         {
-            const int maxCollectionLimit = 30;
+            const int maxCollectionLimit = MediaClientInteropTypes.VideoStreamLayoutSettings.MaxStreamsCount;
             if ((interopCollection == null) || (interopCollection.Length == 0) || (count == 0))
             {
                 return new VideoStreamParametersCollection();
@@ -1534,7 +1534,7 @@ namespace SeldaNix.MediaFacade.Interop
 
             // The native structure holds 16 conference settings. Null entries are skipped without
             // using a slot, and entries beyond the limit are dropped.
-            const int MaxAudioConferenceSettings = 16;
+            const int MaxAudioConferenceSettings = MediaClientInteropTypes.AudioConferenceSettings.MaxAudioConferenceSettingArraySize;
             var interopObj = new MediaClientInteropTypes.AudioConferenceSettings
             {
                 AudioConferenceSettingCount = 0,
@@ -1621,7 +1621,7 @@ namespace SeldaNix.MediaFacade.Interop
 
             // The native structure holds 3 overlay slots. Null overlays are skipped, and any
             // beyond the limit are dropped.
-            const int MaxOverlayCompositionSettings = 3;
+            const int MaxOverlayCompositionSettings = MediaClientInteropTypes.VideoCompositionSettings.MaxArraySize;
             var interopObj = new MediaClientInteropTypes.VideoCompositionSettings
             {
                 BaseCompositionLayerType = (int)obj.BaseCompositionLayerType,
