@@ -18,7 +18,7 @@ namespace SeldaNix.Logging.Tracer
         private readonly TraceLoggerWriter logWriter;
 
         public TraceLogger(TraceLoggerWriter logWriter)
-            : this("TraceLogger", logWriter)
+            : this(TraceLoggerConstants.DefaultLoggerName, logWriter)
         {
         }
 
