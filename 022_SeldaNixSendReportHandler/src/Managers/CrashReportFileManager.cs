@@ -26,15 +26,15 @@ namespace SeldaNix.SendReportHandler.Managers
         /// </summary>
         public override IList<FileUploadSettings> GetFiles(DiagnosticsReportDetails details) => GetFiles(details,
             info => info.LastWriteTime.Date > DateTimeOffset.Now.AddDays(-details.Days) &&
-                    info.Extension.StartsWith(".dmp", StringComparison.OrdinalIgnoreCase));
+                    info.Extension.StartsWith(ProblemReportConstants.CrashDumpSuffix, StringComparison.OrdinalIgnoreCase));
 
         public override void DeleteOlderThan(int days) => Delete(info =>
             info.LastWriteTime.Date < DateTimeOffset.Now.AddDays(-days) &&
-            info.Extension.StartsWith(".dmp", StringComparison.OrdinalIgnoreCase));
+            info.Extension.StartsWith(ProblemReportConstants.CrashDumpSuffix, StringComparison.OrdinalIgnoreCase));
 
         /// <summary>
         /// Deletes every dump in the folder regardless of age.
         /// </summary>
-        public override void DeleteAll() => Delete(info => info.Extension.StartsWith(".dmp", StringComparison.OrdinalIgnoreCase));
+        public override void DeleteAll() => Delete(info => info.Extension.StartsWith(ProblemReportConstants.CrashDumpSuffix, StringComparison.OrdinalIgnoreCase));
     }
 }

@@ -40,7 +40,7 @@ namespace SeldaNix.SendReportHandler.Managers
             var files = Directory.GetFiles(Location)
                 .Where(x => File.GetLastWriteTime(x).Date >
                             DateTimeOffset.Now.AddDays(-details.Days) &&
-                            x.EndsWith("_dolbyStateDump.zip", StringComparison.OrdinalIgnoreCase))
+                            x.EndsWith(ProblemReportConstants.DolbyStateDumpSuffix, StringComparison.OrdinalIgnoreCase))
                 .ToList();
 
             if (!files.Any())
@@ -75,9 +75,9 @@ namespace SeldaNix.SendReportHandler.Managers
 
         public override void DeleteOlderThan(int days) => Delete(info =>
             info.LastWriteTime.Date < DateTimeOffset.Now.AddDays(-days) &&
-            info.Name.EndsWith("_dolbyStateDump.zip", StringComparison.OrdinalIgnoreCase));
+            info.Name.EndsWith(ProblemReportConstants.DolbyStateDumpSuffix, StringComparison.OrdinalIgnoreCase));
 
-        public override void DeleteAll() => Delete(info => info.Name.EndsWith("_dolbyStateDump.zip", StringComparison.OrdinalIgnoreCase));
+        public override void DeleteAll() => Delete(info => info.Name.EndsWith(ProblemReportConstants.DolbyStateDumpSuffix, StringComparison.OrdinalIgnoreCase));
 
         /// <summary>
         /// Always returns identity and call guid joined by an underscore, with zero placeholders

@@ -25,15 +25,15 @@ namespace SeldaNix.SendReportHandler.Managers
         /// </summary>
         public override IList<FileUploadSettings> GetFiles(DiagnosticsReportDetails details) => GetFiles(details,
             info => info.LastWriteTime.Date > DateTimeOffset.Now.AddDays(-details.Days) &&
-                    !info.Name.EndsWith("_dolbyStateDump.zip", StringComparison.OrdinalIgnoreCase));
+                    !info.Name.EndsWith(ProblemReportConstants.DolbyStateDumpSuffix, StringComparison.OrdinalIgnoreCase));
 
         public override void DeleteOlderThan(int days) => Delete(info =>
             info.LastWriteTime.Date < DateTimeOffset.Now.AddDays(-days) &&
-            !info.Name.EndsWith("_dolbyStateDump.zip", StringComparison.OrdinalIgnoreCase));
+            !info.Name.EndsWith(ProblemReportConstants.DolbyStateDumpSuffix, StringComparison.OrdinalIgnoreCase));
 
         /// <summary>
         /// Keeps dump archives; those are removed only through the audio dump manager.
         /// </summary>
-        public override void DeleteAll() => Delete(x => !x.Name.EndsWith("_dolbyStateDump.zip", StringComparison.OrdinalIgnoreCase));
+        public override void DeleteAll() => Delete(x => !x.Name.EndsWith(ProblemReportConstants.DolbyStateDumpSuffix, StringComparison.OrdinalIgnoreCase));
     }
 }

@@ -627,7 +627,7 @@ namespace SeldaNix.SendReportHandler.Managers
                 bool isCompressed = false;
 
                 if (Configuration.CompressCrashDumps &&
-                    Path.GetExtension(file.FileName).ToLower() == ".dmp")
+                    Path.GetExtension(file.FileName).ToLower() == ProblemReportConstants.CrashDumpSuffix)
                 {
                     var compressionLevel = Configuration.CrashDumpsCompressionLevel;
 
