@@ -643,8 +643,8 @@ namespace SeldaNix.SendReportHandler.Modules
                 var filesToUpload = GetProblemReportFiles(configuration.LogsFolder, details);
                 this.logger.Info(
                     $"Sending problem report for [{diagnosticsReportPath}] with [{filesToUpload.Count}] files and user comments: {details.Summary}");
-                var result2 = UploadFiles(filesToUpload, ProgressChanged);
-                switch (result2.Result)
+                var uploadStatus = UploadFiles(filesToUpload, ProgressChanged);
+                switch (uploadStatus.Result)
                 {
                     default:
                     case FileUploadResult.Failed:
@@ -726,10 +726,10 @@ namespace SeldaNix.SendReportHandler.Modules
                 var fileInfos = directory.GetFiles();
                 // Deletes every non-Dolby file in the folder, including any that were older than
                 // the window and were not uploaded.
-                var type1Files =
+                var filesToDelete =
                     fileInfos.Where(x => !x.Name.EndsWith(DolbyTextDumpSuffix, StringComparison.OrdinalIgnoreCase))
                         .ToList();
-                DeleteFiles(type1Files);
+                DeleteFiles(filesToDelete);
             }
             catch (Exception ex)
             {
@@ -802,8 +802,8 @@ namespace SeldaNix.SendReportHandler.Modules
                 }
 
                 this.logger.Info($"Sending the Dolby report with [{filesToUpload.Count}] files.");
-                var result2 = UploadFiles(filesToUpload, null);
-                switch (result2.Result)
+                var uploadStatus = UploadFiles(filesToUpload, null);
+                switch (uploadStatus.Result)
                 {
                     default:
                     case FileUploadResult.Failed:
