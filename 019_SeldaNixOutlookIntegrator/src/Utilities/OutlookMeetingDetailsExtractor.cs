@@ -41,15 +41,15 @@ namespace SeldaNix.OutlookIntegrator.Utilities
             {
                 var subject = OutlookAppointmentItemExtractor.GetSubject(appointmentItem);
                 // The appointment's location is read here and stored as the record's Location.
-                var description =
+                var location =
                         OutlookAppointmentItemExtractor.GetLocation(appointmentItem);
                 var body =
                         OutlookAppointmentItemExtractor.GetBody(appointmentItem);
-                var seldanixMeetingBody =
+                var meetingParts =
                         SeldaNixMeetingDetailsExtractor.GetMeetingParts(appointmentItem);
                 // Appointments without parsable meeting parts are not video meetings for this
                 // purpose, so the method returns null rather than a record with empty link data.
-                if (null == seldanixMeetingBody)
+                if (null == meetingParts)
                 {
                     return null;
                 }
@@ -67,17 +67,17 @@ namespace SeldaNix.OutlookIntegrator.Utilities
                             OutlookAppointmentItemExtractor.GetEndUnixTimeMilliseconds(
                                     appointmentItem).ToString(),
                     IsRecurring = OutlookAppointmentItemExtractor.GetIsRecurring(appointmentItem),
-                    Location = description,
-                    Uid = seldanixMeetingBody.Uid,
+                    Location = location,
+                    Uid = meetingParts.Uid,
                     Organizer = OutlookAppointmentItemExtractor.GetOrganizer(appointmentItem),
                     StartTimeZone = OutlookAppointmentItemExtractor.GetStartTimeZoneID(appointmentItem),
                     Body = body,
-                    NumericMeetingId = seldanixMeetingBody.MeetingId,
+                    NumericMeetingId = meetingParts.MeetingId,
                     Id = Guid.NewGuid().ToString(),
                     Attendees = OutlookAppointmentItemExtractor.GetRecipients(appointmentItem),
-                    MeetingApi = seldanixMeetingBody.MeetingApi,
-                    AttendeePasscode = seldanixMeetingBody.Passcode,
-                    InterpreterUid = seldanixMeetingBody.InterpreterUid
+                    MeetingApi = meetingParts.MeetingApi,
+                    AttendeePasscode = meetingParts.Passcode,
+                    InterpreterUid = meetingParts.InterpreterUid
                 };
             }
             catch (Exception exception)
