@@ -307,8 +307,7 @@ internal class WebView2Adapter : BaseWebControlAdapter
         Action invoke = () =>
         {
             var script = CreateMethodCallScript(scriptName);
-            var tempResult = WaitForScript(webControl.ExecuteScriptAsync(script));
-            result = tempResult;
+            result = WaitForScript(webControl.ExecuteScriptAsync(script));
         };
 
         if (webControl.Dispatcher.CheckAccess())
@@ -333,16 +332,14 @@ internal class WebView2Adapter : BaseWebControlAdapter
         if (webControl.Dispatcher.CheckAccess())
         {
             var script = CreateMethodCallScript(scriptName);
-            var tempResult = await ExecuteScriptAsync(script).ConfigureAwait(true);
-            result = tempResult;
+            result = await ExecuteScriptAsync(script).ConfigureAwait(true);
         }
         else
         {
             await webControl.Dispatcher.InvokeAsync((Func<Task>)(async () =>
             {
                 var script = CreateMethodCallScript(scriptName);
-                var tempResult = await ExecuteScriptAsync(script).ConfigureAwait(true);
-                result = tempResult;
+                result = await ExecuteScriptAsync(script).ConfigureAwait(true);
             }));
         }
 
@@ -381,16 +378,14 @@ internal class WebView2Adapter : BaseWebControlAdapter
         if (webControl.Dispatcher.CheckAccess())
         {
             var script = CreateMethodCallScript(scriptName, args);
-            var tempResult = await ExecuteScriptAsync(script).ConfigureAwait(true);
-            result = tempResult;
+            result = await ExecuteScriptAsync(script).ConfigureAwait(true);
         }
         else
         {
             await webControl.Dispatcher.InvokeAsync((Func<Task>)(async () =>
             {
                 var script = CreateMethodCallScript(scriptName, args);
-                var tempResult = await ExecuteScriptAsync(script).ConfigureAwait(true);
-                result = tempResult;
+                result = await ExecuteScriptAsync(script).ConfigureAwait(true);
             }));
         }
 
@@ -427,15 +422,13 @@ internal class WebView2Adapter : BaseWebControlAdapter
         object result = null;
         if (webControl.Dispatcher.CheckAccess())
         {
-            var tempResult = await webControl.ExecuteScriptAsync(javaScript).ConfigureAwait(true);
-            result = tempResult;
+            result = await webControl.ExecuteScriptAsync(javaScript).ConfigureAwait(true);
         }
         else
         {
             await webControl.Dispatcher.InvokeAsync((Func<Task>)(async () =>
             {
-                var tempResult = await webControl.ExecuteScriptAsync(javaScript).ConfigureAwait(true);
-                result = tempResult;
+                result = await webControl.ExecuteScriptAsync(javaScript).ConfigureAwait(true);
             }));
         }
 
