@@ -298,8 +298,8 @@ namespace SeldaNix.Updater.React
                                 {"progress", progress}
                             };
 
-            var event2 = new ReactEvent("NativeUpdate_ProgressChanged");
-            event2.Dispatch(Context, eventData);
+            var progressEvent = new ReactEvent("NativeUpdate_ProgressChanged");
+            progressEvent.Dispatch(Context, eventData);
             logger.Debug($"Phase: {updatePhase}, progress: {progress}");
         }
         
