@@ -94,8 +94,8 @@ namespace SeldaNix.Common.App.Utilities
             {
                 // A null element stays null, because the string overload returns null input
                 // unchanged.
-                string item2 = item.ObfuscateSensitiveValues();
-                list.Add(item2);
+                string obfuscatedItem = item.ObfuscateSensitiveValues();
+                list.Add(obfuscatedItem);
             }
             return list.ToArray();
         }

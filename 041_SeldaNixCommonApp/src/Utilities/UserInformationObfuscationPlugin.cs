@@ -43,8 +43,8 @@ namespace SeldaNix.Common.App.Utilities
             foreach (string item in value)
             {
                 // Null elements pass through unchanged.
-                string item2 = ObfuscateSensitiveValues(item);
-                list.Add(item2);
+                string obfuscatedItem = ObfuscateSensitiveValues(item);
+                list.Add(obfuscatedItem);
             }
             return list.ToArray();
         }
