@@ -138,9 +138,7 @@ namespace SeldaNix.OutlookIntegrator.Utilities
                 if (uri is not null)
                 {
                     var parsed = HttpUtility.ParseQueryString(uri.Query);
-                    var uid = parsed["uid"] ?? string.Empty;
-
-                    return uid;
+                    return parsed["uid"] ?? string.Empty;
                 }
             }
             catch { }
@@ -158,9 +156,7 @@ namespace SeldaNix.OutlookIntegrator.Utilities
                 if (uri is not null)
                 {
                     var parsed = HttpUtility.ParseQueryString(uri.Query);
-                    var intUid = parsed["intUid"] ?? string.Empty;
-
-                    return intUid;
+                    return parsed["intUid"] ?? string.Empty;
                 }
             }
             catch { }
