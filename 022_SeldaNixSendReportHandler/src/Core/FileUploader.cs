@@ -69,9 +69,7 @@ namespace SeldaNix.SendReportHandler.Core
         {
             var factory = new RestRequestFactory(Settings);
             var contentType = factory.GetRestRequestContentType();
-            var restRequest = factory.Create(contentType);
-
-            return restRequest;
+            return factory.Create(contentType);
         }
 
         /// <summary>
