@@ -56,9 +56,7 @@ namespace SeldaNix.Spaces.React.Loader
         {
             var spacesAssembly = Assembly.Load(SpacesAssemblyName);
             var engineManagerType = spacesAssembly.GetType("SeldaNix.Spaces.Net.Managers.SeldaNixSpacesEngineManager");
-            var engineManager = Activator.CreateInstance(engineManagerType) as ISeldaNixSpacesEngineManager;
-
-            return engineManager;
+            return Activator.CreateInstance(engineManagerType) as ISeldaNixSpacesEngineManager;
         }
 
         /// <summary>
