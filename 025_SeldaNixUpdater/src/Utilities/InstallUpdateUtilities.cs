@@ -27,8 +27,7 @@ namespace SeldaNix.Updater.Utilities
       {
           var programFilesFolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
           var exeLocation = Process.GetCurrentProcess().MainModule.FileName;
-          var result = exeLocation.Contains(programFilesFolder);
-          return result;
+          return exeLocation.Contains(programFilesFolder);
       }
       catch(Exception e)
       {
