@@ -90,8 +90,7 @@ namespace SeldaNix.WebSocket.Client.WSShImpl.AuthenticationStrategy
                             // An unreadable or missing proxy token returns FailedReset rather than
                             // FailedTryNext, so the caller can tell this case apart from an SSPI
                             // refusal.
-                            ret = AuthenticationStatus.FailedReset;
-                            return ret;
+                            return AuthenticationStatus.FailedReset;
                         }
                         logger.Trace("SERVER_TOKEN >" + serverToken + "<");
                         logger.Info("Generating challenge response...");
@@ -101,8 +100,7 @@ namespace SeldaNix.WebSocket.Client.WSShImpl.AuthenticationStrategy
                         if (status != SecurityStatus.OK && status != SecurityStatus.ContinueNeeded)
                         {
                             logger.Error(String.Format("Cannot continue negotiation, SecurityStatus: {0}", status));
-                            ret = AuthenticationStatus.FailedTryNext;
-                            return ret;
+                            return AuthenticationStatus.FailedTryNext;
                         }
                         challenge = System.Convert.ToBase64String(clientBuffer);
                         req.Headers["Proxy-Connection"] = "keep-alive";
