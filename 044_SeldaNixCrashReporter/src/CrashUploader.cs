@@ -296,9 +296,7 @@ namespace SeldaNix.CrashReporter
             root["logs"][1]["data"] = dumpFileAsBase64;
 
             // Format as Json string
-            var content = JsonConvert.SerializeObject(root, Formatting.Indented);
-
-            return content;
+            return JsonConvert.SerializeObject(root, Formatting.Indented);
         }
 
         protected bool CallUloadCrashApi(string payload, string appSecret)
