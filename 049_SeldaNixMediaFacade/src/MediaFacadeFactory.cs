@@ -29,9 +29,7 @@ namespace SeldaNix.MediaFacade
             {
                 trackingManagerFactory = new WindowTracking.WindowTracking.WpfTrackingManagerFactory(loggerFacade);
             }
-            var mediaFacade = new LoopbackMediaFacade(settings, trackingManagerFactory, loggerFacade);
-            
-            return mediaFacade;
+            return new LoopbackMediaFacade(settings, trackingManagerFactory, loggerFacade);
         }
     }
 }
