@@ -191,8 +191,8 @@ namespace SeldaNix.AudioManager.DTOs {
 		public override int GetHashCode () {
 			// A null Id and an empty Id both contribute 0, so they hash alike even though IsEqual
 			// tells them apart.
-			var num = (64817 * 397) ^ (!String.IsNullOrEmpty (Id) ? Id.GetHashCode () : 0);
-			return num * 397 ^ DeviceType.GetHashCode ();
+			var hash = (64817 * 397) ^ (!String.IsNullOrEmpty (Id) ? Id.GetHashCode () : 0);
+			return hash * 397 ^ DeviceType.GetHashCode ();
 		}
 
 		/// <summary>
