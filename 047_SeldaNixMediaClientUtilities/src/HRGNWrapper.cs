@@ -374,7 +374,7 @@ namespace SeldaNix.MediaClient.Utilities
         {
             // ToInt32 throws OverflowException in a 64-bit process when the handle value does not
             // fit in 32 bits.
-            return ((IntPtr) HRGN).ToInt32();
+            return HRGN.ToInt32();
         }
 
         /// <summary>
