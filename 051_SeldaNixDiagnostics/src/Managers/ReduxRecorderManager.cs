@@ -48,7 +48,7 @@ namespace SeldaNix.Diagnostics.Managers
         private void Dispose(Boolean disposing)
         {
             // The flag makes repeated Dispose calls no-ops.
-            if (this.disposeValue == true)
+            if (this.disposedValue == true)
             {
                 return;
             }
@@ -64,7 +64,7 @@ namespace SeldaNix.Diagnostics.Managers
             }
             finally
             {
-                this.disposeValue = true;
+                this.disposedValue = true;
             }
         }
 
@@ -274,7 +274,7 @@ namespace SeldaNix.Diagnostics.Managers
         /// <summary>
         /// Dispose detection flag
         /// </summary>
-        private bool disposeValue = false;
+        private bool disposedValue = false;
 
         #endregion
     }
