@@ -27,10 +27,10 @@ namespace SeldaNix.WebView.Extensions
                         // The service id is the GUID of the SHDocVw WebBrowser type, and the
                         // interface asked for is IWebBrowserApp.
                         Guid SID_SWebBrowserApp = typeof(WebBrowser).GUID;
-                        var obj = serviceProvider.QueryService(ref NativeCOMInterfaces.IID_IWebBrowserApp, ref SID_SWebBrowserApp) as WebBrowser;
-                        if (obj != null)
+                        var browser = serviceProvider.QueryService(ref NativeCOMInterfaces.IID_IWebBrowserApp, ref SID_SWebBrowserApp) as WebBrowser;
+                        if (browser != null)
                         {
-                            returnValue = obj;
+                            returnValue = browser;
                         }
                     }
                 });
