@@ -172,7 +172,7 @@ namespace SeldaNix.ProtocolHandler.React
                 protocolHandlerManager = dependency;
             }
         }
-        #endregion // ISeldadorProtocolHandlerPackage
+        #endregion // IProtocolHandlerPackage
 
         /// <summary>
         /// Initializes the ReactContext instance.
