@@ -4406,7 +4406,7 @@ namespace WelvoNor.Modules
             UnsubscribeFromMediaClientEvents();
 
             // Dispose media client
-            ((IDisposable)mediaClient).Dispose();
+            mediaClient.Dispose();
 
             // Clearing the field is what IsMediaControllerCreated reads, and it lets Init create a
             // new client later.
