@@ -61,8 +61,9 @@ namespace SeldaNix.ApplicationCore.Utilities
                     return false;
                 }
 
-                // A thread that is stopped or aborted reports unavailable; background and wait flags do not.
-                if (!this.dispatcher.Thread.IsAlive || (this.dispatcher.Thread.ThreadState & (ThreadState.Stopped | ThreadState.Aborted)) != 0)
+                // A thread that has stopped or aborted is not alive and reports unavailable;
+                // background and wait flags do not.
+                if (!this.dispatcher.Thread.IsAlive)
                 {
                     return false;
                 }
