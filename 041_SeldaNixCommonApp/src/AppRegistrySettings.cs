@@ -49,12 +49,7 @@ namespace SeldaNix.Common.App
             }
             using (var registryKey = GetSettingsKey())
             {
-                if (registryKey == null)
-                {
-                    return defaultValue;
-                }
-
-                if (registryKey.GetValue(settingName) == null)
+                if (registryKey == null || registryKey.GetValue(settingName) == null)
                 {
                     return defaultValue;
                 }
@@ -95,12 +90,7 @@ namespace SeldaNix.Common.App
             }
             using(var registryKey = GetSettingsKey())
             {
-                if (registryKey == null)
-                {
-                    return defaultValue;
-                }
-
-                if (registryKey.GetValue(settingName) == null)
+                if (registryKey == null || registryKey.GetValue(settingName) == null)
                 {
                     return defaultValue;
                 }
@@ -143,12 +133,7 @@ namespace SeldaNix.Common.App
             }
             using(var registryKey = GetSettingsKey())
             {
-                if (registryKey == null)
-                {
-                    return defaultValue;
-                }
-
-                if (registryKey.GetValue(settingName) == null)
+                if (registryKey == null || registryKey.GetValue(settingName) == null)
                 {
                     return defaultValue;
                 }
