@@ -15,11 +15,6 @@ namespace SeldaNix.AudioDriver.Installer
     internal class Program
     {
         /// <summary>
-        /// The exit code of the last process run by Execute.
-        /// </summary>
-        private static int lastExitCode;
-
-        /// <summary>
         /// The entry point.
         /// </summary>
         /// <param name="args">
@@ -144,12 +139,12 @@ namespace SeldaNix.AudioDriver.Installer
             var options = $"install \"{SeldaNixAudioDriverHelper.InfFileName}\" {SeldaNixAudioDriverHelper.DWID}";
 
             StringBuilder output = new StringBuilder();
-            Execute(SeldaNixAudioDriverHelper.InstallerFileName, options, output);
+            var exitCode = Execute(SeldaNixAudioDriverHelper.InstallerFileName, options, output);
             Console.WriteLine(output.ToString());
             // devcon exits with 1 when a reboot is needed; any other non-zero code is a failure.
-            if (lastExitCode != 0 && lastExitCode != 1)
+            if (exitCode != 0 && exitCode != 1)
             {
-                throw new InvalidOperationException($"Driver installation failed with exit code {lastExitCode}");
+                throw new InvalidOperationException($"Driver installation failed with exit code {exitCode}");
             }
 
             Console.WriteLine("Driver installed");
@@ -165,11 +160,11 @@ namespace SeldaNix.AudioDriver.Installer
             var options = $"remove {SeldaNixAudioDriverHelper.DWID}";
 
             StringBuilder output = new StringBuilder();
-            Execute(SeldaNixAudioDriverHelper.InstallerFileName, options, output);
+            var exitCode = Execute(SeldaNixAudioDriverHelper.InstallerFileName, options, output);
             Console.WriteLine(output.ToString());
-            if (lastExitCode != 0 && lastExitCode != 1)
+            if (exitCode != 0 && exitCode != 1)
             {
-                throw new InvalidOperationException($"Driver removal failed with exit code {lastExitCode}");
+                throw new InvalidOperationException($"Driver removal failed with exit code {exitCode}");
             }
 
             Console.WriteLine("Driver removed");
@@ -187,7 +182,10 @@ namespace SeldaNix.AudioDriver.Installer
         /// <param name="log">
         /// The log.
         /// </param>
-        private static void Execute(string executable, string arguments, StringBuilder log)
+        /// <returns>
+        /// The process's exit code.
+        /// </returns>
+        private static int Execute(string executable, string arguments, StringBuilder log)
         {
             Process process = new Process();
             // Redirecting standard output and standard error requires UseShellExecute to be false.
@@ -210,7 +208,7 @@ namespace SeldaNix.AudioDriver.Installer
             // Both streams have already been read to end at this point, so this only waits for the
             // process to terminate.
             process.WaitForExit();
-            lastExitCode = process.ExitCode;
+            return process.ExitCode;
         }
 
         /// <summary>
