@@ -60,6 +60,18 @@ namespace SeldaNix.MediaClient.Protocol.Tests
         }
 
         [Fact]
+        public void ResponseThatArrivesBeforeSendReturnsReachesTheRequest()
+        {
+            var client = new ProtocolSessionClient(null, new AnsweringConnection(), new DisabledLoggerFacade());
+
+            Task<IResponse> answer = client.SendRequestAsync(new MuteAudioRequest { Mute = true }, TimeSpan.FromSeconds(2));
+
+            Assert.True(answer.Wait(Timeout));
+            Assert.True(Assert.IsType<GenericResponse>(answer.Result).Success);
+            client.Close();
+        }
+
+        [Fact]
         public void StartupAcceptsAPeerOfTheSameVersion()
         {
             using (var pair = new SessionPair())
@@ -145,6 +157,30 @@ namespace SeldaNix.MediaClient.Protocol.Tests
             protected override void DisconnectSync() { }
             protected override void SendSync(byte[] data) => throw new System.IO.IOException("send failed");
             protected override byte[] ReceiveSync() { Thread.Sleep(50); return null; }
+        }
+
+        /// <summary>
+        /// Answers each request before Send returns, as a fast peer's reply can come in on the
+        /// receive thread.
+        /// </summary>
+        private sealed class AnsweringConnection : IConnection
+        {
+            public bool IsConnected => true;
+            public void Connect() { }
+            public void Disconnect() { }
+            public void Send(byte[] data)
+            {
+                var reader = new PacketReader();
+                reader.Append(data);
+                reader.Read(out PacketPayload request);
+                var response = new PacketPayload { PacketType = PacketType.Response, RequestID = request.RequestID, Message = GenericResponse.SuccessfullResponse };
+                OnReceive?.Invoke(this, new ReceiveEventArgs(PacketWriter.Write(response)));
+            }
+#pragma warning disable CS0067
+            public event EventHandler<EventArgs> OnConnected, OnDisconnected, OnPause, OnResume;
+            public event EventHandler<ErrorEventArgs> OnConnectError, OnIOError;
+#pragma warning restore CS0067
+            public event EventHandler<ReceiveEventArgs> OnReceive;
         }
 
         private static void ConnectRaw(TcpClient client, int port)

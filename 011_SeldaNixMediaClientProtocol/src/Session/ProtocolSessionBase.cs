@@ -217,13 +217,13 @@ namespace SeldaNix.MediaClient.Protocol.Session
 
         public void SendRequest(IMessage request, ResponseHandler responseHandler, ExpireHandler expireHandler, TimeSpan timeout)
         {
-            // The packet is sent before the request is registered as pending, so a reply arriving
-            // in between finds no match and is logged as unexpected.
+            // The request is registered as pending before the packet is sent, so a reply arriving
+            // on the receive thread before Send returns still finds its match.
             long requestID = PacketPayload.GetUniqueRequestID();
 
-            SendPacket(PacketType.Request, requestID, request);
-
             pendingRequests.AddRequest(requestID, request, responseHandler, expireHandler, timeout);
+
+            SendPacket(PacketType.Request, requestID, request);
         }
 
         public void SendResponse(long requestID, IMessage response)
