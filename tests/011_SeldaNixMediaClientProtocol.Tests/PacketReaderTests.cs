@@ -56,6 +56,21 @@ namespace SeldaNix.MediaClient.Protocol.Tests
         }
 
         [Fact]
+        public void InitializationSettingsKeepTheirHidSettings()
+        {
+            var hid = new SeldaNix.MediaClient.DTOs.HidDeviceManagerSettings { EnableHid = true };
+            var settings = new SeldaNix.MediaClient.DTOs.MediaClientInitializationSettings
+            {
+                MediaDeviceManagerSettings = new SeldaNix.MediaClient.DTOs.MediaDeviceManagerSettings { HidDeviceManagerSettings = hid }
+            };
+            var reader = new PacketReader();
+            reader.Append(PacketWriter.Write(new PacketPayload { PacketType = PacketType.Request, RequestID = 5, Message = new InitializeMediaClientRequest { Settings = settings } }));
+
+            Assert.True(reader.Read(out PacketPayload received));
+            Assert.True(Assert.IsType<InitializeMediaClientRequest>(received.Message).Settings.MediaDeviceManagerSettings?.HidDeviceManagerSettings?.EnableHid);
+        }
+
+        [Fact]
         public void FailedPhotoChunkResponseWithoutDataGoesThrough()
         {
             var failed = new CameraPhotoGetChunkResponse { Result = new SeldaNix.MediaClient.DTOs.Result<byte[]>(false, "no photo", null) };

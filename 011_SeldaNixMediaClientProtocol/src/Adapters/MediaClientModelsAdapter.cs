@@ -1417,10 +1417,6 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
             return proto;
         }
 
-        /// <summary>
-        /// MediaDeviceManagerSettings is not read back here, so the model keeps its constructor
-        /// default for it.
-        /// </summary>
         public static MediaClientInitializationSettingsDTO ToModel(this MediaClientInitializationSettingsProto value)
         {
             if (value == null)
@@ -1433,7 +1429,8 @@ namespace SeldaNix.MediaClient.Protocol.Adapters
                 VideoRenderSettings = value.VideoRenderSettings.ToModel(),
                 VideoCaptureSettings = value.VideoCaptureSettings.ToModel(),
                 ScreenCaptureSettings = value.ScreenCaptureSettings.ToModel(),
-                VideoFrameCacheSettings = value.VideoFrameCacheSettings.ToModel()
+                VideoFrameCacheSettings = value.VideoFrameCacheSettings.ToModel(),
+                MediaDeviceManagerSettings = value.MediaDeviceManagerSettings.ToModel()
             };
 
             return model;
