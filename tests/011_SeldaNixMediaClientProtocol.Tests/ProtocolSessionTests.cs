@@ -72,6 +72,20 @@ namespace SeldaNix.MediaClient.Protocol.Tests
         }
 
         [Fact]
+        public void DisconnectWithARequestPendingThatHasNoHandlerClearsIt()
+        {
+            var client = new ProtocolSessionClient(null, new AnsweringConnection { Silent = true }, new DisabledLoggerFacade());
+            bool expired = false;
+            client.SendRequest(new PingRequest(), null, (_, __) => expired = true, TimeSpan.FromMilliseconds(200));
+
+            client.Disconnect();
+
+            Thread.Sleep(600);
+            Assert.False(expired);
+            client.Close();
+        }
+
+        [Fact]
         public void StartupAcceptsAPeerOfTheSameVersion()
         {
             using (var pair = new SessionPair())
@@ -165,11 +179,17 @@ namespace SeldaNix.MediaClient.Protocol.Tests
         /// </summary>
         private sealed class AnsweringConnection : IConnection
         {
+            public bool Silent { get; set; }
             public bool IsConnected => true;
             public void Connect() { }
             public void Disconnect() { }
             public void Send(byte[] data)
             {
+                if (Silent)
+                {
+                    return;
+                }
+
                 var reader = new PacketReader();
                 reader.Append(data);
                 reader.Read(out PacketPayload request);

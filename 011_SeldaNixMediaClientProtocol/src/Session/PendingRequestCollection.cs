@@ -157,7 +157,7 @@ namespace SeldaNix.MediaClient.Protocol.Session
                 // notify all callers that the request is being cleared from the collection...
                 foreach (PendingRequest request in requests.Values)
                 {
-                    request.OnResponse.Invoke(request.Request, null);
+                    request.OnResponse?.Invoke(request.Request, null);
                 }
 
                 // clear the pending requests collection...
