@@ -120,9 +120,7 @@ namespace SeldaNix.VideoEffects.Tests
             var image = Path.Combine(baseFolder, "beach.png");
             File.WriteAllBytes(image, new byte[] { 1 });
             // A thumbnail the manager generated before, cached under the size it is configured with.
-            var thumbnails = Path.Combine(baseFolder, @"VideoEffects\Thumbnails");
-            Directory.CreateDirectory(thumbnails);
-            File.WriteAllBytes(Path.Combine(thumbnails, "beach-32x18.png"), Encoding.ASCII.GetBytes("png"));
+            File.WriteAllBytes(CachedThumbnail(image, 32, 18), Encoding.ASCII.GetBytes("png"));
 
             Assert.Equal(true, Call("configureImageManager", new JObject { ["Width"] = 32, ["Height"] = 18, ["KeepAspectRatio"] = true }));
 
@@ -139,7 +137,30 @@ namespace SeldaNix.VideoEffects.Tests
             Assert.Equal("image/png", (string)thumbnail["mimeType"]);
         }
 
+        [Fact]
+        public void ImagesSharingABaseNameAreServedThumbnailsOfTheirOwn()
+        {
+            var first = Path.Combine(baseFolder, "beach.png");
+            var second = Path.Combine(Directory.CreateDirectory(Path.Combine(baseFolder, "holiday")).FullName, "beach.jpg");
+            File.WriteAllBytes(first, new byte[] { 1 });
+            File.WriteAllBytes(second, new byte[] { 2 });
+            File.WriteAllBytes(CachedThumbnail(first, 32, 18), Encoding.ASCII.GetBytes("first"));
+            File.WriteAllBytes(CachedThumbnail(second, 32, 18), Encoding.ASCII.GetBytes("second"));
+
+            Assert.Equal(true, Call("configureImageManager", new JObject { ["Width"] = 32, ["Height"] = 18, ["KeepAspectRatio"] = true }));
+
+            Assert.Equal(Convert.ToBase64String(Encoding.ASCII.GetBytes("first")), (string)((JObject)Call("getImageThumbnail", first))["thumbnail"]);
+            Assert.Equal(Convert.ToBase64String(Encoding.ASCII.GetBytes("second")), (string)((JObject)Call("getImageThumbnail", second))["thumbnail"]);
+        }
+
         #region Helpers
+
+        /// <summary>The file the thumbnail manager caches the image's thumbnail of this size in.</summary>
+        private string CachedThumbnail(string image, int width, int height)
+        {
+            var thumbnails = Directory.CreateDirectory(Path.Combine(baseFolder, @"VideoEffects\Thumbnails")).FullName;
+            return Path.Combine(thumbnails, $"{Path.GetFileNameWithoutExtension(image)}-{image.GetHashCode():x}-{width}x{height}.png");
+        }
 
         private Promise Settle(string method, params object[] args)
         {

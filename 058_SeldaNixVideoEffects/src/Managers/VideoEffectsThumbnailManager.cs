@@ -127,7 +127,7 @@ namespace SeldaNix.VideoEffects.Managers
 
                 // The pattern matches every cached size of this effect, but also any other effect
                 // whose name begins with the same text, so removing "blur" also deletes
-                // "blurry-64x64.png".
+                // "blurry-<hash>-64x64.png".
                 foreach (FileInfo file in pathToThumbnails.EnumerateFiles(effectName + "*" + ThumbnailFileExtension))
                 {
                     file.Delete();
@@ -167,13 +167,16 @@ namespace SeldaNix.VideoEffects.Managers
         {
             string originalFilenameWithoutExtension = Path.GetFileNameWithoutExtension(originalFilename);
 
-            // The cache key is the name without extension plus the requested size, e.g.
-            // "beach.jpg" at 128x72 becomes "beach-128x72.png". The requested size is used even
-            // when the aspect ratio shrinks the real image, and KeepAspectRatio is not part of the
-            // key, so two requests that differ only in that flag share one file.
+            // The cache key is the name without extension, a hash of the full path and the
+            // requested size, e.g. "beach.jpg" at 128x72 becomes "beach-<hash>-128x72.png"; the
+            // hash keeps apart images that share a base name in other folders or with other
+            // extensions. The requested size is used even when the aspect ratio shrinks the real
+            // image, and KeepAspectRatio is not part of the key, so two requests that differ only
+            // in that flag share one file.
             string filename = string.Format(
-                "{0}-{1}x{2}{3}",
+                "{0}-{1}-{2}x{3}{4}",
                 originalFilenameWithoutExtension,
+                originalFilename.GetHashCode().ToString("x"),
                 thumbnailWidth,
                 thumbnalHeight,
                 ThumbnailFileExtension);
