@@ -8,8 +8,8 @@ namespace SeldaNix.VideoEffects.Managers
 {
     /// <summary>
     /// Reads and writes PNG thumbnails cached under the base data folder. Cached files are named
-    /// from the source file's base name and the requested size, so a thumbnail is made once per
-    /// image and size, and later requests read it back from disk.
+    /// from the source file's base name, a hash of its full path and the requested size, so a
+    /// thumbnail is made once per image and size, and later requests read it back from disk.
     /// </summary>
     public class VideoEffectsThumbnailManager
     {
@@ -86,7 +86,7 @@ namespace SeldaNix.VideoEffects.Managers
             // If the file doesn't exist, generate the thumbnail
             if (thumbnailData == null)
             {
-                // Nothing is cached for this name and size yet, so it is decoded, saved and read
+                // Nothing is cached for this image and size yet, so it is decoded, saved and read
                 // back.
                 thumbnailData = GenerateThumbnail(filename, thumbnailParameters);
                 if (thumbnailData == null)
@@ -122,8 +122,8 @@ namespace SeldaNix.VideoEffects.Managers
             {
                 DirectoryInfo d = new DirectoryInfo(PathToThumbnails);
                 string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(filename);
-                // The wildcard stands in for the "-WxH" suffix, so thumbnails of every size made
-                // for this image are deleted.
+                // The wildcard stands in for the "-hash-WxH" suffix, so thumbnails of every size
+                // made for this image are deleted.
                 foreach (var file in d.EnumerateFiles(fileNameWithoutExtension + "*" + ThumbnailFileExtension))
                 {
                     file.Delete();
@@ -162,7 +162,9 @@ namespace SeldaNix.VideoEffects.Managers
 
         /// <summary>
         /// The name uses the requested size, not the size after aspect correction. For example
-        /// "beach.jpg" at 115x64 gives "beach-115x64.png" even if the image was scaled to 115x50.
+        /// "beach.jpg" at 115x64 gives "beach-{hash}-115x64.png" even if the image was scaled to
+        /// 115x50. The hash of the full path keeps apart images that share a base name in other
+        /// folders or with other extensions.
         /// </summary>
         private string GetThumbnailFile(string originalFilename, int thumbnailWidth, int thumbnalHeight)
         {
@@ -172,7 +174,7 @@ namespace SeldaNix.VideoEffects.Managers
 
             // Construct file name
             var filename =
-                string.Format("{0}-{1}x{2}{3}", filenameWithoutExtension, thumbnailWidth, thumbnalHeight, ThumbnailFileExtension);
+                string.Format("{0}-{1}-{2}x{3}{4}", filenameWithoutExtension, originalFilename.GetHashCode().ToString("x"), thumbnailWidth, thumbnalHeight, ThumbnailFileExtension);
 
             // Construct path
             return Path.Combine(PathToThumbnails, filename);
