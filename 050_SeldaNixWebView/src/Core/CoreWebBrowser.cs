@@ -194,7 +194,7 @@ namespace SeldaNix.WebView.Core
             return (uint)HRESULT.E_NOTIMPL;
         }
 
-        uint IDocHostUIHandler.ResizeBorder(COMRECT rect, object doc, bool fFrameWindow)
+        uint IDocHostUIHandler.ResizeBorder(ref COMRECT rect, object doc, bool fFrameWindow)
         {
             return (uint)HRESULT.E_NOTIMPL;
         }

@@ -68,7 +68,7 @@ namespace SeldaNix.WebView.Native
             uint OnFrameWindowActivate([In] bool fActivate);
 
             [PreserveSig]
-            uint ResizeBorder([In] NativeTypes.COMRECT rect, [In, MarshalAs(UnmanagedType.Interface)] object doc, bool fFrameWindow);
+            uint ResizeBorder([In] ref NativeTypes.COMRECT rect, [In, MarshalAs(UnmanagedType.Interface)] object doc, bool fFrameWindow);
 
             [PreserveSig]
             uint TranslateAccelerator(ref Message msg, [In] ref Guid group, [In] int nCmdID);
