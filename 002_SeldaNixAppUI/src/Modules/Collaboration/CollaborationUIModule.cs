@@ -34,8 +34,8 @@ namespace SeldaNix.AppUI.Modules.Collaboration
         private const string DropToShareRequestState = "dropToShareRequestState";
         private readonly ILogger logger = new LazyLogger<CollaborationUIModule>();
         private readonly CollaborationManager collaborationManager;
-        private readonly InfobarEventAggregator infobarEventAggregator;
-        private readonly VssEventAggregator vssEventAgregator;
+        private InfobarEventAggregator infobarEventAggregator;
+        private VssEventAggregator vssEventAgregator;
         private readonly Prism.Events.IEventAggregator eventAggregator;
 
         private RDCControllerViewEventAggregator rdcControllerViewEventHandler;
@@ -63,8 +63,8 @@ namespace SeldaNix.AppUI.Modules.Collaboration
 
             this.collaborationManager = collaborationManager;
 
-            // These aggregators are built once per module and hold the manager, so they forward
-            // its events to script for the module's lifetime.
+            // These aggregators hold the manager and forward its events to script; OnResume
+            // builds them again after OnSuspend has disposed them.
             shareComputerAudioEventHandler = new ShareComputerAudioEventAggregator(reactContext, collaborationManager);
             infobarEventAggregator = new InfobarEventAggregator(Context, this.collaborationManager);
             vssEventAgregator = new VssEventAggregator(Context, this.collaborationManager);
@@ -103,6 +103,14 @@ namespace SeldaNix.AppUI.Modules.Collaboration
                 throw new ContentSharingException("Failed to start content sharing manager");
             }
 
+            // The aggregators are built again once the manager runs, replacing any still in use.
+            shareComputerAudioEventHandler?.Dispose();
+            shareComputerAudioEventHandler = new ShareComputerAudioEventAggregator(Context, collaborationManager);
+            infobarEventAggregator?.Dispose();
+            infobarEventAggregator = new InfobarEventAggregator(Context, this.collaborationManager);
+            vssEventAgregator?.Dispose();
+            vssEventAgregator = new VssEventAggregator(Context, this.collaborationManager);
+
             base.OnResume();
         }
 
@@ -114,8 +122,8 @@ namespace SeldaNix.AppUI.Modules.Collaboration
         public override void OnSuspend()
         {
             logger.Trace("Suspending module...");
-            // The audio, infobar and VSS aggregators are disposed on suspend but not rebuilt in
-            // OnResume; only the manager is restarted there.
+            // The audio, infobar and VSS aggregators are disposed on suspend and rebuilt in
+            // OnResume, after the manager is restarted there.
             shareComputerAudioEventHandler?.Dispose();
             infobarEventAggregator?.Dispose();
             vssEventAgregator?.Dispose();
