@@ -107,8 +107,13 @@ namespace SeldaNix.AppUI.Managers.Collaboration
                     DataContext = controllerViewModel
                 };
                 // Loaded and the timeout race each other. Only the first to finish sets the
-                // result, so TrySetResult is used rather than SetResult.
-                remoteDesktopControllerView.Loaded += (sender, args) => loadedTaskCompletionSource.TrySetResult(true);
+                // result, so TrySetResult is used rather than SetResult. Once loaded, the timeout
+                // is released.
+                remoteDesktopControllerView.Loaded += (sender, args) =>
+                {
+                    loadedTaskCompletionSource.TrySetResult(true);
+                    this.Cleanup();
+                };
 
                 // Drops the view reference so a later LoadAsync does not throw, then tells
                 // listeners.
@@ -121,7 +126,6 @@ namespace SeldaNix.AppUI.Managers.Collaboration
                 };
 
                 this.windowManager.SetTitleOverlayContent(remoteDesktopControllerView, visible: true);
-                this.Cleanup();
             });
 
             // The continuation does not resume on the UI thread.
