@@ -72,7 +72,8 @@ namespace SeldaNix.AppUI.Managers.Collaboration
 
         /// <summary>
         /// Throws if a view is still present. Returns true when the view loads and false when the
-        /// timeout fires first. While a debugger is attached, the timeout is five minutes instead.
+        /// timeout or Unload comes first. While a debugger is attached, the timeout is five minutes
+        /// instead.
         /// </summary>
         public async Task<bool> LoadAsync(ShowControllerViewSettings settings, TimeSpan timeout)
         {
@@ -147,6 +148,7 @@ namespace SeldaNix.AppUI.Managers.Collaboration
                 this.controllerViewModel = null;
             });
 
+            this.loadedTaskCompletionSource?.TrySetResult(false);
             this.loadedTaskCompletionSource = null;
             this.Cleanup();
         }
