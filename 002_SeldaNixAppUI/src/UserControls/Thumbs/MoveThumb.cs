@@ -73,13 +73,13 @@ namespace SeldaNix.AppUI.UserControls.Thumbs
             var canvasWidth = canvas.ActualWidth;
             var canvasHeight = canvas.ActualHeight;
             // Width and Height are set here, but ActualWidth and ActualHeight still hold the old
-            // values until the next layout pass, so the offsets below use them.
+            // values until the next layout pass, so the offsets below use Width and Height.
             designerItem.Width = canvasWidth * InitialPercentage;
             designerItem.Height = designerItem.Width / (16.0 / 9.0);
             Canvas.SetRight(designerItem, 0);
             Canvas.SetBottom(designerItem, 0);
-            var leftPixels = canvasWidth - designerItem.ActualWidth;
-            var topPixels = canvasHeight - designerItem.ActualHeight;
+            var leftPixels = canvasWidth - designerItem.Width;
+            var topPixels = canvasHeight - designerItem.Height;
             var videoCompositionSettings = new VideoCompositionSettings()
             {
                 BaseCompositionLayerType = CompositionLayerType.Content,
@@ -90,8 +90,8 @@ namespace SeldaNix.AppUI.UserControls.Thumbs
                         Type = CompositionLayerType.PrimaryCamera,
                         Xoffset = (float) (leftPixels / canvasWidth),
                         Yoffset = (float) (topPixels / canvasHeight),
-                        Width =  (float) (designerItem.ActualWidth / canvasWidth),
-                        Height =  (float) (designerItem.ActualHeight / canvasHeight),
+                        Width =  (float) (designerItem.Width / canvasWidth),
+                        Height =  (float) (designerItem.Height / canvasHeight),
                         ZOrder = 1,
                         RemoveBackground = true
                     }
