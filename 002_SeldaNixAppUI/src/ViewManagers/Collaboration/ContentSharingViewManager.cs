@@ -427,6 +427,13 @@ namespace SeldaNix.AppUI.ViewManagers.Collaboration
                 this.viewKeyToView.Remove(key);
 
                 this.UnsubscribeFromViewModelEvents(viewModel);
+                // The weather person mode handler is shared by every view, so it is attached again
+                // while any view is left.
+                if (this.viewKeyToView.Count > 0)
+                {
+                    weatherPersonModeManager.WeatherPersonModeEnableEvent += OnWeatherPersonModeEnableEvent;
+                }
+
                 if (viewModel == null)
                 {
                     return;
