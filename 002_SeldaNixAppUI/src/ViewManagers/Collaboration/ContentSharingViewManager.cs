@@ -115,9 +115,9 @@ namespace SeldaNix.AppUI.ViewManagers.Collaboration
         }
 
         /// <summary>
-        /// Each view gets its own view model. contentSharingViewModel always refers to the most
-        /// recently created one, and that view model is the one that audio availability and
-        /// installer progress update.
+        /// Each view gets its own view model. contentSharingViewModel refers to the most recently
+        /// created one, or to a view model left when that view is dropped, and that view model is
+        /// the one that audio availability and installer progress update.
         /// </summary>
         protected override ContentSharingView CreateViewInstance(ThemedReactContext context)
         {
@@ -428,10 +428,14 @@ namespace SeldaNix.AppUI.ViewManagers.Collaboration
 
                 this.UnsubscribeFromViewModelEvents(viewModel);
                 // The weather person mode handler is shared by every view, so it is attached again
-                // while any view is left.
+                // while any view is left, and the latest view model moves to one that is left.
                 if (this.viewKeyToView.Count > 0)
                 {
                     weatherPersonModeManager.WeatherPersonModeEnableEvent += OnWeatherPersonModeEnableEvent;
+                    if (this.contentSharingViewModel == viewModel)
+                    {
+                        this.contentSharingViewModel = this.viewKeyToView.Values.Last().Item2;
+                    }
                 }
 
                 if (viewModel == null)
