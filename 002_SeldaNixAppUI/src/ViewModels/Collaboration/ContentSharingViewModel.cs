@@ -47,8 +47,9 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
         private bool canShareVideoClip;
         private bool isSharingPaused;
         /// <summary>
-        /// Serialises SetSelection against the unload teardown, so a selection update cannot
-        /// interleave with unsubscription and disposal of the application list.
+        /// Serialises the selection SetSelection stores against the unload teardown. Its update of
+        /// the application list runs on the dispatcher, like the unload command, so it cannot
+        /// interleave with unsubscription and disposal of the list either.
         /// </summary>
         private readonly object objectLocker = new object();
         private double opacity = 1;
@@ -515,8 +516,8 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
 
         private void OnExecuteUnloadCommand()
         {
-            // Holds the same lock as SetSelection, so no selection update reaches the list while
-            // it is being torn down.
+            // Holds the same lock as SetSelection, whose list update runs on the dispatcher like
+            // this command, so no selection update reaches the list while it is being torn down.
             lock (objectLocker)
             {
                 // After this the list field is null, so SetSelection and the enumeration handler
@@ -639,16 +640,18 @@ namespace SeldaNix.AppUI.ViewModels.Collaboration
                 // copy goes to the selection view model and to the list.
                 newSelection = selection?.DeepCopy();
                 contentShareSelection = newSelection;
-                // Off the UI thread this waits for the dispatcher, so SetSelection returns only
-                // after both view models are updated.
-                ExecuteOnDispatcher(() =>
-                {
-                    // A null selection clears the displayed selection, and ContentShareType
-                    // becomes None.
-                    Selection = (newSelection != null) ? new ContentShareSelectionViewModel(newSelection) : null;
-                    applicationListViewModel?.SetSelection(newSelection);
-                });
             }
+
+            // Off the UI thread this waits for the dispatcher, so SetSelection returns only
+            // after both view models are updated. It runs outside the lock, so the unload
+            // command waiting on the lock there cannot block it.
+            ExecuteOnDispatcher(() =>
+            {
+                // A null selection clears the displayed selection, and ContentShareType
+                // becomes None.
+                Selection = (newSelection != null) ? new ContentShareSelectionViewModel(newSelection) : null;
+                applicationListViewModel?.SetSelection(newSelection);
+            });
         }
 
         private void CollaborationManager_StopWhiteboarding(object sender, WhiteboardingEventArgs e)
