@@ -113,6 +113,8 @@ namespace SeldaNix.MediaClient.Tests
                 Assert.Equal("mic-headset", selected.GetSelectedDevice(MediaDeviceType.AudioIn).DeviceId);
                 Assert.Equal("spk-headset", selected.GetSelectedDevice(MediaDeviceType.AudioOut).DeviceId);
                 Assert.Equal("cam-builtin", selected.GetSelectedDevice(MediaDeviceType.VideoIn).DeviceId);
+                // the system default stays the built-in one
+                Assert.Equal("mic-builtin", selected.GetDefaultDevice(MediaDeviceType.AudioIn).DeviceId);
             }
         }
 

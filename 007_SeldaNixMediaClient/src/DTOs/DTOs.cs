@@ -27,7 +27,7 @@ namespace SeldaNix.MediaClient.DTOs
         public MediaDeviceCollection MediaDeviceCollection { get; set; }
 
         public MediaDevice GetDefaultDevice(MediaDeviceType type)
-            => MediaDeviceCollection?.GetSelectedDevice(type);
+            => MediaDeviceCollection?.GetDefaultDevice(type);
 
         public MediaDevice GetSelectedDevice(MediaDeviceType type)
             => MediaDeviceCollection?.GetSelectedDevice(type);
