@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using SeldaNix.MediaClient.Core;
 using SeldaNix.MediaClient.DTOs;
+using SeldaNix.MediaClient.DTOs.Validators;
 using SeldaNix.MediaClient.Events;
 using Xunit;
 
@@ -62,6 +63,13 @@ namespace SeldaNix.MediaClient.Tests
             {
                 client.Dispose();
             }
+        }
+
+        [Fact]
+        public void ADeviceStreamKeyParsesAndItsStreamInfoIsValid()
+        {
+            Assert.True(MediaStreamKey.TryParse("Device-0", out var key));
+            Assert.True(new MediaStreamInfo(key).IsValid());
         }
     }
 }

@@ -18,6 +18,7 @@ namespace SeldaNix.MediaClient.DTOs.Validators
                     value == MediaStreamType.Remote ||
                     value == MediaStreamType.Content ||
                     value == MediaStreamType.ContentReflection ||
+                    value == MediaStreamType.Device ||
                     value == MediaStreamType.Test ||
                     value == MediaStreamType.Camera ||
                     value == MediaStreamType.ScreenShare ||
