@@ -3,9 +3,18 @@ namespace SeldaNix.MediaClient.Tests
     using System;
     using System.Threading.Tasks;
 
+    using Moq;
+
+    using Prism.Events;
+
     using SeldaNix.MediaClient.Commands;
+    using SeldaNix.MediaClient.Configuration;
     using SeldaNix.MediaClient.DTOs;
+    using SeldaNix.MediaClient.Events;
     using SeldaNix.MediaClient.Exceptions;
+    using SeldaNix.MediaClient.Interfaces;
+    using SeldaNix.MediaClient.Modules;
+    using SeldaNix.MediaClient.Protocol.Services.Services;
     using SeldaNix.MediaClient.Services;
 
     using Xunit;
@@ -37,6 +46,26 @@ namespace SeldaNix.MediaClient.Tests
 
                 Assert.True(service.DestroyMediaClient().Success);
                 Assert.False(service.IsMediaClientAvailable);
+            }
+        }
+
+        [Fact]
+        public void TheModuleDetachesAllItsHandlersFromAClientWithoutACollaborationManager()
+        {
+            var mediaClient = new Mock<IMediaClient>();
+            mediaClient.Setup(c => c.ContentShareManager).Returns(new Mock<IContentShareManager>().Object);
+            var service = new Mock<IMediaClientService>();
+            service.Setup(s => s.IsMediaClientAvailable).Returns(true);
+            service.Setup(s => s.MediaClient).Returns(mediaClient.Object);
+            using (var module = new MediaClientServiceModule(service.Object, new Mock<IVideoWindowService>().Object,
+                new Mock<IMediaClientServiceConfiguration>().Object, new ProtocolDispatcherService(new EventAggregator()), null))
+            {
+                module.OnInitialized(null);
+                service.Raise(s => s.MediaClientCreatedEvent += null, EventArgs.Empty);
+
+                service.Raise(s => s.MediaClientDestroyingEvent += null, EventArgs.Empty);
+
+                mediaClient.VerifyRemove(c => c.AnalyticsDataEvent -= It.IsAny<EventHandler<AnalyticsDataEventArgs>>(), Times.Once());
             }
         }
     }

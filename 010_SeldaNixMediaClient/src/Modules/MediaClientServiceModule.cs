@@ -1366,7 +1366,6 @@ namespace SeldaNix.MediaClient.Modules
 				mediaClient.ContentShareManager.AudioContentShareEvent -= OnMediaClientAudioContentShareEvent;
 				mediaClient.ContentShareManager.CollaborationTokenEvent -= OnCollaborationTokenEvent;
 				mediaClient.ContentShareManager.CollaborationTokenRevokeCompletedEvent -= OnCollaborationTokenRevokeCompletedEvent;
-				mediaClient.CollaborationManager.RdcManager.SessionUpdated -= OnRdcManager_SessionUpdated;
 			}
 			else
 			{
@@ -1379,6 +1378,7 @@ namespace SeldaNix.MediaClient.Modules
 				mediaClient.CollaborationManager.VideoShareSessionManager.Close -= OnVideoShareSessionClosed;
 				mediaClient.CollaborationManager.VideoShareSessionManager.Play -= OnVideoShareSessionPlay;
 				mediaClient.CollaborationManager.VideoShareSessionManager.Pause -= OnVideoShareSessionPause;
+				mediaClient.CollaborationManager.RdcManager.SessionUpdated -= OnRdcManager_SessionUpdated;
 			}
 			else
 			{
