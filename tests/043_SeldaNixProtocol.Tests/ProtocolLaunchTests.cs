@@ -131,5 +131,12 @@ namespace SeldaNix.Protocol.Tests
                 ObfuscationHelper.RemovePlugin(id);
             }
         }
+
+        [Fact]
+        public void ObfuscatorPluginMasksAnOAuthLinkOfUnknownType()
+        {
+            var link = ProtocolUtilities.AddSecurityContext("seldador://oauth/unknown/?code=c0de-1");
+            Assert.Equal("seldador://oauth/unknown/?<query><securitycontext>", manager.Obfuscator.ObfuscateSensitiveValues(link));
+        }
     }
 }

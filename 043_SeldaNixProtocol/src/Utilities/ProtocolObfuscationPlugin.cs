@@ -118,8 +118,8 @@ namespace SeldaNix.Protocol.Utilities
                 case OAuthType.None:
                 default:
                     {
-                        // Oauth links with an unknown or missing type are returned unmasked.
-                        return uri?.ToString() ?? string.Empty;
+                        // Oauth links with an unknown or missing type are masked as the known ones.
+                        return OAuthProtocolParser.GetObfuscatedString(uri);
                     }
             }
         }
