@@ -127,7 +127,7 @@ namespace SeldaNix.ProtocolHandler.Utilities
                     return SlackOAuthProtocolRequest.GetObfuscatedString(uri);
                 case OAuthType.None:
                 default:
-                    return (uri?.ToString() ?? string.Empty);
+                    return OAuthProtocolRequest.GetObfuscatedString(uri);
             }
         }
     }
