@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using ReactNative;
 using SeldaNix.Common.App.Utilities;
+using SeldaNix.Logging.Interfaces;
 using SeldaNix.Protocol.Builders;
 using SeldaNix.Protocol.DTOs;
 using SeldaNix.Protocol.Managers;
@@ -137,6 +139,44 @@ namespace SeldaNix.Protocol.Tests
         {
             var link = ProtocolUtilities.AddSecurityContext("seldador://oauth/unknown/?code=c0de-1");
             Assert.Equal("seldador://oauth/unknown/?<query><securitycontext>", manager.Obfuscator.ObfuscateSensitiveValues(link));
+        }
+
+        [Fact]
+        public void OAuthLinkOfUnknownTypeIsLoggedMasked()
+        {
+            var log = new WarnLog();
+            var logged = new ProtocolHandlerManager(log);
+            var link = ProtocolUtilities.AddSecurityContext("seldador://oauth/unknown/?code=c0de-1");
+            Assert.False(logged.ValidateProtocolRequest(link));
+            logged.HandleProtocolRequest(link);
+            Assert.Equal(2, log.Warnings.Count);
+            Assert.All(log.Warnings, w => Assert.Contains("[seldador://oauth/unknown/?<query><securitycontext>]", w));
+        }
+
+        /// <summary>Keeps the warnings a manager writes.</summary>
+        private sealed class WarnLog : ILoggerFacade, ILogger
+        {
+            public readonly List<string> Warnings = new List<string>();
+            public string Name => "test";
+            public bool IsEnabledFor(object level) => true;
+            public bool IsVerboseEnabled() => true;
+            public bool IsTraceEnabled() => true;
+            public bool IsDebugEnabled() => true;
+            public bool IsInfoEnabled() => true;
+            public bool IsWarnEnabled() => true;
+            public bool IsErrorEnabled() => true;
+            public bool IsFatalEnabled() => true;
+            public void Verbose(string message) { }
+            public void Trace(string message) { }
+            public void Debug(string message) { }
+            public void Info(string message) { }
+            public void Warn(string message) => Warnings.Add(message);
+            public void Error(string message) { }
+            public void Fatal(string message) { }
+            public void Log(object level, string message) { }
+            public ILogger GetLogger() => this;
+            public ILogger GetLogger(string name) => this;
+            public void Dispose() { }
         }
     }
 }

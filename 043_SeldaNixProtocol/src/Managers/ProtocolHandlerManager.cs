@@ -556,7 +556,7 @@ namespace SeldaNix.Protocol.Managers
                 case OAuthType.None:
                 default:
                     {
-                        logger.Warn($"An unknown OAuth request [{uri}] was received.");
+                        logger.Warn($"An unknown OAuth request [{ObfuscateProtocolUri(uri)}] was received.");
                     }
                     break;
             }
@@ -757,7 +757,7 @@ namespace SeldaNix.Protocol.Managers
                     break;
                 default:
                     {
-                        logger.Warn($"An unknown OAuth request [{uri}] was received.");
+                        logger.Warn($"An unknown OAuth request [{ObfuscateProtocolUri(uri)}] was received.");
                     }
                     break;
             }
