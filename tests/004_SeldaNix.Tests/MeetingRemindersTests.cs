@@ -1,6 +1,9 @@
 using System;
+using System.Reflection;
+using SeldaNix.Common.App.Config;
 using SeldaNix.Detector.Detector;
 using SeldaNix.Detector.TrayMenu;
+using SeldaNix.Telemetry.MixPanel;
 using Xunit;
 
 namespace SeldaNix.Detector.Tests
@@ -24,6 +27,20 @@ namespace SeldaNix.Detector.Tests
             // The next minute's pass finds the meeting started and shows nothing.
             Assert.Empty(MeetingReminders.GetUpcomingMeetings(start));
             Assert.Empty(MeetingReminders.GetUpcomingMeetings(start.AddSeconds(59)));
+        }
+
+        [Fact]
+        public void JoinTelemetry_DoesNotCarryThePasscode()
+        {
+            var meeting = new MeetingInfo { Id = "m1", NumericMeetingId = "123456", AttendeePasscode = "p4ss-9876" };
+            var getTelemetry = typeof(MeetingReminders).GetMethod("GetMixPanelTelemetry", BindingFlags.NonPublic | BindingFlags.Instance);
+            // The test host has no entry assembly to read the product version from.
+            typeof(ApplicationConstants).GetField("productVersion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "1.0.0");
+
+            var telemetry = (MixPanelEvent)getTelemetry.Invoke(new MeetingReminders(), new object[] { meeting });
+
+            Assert.Equal("123456", (string)telemetry.JsonEvent["properties"]["distinct_id"]);
+            Assert.DoesNotContain("p4ss-9876", telemetry.ToString());
         }
     }
 }

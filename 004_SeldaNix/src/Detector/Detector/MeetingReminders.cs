@@ -226,7 +226,6 @@ namespace SeldaNix.Detector.Detector
             {
                 {AppVersion, ApplicationConstants.ProductVersion},
                 {EnterpriseName, ApplicationConstants.CompanyName },
-                {AttendeePasscode, meetingInfo.AttendeePasscode },
                 {Description, "Toast Notification invoked." },
                 {DateTimeText, DateTime.Now.ToString() },
                 {OsName, OperatingSystemVersionUtility.Name},
