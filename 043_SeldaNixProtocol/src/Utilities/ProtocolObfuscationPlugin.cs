@@ -108,18 +108,15 @@ namespace SeldaNix.Protocol.Utilities
                 case OAuthType.Sso:
                 case OAuthType.Google:
                 case OAuthType.O365:
+                // Oauth links with an unknown or missing type are masked as the known ones.
+                case OAuthType.None:
+                default:
                     {
                         return OAuthProtocolParser.GetObfuscatedString(uri);
                     }
                 case OAuthType.Slack:
                     {
                         return SlackOAuthProtocolParser.GetObfuscatedString(uri);
-                    }
-                case OAuthType.None:
-                default:
-                    {
-                        // Oauth links with an unknown or missing type are masked as the known ones.
-                        return OAuthProtocolParser.GetObfuscatedString(uri);
                     }
             }
         }

@@ -122,12 +122,11 @@ namespace SeldaNix.ProtocolHandler.Utilities
                 case OAuthType.Sso:
                 case OAuthType.Google:
                 case OAuthType.O365:
-                    return OAuthProtocolRequest.GetObfuscatedString(uri);
-                case OAuthType.Slack:
-                    return SlackOAuthProtocolRequest.GetObfuscatedString(uri);
                 case OAuthType.None:
                 default:
                     return OAuthProtocolRequest.GetObfuscatedString(uri);
+                case OAuthType.Slack:
+                    return SlackOAuthProtocolRequest.GetObfuscatedString(uri);
             }
         }
     }
